@@ -1,0 +1,128 @@
+using java.lang;
+using java.util;
+using com.ms.vjsharp;
+using com.quavanex.catjdialog;
+
+namespace com.quavanex.catjdialog.action
+{
+	/**********************************************************************/
+	/* Action Broker                                                      */
+	/**********************************************************************/
+
+	public class CATActionBrokerImpl  : CATIActionBroker
+	{
+		// List of the CATIActionProvider
+		private Vector _actionProviders;
+		
+		// Hashtable // Name of the Dialog->CATIActionProvider 
+		private Hashtable _providersID;
+		
+		// to register an action  provider
+		public virtual void addActionProvider(CATDialog iDialog, CATIActionProvider iProvider)
+		{
+			// Null providers are ignored. The lists are created lazily, so a broker with none
+			// registered returns null or false from its queries.
+			if (iProvider == null) return;
+		
+			if (_actionProviders == null)
+				_actionProviders = new Vector();
+			
+			if (_providersID == null)
+				_providersID = new Hashtable();
+
+			_actionProviders.addElement(iProvider);
+
+			// One provider per dialog path; registering again for the same path replaces the
+			// lookup entry, but the old provider stays in the list.
+			_providersID.put(iDialog.getPath(), iProvider);
+			
+		}
+
+		public virtual void removeActionProvider(CATDialog iDialog, CATIActionProvider iProvider)	
+		{
+			if (iProvider == null) return;			
+
+			if (_actionProviders == null)
+				return;
+		
+			_actionProviders.removeElement(iProvider);
+
+			if (_providersID == null) return;
+			
+			_providersID.remove(iDialog.getPath());			
+			
+		}
+
+		public virtual string [] getSupportedTypes()
+		{
+			return null;
+		}
+
+		public virtual string[] getActionIDs(string iType)
+		{
+			if (_actionProviders == null)
+				return null;
+			
+			Vector l = new Vector();
+			// Each ID is prefixed with its dialog path, e.g. path "a" and action "save" give
+			// "a.save". This relies on providers never returning null.
+			for (Enumeration e = _providersID.keys(); e.hasMoreElements(); )
+				{
+					string S = (string) e.nextElement();
+					CATIActionProvider P = (CATIActionProvider) _providersID.get(S);
+				string[] ids=P.getActionIDs(iType);
+					for (int i=0; i < ids.Length;i++)
+						l.addElement(new StringBuffer().append(S).append(".").append(ids[i]).ToString());
+			}
+			
+			string[] res=new string[l.size()];
+			l.copyInto(res);
+			return res;
+		}
+		
+		public virtual CATActionDesc getActionInfo(string iType, string iActionID)
+		{
+			string h=(string)iActionID;		
+			
+			// Splits at the first '.', so a dialog path containing a dot would be split in the
+			// wrong place.
+			string S_dialog = h.Substring(0, h.IndexOf('.'));
+			string actionID = h.Substring(h.IndexOf('.') + 1);
+
+			CATIActionProvider P = (CATIActionProvider)_providersID.get(S_dialog);
+			if (P == null) return null;
+			return P.getActionInfo(iType, actionID);
+		}
+		
+		public virtual bool fireAction(string iType, string iActionID, object iData)
+		{
+			return fireActions(iType, new string[]{iActionID}, iData);
+		}
+		
+		
+		private bool fireActions(string iType, string[] iActionIDs, object iData)
+		{
+			if (_actionProviders == null) return false;
+
+			for (int i=0;i < iActionIDs.Length; i++)
+			{
+				string S_dialog = iActionIDs[i].Substring(0, iActionIDs[i].IndexOf('.'));
+				string actionID = iActionIDs[i].Substring(iActionIDs[i].IndexOf('.') + 1);
+				CATIActionProvider P =
+					(CATIActionProvider)_providersID.get(S_dialog);
+
+				// Each ID is sent to the provider registered for its dialog path; the result is
+				// false regardless of what is fired.
+				P.fireAction(iType, actionID, iData);
+			}
+			return false;
+		}
+
+		public CATActionBrokerImpl()
+		{
+			_actionProviders=null;
+			
+			_providersID=null;			
+		}
+	}
+}
