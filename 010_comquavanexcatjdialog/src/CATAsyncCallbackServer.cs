@@ -30,7 +30,7 @@ namespace com.quavanex.catjdialog
 		 */
 		public const int REFRESH = 2;
 
-		private static CATIMonitor _trace;
+		private static CATIMonitor _trace = com.quavanex.catjsystem.catjsymonitor.CATJSyMonitorServices.getCATIMonitor("CATAsyncCallbackServer");
 
 		/**
 		 * The mode of refreshing the model.

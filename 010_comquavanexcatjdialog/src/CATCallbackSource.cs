@@ -12,7 +12,7 @@ namespace com.quavanex.catjdialog
 	/// </summary>
 	public class CATCallbackSource
 	{
-	  private static CATTrace _trace;
+	  private static CATTrace _trace = new com.quavanex.catjsystem.CATTrace("CATCallbackSource");
 	  /// <summary>
 	  /// Maps each notification to a Vector of Callback entries. Created lazily and set back to
 	  /// null by reset, so every reader must check for null.
@@ -214,7 +214,7 @@ namespace com.quavanex.catjdialog
 			Vector v = (Vector) _callbacks.get(iNotification);
 			if (v != null)
 			{
-			  v = (Vector) v.MemberwiseClone();
+			  v = (Vector) v.clone();
 			  java.lang.Class[] methodSig = new java.lang.Class[]{java.lang.Class.FromType(typeof(CATDialog)), java.lang.Class.FromType(typeof(CATNotification)), java.lang.Class.FromType(typeof(object))};
 			  object[] methodArgs;
 			  int sz = 3;

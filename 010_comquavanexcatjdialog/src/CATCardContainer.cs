@@ -18,7 +18,7 @@ namespace com.quavanex.catjdialog
 		/// <summary>
 		/// Stays null in the code shown, so setCurrentCard sends a null notification.
 		/// </summary>
-		private static CATNotification _currentCardChanged = null;
+		private static CATNotification _currentCardChanged = new CATNotification("CurrentCardChanged");
 
 		private CATDialog _current;
 

@@ -3,9 +3,6 @@ namespace com.quavanex.catjdialog
 {
 	
 	using System;
-	using CATLeafElement = com.quavanex.catjdialog.CATLeafElement;
-	using CATPrivate = com.quavanex.catjdialog.CATPrivate;
-	using CATRecord = com.quavanex.catjdialog.CATRecord;
 	using CATXMLNode = com.quavanex.catjsystem.CATXMLNode;
 	using Vector = java.util.Vector;
 	
@@ -15,7 +12,7 @@ namespace com.quavanex.catjdialog
 	/// </summary>
 	public class CATComboBox:CATLeafElement
 	{
-		private static CATNotification _comboActivated = null;
+		private static CATNotification _comboActivated = new CATNotification("ComboActivated");
 		private Vector _items;
 		private System.String _selected;
 		private bool _enable;

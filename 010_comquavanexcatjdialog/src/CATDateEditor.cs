@@ -5,7 +5,6 @@ namespace com.quavanex.catjdialog
 	using System;
 	using java.text;
 	using java.util;
-	using CATRecord = com.quavanex.catjdialog.CATRecord;
 	
 	/// <summary>
 	/// Date editor keeping both the raw typed text and the parsed date; the text is parsed with the

@@ -8,6 +8,7 @@ namespace com.quavanex.catjdialog
 	using CATSession = com.quavanex.catjsystem.CATSession;
 	using CATXMLErrors = com.quavanex.catjsystem.CATXMLErrors;
 	using CATXMLNode = com.quavanex.catjsystem.CATXMLNode;
+	using CATLicensingError = com.quavanex.catjsystem.CATLicensingError;
 	using CATCallTracker = com.quavanex.catjsystem.catjsyprofiler.CATCallTracker;
 	using CATIOdtSupport = com.quavanex.catjsystem.catjsyodt.CATIOdtSupport;
 	using CATXmlDefaultNode = com.quavanex.catjsystem.catjsyxmlapp.CATXmlDefaultNode;
@@ -55,12 +56,12 @@ namespace com.quavanex.catjdialog
 
 		private static Hashtable _notifications = new Hashtable();
 		private static Hashtable _properties = new Hashtable();
-		private static CATNotification _create = null;
-		private static CATNotification _destroy = null;
-		private static CATNotification _removeChild = null;
-		private static CATNotification _newChild = null;
+		private static CATNotification _create = new CATNotification("Create");
+		private static CATNotification _destroy = new CATNotification("Destroy");
+		private static CATNotification _removeChild = new CATNotification("RemoveChild");
+		private static CATNotification _newChild = new CATNotification("NewChild");
 		[com.ms.vjsharp.cor.JavaFlags(12)]
-		public static CATNotification _setDocument = null;
+		public static CATNotification _setDocument = new CATNotification("SetDocument");
 		private static Hashtable _extensions = new Hashtable();
 		private static Hashtable _notifs = new Hashtable();
 		private CATDialog _parent = null;

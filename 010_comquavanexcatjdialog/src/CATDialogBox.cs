@@ -554,10 +554,10 @@ namespace com.quavanex.catjdialog
 		/// of the dialog.
 		/// </summary>
 		public const int CLOSE = 3;
-		private static CATNotification _ok;
-		private static CATNotification _close;
-		private static CATNotification _cancel;
-		private static CATNotification _apply;
+		private static CATNotification _ok = new CATNotification("OK");
+		private static CATNotification _close = new CATNotification("Close");
+		private static CATNotification _cancel = new CATNotification("Cancel");
+		private static CATNotification _apply = new CATNotification("Apply");
 		/// <summary>
 		/// Members data.
 		/// </summary>

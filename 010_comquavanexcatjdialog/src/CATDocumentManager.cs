@@ -8,8 +8,9 @@ namespace com.quavanex.catjdialog
     [com.ms.vjsharp.cor.JavaInterfaces("1;java/io/Serializable;")]
     public class CATDocumentManager : com.quavanex.catjdialog.CATDialog, java.io.Serializable
     {
-        private static com.quavanex.catjdialog.CATNotification _activeCommand;
-        private static com.quavanex.catjsystem.catjsymonitor.CATIMonitor _trace;
+        private static com.quavanex.catjdialog.CATNotification _activeCommand = new CATNotification("ActiveCommand");
+        public const int OK_CANCEL = com.quavanex.catjdialog.CATDialogBox.OKCANCEL;
+        private static com.quavanex.catjsystem.catjsymonitor.CATIMonitor _trace = com.quavanex.catjsystem.catjsymonitor.CATJSyMonitorServices.getCATIMonitor("CATDocumentManager");
         private com.quavanex.catjsystem.CATSession _session;
         private bool _autoKill;
         private bool _terminated;

@@ -94,13 +94,12 @@ public class CATErrorBox
     _Image.setTitle(null);
     _MoreOrLess.setVisibility(false);
     
-    // Without a cause the details zone stays hidden.
-    if (_topError.getFatherError()==null)
-      _MoreContainer.setVisibility(false);
-    else
+    // The details zone starts hidden; with a cause, "More" shows it and fills it once.
+    _MoreContainer.setVisibility(false);
+    if (_topError.getFatherError()!=null)
     {
      _MoreOrLess.setTitle(_MessageBox.getNLS("More","More"));
-     fillMoreZone();
+     _MoreOrLess.setVisibility(true);
     }
     
     String title = _MessageBox.getNLS("Sev"+_severity,"Severity "+_severity);

@@ -12,8 +12,8 @@ namespace com.quavanex.catjdialog
         //======================================
         //		Static      DATA
         //======================================
-        private static CATHookupNotification _hookupNotification;
-        private static CATTrace               _trace;
+        private static CATHookupNotification _hookupNotification = new CATHookupNotification(null);
+        private static CATTrace               _trace = new com.quavanex.catjsystem.CATTrace("CATHookup");
 
         public static CATHookup getHookup(CATSession iSession)
         {

@@ -1,7 +1,6 @@
 using System;
 namespace com.quavanex.catjdialog
 {
-	using CATPrivate = com.quavanex.catjdialog.impl.CATPrivate;
 	using CATSetting = com.quavanex.catjsystem.CATSetting;
 	using CATMsgCatalog = com.quavanex.catjsystem.CATMsgCatalog;
 	using CATSession = com.quavanex.catjsystem.CATSession;

@@ -1,8 +1,8 @@
 using System;
 namespace com.quavanex.catjdialog
 {
-	using CATPrivate = com.quavanex.catjdialog.impl.CATPrivate;
 	using CATIActionBroker = com.quavanex.catjdialog.action.CATIActionBroker;
+	using CATLicensingError = com.quavanex.catjsystem.CATLicensingError;
 	using com.quavanex.catjsystem.catjsylm;
 
 	/// <summary>Services for CATDialog objects.

@@ -356,5 +356,44 @@ namespace com.quavanex.catjdialog
         /// @return false no data are written to the CATClipBoard</summary>
         public virtual bool isListExportable()
             {return false;}
+
+        /// <summary>Gives the duration of the last query that filled the model.</summary>
+        /// <returns>The duration in milliseconds, or -1 when unknown.</returns>
+        public virtual long getQueryDuration()
+            { return -1; }
+
+        /// <summary>Tells whether the cell shows a live name (a person).</summary>
+        /// <param name="iKey">unique id of the element</param>
+        /// <param name="iColumn">index of the cell</param>
+        /// <returns>false by default</returns>
+        public virtual bool isALiveName(String iKey, int iColumn)
+            { return false; }
+
+        /// <summary>Gives the rendering type of the cell.</summary>
+        /// <param name="iKey">unique id of the element</param>
+        /// <param name="iColumn">index of the cell</param>
+        /// <returns>0 by default</returns>
+        public virtual int getRenderType(String iKey, int iColumn)
+            { return 0; }
+
+        /// <summary>Gives the type of the values of a column.</summary>
+        /// <param name="iColumn">index of the column</param>
+        /// <returns>0 by default</returns>
+        public virtual int getValueType(int iColumn)
+            { return 0; }
+
+        /// <summary>Gives the value of the cell (iKey, iColumn).</summary>
+        /// <param name="iKey">unique id of the element</param>
+        /// <param name="iColumn">index of the cell</param>
+        /// <returns>the cell text by default</returns>
+        public virtual Object getValue(String iKey, int iColumn)
+            { return getCell(iKey, iColumn); }
+
+        /// <summary>Gives the contextual menu of the cell (iKey, iColumn).</summary>
+        /// <param name="iKey">unique id of the element</param>
+        /// <param name="iColumn">index of the cell</param>
+        /// <returns>null when the cell has no menu</returns>
+        public virtual CATMenuModel getContextualMenu(String iKey, int iColumn)
+            { return null; }
     }
 }

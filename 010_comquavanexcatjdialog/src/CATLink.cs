@@ -18,7 +18,7 @@ namespace com.quavanex.catjdialog
         private bool _enable;
 
         /// <summary>Notification that the user selected this item.</summary>
-        public static CATNotification _navigate;
+        public static CATNotification _navigate = new CATNotification("Navigate");
 
         /// <summary>createCATLink Constructor
 		/// </summary>

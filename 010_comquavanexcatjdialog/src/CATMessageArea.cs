@@ -1,6 +1,5 @@
 namespace com.quavanex.catjdialog
 {
-	using com.quavanex.catj.expt;
 	using com.quavanex.catjsystem;
 	using System;
 	
@@ -19,7 +18,7 @@ namespace com.quavanex.catjdialog
 		
 		private CATIDispMessage _curMsg;
 		
-		private static CATPrivate.CATMessageNotification _msgNotifProto;
+		private static CATPrivate.CATMessageNotification _msgNotifProto = new CATPrivate.CATMessageNotification("MessageForCATMessageArea", null, null);
 		
 		public CATMessageArea(CATDialog iParent, string iName) : 
 				base(iParent, iName)

@@ -1,10 +1,8 @@
 namespace com.quavanex.catjdialog
 {
-	using com.quavanex.catj.expt;
 	using com.quavanex.catjsystem;
 	using System;
 	
-	using java.lang;
 	
 	
 	/// <summary>

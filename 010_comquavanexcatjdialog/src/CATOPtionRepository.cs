@@ -12,7 +12,7 @@ namespace com.quavanex.catjdialog
         /// <summary>
         /// Static and not assigned here, so getValueChangedNotification may return null.
         /// </summary>
-        private static CATNotification _valueChanged;
+        private static CATNotification _valueChanged = new CATNotification("ValueChanged");
         /// <summary>
 		/// Update information for the option managed by this configuration object
 		/// backend.

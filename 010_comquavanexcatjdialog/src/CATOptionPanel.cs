@@ -33,8 +33,8 @@ namespace com.quavanex.catjdialog
 		/// <summary>
 		/// Static and not assigned in the shown code, so the getters may return null.
 		/// </summary>
-		private static CATNotification    _init;
-		private static CATNotification    _flush;
+		private static CATNotification    _init = new CATNotification("Init");
+		private static CATNotification    _flush = new CATNotification("Flush");
 		
         /// <summary>
         /// Also null until init(); the register and unregister methods depend on it.

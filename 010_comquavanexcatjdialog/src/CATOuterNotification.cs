@@ -1,6 +1,5 @@
 namespace com.quavanex.catjdialog
 {
-	using com.quavanex.catj.expt;
 	using System;
 
 	using com.ms.vjsharp.lang;

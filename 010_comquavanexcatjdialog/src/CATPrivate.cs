@@ -25,25 +25,25 @@ namespace com.quavanex.catjdialog
             return new CATPrivateNotification(args);
         }
 
-        public static CATNotification _refreshUrl;
-        public static CATNotification _refreshContent;
-        public static CATNotification _refreshModel;
-        public static CATNotification _refreshTitle;
-        public static CATNotification _refreshImage;
-        public static CATNotification _refreshState;
-        public static CATNotification _refreshSelection;
-        public static CATNotification _refreshText;
-        public static CATNotification _refreshTree;
-        public static CATNotification _refreshScrollbar;
-        public static CATNotification _bookmark;
-        public static CATNotification _refreshLayout;
-        public static CATNotification _refreshStyle;
-        public static CATNotification _refreshButtonArea;
-        public static CATNotification _refreshWizard;
-        public static CATNotification _refreshVisibility;
-        public static CATNotification _getText;
-        public static CATNotification _asynchronousRefresh;
-        public static CATNotification _clipboardChanged;
+        public static CATNotification _refreshUrl = new CATNotification("RefreshUrl");
+        public static CATNotification _refreshContent = new CATNotification("RefreshContent");
+        public static CATNotification _refreshModel = new CATNotification("RefreshModel");
+        public static CATNotification _refreshTitle = new CATNotification("RefreshTitle");
+        public static CATNotification _refreshImage = new CATNotification("RefreshImage");
+        public static CATNotification _refreshState = new CATNotification("RefreshState");
+        public static CATNotification _refreshSelection = new CATNotification("RefreshSelection");
+        public static CATNotification _refreshText = new CATNotification("RefreshText");
+        public static CATNotification _refreshTree = new CATNotification("RefreshTree");
+        public static CATNotification _refreshScrollbar = new CATNotification("RefreshScrollbar");
+        public static CATNotification _bookmark = new CATNotification("Bookmark");
+        public static CATNotification _refreshLayout = new CATNotification("RefreshLayout");
+        public static CATNotification _refreshStyle = new CATNotification("RefreshStyle");
+        public static CATNotification _refreshButtonArea = new CATNotification("RefreshButtonArea");
+        public static CATNotification _refreshWizard = new CATNotification("RefreshWizard");
+        public static CATNotification _refreshVisibility = new CATNotification("RefreshVisibility");
+        public static CATNotification _getText = new CATNotification("GetText");
+        public static CATNotification _asynchronousRefresh = new CATNotification("AsynchronousRefresh");
+        public static CATNotification _clipboardChanged = new CATNotification("ClipboardChanged");
 
         /// <summary>
         /// Expects iDialog to sit under a document manager, since getTopDocMgr returns null
@@ -180,12 +180,12 @@ namespace com.quavanex.catjdialog
         /// </summary>
         public static System.IO.TextReader getResource(CATSession iSession, string iPath)
         {
-            System.IO.FileInfo file = CATUtilities.searchFile(iSession.getEnv().getValue("CATInstallPath", null), iPath);
+            java.io.File file = CATUtilities.searchFile(iSession.getEnv().getValue("CATInstallPath", null), iPath);
 
             if (file == null)
                 throw new System.IO.IOException();
 
-            return new System.IO.StreamReader(new System.IO.FileStream(file.FullName, System.IO.FileMode.Open, System.IO.FileAccess.Read));
+            return new System.IO.StreamReader(new System.IO.FileStream(file.getAbsolutePath(), System.IO.FileMode.Open, System.IO.FileAccess.Read));
         }
 
         /// <summary>
@@ -241,6 +241,41 @@ namespace com.quavanex.catjdialog
                 if (parentDocMgr == null)
                     return docMgr;
                 docMgr = parentDocMgr;
+            }
+        }
+
+        /// <summary>
+        /// Builds the model named by a makeModelUrl string: the constructor (CATDialog, String[])
+        /// with the decoded arguments, else the no-argument one. Null when neither can be used.
+        /// </summary>
+        public static object instanciateModelFromUrl(string iUrl, CATDialog iDialog)
+        {
+            if (iUrl == null)
+                return null;
+            int at = iUrl.IndexOf('@');
+            System.String[] args = new System.String[0];
+            if (at >= 0)
+            {
+                args = iUrl.Substring(at + 1).Split(',');
+                for (int i = 0; i < args.Length; i++)
+                    args[i] = CATUtilities.decode(_urlEncodeChar, _urlEncodeTab, args[i]);
+                iUrl = iUrl.Substring(0, at);
+            }
+            try
+            {
+                java.lang.Class c = java.lang.Class.forName(iUrl);
+                try
+                {
+                    return c.getConstructor(new java.lang.Class[] { java.lang.Class.FromType(typeof(CATDialog)), java.lang.Class.FromType(typeof(System.String[])) }).newInstance(new object[] { iDialog, args });
+                }
+                catch (java.lang.NoSuchMethodException)
+                {
+                    return c.newInstance();
+                }
+            }
+            catch (java.lang.Exception)
+            {
+                return null;
             }
         }
 
@@ -434,18 +469,18 @@ namespace com.quavanex.catjdialog
 
         public class CATStackFromClassNotification : CATTypedConsumableNotification
         {
-            private Class _class;
+            private java.lang.Class _class;
             private System.String _doc;
             private CATDialog _cmdInstance;
 
-            public CATStackFromClassNotification(CATDialog iSource, Class iClass, System.String iDocument)
+            public CATStackFromClassNotification(CATDialog iSource, java.lang.Class iClass, System.String iDocument)
                 : base("Stack From Class Notification", iSource)
             {
                 this._class = iClass;
                 this._doc = iDocument;
             }
 
-            public virtual Class getCommandClass()
+            public virtual java.lang.Class getCommandClass()
             {
                 return this._class;
             }
@@ -679,14 +714,14 @@ namespace com.quavanex.catjdialog
         /// Shared by the bool and int getters, so reading one name through both would fail the
         /// cast.
         /// </summary>
-        private static Hashtable _cachedEnv;
+        private static Hashtable _cachedEnv = new Hashtable();
 
         /// <summary>
 		/// URL encode tables (belows that can be directly encoded)
 		/// </summary>
-		public static char _urlEncodeChar;
+		public static char _urlEncodeChar = '%';
 
-        public static char[][] _urlEncodeTab;
+        public static char[][] _urlEncodeTab = new char[][] { new char[] { '%', '0' }, new char[] { ',', '1' }, new char[] { '@', '2' } };
 
         public override System.String ToString()
         {

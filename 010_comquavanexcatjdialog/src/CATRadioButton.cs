@@ -12,7 +12,7 @@ namespace com.quavanex.catjdialog
         //	     Public      DATA
         //======================================
         /// <summary>State of the radiobutton changed.</summary>
-        public static CATNotification _stateChanged;
+        public static CATNotification _stateChanged = new CATNotification("StateChanged");
 
         //======================================
         //	     Private     DATA

@@ -11,7 +11,7 @@ namespace com.quavanex.catjdialog
         //************************************
 	    //	     Static      DATA
         //************************************
-        private static CATNotification _selectionNotification;
+        private static CATNotification _selectionNotification = new CATNotification("Selection");
 
         //************************************
         //	     Private     DATA

@@ -36,6 +36,13 @@ public class CATReplay
     private CATNotificationList _notifications;
     private CATScriptInterpretor _interpretor;
 
+    public CATReplay(CATIOdtSupport iSupport)
+    {
+        _support = iSupport;
+        _notifications = new CATNotificationList();
+        _interpretor = new CATScriptInterpretor();
+    }
+
     /// returns an environment value ~
     /// @param iEnvName The environment name ~
     /// @return The value ~

@@ -230,6 +230,28 @@ namespace com.quavanex.catjdialog {
             return this._model;
         }
         
+        /// <summary>
+        /// The table listens to the model's content refresh while the model is set. A null model
+        /// empties the table.
+        /// </summary>
+        public virtual void setKeyModel(CATKeyTableModel iModel) {
+            if ((iModel == this._model)) {
+                return;
+            }
+            if ((this._model != null)) {
+                this._model.removeCallback(CATPrivate._refreshContent, this, "_internalOnModelChanged", null);
+            }
+            this._model = iModel;
+            if ((iModel != null)) {
+                iModel.addCallback(CATPrivate._refreshContent, this, "_internalOnModelChanged", null);
+            }
+            this.sendNotification(CATPrivate._refreshModel);
+        }
+        
+        public virtual void _internalOnModelChanged(CATDialog iDialog, CATNotification iNotification, object iData) {
+            this.sendNotification(CATPrivate._refreshContent);
+        }
+        
         public virtual void setLineGroup(int iGroup) {
             this._lineGroup = iGroup;
         }

@@ -211,7 +211,7 @@ namespace com.quavanex.catjdialog
 			return iStr;
 		}
 
-		private static CATIMonitor _trace;
+		private static CATIMonitor _trace = com.quavanex.catjsystem.catjsymonitor.CATJSyMonitorServices.getCATIMonitor("CATTableExport");
 		private readonly char _tabSepChar = '\t';
 		private readonly char _commaSepChar = ',';
 		private readonly char _retChar = '\n';

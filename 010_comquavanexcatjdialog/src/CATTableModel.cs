@@ -104,7 +104,7 @@ namespace com.quavanex.catjdialog
 			return true;
 		}
 
-		public virtual bool isALiveName(System.String iKey, int iColumn)
+		public override bool isALiveName(System.String iKey, int iColumn)
 		{
 			if (this is CATTableModelTypeExCollab)
 			{
@@ -115,7 +115,7 @@ namespace com.quavanex.catjdialog
 			return false;
 		}
 
-		public virtual int getRenderType(System.String iKey, int iColumn)
+		public override int getRenderType(System.String iKey, int iColumn)
 		{
 			if (this is CATTableModelTypeExCollab)
 			{

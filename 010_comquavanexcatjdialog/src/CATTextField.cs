@@ -1,8 +1,6 @@
 namespace com.quavanex.catjdialog
 {
 	using System;
-	using java.awt;
-	using java.awt.@event;
 	
 	public class CATTextField:CATDialog
 	{

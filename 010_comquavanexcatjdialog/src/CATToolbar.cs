@@ -2,8 +2,6 @@ namespace com.quavanex.catjdialog
 {
 	using System;
 	using com.quavanex.catjsystem;
-	using java.awt;
-	using java.awt.@event;
 	
 	public class CATToolbar:CATDialog
 	{

@@ -5,6 +5,7 @@ namespace com.quavanex.catjdialog
 {
 using com.quavanex.catjsystem;
 using com.quavanex.catjsystem.catjsymonitor;
+using com.quavanex.catjsystem.catjsyprofiler;
 using java.util;
 
 /// <summary>
@@ -15,7 +16,7 @@ public class CATTransientCtrlServer : CATServer
   {
 	private Hashtable _transient ;
 	private bool      _activated ;
-	private static CATIMonitor _trace;
+	private static CATIMonitor _trace = com.quavanex.catjsystem.catjsymonitor.CATJSyMonitorServices.getCATIMonitor("CATTransientCtrlServer");
 
 	public virtual  void addTransientClass(String iClassname)
 	  {
@@ -98,6 +99,21 @@ public virtual  void start(CATSession iSession)
 		  {
 		  }
 
+public virtual  void stop(CATSession iSession)
+		  {
+		  }
+
+/// <summary>
+/// Calls the wrapped listener's method with the data given at registration.
+/// </summary>
+public virtual  void onCallback(CATDialog iDialog, CATNotification iNotification, Object iData)
+		  {
+			MethodAndData md = (MethodAndData)iData;
+			CATCallTracker.trackCall(iDialog.getSession(), iDialog, md._method, _listener, md._method,
+				new java.lang.Class[] { java.lang.Class.FromType(typeof(CATDialog)), java.lang.Class.FromType(typeof(CATNotification)), java.lang.Class.FromType(typeof(Object)) },
+				new Object[] { iDialog, iNotification, md._data });
+		  }
+
 public virtual  Object MemberwiseClone()
 		{
 			ObjectImpl.clone(this);
@@ -158,7 +174,7 @@ public CATTransientCtrlServer()
 {
 }
 
-public override Object MemberwiseClone()
+public virtual Object MemberwiseClone()
 {
 	ObjectImpl.clone(this);
 	object clone = base.MemberwiseClone();

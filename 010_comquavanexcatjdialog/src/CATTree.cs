@@ -16,7 +16,7 @@ namespace com.quavanex.catjdialog
     /// wrote the widget is notified.
     public partial class CATTree : CATDialog, CATIMenuProvider, CATIMenuFirer
     {
-        private static CATNotification _selectionNotification;
+        private static CATNotification _selectionNotification = new CATNotification("Selection");
         private CATTreeCommandNotification _commandNotification;
         private CATTreeExpandNotification _expandNotification;
         private CATKeyPathTreeModel _model       = null;
@@ -31,9 +31,9 @@ namespace com.quavanex.catjdialog
         private KeyPath             _selectedKeyPath = null;
         private java.util.Vector    _selectedKeys;
         //--
-        private static char         separatorChar;
-        private static char         specialChar;
-        private static char[][]     encoderTab;
+        private static char         separatorChar = '/';
+        private static char         specialChar = '%';
+        private static char[][]     encoderTab = new char[][] { new char[] { '%', '0' }, new char[] { '/', '1' } };
 
         /// Creates a new widget.
         /// @param iParent The parent dialog object in which the widget is to be created.

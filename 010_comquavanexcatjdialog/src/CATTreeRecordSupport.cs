@@ -11,11 +11,11 @@ namespace  com.quavanex.catjdialog
     /// </summary>
     public class CATTreeRecordSupport
     {
-	private static int _maxDepth;
-	private static char separatorChar;
-	private static char indexChar;
-	private static char specialChar;
-	private static char[][] encoderTab;
+	private static int _maxDepth = 32;
+	private static char separatorChar = '/';
+	private static char indexChar = '[';
+	private static char specialChar = '%';
+	private static char[][] encoderTab = new char[][] { new char[] { '%', '0' }, new char[] { '/', '1' }, new char[] { '[', '2' } };
 
 /// <summary>
 /// Prints a key, its path and the key found again, to check that the two conversions reverse each

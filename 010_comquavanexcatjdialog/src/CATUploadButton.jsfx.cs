@@ -19,7 +19,7 @@ public partial class CATUploadButton : com.quavanex.catjdialog.CATButton , com.q
 	/// <summary>
 	/// Static and never assigned here, so every instance sends and returns the same notification.
 	/// </summary>
-	private static com.quavanex.catjdialog.CATNotification _uploadDone = null;
+	private static com.quavanex.catjdialog.CATNotification _uploadDone = new CATNotification("UploadDone");
 	public CATUploadButton(com.quavanex.catjdialog.CATDialog iDialog, String iName) : 
 		base(iDialog, iName)
 	{
@@ -87,6 +87,7 @@ public partial class CATUploadButton : com.quavanex.catjdialog.CATButton , com.q
 			getRecordSupport().recordWidgetCall(this, "UploadDone", new Object [] {iSourceName, iSource});
 		}
 		_source = iSourceName;
+		closeTarget();
 		com.quavanex.catjsystem.CATUploadServlet.unregister(this);
 		if (_stack)
 		{

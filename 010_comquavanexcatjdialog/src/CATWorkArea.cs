@@ -13,7 +13,7 @@ namespace com.quavanex.catjdialog
 	public class CATWorkArea : CATDialog
 	{
 		private const bool AUTO_AREAS_VISIBILITY = true;
-		private static CATIMonitor _trace;
+		private static CATIMonitor _trace = com.quavanex.catjsystem.catjsymonitor.CATJSyMonitorServices.getCATIMonitor("CATWorkArea");
 		private CATPersistentCmdContainer _persistentCmdContainer;
 		private CATTransientCmdContainer _transientCmdContainer;
 		

@@ -109,6 +109,24 @@ namespace com.quavanex.catjdialog.odt
 		return criterias;
 	  }
 
+	  /// <summary>
+	  /// Inverse of getCriteriasFromKeyPaths: each criteria path is resolved back to its full key
+	  /// path.
+	  /// </summary>
+	  public virtual string[][] getKeyPathsFromCriterias(string[] iArgs, CATDialog iDialog, object[] iCriterias)
+	  {
+		string[][] keyPaths = new string[iCriterias.Length][];
+		for (int i = 0; i < iCriterias.Length; i++)
+		{
+		  keyPaths[i] = getKeyPathFromUniquePath((CATTree) iDialog, (string) iCriterias[i]);
+		  if (keyPaths[i] == null || keyPaths[i].Length == 0)
+		  {
+			return null;
+		  }
+		}
+		return keyPaths;
+	  }
+
 	  private static string getUniquePathToKey(CATTree tree, string k)
 	  {
 		string[] kp = getKeyPathFromKey(tree, k);

@@ -1,0 +1,48 @@
+using System;
+using com.quavanex.catjsystem;
+
+namespace com.quavanex.catjdialog.odt {
+	public partial class CATRecordDriverManager
+	{
+		/**
+		 * Returns the driver named by the Class attribute of resources/odtdriver/{driverfile}.XMLRecordDriver,
+		 * or null. A model whose class is the driver class is its own driver.
+		 */
+		private object getDriver(String iDriverName, object self) {
+			String name = getOnlyName(iDriverName);
+			object o = _recordDrivers.get(name);
+			if (o == null) {
+				o = NULLDRIVER;
+				try {
+					java.io.File f = CATUtilities.searchFile(_env.getValue("CATInstallPath", null), SUBDIR + "/" + name + EXTENSION);
+					CATXMLNode root = (f == null) ? null : CATXMLNode.createNode(f);
+					String className = (root == null) ? null : root.getAttr("Class", null);
+					if (className == null) {
+						java.lang.System.err.println("CATRecordDriverManager: no Class found for RecordDriver '" + name + "' in " + SUBDIR + ".");
+					} else {
+						java.lang.Class c = java.lang.Class.forName(className);
+						if (self != null && c.ToType().IsInstanceOfType(self)) return self;
+						o = c.getConstructor(new java.lang.Class[0]).newInstance(new object[0]);
+					}
+				} catch (System.Exception e) {
+					java.lang.System.err.println("CATRecordDriverManager: RecordDriver '" + name + "' could not be loaded: " + e.Message);
+				}
+				_recordDrivers.put(name, o);
+			}
+			return (o == NULLDRIVER) ? null : o;
+		}
+
+		public virtual object[] getCriteriasFromKeys(CATDialog iDialog, object self, String iDriverName, String[] iKeys) /*throws Exception*/ {
+			CATIKeyRecordDriver d = getKeyDriver(iDriverName, self);
+			// Without the driver the caller records the plain keys.
+			if (d == null) return null;
+			return d.getCriteriasFromKeys(getDriverArgs(iDriverName), iDialog, iKeys);
+		}
+
+		public virtual object[] getCriteriasFromKeyPaths(CATDialog iDialog, object self, String iDriverName, String[][] iKeyPaths) /*throws Exception*/ {
+			CATIKeyPathRecordDriver d = getKeyPathDriver(iDriverName, self);
+			if (d == null) return null;
+			return d.getCriteriasFromKeyPaths(getDriverArgs(iDriverName), iDialog, iKeyPaths);
+		}
+	}
+}

@@ -1,0 +1,29 @@
+// The start: builds the host stand-in and runs a command, or a class's J# main.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        if (args.Length == 0)
+        {
+            Console.Error.WriteLine("usage: portal <Command> [<Document>] | portal --main <class> [<arg>...]");
+            return 2;
+        }
+        // Relative paths in portal.env are relative to this folder.
+        Environment.CurrentDirectory = typeof(Program).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "PortalDirectory").Value;
+        foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+            try { Assembly.LoadFrom(file); } catch (BadImageFormatException) { }
+        if (args[0] == "--main")
+        {
+            java.lang.Class.forName(args[1]).ToType().GetMethod("main").Invoke(null, new object[] { args.Skip(2).ToArray() });
+            return 0;
+        }
+        var loop = new PortalHost.RequestLoop(new com.quavanex.catjsystem.catjsyenv.CATEnvironment("portal.env"));
+        loop.run(args[0], args.Length > 1 ? args[1] : null, Console.In, Console.Out);
+        return 0;
+    }
+}

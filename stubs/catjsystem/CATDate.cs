@@ -1,0 +1,17 @@
+// Stand-in for the host's date value: com.quavanex.catjsystem.CATDate over java.util.Date.
+namespace com.quavanex.catjsystem
+{
+    public class CATDate
+    {
+        private readonly java.util.Date _date;
+
+        public CATDate(java.util.Date iDate) { _date = iDate; }
+
+        public override bool Equals(object iOther)
+        {
+            return iOther is CATDate d && (_date == null ? d._date == null : _date.Equals(d._date));
+        }
+
+        public override int GetHashCode() { return _date == null ? 0 : _date.GetHashCode(); }
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for the host class com.quavanex.catjsystem.CATODTRecorder: only named in a using alias, never used; empty.
+namespace com.quavanex.catjsystem
+{
+    public class CATODTRecorder { }
+}

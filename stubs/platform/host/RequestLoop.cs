@@ -1,0 +1,113 @@
+// Stand-in for the host's request loop: replays "<widget path> <Event> [<arg>...]" lines on the widgets.
+using System;
+using System.IO;
+using System.Reflection;
+using com.quavanex.catjsystem;
+using com.quavanex.catjdialog;
+
+namespace PortalHost
+{
+    public class RequestLoop
+    {
+        private readonly CATSession _session;
+        private readonly CATSessionManager _manager;
+        private readonly CATDocumentManager _window;
+
+        /// <summary> A session with its session manager and one command window, as the host builds them. </summary>
+        public RequestLoop(com.quavanex.catjsystem.catjsyenv.CATEnvironment iEnv)
+        {
+            _session = new CATSession(iEnv);
+            CATSession.setCurrentSession(_session);
+            _manager = new CATSessionManager(new CATBrowserProperties(), _session);
+            CATSessionManager.setSessionManager(_session, _manager);
+            _window = _manager.newCommandWindow(null, false);
+        }
+
+        public CATSession getSession() { return _session; }
+        public CATSessionManager getSessionManager() { return _manager; }
+        public CATDocumentManager getWindow() { return _window; }
+
+        /// <summary> Runs one request: the action, then the event phases, and returns the screen. </summary>
+        public string request(string iLine)
+        {
+            CATSession.setCurrentSession(_session);
+            _session.beginRequest();
+            CATNotificationList list = new CATNotificationList();
+            try
+            {
+                string[] words = iLine.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length > 0 && words[0] == "activate")
+                    _window.activate(words[1], words.Length > 2 ? words[2] : null);
+                else if (words.Length > 1)
+                    fire(list, words);
+                CATPrivate.fireBeforeEventProcessing(_session, list);
+                list.flush();
+                CATPrivate.fireEndOfEventProcessing(_session);
+                return TextRenderer.render(_manager);
+            }
+            finally
+            {
+                _session.endRequest();
+            }
+        }
+
+        private void fire(CATNotificationList iList, string[] iWords)
+        {
+            CATDialog widget = _manager.getDialog(iWords[0]);
+            if (widget == null) throw new ArgumentException("No widget " + iWords[0]);
+            foreach (MethodInfo m in widget.GetType().GetMethods())
+            {
+                ParameterInfo[] ps = m.GetParameters();
+                if (m.Name != "_internal" + iWords[1] || ps.Length != iWords.Length - 1 || ps[0].ParameterType != typeof(CATNotificationList)) continue;
+                object[] args = new object[ps.Length];
+                args[0] = iList;
+                try
+                {
+                    for (int i = 1; i < ps.Length; i++) args[i] = convert(iWords[i + 1], ps[i].ParameterType);
+                }
+                catch (FormatException) { continue; }
+                try { m.Invoke(widget, args); }
+                catch (TargetInvocationException e) { throw e.InnerException; }
+                return;
+            }
+            throw new ArgumentException("No event " + iWords[1] + " with " + (iWords.Length - 2) + " argument(s) on " + iWords[0]);
+        }
+
+        /// <summary> Text to a parameter: String, int, bool, arrays as comma lists, else a constructor over the comma list. </summary>
+        private static object convert(string iText, Type iType)
+        {
+            if (iType == typeof(string) || iType == typeof(object)) return iText;
+            if (iType == typeof(int)) return int.Parse(iText);
+            if (iType == typeof(bool)) return bool.Parse(iText);
+            string[] parts = iText.Split(',');
+            if (iType.IsArray)
+            {
+                Array a = Array.CreateInstance(iType.GetElementType(), parts.Length);
+                for (int i = 0; i < parts.Length; i++) a.SetValue(convert(parts[i], iType.GetElementType()), i);
+                return a;
+            }
+            foreach (ConstructorInfo c in iType.GetConstructors())
+            {
+                ParameterInfo[] ps = c.GetParameters();
+                if (ps.Length != parts.Length) continue;
+                object[] args = new object[ps.Length];
+                try { for (int i = 0; i < ps.Length; i++) args[i] = convert(parts[i], ps[i].ParameterType); }
+                catch (FormatException) { continue; }
+                return c.Invoke(args);
+            }
+            throw new FormatException(iText);
+        }
+
+        /// <summary> Activates the command, prints the screen, then one request per input line until "quit". </summary>
+        public void run(string iCommand, string iDocument, TextReader iIn, TextWriter iOut)
+        {
+            iOut.Write(request("activate " + iCommand + (iDocument != null ? " " + iDocument : "")));
+            string line;
+            while ((line = iIn.ReadLine()) != null && line.Trim() != "quit")
+            {
+                try { iOut.Write(request(line)); }
+                catch (Exception e) { iOut.WriteLine("Error: " + e.Message); }
+            }
+        }
+    }
+}
