@@ -126,6 +126,15 @@ namespace com.quavanex.catjdialog
 		{
 		  return;
 		}
+		// A transient listener was registered through its proxy, so it is removed the same way.
+		CATSession session = !(this is CATDialog) ? null : (((CATDialog) this).getSession() ?? CATSession.getCurrentSession());
+		CATTransientCtrlServer server = session == null ? null : (CATTransientCtrlServer) com.quavanex.catjsystem.CATServerManager.getServer(session.getEnv(), "CATTransientCtrl");
+		if (server != null && server.isTransient(session, iListener))
+		{
+		  iListener = server.getCallbackListener(session, iListener);
+		  iData = server.getCallbackData(iMethod, iData);
+		  iMethod = server.getCallbackMethod();
+		}
 		Vector v = (Vector) _callbacks.get(iNotification);
 		if (v == null)
 		{

@@ -18,6 +18,14 @@ public class CATTransientCtrlServer : CATServer
 	private bool      _activated ;
 	private static CATIMonitor _trace = com.quavanex.catjsystem.catjsymonitor.CATJSyMonitorServices.getCATIMonitor("CATTransientCtrlServer");
 
+	/// <summary>
+	/// The server counts listeners as transient once the host has started it.
+	/// </summary>
+	public override void init(com.quavanex.catjsystem.catjsyenv.CATEnvironment iEnv)
+	  {
+		_activated = true;
+	  }
+
 	public virtual  void addTransientClass(String iClassname)
 	  {
 		_trace.traceText("Add Transient Class: "+iClassname);

@@ -15,7 +15,17 @@ namespace com.quavanex.catjsystem.catjsyprofiler
         public static object trackCall(CATSession iSession, object iSource, string iLabel, object iTarget, string iMethod, java.lang.Class[] iSignature, object[] iArgs)
         {
             if (iTarget == null) throw new java.lang.NullPointerException(iLabel);
-            return java.lang.Class.FromType(iTarget.GetType()).getMethod(iMethod, iSignature).invoke(iTarget, iArgs);
+            long start = System.Environment.TickCount64;
+            try { return java.lang.Class.FromType(iTarget.GetType()).getMethod(iMethod, iSignature).invoke(iTarget, iArgs); }
+            finally { journal(iTarget, iMethod, System.Environment.TickCount64 - start); }
+        }
+
+        // Each timed call goes to the framework's callback journal, reached by class name, while it is active.
+        private static void journal(object iTarget, string iMethod, long iTime)
+        {
+            System.Type journal = System.Type.GetType("com.quavanex.catjdialog.CATCallbackJournal, 010_comquavanexcatjdialog");
+            if (journal != null && (bool)journal.GetMethod("isActivated").Invoke(null, null))
+                journal.GetMethod("addStat").Invoke(null, new object[] { java.lang.Class.FromType(iTarget.GetType()).getName(), iMethod, iTime });
         }
     }
 }

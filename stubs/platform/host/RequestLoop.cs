@@ -98,16 +98,19 @@ namespace PortalHost
             throw new FormatException(iText);
         }
 
-        /// <summary> Activates the command, prints the screen, then one request per input line until "quit". </summary>
+        /// <summary> Activates the command, prints the screen, then one request per input line until "quit"
+        /// or a close request of the session; a close with a restart command goes on in a new session. </summary>
         public void run(string iCommand, string iDocument, TextReader iIn, TextWriter iOut)
         {
             iOut.Write(request("activate " + iCommand + (iDocument != null ? " " + iDocument : "")));
             string line;
-            while ((line = iIn.ReadLine()) != null && line.Trim() != "quit")
+            while (!_manager.isCloseRequested() && (line = iIn.ReadLine()) != null && line.Trim() != "quit")
             {
                 try { iOut.Write(request(line)); }
                 catch (Exception e) { iOut.WriteLine("Error: " + e.Message); }
             }
+            if (_manager.isCloseRequested() && _manager.getRestartCommand() != null)
+                new RequestLoop(_session.getEnv()).run(_manager.getRestartCommand(), _manager.getRestartDocument(), iIn, iOut);
         }
     }
 }
