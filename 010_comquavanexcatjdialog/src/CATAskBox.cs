@@ -85,13 +85,15 @@ namespace com.quavanex.catjdialog
 
             int reply = CATJDialogPrefs.getDefaultReply(setting, iRepository);
 
-			// A stored default reply of 2 or REPLY_YES returns early, so the repository is not
-			// kept and the store-reply check box stays hidden.
-			if (reply == 2) {
+			// A stored default reply answers at once, so the repository is not kept and the
+			// store-reply check box stays hidden.
+			if (reply == CATJDialogPrefs.REPLY_NO) {
+				onReplyNo(null, null, null);
 				return;
 			}
 
 			else if (reply == CATJDialogPrefs.REPLY_YES) {
+				onReplyYes(null, null, null);
 				return;
 			}
 
@@ -113,6 +115,7 @@ namespace com.quavanex.catjdialog
 		 */
 		public virtual void onReplyYes(CATDialog iDialog, CATNotification iNotification, Object iData)
 		{
+			storeReply(CATJDialogPrefs.REPLY_YES);
 			// Unstacks from the document manager before notifying, so listeners see the box
 			// already removed from the stack.
 			CATDocumentManager.getDocumentManager(_DlgBox).unstack();
@@ -135,11 +138,20 @@ namespace com.quavanex.catjdialog
 		 */
 		public virtual void onReplyNo(CATDialog iDialog, CATNotification iNotification, Object iData)
 		{
-			// Same order as the Yes reply: unstack, set the reply, notify, then destroy.
+			// Same order as the Yes reply: store, unstack, set the reply, notify, then destroy.
+			storeReply(CATJDialogPrefs.REPLY_NO);
 			CATDocumentManager.getDocumentManager(_DlgBox).unstack();
 			_replyNotif.setReply(CATJDialogPrefs.REPLY_NO);
 			sendNotification(_replyNotif);
 			base.requestDestruction();
+		}
+
+		// A checked store-reply box keeps the reply as the default of the repository.
+		private void storeReply(int iReply)
+		{
+			if (_replyRepository == null || !_StoreReply.getState()) return;
+			CATSetting setting = new CATSetting(_DlgBox.getSession().getEnv(), false);
+			if (CATJDialogPrefs.setDefaultReply(setting, _replyRepository, iReply)) CATJDialogPrefs.save(setting);
 		}
 
 		/**

@@ -600,7 +600,7 @@ namespace com.quavanex.catjdialog
                 // On a licensing error the entry and any partly built child are dropped and the
                 // license group command is stacked in its place.
                 _stack.removeElement(entry);
-                com.quavanex.catjdialog.CATDialog child = getChild(iCommand);
+                com.quavanex.catjdialog.CATDialog child = getChild(childName);
                 if (child != null) child.requestDestruction();
                 _internalDoStack(false, "CATJadLicenseGroup", null);
                 MessageBox("DocumentManager", "NotLicensed", "No License", "NotLicensedText", "No license authorizing command [/p1] is active."

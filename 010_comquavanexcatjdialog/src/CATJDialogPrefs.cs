@@ -157,7 +157,7 @@ namespace com.quavanex.catjdialog
 		/// </param>
 		/// <param name="iRepository">the repository nam.
 		/// </param>
-		/// <returns>REPLY_UNK.
+		/// <returns>the stored reply, or REPLY_UNK.
 		///</returns>
 		public static int getDefaultReply(CATSetting iSetting, System.String iRepository)
 		{
@@ -165,13 +165,20 @@ namespace com.quavanex.catjdialog
 			{
 				try
 				{
-					int v = iSetting.getInt(JDialogPrefsRepository, "AskBox." + iRepository + ".Relpy", 0);
+					return iSetting.getInt(JDialogPrefsRepository, "AskBox." + iRepository + ".Relpy", REPLY_UNK);
 				}
 				catch (com.quavanex.catjsystem.catjsysetting.CATSettingException se)
 				{
 				}
 			}
 			return REPLY_UNK;
+		}
+
+		/// <summary>Sets the default reply for a repository.
+		/// </summary>
+		public static bool setDefaultReply(CATSetting iSetting, System.String iRepository, int iReply)
+		{
+			return iRepository != null && setInt(iSetting, "AskBox." + iRepository + ".Relpy", iReply);
 		}
 		
 		
@@ -366,6 +373,7 @@ namespace com.quavanex.catjdialog
 					{
 						StringTokenizer toks = new StringTokenizer(val, ",");
 						int counter = 0;
+						bool[] used = new bool[colCount];
 						while (toks.hasMoreTokens())
 						{
 							System.String s = toks.nextToken();
@@ -374,18 +382,17 @@ namespace com.quavanex.catjdialog
 							// with 3 columns gives 1, 0, 2.
 							int col = java.lang.Integer.parseInt(s);
 							
-							// don't add if col not in the model
-							if (col < colCount)
+							// don't add if col not in the model or already placed
+							if (col < colCount && !used[col])
 							{
+								used[col] = true;
 								cellsOrder[counter++] = col;
 							}
 						}
-						// fill with remaining columns (does not happen except if user deletes prefs)
-						if (counter < colCount)
-						{
-							for (int i = counter; i < colCount; i++)
-								cellsOrder[i] = i;
-						}
+						// fill with the remaining columns in model order (a stored '2' with 3 columns gives 2, 0, 1)
+						for (int i = 0; i < colCount; i++)
+							if (!used[i])
+								cellsOrder[counter++] = i;
 						
 						return cellsOrder;
 					}

@@ -133,7 +133,9 @@ namespace com.quavanex.catjdialog
 		public virtual CATIDispMessage getMessage(int iRank)
 		{
 			// Counts back from the newest slot, wrapping once. With 20 messages and 15 slots, the
-			// newest slot is 19 % 15 = 4, and rank 10 gives 4 - 9 = -5, then 10.
+			// newest slot is 19 % 15 = 4, and rank 10 gives 4 - 9 = -5, then 10. A rank older than
+			// the ring (below 5 here) has no message.
+			if (_nbMsg - 1 - iRank >= this._history.Length) return null;
 			int curMsg = (_nbMsg - 1) % this._history.Length;
 			int theMsg = curMsg - (_nbMsg - 1 - iRank);
 			if (theMsg < 0) theMsg += this._history.Length;

@@ -9,9 +9,6 @@ namespace com.quavanex.catjdialog
     /// </summary>
     public abstract class CATOptionRepository : CATCallbackSource
     {
-        /// <summary>
-        /// Static and not assigned here, so getValueChangedNotification may return null.
-        /// </summary>
         private static CATNotification _valueChanged = new CATNotification("ValueChanged");
         /// <summary>
 		/// Update information for the option managed by this configuration object

@@ -30,9 +30,6 @@ namespace com.quavanex.catjdialog
 		private Hashtable        _listIdAfter;
         private bool             _displayed;
 
-		/// <summary>
-		/// Static and not assigned in the shown code, so the getters may return null.
-		/// </summary>
 		private static CATNotification    _init = new CATNotification("Init");
 		private static CATNotification    _flush = new CATNotification("Flush");
 		

@@ -10,8 +10,8 @@ namespace com.quavanex.catjdialog
 {
 	public class CATReplyNotification : CATNotification
 	{
-		public const int NO = 0;
-		public const int YES = 1;
+		public const int NO = 1;
+		public const int YES = 2;
 		private int _reply;
 
 		public CATReplyNotification (System.String description) : base (description)

@@ -11,7 +11,7 @@ namespace com.quavanex.catjdialog
 	public partial class CATSecurityManager : com.quavanex.catjsystem.CATServer
 	{
 		private com.quavanex.catjsystem.catjsyenv.CATEnvironment _env;
-		private static com.quavanex.catjsystem.CATSecurityToken _token;
+		private static com.quavanex.catjsystem.CATSecurityToken _token = new com.quavanex.catjsystem.CATSecurityToken();
 
 		public override void init (com.quavanex.catjsystem.catjsyenv.CATEnvironment iEnv)
 		{

@@ -12,7 +12,9 @@ namespace PortalHost
         public static string render(CATSessionManager iManager)
         {
             StringBuilder sb = new StringBuilder();
-            foreach (CATDocumentManager window in iManager.getAllCommandWindows())
+            CATDocumentManager[] windows = iManager.getAllCommandWindows();
+            Array.Sort(windows, (a, b) => string.CompareOrdinal(a.getName(), b.getName()));
+            foreach (CATDocumentManager window in windows)
                 render(window, sb);
             return sb.ToString();
         }
