@@ -15,9 +15,6 @@ namespace com.quavanex.catjdialog
 	 */
 	public class CATCardContainer : CATDialog
 	{
-		/// <summary>
-		/// Stays null in the code shown, so setCurrentCard sends a null notification.
-		/// </summary>
 		private static CATNotification _currentCardChanged = new CATNotification("CurrentCardChanged");
 
 		private CATDialog _current;

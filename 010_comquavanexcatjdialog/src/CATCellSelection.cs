@@ -61,7 +61,7 @@ namespace com.quavanex.catjdialog
 	  public virtual string toScript(CATScriptWriter iWriter)
 	  {
 		iWriter.needClassForReplay(com.ms.vjsharp.lang.ObjectImpl.getClass(this));
-		return "CellSelection(\"" + _key + "\", " + _column + ")";
+		return "CellSelection(" + CATScriptWriter.serialize(_key) + ", " + _column + ")";
 	  }
 
 	  public virtual string toJava(CATScriptWriter iWriter)

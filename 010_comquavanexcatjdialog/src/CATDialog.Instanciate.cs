@@ -60,7 +60,12 @@ namespace com.quavanex.catjdialog
 				System.Type lConv = getConverter(lType);
 				System.Object lValue = iValue;
 				if (lConv == typeof(int))
-					lValue = java.lang.Integer.parseInt(iValue.Trim());
+				{
+					// A value that is not a number is left to the widget's own initFromXML
+					// (e.g. DefaultButton="Apply").
+					try { lValue = java.lang.Integer.parseInt(iValue.Trim()); }
+					catch (java.lang.NumberFormatException) { return; }
+				}
 				else if (lConv == typeof(bool))
 					lValue = "true".Equals(iValue.Trim().ToLowerInvariant());
 				try

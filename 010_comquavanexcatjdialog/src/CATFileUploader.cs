@@ -47,10 +47,6 @@ namespace com.quavanex.catjdialog
 				return this._uploadsupport;
 			}
 			
-			/// <summary>
-			/// This field is public and never set in this class, so getUploadSupport returns null
-			/// until something assigns it.
-			/// </summary>
 			public CATIUploadSupport _uploadsupport;
 		}
 		
@@ -218,40 +214,14 @@ namespace com.quavanex.catjdialog
 			return _internalUpload(uploadSupport);
 		}
 		
-		/// <summary>Hands an uploaded file to the application: the upload notification carries it
-		/// and is sent at once. While recording, a valid file is copied into the record's input
-		/// directory and the copy's name is recorded, so that _internalReplayUpload reads it back.
+		/// <summary>Hands an uploaded file to the application: the upload notification carries it.
 		/// </summary>
 		public virtual bool _internalUpload(CATIUploadSupport iUploadSupport)
 		{
-			CATRecord record = getRecordSupport();
-			if (record != null)
-			{
-				bool invalid = iUploadSupport.looksLikeAnInvalidFile();
-				System.String copyName = invalid ? null : iUploadSupport.getFileName();
-				if (!invalid && record.getDataInputDir() != null)
-				{
-					copyName = record.getOdtName() + "-" + (_uploads++) + "-" + new java.io.File(copyName).getName();
-					java.io.File copy = new java.io.File(record.getDataInputDir().FullName, copyName);
-					java.io.InputStream input = iUploadSupport.getFileInputStream();
-					java.io.OutputStream output = new java.io.FileOutputStream(copy);
-					sbyte[] buffer = new sbyte[4096];
-					int n;
-					while ((n = input.read(buffer)) > 0)
-						output.write(buffer, 0, n);
-					output.close();
-					iUploadSupport = new ReplayUploadSupport(iUploadSupport.getFileName(), iUploadSupport.getFileContentType(), false, new java.io.FileInputStream(copy));
-				}
-				record.recordWidgetCall(this, "ReplayUpload", new System.Object[]{iUploadSupport.getFileName(), iUploadSupport.getFileContentType(), new java.lang.Boolean(invalid), copyName});
-			}
 			uploadNotif._uploadsupport = iUploadSupport;
 			sendNotification(uploadNotif);
 			return true;
 		}
-		
-		/// <summary>Number of uploads copied while recording; it keeps the copies' names apart.
-		/// </summary>
-		private int _uploads = 0;
 		
 		/// <summary>
 		/// This upload source is used during replay. It returns the recorded name, content type and

@@ -5,19 +5,20 @@ namespace com.quavanex.catjdialog
     using System;
     using System.Collections;
     using System.IO;
+    using System.Reflection;
     using System.Text;
 
 	/// <summary>
 	/// Writes the ODT script that CATReplay runs back, one statement a line:
-	///   tableVar = LoadTable("odt_Data.tbl");
+	///   var tableVar = LoadTable("odt_Data.tbl");
 	///   ActivateCommand("Root0", "cmd", "doc");
-	///   GetWidget("/Root0/cmd/OK")._internalClickOK(GetEventsList(), args...);
+	///   ((com.quavanex.catjdialog.CATDialogBox) GetWidget("/Root0/cmd/box"))._internalClickOK(GetEventsList(), args...);
 	///   FlushEvents();
-	///   GetWidget("/Root0/cmd/table")._internalFireCommand(args...);
-	///   Check(GetWidget("/Root0/cmd/text").getText(), "value");
+	///   ((com.quavanex.catjdialog.CATTable) GetWidget("/Root0/cmd/table"))._internalFireCommand(args...);
+	///   Check(((com.quavanex.catjdialog.CATTextField) GetWidget("/Root0/cmd/text")).getText(), "value");
 	///   CheckCommand("/Root0", "cmd", "doc");
-	/// A call Name(...) stands for the replay's SCRIPT_Name(...). The tables are .properties files
-	/// written beside the script.
+	/// C# statements for the host's interpreter, where a call Name(...) stands for the replay's
+	/// SCRIPT_Name(...). The tables are .properties files written beside the script.
 	/// </summary>
 	public partial class CATRecord
 	{
@@ -45,7 +46,7 @@ namespace com.quavanex.catjdialog
 		/// <summary> Records a user event on a widget, then the flush that ends it. </summary>
 		public virtual void addEvent(CATDialog iDialog, System.String iOperation, System.Object[] iArgs)
 		{
-			System.String args = serializeArgs(iArgs);
+			System.String args = serializeArgs(iArgs, replayParameters(iDialog, iOperation, iArgs.Length + 1), 1);
 			writeLine(widget(iDialog) + "._internal" + iOperation + "(GetEventsList()" + (args.Length > 0 ? ", " + args : "") + ");");
 			writeLine("FlushEvents();");
 		}
@@ -53,13 +54,16 @@ namespace com.quavanex.catjdialog
 		/// <summary> Records a direct widget call (no notification list). </summary>
 		public virtual void recordWidgetCall(CATDialog iDialog, System.String iOperation, System.Object[] iArgs)
 		{
-			writeLine(widget(iDialog) + "._internal" + iOperation + "(" + serializeArgs(iArgs) + ");");
+			writeLine(widget(iDialog) + "._internal" + iOperation + "(" + serializeArgs(iArgs, replayParameters(iDialog, iOperation, iArgs.Length), 0) + ");");
 		}
 
-		/// <summary> Records a check that the widget's property still has this value. </summary>
+		/// <summary> Records a check that the widget's property still has this value; values other than
+		/// strings, numbers and booleans are compared by their text. </summary>
 		public virtual void recordWidgetCheck(CATDialog iDialog, System.String iProperty, System.Object iValue)
 		{
-			writeLine("Check(" + widget(iDialog) + ".get" + iProperty + "(), " + serializeArg(iValue) + ");");
+			bool text = iValue != null && !(iValue is System.String || iValue is java.lang.Integer || iValue is java.lang.Boolean);
+			writeLine("Check(" + widget(iDialog) + ".get" + iProperty + "()" + (text ? "?.ToString()" : "") + ", "
+				+ (text ? CATScriptWriter.serialize(iValue.ToString()) : serializeArg(iValue, null)) + ");");
 		}
 
 		public virtual void recordActivate(CATDocumentManager iManager, System.String iCommand, System.String iDocument)
@@ -73,31 +77,57 @@ namespace com.quavanex.catjdialog
 
 		public virtual void recordCheckCommand(CATDocumentManager iManager, System.String iCommand, System.String iDocument)
 		{
-			writeLine("CheckCommand(" + serializeArg(getPath(iManager)) + ", " + CATScriptWriter.serialize(iCommand) + ", " + CATScriptWriter.serialize(iDocument) + ");");
+			writeLine("CheckCommand(" + serializeArg(getPath(iManager), null) + ", " + CATScriptWriter.serialize(iCommand) + ", " + CATScriptWriter.serialize(iDocument) + ");");
 		}
 
+		// The widget cast to its class, so that the script can call its _internal methods.
 		private System.String widget(CATDialog iDialog)
 		{
-			return "GetWidget(" + serializeArg(getPath(iDialog)) + ")";
+			return "((" + typeName(iDialog.GetType()) + ") GetWidget(" + serializeArg(getPath(iDialog), null) + "))";
 		}
 
-		private System.String serializeArgs(System.Object[] iArgs)
+		private static System.String typeName(Type iType)
+		{
+			return iType == typeof(System.String) ? "string" : iType == typeof(System.Object) ? "object" : iType.FullName.Replace('+', '.');
+		}
+
+		// The parameters of the replay method _internal<iOperation> that takes iCount arguments, or null.
+		private static ParameterInfo[] replayParameters(CATDialog iDialog, System.String iOperation, int iCount)
+		{
+			foreach (MethodInfo m in iDialog.GetType().GetMethods())
+				if (m.Name == "_internal" + iOperation && m.GetParameters().Length == iCount)
+					return m.GetParameters();
+			return null;
+		}
+
+		private System.String serializeArgs(System.Object[] iArgs, ParameterInfo[] iParams, int iFirst)
 		{
 			StringBuilder sb = new StringBuilder();
 			for (int i = 0; iArgs != null && i < iArgs.Length; i++)
 			{
 				if (i > 0) sb.Append(", ");
-				sb.Append(serializeArg(iArgs[i]));
+				sb.Append(serializeArg(iArgs[i], iParams == null ? null : iParams[i + iFirst].ParameterType));
 			}
 			return sb.ToString();
 		}
 
-		// Arrays (keys, key paths, criterias) become {a, b}.
-		private System.String serializeArg(System.Object iArg)
+		// A value for a parameter of type iType (null: unknown): arrays (keys, criterias) become typed
+		// array creations; Integer and Boolean stay Java objects where the parameter is not an int or bool.
+		private System.String serializeArg(System.Object iArg, Type iType)
 		{
 			if (iArg is System.Object[])
-				return "{" + serializeArgs((System.Object[]) iArg) + "}";
-			return _scriptWriter.serializeObj(iArg);
+			{
+				Type element = (iType != null && iType.IsArray) ? iType.GetElementType() : typeof(System.Object);
+				System.Object[] array = (System.Object[]) iArg;
+				StringBuilder sb = new StringBuilder("new " + typeName(element) + "[] {");
+				for (int i = 0; i < array.Length; i++)
+					sb.Append(i > 0 ? ", " : "").Append(serializeArg(array[i], element));
+				return sb.Append("}").ToString();
+			}
+			System.String s = _scriptWriter.serializeObj(iArg);
+			if ((iArg is java.lang.Integer || iArg is java.lang.Boolean) && iType != null && !iType.IsPrimitive)
+				return "new " + iArg.GetType().FullName + "(" + s + ")";
+			return s;
 		}
 
 		private void writeLine(System.String iLine)
@@ -117,7 +147,7 @@ namespace com.quavanex.catjdialog
 			{
 				table = new ExternalTable(this, getFreeVarName(iVarName), Path.Combine(_inputDir.FullName, iFileName), iTitle);
 				_varName2extTable[iVarName] = table;
-				writeLine(table.getVarName() + " = LoadTable(" + CATScriptWriter.serialize(iFileName) + ");");
+				writeLine("var " + table.getVarName() + " = LoadTable(" + CATScriptWriter.serialize(iFileName) + ");");
 			}
 			return table;
 		}

@@ -43,6 +43,14 @@ public class CATReplay
         _interpretor = new CATScriptInterpretor();
     }
 
+    /// Runs a recorded script; a ReplayException stops it ~
+    /// @return 0, or RC_CHECK_FAILED when a check failed ~
+    public virtual int replay(String iScript)
+    {
+        _interpretor.run(iScript, this);
+        return _returnCode;
+    }
+
     /// returns an environment value ~
     /// @param iEnvName The environment name ~
     /// @return The value ~
@@ -181,7 +189,7 @@ public class CATReplay
             _returnCode = RC_CHECK_FAILED;
             return;
         }
-        String srchCommand = command.getName();
+        String srchCommand = CATDocumentManager.getCommandName(command);
         String srchDoc = CATDocumentManager.getDocument(command);
         if (!equals(iCommand, srchCommand))
         {

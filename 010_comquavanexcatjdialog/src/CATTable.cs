@@ -249,7 +249,7 @@ namespace com.quavanex.catjdialog {
         }
         
         public virtual void _internalOnModelChanged(CATDialog iDialog, CATNotification iNotification, object iData) {
-            this.sendNotification(CATPrivate._refreshContent);
+            this.sendNotification(CATPrivate._refreshModel);
         }
         
         public virtual void setLineGroup(int iGroup) {
@@ -881,7 +881,7 @@ namespace com.quavanex.catjdialog {
                         && (iSelection.Length == 0))) {
                 iSelection = null;
             }
-            if (((this._selectionMode | CATTable.LINE_SELECTION_MODE) == CATTable.NO_SELECTION_MODE)) {
+            if ((this._selectionMode == CATTable.NO_SELECTION_MODE)) {
                 return false;
             }
             if ((iSelection != null)) {

@@ -40,8 +40,8 @@ namespace com.quavanex.catjdialog
 		}
 
 		/// <summary>
-		/// In comma mode a value containing a comma is wrapped in quotes; a null value becomes four
-		/// spaces.
+		/// In comma mode a value containing a comma or a quote is wrapped in quotes, its quotes
+		/// doubled; a null value becomes four spaces.
 		/// </summary>
 		private sbyte[] encode(System.String iString)
 		{
@@ -53,7 +53,7 @@ namespace com.quavanex.catjdialog
 
 			if (_sepChar == ',')
 			{
-				quoted = (iString.IndexOf(',') > -1);
+				quoted = (iString.IndexOf(',') > -1 || iString.IndexOf('"') > -1);
 			}
 
 			var buffer = new System.Text.StringBuilder(iString.Length);
@@ -68,9 +68,7 @@ namespace com.quavanex.catjdialog
 				{
 					case '\"':
 						buffer.Append('"');
-						// Inner quotes are doubled only inside a quoted value; a quote at the
-						// first or last position is written once.
-						if (quoted && i != 0 && i != (iString.Length - 1))
+						if (quoted)
 						{
 							buffer.Append('"');
 						}
@@ -78,15 +76,13 @@ namespace com.quavanex.catjdialog
 						break;
 					default:
 						buffer.Append(iString[i]);
-						// The closing quote is added after the last character only when that
-						// character is not itself a quote.
-						if (quoted && i == (iString.Length - 1))
-						{
-							buffer.Append('"');
-						}
-
 						break;
 				}
+			}
+
+			if (quoted)
+			{
+				buffer.Append('"');
 			}
 
 			return toBytes(buffer.ToString());

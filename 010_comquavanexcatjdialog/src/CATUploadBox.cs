@@ -24,6 +24,7 @@ public virtual  void onDocumentChanged(CATDialog iDialog,CATNotification iNotifi
 			// With no second "$" this gives -1, so the whole string after the first char is used
 			// as the id.
 			int i = indexOf(iD,"$",1);
+			if (i < 0) { _UploadForm.setID(substring(iD,1)); return; }
 			_UploadForm.setID(substring(iD,i+1));
 			String extensions = substring(iD,1,i);
 			StringTokenizer st = new StringTokenizer(extensions,";");

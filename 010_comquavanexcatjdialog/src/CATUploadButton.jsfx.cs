@@ -17,7 +17,7 @@ public partial class CATUploadButton : com.quavanex.catjdialog.CATButton , com.q
 	private java.io.OutputStream _stream = null;
 	private String _source = null;
 	/// <summary>
-	/// Static and never assigned here, so every instance sends and returns the same notification.
+	/// Static, so every instance sends and returns the same notification.
 	/// </summary>
 	private static com.quavanex.catjdialog.CATNotification _uploadDone = new CATNotification("UploadDone");
 	public CATUploadButton(com.quavanex.catjdialog.CATDialog iDialog, String iName) : 

@@ -336,11 +336,6 @@ namespace com.quavanex.catjdialog {
 	string[] iDocs = new string [ 1 ] { iDoc };
       if ( this is CAT3DViewer )
         {
-         int resultSize =  this.docs3DLoaded.Length + 1;
-         string [] result = new string [ resultSize];
-         java.lang.System.arraycopy ( this.docs3DLoaded , 0 , result , 0 , this.docs3DLoaded.Length );
-         result[this.docs3DLoaded.Length] = iDoc;
-	   this.docs3DLoaded = result;
 	   // The first descriptor of the matching type is the target. Without descriptors, the session
 	   // ID is used as the viewer ID.
 	   if (descriptors3D != null)
@@ -351,11 +346,6 @@ namespace com.quavanex.catjdialog {
         }
        else
         {
-         int resultSize =  this.docs2DLoaded.Length + 1;
-         string [] result = new string [ resultSize ] ;
-         java.lang.System.arraycopy ( this.docs2DLoaded , 0 , result , 0 , this.docs2DLoaded.Length );
-         result[this.docs2DLoaded.Length] = iDoc;
-         this.docs2DLoaded = result;
 	   if (descriptors2D != null) {
 	      addInViewer ( iDocs , descriptors2D[0].getViewerID() );
 	    return;
@@ -442,7 +432,7 @@ namespace com.quavanex.catjdialog {
                 if ( currentType.Equals( "current" ) ) current = true;
                  else current = false;
                 // If several records are marked "current", the last one wins.
-                result[i] = new CATViewerDescriptor ( id , url , iType , current );
+                result[i] = new CATViewerDescriptor ( url , id , iType , current );
                 //remember the current descriptor
                 if ( current ) currentDescriptor = result[i];
                }

@@ -391,7 +391,7 @@ namespace com.quavanex.catjdialog.odt
 	  /// <summary>
 	  /// Escape table handed to CATUtilities.encode/decode together with specialChar.
 	  /// </summary>
-	  private static char[][] encoderTab = new char[][]{new char[]{specialChar, '0'}};
+	  private static char[][] encoderTab = new char[][]{new char[]{specialChar, '0'}, new char[]{separatorChar, '1'}, new char[]{indexChar, '2'}};
 
 	  private class LabelAndIndex
 	  {

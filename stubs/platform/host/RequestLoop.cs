@@ -1,8 +1,10 @@
-// Stand-in for the host's request loop: replays "<widget path> <Event> [<arg>...]" lines on the widgets.
+// Stand-in for the host's request loop: replays "<widget path> <Event> [<arg>...]" lines on the widgets; records and replays ODT scripts.
 using System;
 using System.IO;
 using System.Reflection;
 using com.quavanex.catjsystem;
+using com.quavanex.catjsystem.catjsyenv;
+using com.quavanex.catjsystem.catjsyodt;
 using com.quavanex.catjdialog;
 
 namespace PortalHost
@@ -13,14 +15,17 @@ namespace PortalHost
         private readonly CATSessionManager _manager;
         private readonly CATDocumentManager _window;
 
-        /// <summary> A session with its session manager and one command window, as the host builds them. </summary>
-        public RequestLoop(com.quavanex.catjsystem.catjsyenv.CATEnvironment iEnv)
+        /// <summary> A session with its session manager and one command window, as the host builds them;
+        /// with ADL_ODT_OUT set, the window records the session into that script. </summary>
+        public RequestLoop(CATEnvironment iEnv)
         {
             _session = new CATSession(iEnv);
             CATSession.setCurrentSession(_session);
             _manager = new CATSessionManager(new CATBrowserProperties(), _session);
             CATSessionManager.setSessionManager(_session, _manager);
             _window = _manager.newCommandWindow(null, false);
+            string odt = iEnv.getValue("ADL_ODT_OUT", null);
+            if (odt != null) _window._internalSetRecordSupport(new CATRecord(odt, _session));
         }
 
         public CATSession getSession() { return _session; }
@@ -37,12 +42,13 @@ namespace PortalHost
             {
                 string[] words = iLine.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length > 0 && words[0] == "activate")
-                    _window.activate(words[1], words.Length > 2 ? words[2] : null);
+                    _window._internalDoActivate(true, words[1], words.Length > 2 ? words[2] : null);
                 else if (words.Length > 1)
                     fire(list, words);
                 CATPrivate.fireBeforeEventProcessing(_session, list);
                 list.flush();
                 CATPrivate.fireEndOfEventProcessing(_session);
+                if (_window.getRecordSupport() != null) _window._internalRecordState(_window.getRecordSupport(), true);
                 return TextRenderer.render(_manager);
             }
             finally
@@ -111,6 +117,35 @@ namespace PortalHost
             }
             if (_manager.isCloseRequested() && _manager.getRestartCommand() != null)
                 new RequestLoop(_session.getEnv()).run(_manager.getRestartCommand(), _manager.getRestartDocument(), iIn, iOut);
+        }
+
+        /// <summary> Replays an ODT script in a fresh session (its tables are read from ADL_ODT_IN, by default
+        /// the script's folder); returns 0, 7 when a check failed, or the code of the ReplayException that stopped it. </summary>
+        public static int replay(CATEnvironment iEnv, string iScript, TextWriter iOut)
+        {
+            CATSession session = new CATSession(iEnv);
+            CATSession.setCurrentSession(session);
+            string input = iEnv.getValue("ADL_ODT_IN", Path.GetDirectoryName(Path.GetFullPath(iScript)));
+            try { return new CATReplay(new OdtSupport(session, input, iOut)).replay(File.ReadAllText(iScript)); }
+            catch (CATReplay.ReplayException e) { iOut.WriteLine(e.getMessage()); return e.getCode(); }
+        }
+
+        private class OdtSupport : CATIOdtSupport
+        {
+            private readonly CATSession _session;
+            private readonly string _in;
+            private readonly TextWriter _out;
+
+            public OdtSupport(CATSession iSession, string iIn, TextWriter iOut) { _session = iSession; _in = iIn; _out = iOut; }
+            public string getenv(string iName) { return iName == "ADL_ODT_IN" ? _in : _session.getEnv().getValue(iName, null); }
+            public CATSession getSession() { return _session; }
+            public void printTrace(string iText) { _out.WriteLine(iText); }
+            public void activateTrace(string iTraceName) { }
+
+            public java.io.InputStream readOdtInFile(string iFileName)
+            {
+                return new java.io.FileInputStream(Path.Combine(_in, iFileName));
+            }
         }
     }
 }

@@ -7,7 +7,7 @@ namespace PortalHost
 {
     public static class TextRenderer
     {
-        private static readonly string[] _getters = { "getTitle", "getText", "getValue", "getState", "getItemList", "getSelection", "getSelectedKeys", "getSelectedKeyPath" };
+        private static readonly string[] _getters = { "getTitle", "getText", "getValue", "getState", "getItemList", "getSelection", "getSelectedKeys", "getFormat" };
 
         public static string render(CATSessionManager iManager)
         {
@@ -24,6 +24,7 @@ namespace PortalHost
             sb.Append(iWidget.getPath()).Append(" (").Append(iWidget.GetType().Name).Append(')');
             foreach (string getter in _getters)
             {
+                if (iWidget is CATTree && getter.StartsWith("getSelected")) continue; // the nodes show the tree's selection
                 System.Reflection.MethodInfo m = iWidget.GetType().GetMethod(getter, Type.EmptyTypes);
                 object value = m == null ? null : m.Invoke(iWidget, null);
                 if (value != null && !(value is CATDialog))
@@ -32,6 +33,8 @@ namespace PortalHost
             sb.Append('\n');
             if (iWidget is CATTable && ((CATTable)iWidget).getKeyModel() != null)
                 renderTable(((CATTable)iWidget).getKeyModel(), sb);
+            if (iWidget is CATTree && ((CATTree)iWidget).getKeyPathModel() != null)
+                renderNode((CATTree)iWidget, new[] { ((CATTree)iWidget).getKeyPathModel().getRootKey(iWidget) }, sb);
             java.util.Enumeration children = iWidget.getChildren();
             while (children != null && children.hasMoreElements())
             {
@@ -55,6 +58,16 @@ namespace PortalHost
                 for (int c = 0; c < cols; c++) sb.Append(' ').Append(iModel.getCell(key, c)).Append(" |");
                 sb.Append('\n');
             }
+        }
+
+        /// <summary> A node's label indented by its depth ("*" when selected), then its children when expanded; a hidden root shows only its children. </summary>
+        private static void renderNode(CATTree iTree, string[] iPath, StringBuilder sb)
+        {
+            bool shown = iPath.Length > 1 || iTree.getDisplayRoot(), open = !shown || iTree.isKeyPathExpanded(iPath);
+            CATTreeNodeInfo info = iTree.getKeyPathModel().getNodeInfo(iTree, iPath, open);
+            if (shown) sb.Append(' ', 2 * iPath.Length).Append(info.getLabel()).Append(iTree.isKeyPathSelected(iPath) ? " *" : "").Append('\n');
+            if (open && info.getChildrenKeys() != null)
+                foreach (string key in info.getChildrenKeys()) renderNode(iTree, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Append(iPath, key)), sb);
         }
 
         private static string format(object iValue)
