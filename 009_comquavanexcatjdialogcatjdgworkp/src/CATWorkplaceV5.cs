@@ -103,7 +103,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 			
 			/* the beginning of an jdk v5 workplace specification: */
 			v5Out.println("<workbench>");
-			v5Out.println("  <title>" + wpprof.getName(0) + "</title>");
+			v5Out.println("  <title>" + System.Security.SecurityElement.Escape(wpprof.getName(0)) + "</title>");
 			
 			/* Retrieves the mini-apps of the workplaces by page*/
 			CATWorkplaceProfile[] wpProfiles = new CATWorkplaceProfile[1];
@@ -133,7 +133,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 				if (miniApps != null)
 				{
 					v5Out.println("  <toolbar>");
-					v5Out.println("     <title>" + pages[I].getName() + "</title>");
+					v5Out.println("     <title>" + System.Security.SecurityElement.Escape(pages[I].getName()) + "</title>");
 					textType = pages[I].getType();
 					if(textType == null)
 						textType = "";
@@ -173,9 +173,9 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 					v5Out.println("          <module>" + miniApp_profile[i].Module + "</module>");
 				
 				v5Out.println("          <icon_n>" + miniApp_profile[i].IconN + "</icon_n>");
-				v5Out.println("          <title>" + miniApp_profile[i].Title + "</title>");
-				v5Out.println("          <short_help>" + miniApp_profile[i].ShortHelp + "</short_help>");
-				v5Out.println("          <long_help>" + miniApp_profile[i].LongHelp + "</long_help>");
+				v5Out.println("          <title>" + System.Security.SecurityElement.Escape(miniApp_profile[i].Title) + "</title>");
+				v5Out.println("          <short_help>" + System.Security.SecurityElement.Escape(miniApp_profile[i].ShortHelp) + "</short_help>");
+				v5Out.println("          <long_help>" + System.Security.SecurityElement.Escape(miniApp_profile[i].LongHelp) + "</long_help>");
 				v5Out.println("          <native>" + miniApp_profile[i].Native + "</native>");
 				v5Out.println("       </mini_app>");
 			}

@@ -20,7 +20,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
         private String spcRef = "     "; // 5
         CATConfigWPSServer WPSConfig = null;
         CATSetting settings = null;
-        private static CATTrace _trace;
+        private static CATTrace _trace = new CATTrace("CATWorkplaceWPS");
 
         /// <summary>
         /// Constructor
@@ -225,11 +225,13 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             if (wpsc.UsrAdmin == null)
             {
                 swp.PERR("Unknown admin user id");
+                closeFile(swp, ff, fo);
                 return;
             }
             if (wpsc.PwdAdmin == null)
             {
                 swp.PERR("Unknown admin pwd");
+                closeFile(swp, ff, fo);
                 return;
             }
 
@@ -765,11 +767,13 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             if (wpsc.UsrAdmin == null)
             {
                 swp.PERR("Unknown admin user id");
+                closeFile(swp, ff, fo);
                 return;
             }
             if (wpsc.PwdAdmin == null)
             {
                 swp.PERR("Unknown admin pwd");
+                closeFile(swp, ff, fo);
                 return;
             }
 
@@ -1321,6 +1325,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             catch (IOException e)
             {
                 swp.PERR("Impossible to create war file");
+                return 1;
             }
 
             ZipOutputStream ff = new ZipOutputStream(fo);
@@ -1361,6 +1366,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             if (!resJar.exists())
             {
                 swp.PERR("File " + rtvPath + File.separator + "docs" + File.separator + "javaserver" + File.separator + "CATJPortletRes.jar does not exist");
+                ff.close();
                 return 1;
             }
 
