@@ -38,7 +38,7 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
     }
 
     /** @ats refid('Generalization') */
-    public override void onTabActivated(CATDialog iDialog,CATNotification iNotification,System.Object iData)
+    public void onTabActivated(CATDialog iDialog,CATNotification iNotification,System.Object iData)
     {
       // Only a switch to the publish or inquiry tab refreshes both pages' labels, so settings
       // edited on another tab show up there.

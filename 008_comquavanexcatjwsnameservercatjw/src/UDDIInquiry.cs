@@ -81,20 +81,10 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
     public UDDIInquiry(CATDialog iParent, String iName)
     : base(iParent,iName,"UDDIInquiry")
     {
-      _labelPageInfo             = null;
-      _labelUddiPublishUrl       = null;
-      _labelUddiPublishUrlValue  = null;
-      _labelUddiInquiryUrl       = null;
-      _labelUddiInquiryUrlValue  = null;
-      _tableInterfaces           = null;
-      _webPartFrameImplementations = null;
-      _tableImplementations      = null;
-      _comboBoxInterfaces        = null;
-      _labelFeedback             = null;
     }
 
     /** @ats refid('Usage') */
-    public override void cacheData(String key, System.Object data)
+    public void cacheData(String key, System.Object data)
     {
       // Entries are scoped per dialog by prefixing the dialog path. For example, path "P" and key
       // "PortTypeTModels" are stored as "P&PortTypeTModels" in the session, so they outlive this
@@ -104,14 +94,14 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
     }
 
     /** @ats refid('Usage') */
-    public override System.Object restoreFromCache(String key)
+    public System.Object restoreFromCache(String key)
     {
       Session session = getSession();
       return session.getProperty(getPath()+"&"+key);
     }
 
     /** @ats refid('Usage') */
-    public override void updateLabels()
+    public void updateLabels()
     { 
       // The environment URLs win; catalog texts are the fallback when a URL is unset. The feedback
       // text is reset to a blank.
@@ -186,15 +176,15 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
 		  list[index++] = interfaceName;
 		}
       }
-      // The previous index is reapplied after the list is replaced. Because names come in
-      // Hashtable order, that index may now point at a different name.
-      int currentSelection = _comboBoxInterfaces.getSelectionIndex();
+      // The previous selection is reapplied by name after the list is replaced, so the combo
+      // keeps showing the filter in use.
+      String currentSelection = _comboBoxInterfaces.getSelection();
       _comboBoxInterfaces.setItemList(list);
       _comboBoxInterfaces.setSelection(currentSelection);
     }
 
     /** @ats refid('Generalization') */
-    public override void onCreate(CATDialog iDialog,CATNotification iNotification,System.Object iData)
+    public void onCreate(CATDialog iDialog,CATNotification iNotification,System.Object iData)
     {
       // tableInterfaces
       InterfaceModel interfaces = (InterfaceModel) _tableInterfaces.getKeyModel();
@@ -216,7 +206,7 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
     }
 
     /** @ats refid('Generalization') */
-    public override void onButtonQueryActivated(CATDialog iDialog,CATNotification iNotification,System.Object iData)
+    public void onButtonQueryActivated(CATDialog iDialog,CATNotification iNotification,System.Object iData)
     {
       // Both models must be refreshed before the combo list and the feedback label are rebuilt,
       // since those two read the caches the refreshes fill.
@@ -231,7 +221,7 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
     }
 
     /** @ats refid('Generalization') */
-    public override void onComboActivated(CATDialog iDialog,CATNotification iNotification,System.Object iData)
+    public void onComboActivated(CATDialog iDialog,CATNotification iNotification,System.Object iData)
     {
       String interfaceName = ((CATComboBox) iDialog).getSelection();
 

@@ -45,14 +45,10 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
     public UDDIPublish(CATDialog iParent, String iName)
     : base(iParent,iName,"UDDIPublish")
     {
-      _labelUddiPublishUrlValue  = null;
-      _labelUddiInquiryUrlValue  = null;
-      _checkBoxOverwriteData     = null;
-      _labelFeedback             = null;
     }
 
     /** @ats refid('Usage') */
-    public override void updateLabels()
+    public void updateLabels()
     { 
       // Same as the inquiry page, but the fallback texts come from the UDDIPublish catalog
       // section.
@@ -71,7 +67,7 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
     }
 
     /** @ats refid('Generalization') */
-    public override void onCreate(CATDialog iDialog,CATNotification iNotification,System.Object iData)
+    public void onCreate(CATDialog iDialog,CATNotification iNotification,System.Object iData)
     {
       // Labels are filled at creation. The parent tab handler refreshes them again whenever this
       // tab is selected.

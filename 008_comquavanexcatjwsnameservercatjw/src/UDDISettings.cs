@@ -131,7 +131,7 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
     }
 
     /** @ats refid('Generalization') */
-    public override void onCreate(CATDialog iDialog,CATNotification iNotification,System.Object iData)
+    public void onCreate(CATDialog iDialog,CATNotification iNotification,System.Object iData)
     {
       // Without an environment, no field is filled and only the feedback label is cleared.
       CATJSystem.catjsyenv.CATEnvironment environment = UDDI.getEnvironment();

@@ -82,8 +82,9 @@ namespace com.quavanex.catjdialog
 		}
 
 		/// <summary> Builds the widget of an XMLDlg node under iParent, then its children; binds the
-		/// controller's public field named after the widget (with or without a leading '_') and the
-		/// callbacks named by the node's notification attributes, then sends the create notification.
+		/// controller's public field named after the widget (with or without a leading '_', or '_' and the
+		/// name with a lower-case first letter: "LabelFeedback" binds _labelFeedback) and the callbacks
+		/// named by the node's notification attributes, then sends the create notification.
 		/// A root node without a controller may name its controller class with Controller="...".
 		/// </summary>
 		public static CATDialog instanciate(CATDialog iParent, CATXMLNode iNode, System.Object iController, System.String iMessageCatalog)
@@ -109,7 +110,8 @@ namespace com.quavanex.catjdialog
 				lWidget.setMessageCatalog(iMessageCatalog);
 			if (iController != null)
 			{
-				System.Reflection.FieldInfo lField = iController.GetType().GetField("_" + lName) ?? iController.GetType().GetField(lName);
+				System.Reflection.FieldInfo lField = iController.GetType().GetField("_" + lName) ?? iController.GetType().GetField(lName)
+					?? iController.GetType().GetField("_" + lName.Substring(0, 1).ToLowerInvariant() + lName.Substring(1));
 				if (lField != null && lField.FieldType.IsInstanceOfType(lWidget))
 					lField.SetValue(iController, lWidget);
 			}
