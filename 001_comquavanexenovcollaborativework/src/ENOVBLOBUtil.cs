@@ -7,7 +7,7 @@ namespace com.quavanex.enovcollaborativeworkspace.enovcwsutils
 public partial class ENOVBLOBUtil
 {
 
-    private static CATTrace _trace;
+    private static CATTrace _trace = new CATTrace("ENOVBLOBUtil");
     private static bool debug;
     
     public ENOVBLOBUtil(bool b) {

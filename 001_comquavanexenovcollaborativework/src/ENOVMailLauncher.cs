@@ -9,7 +9,7 @@ namespace com.quavanex.enovcollaborativeworkspace.enovcwsutils
 public partial class ENOVMailLauncher
   {
     //--------------------------------------------------------------------------------------
-    private static CATTrace _trace;
+    private static CATTrace _trace = new CATTrace("ENOVMailLauncher");
     //--------------------------------------------------------------------------------------
     
 

@@ -8,7 +8,7 @@ namespace com.quavanex.enovcollaborativeworkspace.enovcwsutils
   {
 
     //--------------------------------------------------------------------------------------
-    private static CATTrace _trace;
+    private static CATTrace _trace = new CATTrace("ENOVParamManager");
     //--------------------------------------------------------------------------------------
 
   /**

@@ -73,6 +73,6 @@ public class ENOVTableItem
 	_activated = false;
     }
 
-    private static Hashtable _objects;
+    private static Hashtable _objects = new Hashtable();
 }
 }

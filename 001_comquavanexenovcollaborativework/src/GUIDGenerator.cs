@@ -6,7 +6,7 @@ using com.quavanex.catjsystem;
 namespace com.quavanex.enovcollaborativeworkspace.enovcwsutils
 {
 public class GUIDGenerator {
-    private static CATTrace _trace;
+    private static CATTrace _trace = new CATTrace("GUIDGenerator");
     //--------------------------------------------------------------------------------------
     public static string generate() {
         MessageDigest hashEngine;

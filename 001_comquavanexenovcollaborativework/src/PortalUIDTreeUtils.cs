@@ -11,7 +11,7 @@ public class PortalUIDTreeUtils
 {
 
     //--------------------------------------------------------------------------------------
-    private static CATTrace _trace;
+    private static CATTrace _trace = new CATTrace("PortalUIDTreeUtils");
     //--------------------------------------------------------------------------------------
 
 

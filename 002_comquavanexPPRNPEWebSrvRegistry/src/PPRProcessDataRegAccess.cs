@@ -5,9 +5,9 @@ namespace com.quavanex.PPRNPEWebSrvRegistry
 {
 	public partial class PPRProcessDataRegAccess
 	{
-		public static System.String regpath;
+		public static System.String regpath = java.lang.System.getProperty("PPRRegistryPath");
 
-		public static System.String regname;
+		public static System.String regname = java.lang.System.getProperty("PPRRegistryName");
 
 		public static void main(System.String[] args)
 		{

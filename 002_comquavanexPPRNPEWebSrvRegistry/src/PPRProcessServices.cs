@@ -9,15 +9,15 @@ namespace com.quavanex.PPRNPEWebSrvRegistry
 {
 	public partial class PPRProcessServices : com.quavanex.PPRNBregistry.action.interfaces.ActionAdapterIF
 	{
-		private static java.util.Hashtable listOfSupportedTypes;
+		private static java.util.Hashtable listOfSupportedTypes = new java.util.Hashtable();
 
 		private static PPRProcessServices inst;
 
 		private static PPR_Process[] prcs;
 
-		public static System.String prefix;
+		public static System.String prefix = java.lang.System.getProperty("PPRProcessPrefix");
 
-		public static System.String theprocesspath;
+		public static System.String theprocesspath = java.lang.System.getProperty("PPRProcessPath");
 
 		public static PPRProcessServices getPPRProcessServices()
 		{

@@ -5,6 +5,8 @@ namespace java.net
     {
         private readonly System.Net.Sockets.TcpClient _client;
         public Socket(string host, int port) { _client = new System.Net.Sockets.TcpClient(host, port); }
+        public java.io.InputStream getInputStream() => java.io.InputStream.FromStream(_client.GetStream());
+        public java.io.OutputStream getOutputStream() => java.io.OutputStream.FromStream(_client.GetStream());
         public void close() => _client.Close();
     }
 }
