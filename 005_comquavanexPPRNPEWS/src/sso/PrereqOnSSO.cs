@@ -38,6 +38,16 @@ namespace com.quavanex.PPRNPEWS.sso
     	}
     	return hashSSOCredentials;
 	}
+
+	/// <summary>
+	/// The credentials the SSO store holds for the adapter on the server, or null when it holds none.
+	/// </summary>
+	public static SSOCredential[] retreiveSSOCredential(CATTrace trace, CATSession iSession, string adapter, string server)
+	{
+    	SSOCredential[] ssoCredentials = SSOCredentialStore.getCredentials(iSession.getEnv(), adapter, server);
+    	trace.traceText("PrereqOnSSO.retreiveSSOCredential adapter=" + adapter + " server=" + server + " found=" + (ssoCredentials != null));
+    	return ssoCredentials;
+	}
 	 }
 
 }

@@ -71,13 +71,43 @@ namespace com.quavanex.PPRNPEWS.utils
     	checkReplicaClasses(replicaHolder, tableName, null);
 	}
 
+	public static void checkReplicaClasses(ReplicaHolder replicaHolder, string tableName, com.quavanex.PPRNBbase.query.PPRCriteriaSort criteriaSort)
+	{
+    	checkReplicaModels(replicaHolder, tableName, criteriaSort);
+	}
+
 	[Obsolete]
 	public static void checkReplicaModels(ReplicaHolder replicaHolder, string tableName)
 	{
+    	checkReplicaModels(replicaHolder, tableName, null);
 	}
 
+	/// <summary>
+	/// Adds the META_MODEL class when the replica has the table and no model yet: one Integer
+	/// attribute per table attribute, instance 0 the column type codes, instance 1 the sort state
+	/// (0 none, 1 ascending, 2 descending: the attribute of criteriaSort, when given).
+	/// </summary>
 	public static void checkReplicaModels(ReplicaHolder replicaHolder, string tableName, com.quavanex.PPRNBbase.query.PPRCriteriaSort criteriaSort)
 	{
+    	Replica replica = replicaHolder != null ? replicaHolder.getValue() : null;
+    	if (replica == null || replica.getClasses().getItem(META_MODEL) != null)
+        	return;
+    	ClassDef classDef = replica.getClasses().getItem(tableName);
+    	if (classDef == null)
+        	return;
+    	AttributeDefList attributes = classDef.getAttributes();
+    	ClassDef model = replica.createClassDef(META_MODEL);
+    	for (int i = 0; i < attributes.getCount(); i++)
+        	model.getAttributes().add(new AttributeDef(attributes.getItem(i).getName(), AttributeType.Integer));
+    	Instance types = model.createInstance();
+    	Instance sort = model.createInstance();
+    	for (int i = 0; i < attributes.getCount(); i++)
+    	{
+        	types.setValue(i, new java.lang.Integer(getColumnType(attributes.getItem(i))));
+        	sort.setValue(i, new java.lang.Integer(0));
+    	}
+    	if (criteriaSort != null)
+        	setInstanceValue(sort, criteriaSort.getAttributeName(), new java.lang.Integer(criteriaSort.isAscending() ? 1 : 2));
 	}
 
 	/// <summary>
@@ -144,9 +174,9 @@ namespace com.quavanex.PPRNPEWS.utils
                 	if (attributeClassDef != null)
                     	attributeTypeWS = attributeClassDef.getName();
             	}
-            	if (attributeType.Equals(AttributeType.Integer))
+            	if (AttributeType.Integer.Equals(attributeType))
                 	columnType = 1;
-            	else if (attributeType.Equals(AttributeType.Date))
+            	else if (AttributeType.Date.Equals(attributeType))
                 	columnType = 10;
         	}
         	// Code 11 applies when the type is "USER_ATTRIBUTE", the name matches isLivename, or

@@ -67,6 +67,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				// registered under this name must implement that interface.
 				IPPRGenericServices2 lProxy = (IPPRGenericServices2) CATServiceManager.getInstance().findService(webServiceName);
 				_trace.traceText(webServiceName + " lProxy null?=" + (lProxy == null ? "true" : "false"));
+				if (lProxy == null) throw new CATPPRCtrlError(null, COMPONENT_NAME, "MsgWebService_error");
 				
 				Identifier of = new Identifier();
 				// The object is identified to the service by the bytes of the uid's string form,
@@ -139,6 +140,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				// string concatenation otherwise.
 				if (_trace.isTracing(CATIMonitor.TextTracing))
 	                _trace.traceText(webServiceName + " lProxy null?" + (lProxy == null ? "true" : "false"));  
+				if (lProxy == null) throw new CATPPRCtrlError(null, COMPONENT_NAME, "MsgWebService_error");
 				//Get the object definition
 				Identifier of = new Identifier();
 				of.setIdentifier(StringImpl.getBytes(uid.ToString()));
@@ -213,6 +215,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				
 				IPPRGenericServices2 lProxy = (IPPRGenericServices2) CATServiceManager.getInstance().findService(webServiceName);
 				_trace.traceText(webServiceName + " lProxy null?=" + (lProxy == null ? "true" : "false"));
+				if (lProxy == null) throw new CATPPRCtrlError(null, COMPONENT_NAME, "MsgWebService_error");
 				//Get the object definition
 				Identifier[] of = new Identifier[uids.Length];
 				//send only id
@@ -278,6 +281,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				try
 				{
 					IPPRGenericServices2 lProxy = (IPPRGenericServices2) CATServiceManager.getInstance().findService(webServiceName);
+					if (lProxy == null) throw new CATPPRCtrlError(null, COMPONENT_NAME, "MsgWebService_error");
 					
 					PackageDefinitionArrayHolder packages = new PackageDefinitionArrayHolder();
 					// The returned status is not checked here. Only the holder's value decides the
@@ -407,6 +411,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				try
 				{
 					IPPRGenericServices2 lProxy = (IPPRGenericServices2) CATServiceManager.getInstance().findService(webServiceName);
+					if (lProxy == null) throw new CATPPRCtrlError(null, COMPONENT_NAME, "MsgWebService_error");
 					//create domain
 					PackageIdentifier[] identifier = new PackageIdentifier[1];
 					// The domain is sent as a single package identifier whose name and ID bytes
@@ -418,8 +423,9 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 					
 					// convert result
 					ClassIdentifier[] tabStrings = classes.getValue();
-					// A null class array from the service is not guarded here, unlike in
-					// getTypeList.
+					// A null class array from the service gives null, as a missing token does.
+					if (tabStrings == null)
+						return null;
 					string[] str = new string[tabStrings.Length];
 					for (int i = 0; i < tabStrings.Length; i++)
 					    if(tabStrings[i]!=null)
@@ -563,6 +569,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				try
 				{
 					IPPRGenericServices2 lProxy = (IPPRGenericServices2) CATServiceManager.getInstance().findService(strWS);
+					if (lProxy == null) throw new CATPPRCtrlError(null, COMPONENT_NAME, "MsgWebService_error");
 					// The type is sent with its name, its name bytes as ID, and the environment
 					// bytes as its package.
 					ClassIdentifier parameters = new ClassIdentifier(type, StringImpl.getBytes(type), StringImpl.getBytes(env));    
@@ -618,6 +625,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				try
 				{
 					IPPRGenericServices2 lProxy = (IPPRGenericServices2) CATServiceManager.getInstance().findService(webServiceName);
+					if (lProxy == null) throw new CATPPRCtrlError(null, COMPONENT_NAME, "MsgWebService_error");
 					Identifier of = new Identifier();
 					of.setIdentifier(StringImpl.getBytes(uid.ToString()));
 
@@ -669,6 +677,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				try
 				{
 						IPPRGenericServices2 lProxy = (IPPRGenericServices2) CATServiceManager.getInstance().findService(webServiceName);
+						if (lProxy == null) throw new CATPPRCtrlError(null, COMPONENT_NAME, "MsgWebService_error");
 
 						Identifier of = new Identifier();
 						of.setIdentifier(StringImpl.getBytes(uid.ToString()));
@@ -723,6 +732,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 	        	try
 	            {
 					IPPRGenericServices2 lProxy = (IPPRGenericServices2) CATServiceManager.getInstance().findService(webServiceName);
+					if (lProxy == null) throw new CATPPRCtrlError(null, COMPONENT_NAME, "MsgWebService_error");
 					Identifier of = new Identifier();
 					of.setIdentifier(StringImpl.getBytes(uid.ToString()));
 					// The MIME info is built from the uid's type.
@@ -772,6 +782,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 	        	try
 	            {
 					IPPRGenericServices2 lProxy = (IPPRGenericServices2) CATServiceManager.getInstance().findService(webServiceName);
+					if (lProxy == null) throw new CATPPRCtrlError(null, COMPONENT_NAME, "MsgWebService_error");
 					Identifier of = new Identifier();
 					of.setIdentifier(StringImpl.getBytes(uid.ToString()));
 					StringHolder extUrl = new StringHolder();

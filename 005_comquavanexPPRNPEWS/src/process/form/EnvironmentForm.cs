@@ -72,7 +72,7 @@ namespace com.quavanex.PPRNPEWS.process.form
 			}
 			return form;
 		}
-		public override System.String getEnvironment()
+		public System.String getEnvironment()
 		{
             // Null until lookupTextFields has found the combo.
             if (_comboRole != null)
@@ -80,7 +80,7 @@ namespace com.quavanex.PPRNPEWS.process.form
             else
                 return null;
 		}
-		public override System.String getProject()
+		public System.String getProject()
 		{
             // A hidden project combo counts as no project, so a stale selection is not reported.
             if (_comboProject != null && _comboProject.getVisibility())
@@ -108,16 +108,16 @@ namespace com.quavanex.PPRNPEWS.process.form
 
 		}
 
-		public override int getType()
+		public int getType()
 		{
 			// This type code is passed to the base framework. It is kept as it stands.
 			return 3;
 		}
-		public override System.String getRepresentation(){
+		public System.String getRepresentation(){
 		      return "";
 		}	  
 		[com.ms.vjsharp.cor.JavaFlags(4)]
-		public override bool isExtendedRendererClass()
+		public bool isExtendedRendererClass()
 		{
 			return true;
 		}
@@ -169,7 +169,7 @@ namespace com.quavanex.PPRNPEWS.process.form
 		/// </summary>
 		[com.ms.vjsharp.cor.JavaFlags(4227076)]
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
-        public override System.Object MemberwiseClone()
+        public System.Object MemberwiseClone()
 		{
 			ObjectImpl.clone((System.Object) this);
 			return base.MemberwiseClone();

@@ -6,6 +6,7 @@ using com.quavanex.BOInterfaces.BODataInterfaces.context;
 using com.quavanex.BOInterfaces.exception;
 
 using com.quavanex.catjdialog;
+using GC = com.quavanex.catjdialog.GC;
 
 using com.quavanex.defaultkit.BOEngineImpl;
 using com.quavanex.defaultkit.BOEngineImpl.type;
@@ -30,8 +31,8 @@ namespace com.quavanex.PPRNPEWS.process.form
     public class JDialogRendererForm : DefaultBOForm, BORenderer
     {
 
-        public static string COMPONENT_NAME; 
-        private static CATIMonitor _trace; 
+        public static string COMPONENT_NAME = "com.quavanex.PPRNPEWS.form.JDialogRendererForm";
+        private static CATIMonitor _trace = CATMonitorManager.getMonitor(COMPONENT_NAME);
         public string xmlFile;
         public java.util.Hashtable wigdetproperties;
         public CATDialog form;
@@ -129,15 +130,15 @@ namespace com.quavanex.PPRNPEWS.process.form
             }
         }
 
-        public override int getType()
+        public int getType()
         {
             return 3;
         }
-        public override string getRepresentation()
+        public string getRepresentation()
         {
             return "";
         }
-        public override System.Boolean isExtendedRendererClass()
+        public System.Boolean isExtendedRendererClass()
         {
             return true;
         }
@@ -203,7 +204,7 @@ namespace com.quavanex.PPRNPEWS.process.form
 
         /// <summary>Internal method for cloning object field by field.
         /// </summary>
-        public override System.Object MemberwiseClone()
+        public System.Object MemberwiseClone()
         {
             com.ms.vjsharp.lang.ObjectImpl.clone(this);
             return base.MemberwiseClone();

@@ -7,6 +7,7 @@ using com.quavanex.BOInterfaces.exception;
 
 
 using com.quavanex.catjdialog;
+using GC = com.quavanex.catjdialog.GC;
 
 using com.quavanex.defaultkit.BOEngineImpl;
 using com.quavanex.defaultkit.BOEngineImpl.type;
@@ -27,20 +28,20 @@ namespace com.quavanex.PPRNPEWS.process.form
     /// </summary>
     public class UserInfoForm : DefaultBOForm, BORenderer, ValidateFormItf
     {
-        public static string COMPONENT_NAME;
-        private static CATIMonitor _trace;
+        public static string COMPONENT_NAME = "PPRUserInfoForm";
+        private static CATIMonitor _trace = CATMonitorManager.getMonitor("com.quavanex.PPRNPEWS.form.UserInfoForm");
         private CATTextField text_user;
         private CATTextField text_passwd;
         private CATLabel label_welcome;
         public UserInfoForm(BOuid b_uid, string b_name) : base(b_uid, b_name)
         {
         }
-        public override string getUserName()
+        public string getUserName()
         {
             // Valid only after getRepresentation has found the text fields.
             return text_user.getText();
         }
-        public override string getPassword()
+        public string getPassword()
         {
             return text_passwd.getText();
         }
@@ -92,15 +93,15 @@ namespace com.quavanex.PPRNPEWS.process.form
             }
             return null;
         }
-        public override int getType()
+        public int getType()
         {
             return 3;
         }
-        public override string getRepresentation()
+        public string getRepresentation()
         {
             return "";
         }
-        public override System.Boolean isExtendedRendererClass()
+        public System.Boolean isExtendedRendererClass()
         {
             return true;
         }
@@ -196,12 +197,12 @@ namespace com.quavanex.PPRNPEWS.process.form
             return isOk;
         }
 
-        public override bool onCancelButton()
+        public bool onCancelButton()
         {
             return true;
         }
 
-        public override bool onNextButton()
+        public bool onNextButton()
         {
             bool isOk = true;
             // Input is trimmed, so a value of only spaces counts as empty.
@@ -225,7 +226,7 @@ namespace com.quavanex.PPRNPEWS.process.form
         /// <summary>
         /// Going back from the sign-in page is always refused.
         /// </summary>
-        public override bool onPreviousButton()
+        public bool onPreviousButton()
         {
             return false;
         }
@@ -233,7 +234,7 @@ namespace com.quavanex.PPRNPEWS.process.form
 
         /// <summary>Internal method for cloning object field by field.
         /// </summary>
-        public override System.Object MemberwiseClone()
+        public System.Object MemberwiseClone()
         {
             com.ms.vjsharp.lang.ObjectImpl.clone(this);
             return base.MemberwiseClone();

@@ -80,6 +80,18 @@ namespace com.quavanex.PPRNPEWS.process.method
 		}
 
 		/// <summary>
+		/// SSO credentials (name to value) for the adapter on the web service it is registered with in the
+		/// session; null when the session has no register manager.
+		/// </summary>
+		private java.util.Hashtable WASretreiveSSOCredential(CATSession iSession, System.String adapter)
+		{
+			WSRegisterManager registerManager = WSRegisterManager.getRegisterManager(iSession);
+			if (registerManager == null)
+				return null;
+			return com.quavanex.PPRNPEWS.sso.PrereqOnSSO.retreiveSSOCredentialAsHashtable(CATTrace.getTrace(), iSession, adapter, registerManager.getWebServiceForAdapter(adapter));
+		}
+
+		/// <summary>
 		/// getResults
 		/// </summary>
 		/// <exception cref="corefoundation.BODataInterfaces.BOMethodExecutionException">

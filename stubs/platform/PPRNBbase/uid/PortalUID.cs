@@ -34,6 +34,9 @@ namespace com.quavanex.PPRNBbase.uid
         // The object's type (its replica class), the "type" parameter.
         public virtual string getType() { return (string)extractParameters().get("type"); }
 
+        // The adapter (repository connection) the object comes from, the "adapter" parameter.
+        public virtual string getAdapter() { return (string)extractParameters().get("adapter"); }
+
         public virtual void addParameter(string iName, string iValue)
         {
             _uid += (_uid.IndexOf('?') < 0 ? "?" : "&") + iName + "=" + iValue;

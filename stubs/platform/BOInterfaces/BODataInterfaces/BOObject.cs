@@ -1,0 +1,7 @@
+// Stand-in for the BO engine's business object: com.quavanex.BOInterfaces.BODataInterfaces.BOObject (what a process step yields: a form, a process).
+namespace com.quavanex.BOInterfaces.BODataInterfaces
+{
+    public interface BOObject
+    {
+    }
+}
