@@ -73,9 +73,9 @@ namespace com.quavanex.PPRProcess
 		private CATButton subButton2;
 
 		[JavaFlags(8)]
-		public static CATNotification _processTerminated;
+		public static CATNotification _processTerminated = new CATNotification("ProcessTerminated");
 
-		public static CATTrace _trace;
+		public static CATTrace _trace = new CATTrace("RunPPRProcessControler");
 		public CATFrame _frame;
 
 		public BOObject _output;
@@ -159,22 +159,22 @@ namespace com.quavanex.PPRProcess
 			_currentWidget = null;
 		}
 
-		public override CATNotification getProcessTerminatedNotification()
+		public CATNotification getProcessTerminatedNotification()
 		{
 			return _processTerminated;
 		}
 
-		public override String getCtrlName()
+		public String getCtrlName()
 		{
 			return "PPRProcessWidget";
 		}
 
-		public override ActionDescription[] getSupportedActions()
+		public ActionDescription[] getSupportedActions()
 		{
 			return null;
 		}
 
-		public override void onStartProcess(CATDialog iSource, CATNotification iNotification, Object iData)
+		public void onStartProcess(CATDialog iSource, CATNotification iNotification, Object iData)
 		{
 			_trace.println("onStartProcess _processID=" + _processID);
 
@@ -205,100 +205,100 @@ namespace com.quavanex.PPRProcess
 			detachCallBack();
 		}
 
-		public override void setOKButton(String button)
+		public void setOKButton(String button)
 		{
 			_buttonOk = button;
 		}
 
-		public override String getOKButton()
+		public String getOKButton()
 		{
 			return _buttonOk;
 		}
 
-		public override void setCancelButton(String button)
+		public void setCancelButton(String button)
 		{
 			_buttonCancel = button;
 		}
 
-		public override String getCancelButton()
+		public String getCancelButton()
 		{
 			return _buttonCancel;
 		}
 
-		public override void setBackButton(String button)
+		public void setBackButton(String button)
 		{
 			_buttonBack = button;
 		}
 
-		public override String getBackButton()
+		public String getBackButton()
 		{
 			return _buttonBack;
 		}
 
-		public override String getNextPage()
+		public String getNextPage()
 		{
 			return _nextPage;
 		}
 
-		public override void setNextPage(String page)
+		public void setNextPage(String page)
 		{
 			_nextPage = page;
 			_trace.println("setNextPage=" + _nextPage);
 		}
 
-		public override String getProcessID()
+		public String getProcessID()
 		{
 			return _processID;
 		}
 
-		public override void setProcessID(String id)
+		public void setProcessID(String id)
 		{
 			_processID = id;
             _trace.println("setProcessID=" + _processID);
 		}
 
-		public override String getStep()
+		public String getStep()
 		{
 			return _step;
 		}
 
-		public override void setStep(String step)
+		public void setStep(String step)
 		{
 			_step = step;
 			_trace.println("setStep=" + _step);
 		}
 
-		public override String getLazyInit()
+		public String getLazyInit()
 		{
 			return _lazyInit;
 		}
 
-		public override void setLazyInit(String lazyInit)
+		public void setLazyInit(String lazyInit)
 		{
 			_lazyInit = lazyInit;
 		}
 
-		public override String getDisplayError()
+		public String getDisplayError()
 		{
 			return _displayError;
 		}
 
-		public override void setDisplayError(String displayError)
+		public void setDisplayError(String displayError)
 		{
 			_displayError = displayError;
 		}
 
-		public override Hashtable getParamList()
+		public Hashtable getParamList()
 		{
 			return _paramList;
 		}
 
-		public override void setParamList(Hashtable paramList)
+		public void setParamList(Hashtable paramList)
 		{
 			_paramList = paramList;
 		}
 
-		public override void setParameters(String @params)
+		public void setParameters(String @params)
 		{
 
 			if (_trace.isActivated())
@@ -308,7 +308,7 @@ namespace com.quavanex.PPRProcess
 				_paramList = ParametersServices.extractParameters(@params, '&', '=');
 		}
 
-		public override String getParameters()
+		public String getParameters()
 		{
 			String _params = ParametersServices.convertToString(_paramList, '&', '=');
 			if (_trace.isActivated())
@@ -337,13 +337,13 @@ namespace com.quavanex.PPRProcess
 			CATHookup.getHookup((_frame).getSession()).addCallback(_currentWidget.getCloseNotification(), this, "onWidgetClose", null);
 		}
 
-		public override Hashtable getOutputs()
+		public Hashtable getOutputs()
 		{
 			return _outputs;
 		}
 
 		[JavaFlags(4)]
-		public override void buildResultPanel(BOProcessContext _context, BOResult _result)
+		public void buildResultPanel(BOProcessContext _context, BOResult _result)
 		{
 
 			_trace.println(">>>>> BOResult=" + _result + " status=" + _result.getStatus());
@@ -530,7 +530,7 @@ namespace com.quavanex.PPRProcess
 					_documentManager.unstack();
 				}
 				else
-					processCloseNotification(_frame.getSession());
+					sendNotification(_processTerminated);
 
 				// Listeners always receive the error through the step notification. The error box
 				// is additional and depends on the display-error flag.
@@ -570,7 +570,7 @@ namespace com.quavanex.PPRProcess
 
 
 		[JavaFlags(4)]
-		public override void clearFrame()
+		public void clearFrame()
 		{
 			// Callbacks are removed before the children are destroyed, so destruction does not
 			// call back into stale handlers.
@@ -588,7 +588,7 @@ namespace com.quavanex.PPRProcess
 		}
 
 		[JavaFlags(4)]
-		public override Hashtable extractParametersFromFrame(CATDialog frame, Hashtable _variables)
+		public Hashtable extractParametersFromFrame(CATDialog frame, Hashtable _variables)
 		{
 			if (_variables == null)
 				_variables = new Hashtable();
@@ -648,7 +648,7 @@ namespace com.quavanex.PPRProcess
 		}
 
 		[JavaFlags(4)]
-		public override BOProcessContext getUserContext()
+		public BOProcessContext getUserContext()
 		{
 			// The context is created lazily once, after the stream renderer is set so that process
 			// resources load through PPRProcessStreamAccess.

@@ -16,7 +16,7 @@ namespace com.quavanex.PPRProcess
 	public class RunPPRProcessEngine
 	{
 		private const String COMPONENT_NAME = "PPRProcess";
-		private static CATIMonitor _trace;
+		private static CATIMonitor _trace = CATJSyMonitorServices.getCATIMonitor("RunPPRProcessEngine");
 		private String _processID;
 
 		public RunPPRProcessEngine(String processID) : base()

@@ -15,11 +15,13 @@ namespace PortalHost
         private readonly CATSessionManager _manager;
         private readonly CATDocumentManager _window;
 
-        /// <summary> A session with its session manager and one command window, as the host builds them;
-        /// with ADL_ODT_OUT set, the window records the session into that script. </summary>
+        /// <summary> A session with its session manager and one command window, as the host builds them
+        /// (the session's user is "Anonymous": nobody signed in to the host); with ADL_ODT_OUT set, the window
+        /// records the session into that script. </summary>
         public RequestLoop(CATEnvironment iEnv)
         {
             _session = new CATSession(iEnv);
+            _session.setUser(new CATSecurityID("Anonymous"));
             CATSession.setCurrentSession(_session);
             _manager = new CATSessionManager(new CATBrowserProperties(), _session);
             CATSessionManager.setSessionManager(_session, _manager);
@@ -124,6 +126,7 @@ namespace PortalHost
         public static int replay(CATEnvironment iEnv, string iScript, TextWriter iOut)
         {
             CATSession session = new CATSession(iEnv);
+            session.setUser(new CATSecurityID("Anonymous"));
             CATSession.setCurrentSession(session);
             string input = iEnv.getValue("ADL_ODT_IN", Path.GetDirectoryName(Path.GetFullPath(iScript)));
             try { return new CATReplay(new OdtSupport(session, input, iOut)).replay(File.ReadAllText(iScript)); }

@@ -6,6 +6,7 @@ namespace com.quavanex.pprgenericws
 {
     public interface IPPRGenericServices2
     {
+        Status login(UserNamePassword iCredentials, SessionTokenHolder oToken);
         Status getObject(SessionToken iToken, Identifier iObject, SelectClause iSelect, ReplicaHolder oResult);
         Status getObjects(SessionToken iToken, Identifier[] iObjects, SelectClause iSelect, ReplicaHolder oResult);
         Status getPackagesDefinition(SessionToken iToken, PackageDefinitionArrayHolder oPackages);

@@ -12,7 +12,8 @@ using com.quavanex.catjwsinfra.catjwsitype;
 
 namespace com.quavanex.pprgenericws
 {
-    /// <summary> The file, as it is at each call: &lt;Repository&gt; holding &lt;Session Token="..."/&gt; (the valid tokens),
+    /// <summary> The file, as it is at each call: &lt;Repository&gt; holding &lt;Session Token="..." User? Password?/&gt; (the valid tokens,
+    /// each handed to the login of its user and password),
     /// &lt;Package Name ID? Alias&gt; (environments) with &lt;Class Name ID?&gt; (types) holding &lt;Attribute Name Type(String,
     /// Integer, Date) Modes?/&gt; (Modes: the comma list of modes it is defined in, all when absent), &lt;Mask Name
     /// Attributes/&gt; and &lt;Object ID [attribute]="value"...&gt; with an optional &lt;Document Mime URL&gt;content&lt;/Document&gt;;
@@ -21,6 +22,16 @@ namespace com.quavanex.pprgenericws
     public class PPRGenericServicesImpl : IPPRGenericServices2
     {
         private static readonly Status OK = new Status("OK");
+
+        // The token of the session the file gives for that user and password; none for others.
+        public virtual Status login(UserNamePassword iCredentials, SessionTokenHolder oToken)
+        {
+            XElement session = load().Elements("Session").FirstOrDefault(s => s.Attribute("User") != null
+                && (string)s.Attribute("User") == iCredentials.getUserName() && (string)s.Attribute("Password") == iCredentials.getPassword());
+            if (session == null) return failed("invalid user or password for " + iCredentials.getUserName());
+            oToken.setValue(new SessionToken((string)session.Attribute("Token")));
+            return OK;
+        }
 
         public virtual Status getObject(SessionToken iToken, Identifier iObject, SelectClause iSelect, ReplicaHolder oResult)
         {
@@ -143,11 +154,15 @@ namespace com.quavanex.pprgenericws
         // The file's root, or null when the token is not one it lists; a file that can't be read is a service failure.
         private static XElement open(SessionToken iToken)
         {
-            string file = CATSession.getCurrentSession().getEnv().getValue("PPRRepositoryFile", null);
-            XElement root;
-            try { root = XElement.Load(file); }
-            catch (Exception e) { throw new CATServiceException("repository data file " + file + " can't be read: " + e.Message); }
+            XElement root = load();
             return iToken != null && root.Elements("Session").Any(s => (string)s.Attribute("Token") == iToken.ToString()) ? root : null;
+        }
+
+        private static XElement load()
+        {
+            string file = CATSession.getCurrentSession().getEnv().getValue("PPRRepositoryFile", null);
+            try { return XElement.Load(file); }
+            catch (Exception e) { throw new CATServiceException("repository data file " + file + " can't be read: " + e.Message); }
         }
 
         private static Status failed(string iReason) { return new Status("Failed: " + iReason); }

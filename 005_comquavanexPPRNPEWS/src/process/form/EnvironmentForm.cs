@@ -16,6 +16,9 @@ using com.quavanex.catjsystem;
 using com.quavanex.catjsystem.catjsymonitor;
 using com.quavanex.catjsystem.catcharstream;
 using com.quavanex.PPRNBregistry.services.register;
+using com.quavanex.PPRNBregistry.controler;
+using com.quavanex.PPRNPEWS.wscontroler;
+using GC = com.quavanex.catjdialog.GC;
 namespace com.quavanex.PPRNPEWS.process.form
 {	
 	/// <summary>
@@ -131,6 +134,27 @@ namespace com.quavanex.PPRNPEWS.process.form
 		public override bool isRepTypeSupported(System.String type)
 		{
 			return "JDIALOG_DESCRIPTION".Equals((System.Object) type);
+		}
+
+		/// <summary>
+		/// Builds the PPREnvironmentForm dialog in the frame (given alone or in a Hashtable under CATFrame) and fills the
+		/// role combo with the ids of the environments the engine lists for the form's Adapter attribute. The service
+		/// lists no projects, so the project combo and its label are hidden.
+		/// </summary>
+		public override System.Object getRepresentation(System.String type, System.Object frame)
+		{
+			CATFrame cat_frame = (CATFrame) (frame is Hashtable ? ((Hashtable) frame).get("CATFrame") : frame);
+			if ("JDIALOG_DESCRIPTION".Equals(type))
+			{
+				CATDialog dialog = cat_frame.instanciate("PPREnvironmentForm", "PPREnvironmentForm");
+				cat_frame.setConstraints(dialog, new GC(0, 0, 1, 1, 4, 0));
+				lookupTextFields(dialog);
+				PPRWServiceEngine engine = (PPRWServiceEngine) PPREngineControler.getPPRWSEngine();
+				_comboRole.setItems(engine.getEnvironmentList(cat_frame.getSession(), (System.String) getAttributeValue(new DefaultBOuid("Adapter"))).getIds());
+				_labelProject.setVisibility(false);
+				_comboProject.setVisibility(false);
+			}
+			return cat_frame;
 		}
 
 		/// <summary>

@@ -195,8 +195,9 @@ namespace com.quavanex.PPRNPEWS.process.form
                     if (this.form is PPRWidgetDialog && hash != null)
                         hash.put("PPRWidgetDialog", this.form);
                 }
-                // Placed at cell 0,0 spanning one cell; this runs even when no dialog was built.
-                cat_frame.setConstraints(form, new GC(0, 0, 1, 1, 5, 3));
+                // Placed at cell 0,0 spanning one cell.
+                if (form != null)
+                    cat_frame.setConstraints(form, new GC(0, 0, 1, 1, 5, 3));
             }
             return cat_frame;
         }

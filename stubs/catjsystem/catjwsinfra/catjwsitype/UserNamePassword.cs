@@ -10,5 +10,8 @@ namespace com.quavanex.catjwsinfra.catjwsitype
             _userName = iUserName;
             _password = iPassword;
         }
+
+        public virtual string getUserName() { return _userName; }
+        public virtual string getPassword() { return _password; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the BO engine's form base: com.quavanex.defaultkit.BOEngineImpl.DefaultBOForm (a form step's uid, name, description, context, father and attribute values).
+// Stand-in for the BO engine's form base: com.quavanex.defaultkit.BOEngineImpl.DefaultBOForm (a form step's uid, name, description, context, father, attribute values and button checks).
 using System.Linq;
 using com.quavanex.BOInterfaces.BODataInterfaces;
 using com.quavanex.BOInterfaces.BODataInterfaces.context;
@@ -7,7 +7,7 @@ using com.quavanex.catjdialog;
 
 namespace com.quavanex.defaultkit.BOEngineImpl
 {
-    public abstract class DefaultBOForm : BOForm, BORenderer
+    public abstract class DefaultBOForm : BOForm, BORenderer, BOCheckFormItf
     {
         private readonly BOuid _uid;
         private readonly string _name;
@@ -24,6 +24,7 @@ namespace com.quavanex.defaultkit.BOEngineImpl
         }
 
         public virtual BOuid getBOuid() { return _uid; }
+        public virtual BOName getBOName() { return new BOName(_name); }
         public virtual string getDescription() { return _description; }
         public virtual void setDescription(string iDescription) { _description = iDescription; }
         public virtual void setContext(BOUserExeContext iContext) { _context = iContext; }
