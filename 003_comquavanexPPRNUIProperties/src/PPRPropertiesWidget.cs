@@ -35,7 +35,7 @@ public class PPRPropertiesWidget : PPRWidgetDialog, ReportInterface
         checkProductLicense("W3N.prd");
     }
 
-    public override string getWidgetName()
+    public string getWidgetName()
     {
         return getNLS("ReportTitle", "properties");
     }
@@ -61,12 +61,12 @@ public class PPRPropertiesWidget : PPRWidgetDialog, ReportInterface
         return null;
     }
 
-    public override string getCtrlName()
+    public string getCtrlName()
     {
         return "PropertiesWD";
     }
 
-    public override void setActionListVisible(bool visibility)
+    public void setActionListVisible(bool visibility)
     {
         if (_trace.isTracing(CATTrace.Error))
             _trace.traceText("setActionListVisible=" + visibility);
@@ -75,7 +75,7 @@ public class PPRPropertiesWidget : PPRWidgetDialog, ReportInterface
             
     }
 
-    public override bool getActionListVisible()
+    public bool getActionListVisible()
     {
         if (null != actions)
         {
@@ -92,7 +92,7 @@ public class PPRPropertiesWidget : PPRWidgetDialog, ReportInterface
     // Implementation part
     //########################################################################
 
-    public override ActionDescription[] getSupportedActions()
+    public ActionDescription[] getSupportedActions()
     {
         string[] aContext = new string[]{"ALL"};
         // The empty third entry is kept so the parameter array has three slots.
@@ -203,7 +203,7 @@ public class PPRPropertiesWidget : PPRWidgetDialog, ReportInterface
             if (null == _commands)
             {
                 _commands = new CATToolbar(toolbar, "CommandsTool");
-                _commands.setLayout(CATMenu.HORIZONTAL);
+                _commands.setLayout(CATToolbar.HORIZONTAL);
                 toolbar.setConstraints(_commands, new GC(0, 0, 1, 1, CATFrame.UNSPECIFIED, CATFrame.HORIZONTAL));
             }
 
@@ -224,7 +224,7 @@ public class PPRPropertiesWidget : PPRWidgetDialog, ReportInterface
     /// <summary>
     /// An identifier that does not convert keeps the previous p_uid rather than clearing it.
     /// </summary>
-    public override void setObjectIdentifier(string objectIdentifier)
+    public void setObjectIdentifier(string objectIdentifier)
     {
         if (_trace.isTracing(CATTrace.Error))
             _trace.traceText("PPRPropertiesWidget.setObjectIdentifier" + objectIdentifier);
@@ -237,7 +237,7 @@ public class PPRPropertiesWidget : PPRWidgetDialog, ReportInterface
     /// p_uid is cleared before EditPerformed, so a failed adapter check leaves no object;
     /// OKProperties sets it again on success.
     /// </summary>
-    public override void activate()
+    public void activate()
     {
         if ( null != p_uid )
         {

@@ -1,4 +1,5 @@
 using com.quavanex.catjdialog;
+using com.quavanex.catjsystem;
 
 using com.quavanex.PPRNBbase.uid;
 using com.quavanex.PPRNUIProperties.renderer.model;
@@ -53,6 +54,24 @@ public class JIdentityCardWSTable : CATFrame
             _model.setWidthPrefs( nameWidth, valueWidth);
     }
 
+    /**
+     * The identity card of the object as report data of type "array": one row per attribute,
+     * its name and its value.
+     */
+    public static string getXMLRep(CATSession session, PortalUID uid)
+    {
+        JIdentityCardWSModel model = new JIdentityCardWSModel(null, uid);
+        string[] keys = new string[System.Math.Max(0, model.getKeyCount())];
+        model.getKeys(0, keys);
+        System.Text.StringBuilder xml = new System.Text.StringBuilder("<array>");
+        foreach (string key in keys)
+        {
+            object value = model.getValue(session, key);
+            xml.Append("<row><cell>").Append(System.Security.SecurityElement.Escape(key)).Append("</cell><cell>")
+               .Append(System.Security.SecurityElement.Escape(null != value ? value.ToString() : "")).Append("</cell></row>");
+        }
+        return xml.Append("</array>").ToString();
+    }
 
     //########################################################################
     // D A T A

@@ -50,7 +50,7 @@ namespace PortalHost
             sb.Append("  |");
             for (int c = 0; c < cols; c++) sb.Append(' ').Append(iModel.getColumnTitle(c)).Append(" |");
             sb.Append('\n');
-            string[] keys = new string[iModel.getKeyCount()];
+            string[] keys = new string[Math.Max(0, iModel.getKeyCount())];
             iModel.getKeys(0, keys);
             foreach (string key in keys)
             {

@@ -179,7 +179,7 @@ public class JIdentityCardWSModel : CATKeyTableModel, CATKeyTableModelTypeExColl
      * Get column count
      * @return column count.
     */
-    public int getColumnCount()
+    public override int getColumnCount()
     {
         CATSession session = ((null != _table) ? _table.getSession() : CATSession.getCurrentSession());
         // No columns are shown until the meta model is available.
@@ -193,7 +193,7 @@ public class JIdentityCardWSModel : CATKeyTableModel, CATKeyTableModelTypeExColl
      * @param iColumn The identity.
      * @return column title.
     */
-    public string getColumnTitle(int iColumn)
+    public override string getColumnTitle(int iColumn)
     {
         string ret = null;
         switch (iColumn)
@@ -213,7 +213,7 @@ public class JIdentityCardWSModel : CATKeyTableModel, CATKeyTableModelTypeExColl
      * Get key count
      * @return key count.
      */
-    public int getKeyCount()
+    public override int getKeyCount()
     {
         // Loading happens lazily on the first request while the count is unknown.
         if( _keyCount == -1 )
@@ -251,7 +251,7 @@ public class JIdentityCardWSModel : CATKeyTableModel, CATKeyTableModelTypeExColl
      * @param iOffset The offset.
      * @param oKeys The keys array.
     */
-    public void getKeys(int iOffset, string[] oKeys)
+    public override void getKeys(int iOffset, string[] oKeys)
     {
         if (_trace.isTracing(CATTrace.Error)) _trace.traceText("JIdentityCardWSModel.getKeys length=" + oKeys.Length);
         CATSession session = ((null != _table) ? _table.getSession() : CATSession.getCurrentSession());
@@ -303,12 +303,27 @@ public class JIdentityCardWSModel : CATKeyTableModel, CATKeyTableModelTypeExColl
     }
 
     /**
+     * Returns the text of a cell: the key in column 0, the value's text in column 1.
+     * @param iKey The key.
+     * @param iColumn The column.
+     * @return text, empty when there is no value.
+     */
+    public override string getCell(string iKey, int iColumn)
+    {
+        if ( 0 == iColumn )
+            return iKey;
+        CATSession session = ((null != _table) ? _table.getSession() : CATSession.getCurrentSession());
+        object value = getValue(session, iKey);
+        return (null != value ? value.ToString() : "");
+    }
+
+    /**
      * Returns if the renderer is a name.
      * @param iKey The key.
      * @param iColumn The column.
      * @return value.
      */
-    public bool isALiveName(string iKey, int iColumn)
+    public override bool isALiveName(string iKey, int iColumn)
     {
         if ( 0 == iColumn )
             return false;
@@ -318,7 +333,7 @@ public class JIdentityCardWSModel : CATKeyTableModel, CATKeyTableModelTypeExColl
     }
 
     // RenderType
-    public int getRenderType(string iKey, int iColumn)
+    public override int getRenderType(string iKey, int iColumn)
     {
         return 0;
     }
@@ -331,7 +346,7 @@ public class JIdentityCardWSModel : CATKeyTableModel, CATKeyTableModelTypeExColl
         _valueWidth = valueWidth;
 
     }
-    public int getColumnWidth(int iColumn)
+    public override int getColumnWidth(int iColumn)
     {
         // Columns other than 0 and 1 get width 0.
         int ret = 0;

@@ -1,0 +1,66 @@
+// Stand-in for the action registry (PPRNBregistry): com.quavanex.PPRNBregistry.action.model.ActionMenuModel (the actions the registered action adapters offer on an object, as a toolbar model).
+using com.quavanex.catjdialog;
+using com.quavanex.catjsystem;
+using com.quavanex.PPRNBbase.uid;
+using com.quavanex.PPRNBregistry.action.defaultkit;
+using com.quavanex.PPRNBregistry.action.interfaces;
+using com.quavanex.PPRNBregistry.dialog;
+using com.quavanex.PPRNBregistry.services.register;
+
+namespace com.quavanex.PPRNBregistry.action.model
+{
+    public class ActionMenuModel : CATMenuModel
+    {
+        private readonly CATDialog _toolbar;
+        private bool _all;
+        private java.util.Vector _actions = new java.util.Vector();
+
+        public ActionMenuModel(CATToolbar iToolbar, PPRWidgetDialog iWidget) { _toolbar = iToolbar; }
+
+        // True: every action offered; false: only those meant for a toolbar.
+        public virtual void showAllCommandsInToolbar(bool iAll) { _all = iAll; }
+
+        public virtual void setObjectUID(PortalUID iUID)
+        {
+            _actions = new java.util.Vector();
+            ActionRepSet actions = getActionsOn(_toolbar.getSession(), iUID);
+            for (int i = 0; i < actions.size(); i++)
+                if (_all || ((ActionRepIF)actions.elementAt(i)).addInToolBar()) _actions.addElement(actions.elementAt(i));
+        }
+
+        // What each class named in the environment's "PPRActionAdapters" (';'-separated ActionAdapterIF classes) offers on
+        // the object, given the session token of the object's adapter.
+        internal static ActionRepSet getActionsOn(CATSession iSession, PortalUID iUID)
+        {
+            ActionRepSet actions = new ActionRepSet();
+            com.quavanex.catjwsinfra.SessionToken token = WSRegisterManager.getRegisterManager(iSession).getSessionToken(iUID.getAdapter());
+            foreach (string name in iSession.getEnv().getValue("PPRActionAdapters", "").Split(';', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries))
+            {
+                ActionRepSet offered = ((ActionAdapterIF)java.lang.Class.forName(name).newInstance()).getActionsOn(token, new PortalUID[] { iUID });
+                for (int i = 0; i < offered.size(); i++) actions.addElement(offered.elementAt(i));
+            }
+            return actions;
+        }
+
+        private ActionRepIF find(string iID)
+        {
+            for (int i = 0; i < _actions.size(); i++)
+                if (((ActionRepIF)_actions.elementAt(i)).getID() == iID) return (ActionRepIF)_actions.elementAt(i);
+            return null;
+        }
+
+        // The actions' ids at the top (null) item; actions have no sub-items.
+        public virtual java.util.Enumeration getItems(string iItem, object iContext)
+        {
+            java.util.Vector ids = new java.util.Vector();
+            for (int i = 0; iItem == null && i < _actions.size(); i++) ids.addElement(((ActionRepIF)_actions.elementAt(i)).getID());
+            return ids.elements();
+        }
+
+        public virtual string getItemLabel(string iItem, object iContext) { ActionRepIF a = find(iItem); return a == null ? null : a.getAlias(); }
+        public virtual string getItemIcon(string iItem, object iContext) { ActionRepIF a = find(iItem); return a == null ? null : a.getIcon(); }
+        public virtual bool isSubMenu(string iItem, object iContext) { return false; }
+        public virtual bool isCheckBox(string iItem, object iContext) { return false; }
+        public virtual bool isChecked(string iItem, object iContext) { return false; }
+    }
+}
