@@ -119,12 +119,18 @@ namespace com.quavanex.catjdialog
 			lWidget.initFromXML(iNode);
 			if (iController != null)
 			{
-				System.String[] lNotifs = lWidget.getNotifications();
-				for (int i = 0; lNotifs != null && i < lNotifs.Length; i++)
+				// Every get<N>Notification() giving a CATNotification or a subclass (e.g. a table's
+				// CellAction) can be bound by an attribute N.
+				java.lang.reflect.Method[] lMethods = java.lang.Class.FromType(lWidget.GetType()).getMethods();
+				for (int i = 0; i < lMethods.Length; i++)
 				{
-					System.String lMethod = iNode.getAttr(lNotifs[i], null);
+					System.String lGetter = lMethods[i].getName();
+					if (!lGetter.StartsWith("get") || !lGetter.EndsWith("Notification") || lGetter.Length <= 15 || lMethods[i].getParameterTypes().Length != 0
+						|| !typeof(CATNotification).IsAssignableFrom(lMethods[i].getReturnType().ToType()))
+						continue;
+					System.String lMethod = iNode.getAttr(lGetter.Substring(3, lGetter.Length - 15), null);
 					if (lMethod != null)
-						lWidget.addCallback((CATNotification) lWidget.getProperty(lNotifs[i] + "Notification"), iController, lMethod, null);
+						lWidget.addCallback((CATNotification) lMethods[i].invoke(lWidget, new System.Object[0]), iController, lMethod, null);
 				}
 			}
 			lWidget.sendNotification(lWidget.getCreateNotification());

@@ -6,6 +6,7 @@ namespace com.quavanex.catjsystem
         private readonly java.util.Date _date;
 
         public CATDate(java.util.Date iDate) { _date = iDate; }
+        public virtual java.util.Date getDate() { return _date; }
 
         public override bool Equals(object iOther)
         {

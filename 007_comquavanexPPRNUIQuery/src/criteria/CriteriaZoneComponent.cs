@@ -82,7 +82,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
          adapterServices.checkAndInitAdapters(this, adapters, "onAfterInitAdaptersOK", "onAfterInitAdaptersKO");
       }
       
-      public override void setSearchPanelVisibility(bool iVisibility)
+      public void setSearchPanelVisibility(bool iVisibility)
       {
          this._frame.setVisibility(iVisibility);
       }
@@ -91,7 +91,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       * Callback si les adapters ont pu etre initialises
       * @param adapters la liste des adapters 
       */
-      public override void onAfterInitAdaptersOK(System.String[] adapters)
+      public void onAfterInitAdaptersOK(System.String[] adapters)
       {
          CriteriaZoneComponent _this = this;
          _this.setSearchPanelVisibility(true);
@@ -103,7 +103,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       * @param adapters la liste des adapters
       * @param iError
       */
-      public override void onAfterInitAdaptersKO(System.String[] adapters, com.quavanex.PPRNBbase.exception.CATPPRCtrlError iError)
+      public void onAfterInitAdaptersKO(System.String[] adapters, com.quavanex.PPRNBbase.exception.CATPPRCtrlError iError)
       {
          // A null error skips the box, but the widget still closes.
          if ((iError != null))
@@ -116,24 +116,24 @@ namespace com.quavanex.PPRNUIQuery.criteria
          this.processCloseNotification(this._cbEnvironment.getSession());
       }
       
-      public override System.String getCtrlName()
+      public System.String getCtrlName()
       {
          return "Criteriazone";
       }
       
-      public override void setAdapterID(System.String adapterID)
+      public void setAdapterID(System.String adapterID)
       {
          if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
             com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText(("CriteriaZoneComponent setAdapterID" + adapterID));
          this._adapter = adapterID;
       }
       
-      public override System.String getAdapterID()
+      public System.String getAdapterID()
       {
          return this._adapter;
       }
       
-      public override void setPersistentID(System.String persistentId)
+      public void setPersistentID(System.String persistentId)
       {
          if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
             com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText((("CriteriaZoneComponent setPersistentID(" + persistentId) + ")"));
@@ -151,12 +151,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
       /// Always null. Persistence of this widget goes through the select expression and the save
       /// button, not a persistent id.
       /// </summary>
-      public override System.String getPersistentID()
+      public System.String getPersistentID()
       {
          return null;
       }
       
-      public override com.quavanex.pprgenericws.SelectExpression getSelectExpression()
+      public com.quavanex.pprgenericws.SelectExpression getSelectExpression()
       {
          com.quavanex.pprgenericws.SelectExpression selectExpression;
          selectExpression = null;
@@ -169,7 +169,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
          return selectExpression;
       }
       
-      public override com.quavanex.PPRNBbase.query.PPRCriteria getPPRCriteria()
+      public com.quavanex.PPRNBbase.query.PPRCriteria getPPRCriteria()
       {
          System.String environment = this._cbEnvironment.getSelection();
          System.String typeName = this._cbType.getSelection();
@@ -195,12 +195,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
       * Return les actions do widget
       * @return the supported actions by the widget
       */
-      public override com.quavanex.PPRNBregistry.action.interfaces.ActionDescription[] getSupportedActions()
+      public com.quavanex.PPRNBregistry.action.interfaces.ActionDescription[] getSupportedActions()
       {
          return null;
       }
       
-      public override void setSelectExpression(com.quavanex.pprgenericws.SelectExpression selectExpression)
+      public void setSelectExpression(com.quavanex.pprgenericws.SelectExpression selectExpression)
       {
          // A null expression keeps the previous criteria. The parsed one is only applied on the
          // next initSearchPanel.
@@ -208,12 +208,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
             this._previousCriteria = com.quavanex.PPRNBbase.query.PPRCriteria.readCriteria(new java.io.StringReader(selectExpression.getValue()));
       }
       
-      public override System.String getRootContext()
+      public System.String getRootContext()
       {
          return ((this._rootContext != null) ? this._rootContext.getRoot() : null);
       }
       
-      public override void setRootContext(System.String rootContext)
+      public void setRootContext(System.String rootContext)
       {
          CriteriaZoneComponent _this = this;
          if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
@@ -323,7 +323,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       * @param iNotification la notification
       * @param iData des data
       */
-      public override void onSelectEnvironment(com.quavanex.catjdialog.CATDialog iSource, com.quavanex.catjdialog.CATNotification iNotification, System.Object iData)
+      public void onSelectEnvironment(com.quavanex.catjdialog.CATDialog iSource, com.quavanex.catjdialog.CATNotification iNotification, System.Object iData)
       {
          CriteriaZoneComponent _this = this;
          System.String selectedEnvironment = _this._cbEnvironment.getSelection();
@@ -349,7 +349,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       * @param iNotification la notification
       * @param iData des data
       */
-      public override void onSelectType(com.quavanex.catjdialog.CATDialog iSource, com.quavanex.catjdialog.CATNotification iNotification, System.Object iData)
+      public void onSelectType(com.quavanex.catjdialog.CATDialog iSource, com.quavanex.catjdialog.CATNotification iNotification, System.Object iData)
       {
          this._wpfCount.setVisibility(false);
       }
@@ -358,7 +358,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       * Callback valeur "true" pour annuler p?age.
       * @return true
       */
-      public override bool onCancelButton()
+      public bool onCancelButton()
       {
          return true;
       }
@@ -367,7 +367,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       /// Validates in order: environment, then type, then text. Only the first missing value is
       /// reported, as a box on its own field. A false result blocks the next step and counting.
       /// </summary>
-      public override bool onNextButton()
+      public bool onNextButton()
       {
          bool result = true;
          System.String selectedEnvironment = this._cbEnvironment.getSelection();
@@ -394,7 +394,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
          return result;
       }
 
-      public override bool onPreviousButton()
+      public bool onPreviousButton()
       {
          return true;
       }
@@ -405,7 +405,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       * @param iNotification la notification
       * @param iData des data
       */
-      public override void onButtonSave(com.quavanex.catjdialog.CATDialog iSource, com.quavanex.catjdialog.CATNotification iNotification, System.Object iData)
+      public void onButtonSave(com.quavanex.catjdialog.CATDialog iSource, com.quavanex.catjdialog.CATNotification iNotification, System.Object iData)
       {
          // The criteria is registered under the widget id before the save form is stacked. The
          // form finds it through RegisterId, so the order matters.
@@ -425,7 +425,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       * @param iNotification la notification
       * @param iData des data
       */
-      public override void onButtonCount(com.quavanex.catjdialog.CATDialog iSource, com.quavanex.catjdialog.CATNotification iNotification, System.Object iData)
+      public void onButtonCount(com.quavanex.catjdialog.CATDialog iSource, com.quavanex.catjdialog.CATNotification iNotification, System.Object iData)
       {
          CriteriaZoneComponent _this = this;
          // The count runs only on a valid form, which reuses the same checks and error boxes as
@@ -457,34 +457,34 @@ namespace com.quavanex.PPRNUIQuery.criteria
          }
       }
 
-      public override System.String getPersistable()
+      public System.String getPersistable()
       {
          return _isPersistable ? "true" : "false";
       }
       
-      public override void setPersistable(System.String isPersistable)
+      public void setPersistable(System.String isPersistable)
       {
          // Boolean.valueOf is true only for "true" in any case. Null or any other text gives false
          // and hides the save button on the next init.
          this._isPersistable = java.lang.Boolean.valueOf(isPersistable).booleanValue();
       }
       
-      public override System.String getTypeFilter()
+      public System.String getTypeFilter()
       {
          return this._typeFilter;
       }
       
-      public override void setTypeFilter(System.String typeFilter)
+      public void setTypeFilter(System.String typeFilter)
       {
          this._typeFilter = typeFilter;
       }
       
-      public override System.String getCountVisible()
+      public System.String getCountVisible()
       {
          return _isCountVisible ? "true" : "false";
       }
       
-      public override void setCountVisible(System.String isCountVisible)
+      public void setCountVisible(System.String isCountVisible)
       {
          // Same parsing as setPersistable. Any value other than "true" hides the count button.
          this._isCountVisible = java.lang.Boolean.valueOf(isCountVisible).booleanValue();

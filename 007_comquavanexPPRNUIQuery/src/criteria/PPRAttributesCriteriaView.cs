@@ -105,9 +105,7 @@ public partial class PPRAttributesCriteriaView
             string nlsTooltipTitle = attributeLabel;
             newLabel.setTitle(MessageFormat.format(attributeTooltipTemplate, new object[]{nlsTooltipTitle}));
 
-            // The editor is looked up by the running count of named attributes, not by i. This
-            // count differs from i once any attribute has been skipped.
-            newField = renderAttributeEditor(iFrame,attributesDefinition,row,getAttributeValue(attr2value,attributeKey),false);
+            newField = renderAttributeEditor(iFrame,attributesDefinition,i,getAttributeValue(attr2value,attributeKey),false);
             if (newField != null)
             {
               _attr2dlg.put(attributeKey,newField);

@@ -213,7 +213,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Method that shows or hides search panel as specified by iVisibility
 		/// </summary>
 		/// <param name="iVisibility">true to show search panel, else false to hide search panel</param>
-		public override void setSearchPanelVisibility(bool iVisibility)
+		public void setSearchPanelVisibility(bool iVisibility)
 		{
 			// Only the main frame is toggled; the widgets inside it keep their own visibility.
 			_frame.setVisibility(iVisibility);
@@ -226,7 +226,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// </summary>
 		/// <param name="adapters">an array of adapters where initAdapters return true for initSession</param>
 		
-		public override void onAfterInitAdaptersOK(string[] adapters)
+		public void onAfterInitAdaptersOK(string[] adapters)
 		{
 			// The panel is made visible before it is filled.
 			setSearchPanelVisibility(true);
@@ -238,7 +238,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// </summary>
 		/// <param name="adapters">an array of adapters where initAdapters return false for initSession</param>
 		/// <param name="e">represent the error.</param>		
-		public override void onAfterInitAdaptersKO(string[] adapters, CATPPRCtrlError e)
+		public void onAfterInitAdaptersKO(string[] adapters, CATPPRCtrlError e)
 		{
 			if(e != null)
 			{
@@ -261,7 +261,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Get name of the widget
 		/// </summary>
 		/// <returns></returns>
-		public override string getCtrlName()
+		public string getCtrlName()
 		{
 			// This fixed name identifies the control.
 			return "Criteriazone";
@@ -271,7 +271,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Sets the adapterID
 		/// </summary>
 		/// <param name="adapterID"></param>	
-		public override void setAdapterID(String adapterID)
+		public void setAdapterID(String adapterID)
 		{
 			if (PPRRestoreCriteria._trace.isTracing(1))
 				PPRRestoreCriteria._trace.traceText("PPRIntermediateCriteriaForm setAdapterID="+adapterID );
@@ -282,7 +282,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// <summary>
 		/// Gets the adapterID
 		/// </summary>
-		public override String getAdapterID()
+		public String getAdapterID()
 		{
 			return _adapter;
 		}
@@ -293,7 +293,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// which has been registered by widget
 		/// </summary>
 		/// <param name="persistentId"></param>
-		public override void setPersistentID(String persistentId)
+		public void setPersistentID(String persistentId)
 		{
 			if (PPRRestoreCriteria._trace.isTracing(1))
 				PPRRestoreCriteria._trace.traceText("PPRIntermediateCriteriaForm setPersistentID(" + persistentId+ ")");
@@ -313,7 +313,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Used for edit action from summary persistency to
 		/// work on previous criteria
 		/// </summary>
-		public override String getPersistentID()
+		public String getPersistentID()
 		{
 			// This always returns null, whatever was passed to setPersistentID.
 			return null;
@@ -323,7 +323,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Get current Select expression used for next action
 		/// </summary>
 		/// <returns></returns>
-		public override SelectExpression getSelectExpression()
+		public SelectExpression getSelectExpression()
 		{
 			SelectExpression selectExpression = null;
 
@@ -341,13 +341,11 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Get current PPRCriteria
 		/// </summary>
 		/// <returns></returns>
-		public override PPRCriteria getPPRCriteria()
+		public PPRCriteria getPPRCriteria()
 		{
 			String selectedEnv = _cbEnvironment.getSelection();
 			String selectedType = _cbType.getSelection();
-			PPRCriteria criteria = _tableModel.getCriteria();
-			// optimize runs on the table's criteria before the combo selections are copied in, so
-			// it sees only the conditions.
+			PPRCriteria criteria = _tableModel.getCriteria().cloneCriteria();
 			criteria.optimize();
 			criteria.setAdapter(_adapter);
 			criteria.setEnvironment(selectedEnv);
@@ -369,7 +367,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Get list of supported actions
 		/// </summary>
 		/// <returns></returns>
-		public override ActionDescription[] getSupportedActions()
+		public ActionDescription[] getSupportedActions()
 		{
 			return null;
 		}
@@ -378,7 +376,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Set current Select expression => current state
 		/// </summary>
 		/// <param name="selectExpression"></param>
-		public override void setSelectExpression(SelectExpression selectExpression)
+		public void setSelectExpression(SelectExpression selectExpression)
 		{
 			// A null expression leaves the previously held criteria unchanged.
 			if (selectExpression != null)
@@ -389,7 +387,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Get root context
 		/// </summary>
 		/// <returns></returns>
-		public override String getRootContext()
+		public String getRootContext()
 		{
 			// Returns the root string only, or null when there is no root context.
 			return _rootContext != null ? _rootContext.getRoot() : null;
@@ -399,7 +397,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Set new root context
 		/// </summary>
 		/// <param name="rootContext"></param>
-		public override void setRootContext(String rootContext)
+		public void setRootContext(String rootContext)
 		{
 			// Passing null removes the root context and hides the context label and text field.
 			_rootContext = rootContext != null ? new PPRCriteriaContext(rootContext) : null;
@@ -680,7 +678,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		///	<param name="iData">
 		/// description
 		///	</param>
-		public override void onSelectEnvironment( CATDialog iSource,  CATNotification iNotification,  Object iData)
+		public void onSelectEnvironment( CATDialog iSource,  CATNotification iNotification,  Object iData)
 		{
 			String selectedEnvironment = _cbEnvironment.getSelection();
 			// Null criteria means nothing is restored; the lists are rebuilt from scratch for the
@@ -713,7 +711,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		///	<param name="iData">
 		/// description
 		///	</param>
-		public override void onSelectType(CATDialog iSource, CATNotification iNotification, Object iData)
+		public void onSelectType(CATDialog iSource, CATNotification iNotification, Object iData)
 		{
 			String selectedEnvironment = _cbEnvironment.getSelection();
 			String selectedType = _cbType.getSelection();
@@ -745,7 +743,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		///	<param name="iData">
 		/// description
 		///	</param>
-		public override void onSelectAttribute( CATDialog iSource,  CATNotification iNotification,  Object iData)
+		public void onSelectAttribute( CATDialog iSource,  CATNotification iNotification,  Object iData)
 		{
 			String selectedEnvironment = _cbEnvironment.getSelection();
 			String selectedType = _cbType.getSelection();
@@ -777,7 +775,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		///	<param name="iData">
 		/// description
 		///	</param>
-		public override void onCommandOnCondition(CATDialog iDialog, CATNotification iNotification, Object iData)
+		public void onCommandOnCondition(CATDialog iDialog, CATNotification iNotification, Object iData)
 		{
 			// The cast assumes a menu notification; any other notification type throws
 			// InvalidCastException.
@@ -805,7 +803,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// <param name="iDialog"> table</param>
 		/// <param name="iNotification">Notification description</param>
 		/// <param name="iData">description</param>
-		public override void onActionOnCondition(CATDialog iDialog, CATNotification iNotification, Object iData)
+		public void onActionOnCondition(CATDialog iDialog, CATNotification iNotification, Object iData)
 		{
 			editCondition();
 		}
@@ -903,7 +901,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// <param name="iSource"></param>
 		/// <param name="iNotification"></param>
 		/// <param name="iData"></param>
-		public override void onButtonAdd(CATDialog iSource, CATNotification iNotification, Object iData)
+		public void onButtonAdd(CATDialog iSource, CATNotification iNotification, Object iData)
 		{
 			try
 			{
@@ -928,7 +926,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		///	<param name="iData">
 		/// description
 		///	</param>
-		public override void onButtonUpdate(CATDialog iSource, CATNotification iNotification, Object iData)
+		public void onButtonUpdate(CATDialog iSource, CATNotification iNotification, Object iData)
 		{
 			try
 			{
@@ -944,7 +942,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Method that called when the user clicks on the Cancel button of the control
 		/// </summary>
 		/// <returns>boolean to indicate a possible action on a returning false value</returns>
-		public override bool onCancelButton()
+		public bool onCancelButton()
 		{
 			return true;
 		}
@@ -953,7 +951,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Method that called when the user clicks on the next button of the control
 		/// </summary>
 		/// <returns>boolean to indicate a possible action on returning a false value</returns>
-		public override bool onNextButton()
+		public bool onNextButton()
 		{
 			// Validation order is environment, type, then at least one condition; only the first
 			// failure is reported.
@@ -990,7 +988,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Method that called when the user clicks on the previousFinished button of the control
 		/// </summary>
 		/// <returns>boolean to indicate a possible action on returning a false value</returns>
-		public override bool onPreviousButton()
+		public bool onPreviousButton()
 		{
 			return true;
 		}
@@ -1007,7 +1005,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		///	</param>
 		/// <param name="iData">
 		/// description</param>
-		public override void onButtonSave(CATDialog iSource, CATNotification iNotification, Object iData)
+		public void onButtonSave(CATDialog iSource, CATNotification iNotification, Object iData)
 		{
 			// The criteria are registered under the widget ID before the save form is stacked, so
 			// that form can find them through RegisterId.
@@ -1036,7 +1034,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		///	<param name="iData">
 		/// description
 		///	</param>
-		public override void onButtonCount(CATDialog iSource, CATNotification iNotification, Object iData)
+		public void onButtonCount(CATDialog iSource, CATNotification iNotification, Object iData)
 		{
 			// Count reuses the Next validation, so the same error boxes appear and nothing is
 			// counted when it fails.
@@ -1065,8 +1063,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 				}
 				else
 				{
-					// The number fills placeholder {0} of the localized message.
-					Object[] msgparams = new Object[] { Convert.ToString(number) };
+					Object[] msgparams = new Object[] { Convert.ToString(number), _cbType.getSelection() };
 					_lblCount.setTitle(
 						java.text.MessageFormat.format(_lblCount.getNLS("ResOK", "{0} object(s) found matching {1}."), msgparams));
 				}
@@ -1077,7 +1074,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Get XML description of persistable property
 		/// </summary>
 		/// <returns></returns>
-		public override String getPersistable()
+		public String getPersistable()
 		{
 			// Always "true" or "false", the form setPersistable reads back.
 			return "" + (_isPersistable ? "true" : "false");
@@ -1087,7 +1084,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Reads XML description of persistable property and sets it
 		/// </summary>
 		/// <param name="isPersistable"></param>
-		public override void setPersistable(String isPersistable)
+		public void setPersistable(String isPersistable)
 		{
 			// Comparison ignores case; null or any other text turns saving off.
 			_isPersistable = String.Equals(isPersistable, "true", StringComparison.OrdinalIgnoreCase);
@@ -1097,7 +1094,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Get XML description of type filter
 		/// </summary>
 		/// <returns>The type filter</returns>
-		public override String getTypeFilter()
+		public String getTypeFilter()
 		{
 			return _typeFilter;
 		}
@@ -1106,7 +1103,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Reads XML description of type filter and sets it
 		/// </summary>
 		/// <param name="typeFilter">The type filter</param>
-		public override void setTypeFilter(String typeFilter)
+		public void setTypeFilter(String typeFilter)
 		{
 			// The filter is read only when the type list is built, so a change takes effect at the
 			// next environment selection or initialization.
@@ -1117,7 +1114,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Get XML description of count visibility
 		/// </summary>
 		/// <returns></returns>
-		public override String getCountVisible()
+		public String getCountVisible()
 		{
 			return "" + (_isCountVisible ? "true" : "false");
 		}
@@ -1126,7 +1123,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Reads XML description of count visibility and sets it
 		/// </summary>
 		/// <param name="isCountVisible"></param>
-		public override void setCountVisible(String isCountVisible)
+		public void setCountVisible(String isCountVisible)
 		{
 			// Comparison ignores case; null or any other text hides the count button at the next
 			// initialization.

@@ -109,12 +109,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
       }
     }
 
-    public override void setSearchPanelVisibility(bool iVisibility)
+    public void setSearchPanelVisibility(bool iVisibility)
     {
       ((CATDialog)this._frame).setVisibility(iVisibility);
     }
 
-    public override void onAfterInitAdaptersOK(String[] adapters)
+    public void onAfterInitAdaptersOK(String[] adapters)
     {
       // Shown before initSearchPanel so the restored combos and attribute widgets are built into a
       // visible frame.
@@ -125,7 +125,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
     /// A null error closes the panel without any message box; the adapter name is added to the
     /// message only when one was passed.
     /// </summary>
-    public override void onAfterInitAdaptersKO(String[] adapters, CATPPRCtrlError error)
+    public void onAfterInitAdaptersKO(String[] adapters, CATPPRCtrlError error)
     {
       if (error != null)
       {
@@ -138,7 +138,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       this.processCloseNotification(((CATDialog)this._cbEnvironment).getSession());
     }
 
-    public override String getCtrlName()
+    public String getCtrlName()
     {
       return ("Criteriazone");
     }
@@ -148,7 +148,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
      *
      * @param adapterID L'id de l'adapter
      */
-    public override void setAdapterID(String adapterID)
+    public void setAdapterID(String adapterID)
     {
       if (PPRRestoreCriteria._trace.isTracing(1))
         PPRRestoreCriteria._trace.traceText("PPRSimpleIdCardCriteriaForm setAdapterID=" + adapterID);
@@ -156,7 +156,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       this._adapter = adapterID;
     }
 
-    public override String getAdapterID()
+    public String getAdapterID()
     {
       return (this._adapter);
     }
@@ -166,7 +166,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
      *
      * @param persistentId L'id de persistence
      */
-    public override void setPersistentID(String persistentId)
+    public void setPersistentID(String persistentId)
     {
       if (PPRRestoreCriteria._trace.isTracing(1))
         PPRRestoreCriteria._trace.traceText("PPRSimpleIdCardCriteriaForm setPersistentID(" + persistentId + ")");
@@ -186,14 +186,14 @@ namespace com.quavanex.PPRNUIQuery.criteria
      *
      * @return L'id de persistence
      */
-    public override String getPersistentID()
+    public String getPersistentID()
     {
       // Always null: the state is carried by the criteria restored in setPersistentID, not by an
       // id kept on this panel.
       return null;
     }
 
-    public override SelectExpression getSelectExpression()
+    public SelectExpression getSelectExpression()
     {
       SelectExpression selectExpression = null;
 
@@ -214,7 +214,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
     /// logged and the criteria holds the adapter, environment and type with no attribute
     /// conditions.
     /// </summary>
-    public override PPRCriteria getPPRCriteria()
+    public PPRCriteria getPPRCriteria()
     {
       // Get environment selection
       String selectedEnvironment = this._cbEnvironment.getSelection();
@@ -257,23 +257,23 @@ namespace com.quavanex.PPRNUIQuery.criteria
       return ppriCriteria;
     }
 
-    public override ActionDescription[] getSupportedActions()
+    public ActionDescription[] getSupportedActions()
     {
       return null;
     }
 
-    public override void setSelectExpression(SelectExpression selectExpression)
+    public void setSelectExpression(SelectExpression selectExpression)
     {
       if (selectExpression != null)
           this._previousCriteria = PPRCriteria.readCriteria(new java.io.StringReader(selectExpression.getValue()));
     }
 
-    public override String getRootContext()
+    public String getRootContext()
     {
       return ((this._rootContext != null) ? this._rootContext.getRoot() : null);
     }
 
-    public override void setRootContext(String rootContext)
+    public void setRootContext(String rootContext)
     {
       // A null root hides the context label and field through displayRootContext.
       this._rootContext = (rootContext != null) ? new PPRCriteriaContext(rootContext) : null;
@@ -394,7 +394,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       }
     }
 
-    public override void onSelectEnvironment(CATDialog iSource, CATNotification iNotification, Object iData)
+    public void onSelectEnvironment(CATDialog iSource, CATNotification iNotification, Object iData)
     {
       // Manage change environment
       String selectedEnvironment = this._cbEnvironment.getSelection();
@@ -414,7 +414,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       this._wpfCount.setVisibility(false);
     }
 
-    public override void onSelectType(CATDialog iSource, CATNotification iNotification, Object iData)
+    public void onSelectType(CATDialog iSource, CATNotification iNotification, Object iData)
     {
       // Manage change type
       String selectedEnvironment = this._cbEnvironment.getSelection();
@@ -433,12 +433,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
       this._wpfCount.setVisibility(false);
     }
 
-    public override bool onCancelButton()
+    public bool onCancelButton()
     {
       return true;
     }
 
-    public override bool onNextButton()
+    public bool onNextButton()
     {
       bool ok = true;
 
@@ -477,12 +477,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
       return ok;
     }
 
-    public override bool onPreviousButton()
+    public bool onPreviousButton()
     {
       return true;
     }
 
-    public override void onButtonSave(CATDialog iSource, CATNotification iNotification, Object iData)
+    public void onButtonSave(CATDialog iSource, CATNotification iNotification, Object iData)
     {
       // The criteria is registered under the widget id, and that id, encoded, is passed as
       // RegisterId so the stacked save form can look it up.
@@ -501,7 +501,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
     /// Counting runs only when onNextButton passes, so an incomplete search shows its error box
     /// instead of a count.
     /// </summary>
-    public override void onButtonCount(CATDialog iSource, CATNotification iNotification, Object iData)
+    public void onButtonCount(CATDialog iSource, CATNotification iNotification, Object iData)
     {
       if (this.onNextButton())
       {
@@ -522,40 +522,39 @@ namespace com.quavanex.PPRNUIQuery.criteria
           this._lblCount.setTitle(this._lblCount.getNLS("ResKO", "Count Failed."));
         else
         {
-          Object[] messageArguments = new Object[1] {Integer.toString(count)};
-          // Only one argument is supplied, so a {1} placeholder in the message text gets no value.
+          Object[] messageArguments = new Object[2] {Integer.toString(count), this._cbType.getSelection()};
           this._lblCount.setTitle(MessageFormat.format(this._lblCount.getNLS("ResOK", "{0} object(s) found matching {1}."), messageArguments));
         }
       }
     }
 
-    public override String getPersistable()
+    public String getPersistable()
     {
       return (this._isPersistable ? "true" : "false");
     }
 
-    public override void setPersistable(String isPersistable)
+    public void setPersistable(String isPersistable)
     {
       // Boolean.valueOf is true only for "true" in any case; null or any other text gives false.
       this._isPersistable = java.lang.Boolean.valueOf(isPersistable).booleanValue();
     }
 
-    public override String getTypeFilter()
+    public String getTypeFilter()
     {
       return (this._typeFilter);
     }
 
-    public override void setTypeFilter(String typeFilter)
+    public void setTypeFilter(String typeFilter)
     {
       this._typeFilter = typeFilter;
     }
 
-    public override String getCountVisible()
+    public String getCountVisible()
     {
       return (this._isCountVisible ? "true" : "false");
     }
 
-    public override void setCountVisible(String isCountVisible)
+    public void setCountVisible(String isCountVisible)
     {
       this._isCountVisible = java.lang.Boolean.valueOf(isCountVisible).booleanValue();
     }

@@ -33,7 +33,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			_table = table;
 		}
 		
-		public override void setAdapter(string adapter)
+		public void setAdapter(string adapter)
 		{
 			_adapter = adapter;
 		}
@@ -61,7 +61,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		}
 		
 		[JavaThrownExceptions("1;com/quavanex/PPRNBbase/exception/CATPPRAccessError;")]
-		public override void setAttributesFor(string adapter, string selectedEnvironment, string selectedType, PPRRestoreCriteria restoredCriteria)
+		public void setAttributesFor(string adapter, string selectedEnvironment, string selectedType, PPRRestoreCriteria restoredCriteria)
 		{
 			_adapter = adapter;
 			_selectedEnvironment = selectedEnvironment;
@@ -113,7 +113,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// Each stored value becomes one "=" condition. Hashtable order is not defined, so
 		/// conditions may be added in any order.
 		/// </summary>
-		public override void addPPRCriteriaConditions(PPRCriteria criteria)
+		public void addPPRCriteriaConditions(PPRCriteria criteria)
 		{
 			PPRCriteriaCondition condition = null;
 			string key = null;

@@ -106,18 +106,18 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 		}
 		
-		public override void setSearchPanelVisibility(bool iVisibility)
+		public void setSearchPanelVisibility(bool iVisibility)
 		{
 			_frame.setVisibility(iVisibility);
 		}
 		
-		public override void onAfterInitAdaptersOK(string[] adapters)
+		public void onAfterInitAdaptersOK(string[] adapters)
 		{
 			setSearchPanelVisibility(true);
 			initSearchPanel();
 		}
 		
-		public override void onAfterInitAdaptersKO(string[] adapters, CATPPRCtrlError iError)
+		public void onAfterInitAdaptersKO(string[] adapters, CATPPRCtrlError iError)
 		{
 			if (iError != null)
 			{
@@ -132,12 +132,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			processCloseNotification(_cbEnvironment.getSession());
 		}
 		
-		public override string getCtrlName()
+		public string getCtrlName()
 		{
 			return "Criteriazone";
 		}
 		
-		public override void setAdapterID(string adapterID)
+		public void setAdapterID(string adapterID)
 		{
 			if (PPRRestoreCriteria._trace.isTracing(1))
 			{
@@ -150,12 +150,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 		}
 		
-		public override string getAdapterID()
+		public string getAdapterID()
 		{
 			return _adapter;
 		}
 		
-		public override void setPersistentID(string persistentId)
+		public void setPersistentID(string persistentId)
 		{
 			if (PPRRestoreCriteria._trace.isTracing(1))
 			{
@@ -173,14 +173,14 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 		}
 		
-		public override string getPersistentID()
+		public string getPersistentID()
 		{
 			// Always returns null, so the persistent ID given to setPersistentID is never handed
 			// back.
 			return null;
 		}
 		
-		public override SelectExpression getSelectExpression()
+		public SelectExpression getSelectExpression()
 		{
 			SelectExpression selectExpression = null;
 			PPRCriteria criteria = getPPRCriteria();
@@ -192,7 +192,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			return selectExpression;
 		}
 		
-		public override PPRCriteria getPPRCriteria()
+		public PPRCriteria getPPRCriteria()
 		{
 			string selectedEnvironment = _cbEnvironment.getSelection();
 			string selectedType = _cbType.getSelection();
@@ -215,12 +215,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			return criteria;
 		}
 		
-		public override ActionDescription[] getSupportedActions()
+		public ActionDescription[] getSupportedActions()
 		{
 			return null;
 		}
 		
-		public override void setSelectExpression(SelectExpression selectExpression)
+		public void setSelectExpression(SelectExpression selectExpression)
 		{
 			if (selectExpression != null)
 			{
@@ -228,7 +228,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 		}
 		
-		public override string getRootContext()
+		public string getRootContext()
 		{
 			if (_rootContext != null)
 			{
@@ -237,7 +237,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			return null;
 		}
 		
-		public override void setRootContext(string rootContext)
+		public void setRootContext(string rootContext)
 		{
 			_rootContext = ((rootContext != null) ? new PPRCriteriaContext(rootContext) : null);
 			displayRootContext();
@@ -328,7 +328,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 		}
 		
-		public override void onSelectEnvironment(CATDialog iSource, CATNotification iNotification, object iData)
+		public void onSelectEnvironment(CATDialog iSource, CATNotification iNotification, object iData)
 		{
 			string selectedEnvironment = _cbEnvironment.getSelection();
 			// Null criteria are passed so that a new environment starts with an empty table rather
@@ -347,7 +347,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			_wpfCount.setVisibility(false);
 		}
 		
-		public override void onSelectType(CATDialog iSource, CATNotification iNotification, object iData)
+		public void onSelectType(CATDialog iSource, CATNotification iNotification, object iData)
 		{
 			string selectedEnvironment = _cbEnvironment.getSelection();
 			string selectedType = _cbType.getSelection();
@@ -363,17 +363,17 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			_wpfCount.setVisibility(false);
 		}
 		
-		public override void onCellChangedNotification(CATDialog iSource, CATNotification iNotification, object iData)
+		public void onCellChangedNotification(CATDialog iSource, CATNotification iNotification, object iData)
 		{
 			_wpfCount.setVisibility(false);
 		}
 		
-		public override bool onCancelButton()
+		public bool onCancelButton()
 		{
 			return true;
 		}
 		
-		public override bool onNextButton()
+		public bool onNextButton()
 		{
 			bool result = true;
 			string selectedEnvironment = _cbEnvironment.getSelection();
@@ -403,12 +403,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			return result;
 		}
 		
-		public override bool onPreviousButton()
+		public bool onPreviousButton()
 		{
 			return true;
 		}
 		
-		public override void onButtonSave(CATDialog iSource, CATNotification iNotification, object iData)
+		public void onButtonSave(CATDialog iSource, CATNotification iNotification, object iData)
 		{
 			// The criteria are registered under the widget ID, and that ID is passed encoded to
 			// the persistency form, which then picks up this query.
@@ -421,7 +421,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			CATDocumentManager.getDocumentManager(_btSave).stack("PPRPersistencyQueryForm", stringBuilder.ToString());
 		}
 		
-		public override void onButtonCount(CATDialog iSource, CATNotification iNotification, object iData)
+		public void onButtonCount(CATDialog iSource, CATNotification iNotification, object iData)
 		{
 			// Counting runs only when an environment, a type and at least one condition are
 			// present. The failed check has already shown its error message.
@@ -445,41 +445,39 @@ namespace com.quavanex.PPRNUIQuery.criteria
 				}
 				else
 				{
-					object[] arguments = new object[] { java.lang.Integer.toString(num) };
-					// Only one argument is supplied, so {1} in the default message is left
-					// unfilled.
+					object[] arguments = new object[] { java.lang.Integer.toString(num), _cbType.getSelection() };
 					_lblCount.setTitle(MessageFormat.format(_lblCount.getNLS("ResOK", "{0} object(s) found matching {1}."), arguments));
 				}
 			}
 		}
 		
-		public override string getPersistable()
+		public string getPersistable()
 		{
 			return new java.lang.StringBuffer().append("").append(_isPersistable).ToString();
 		}
 		
-		public override void setPersistable(string isPersistable)
+		public void setPersistable(string isPersistable)
 		{
 			// Any text other than "true", ignoring case, including null, gives false.
 			_isPersistable = java.lang.Boolean.valueOf(isPersistable).booleanValue();
 		}
 		
-		public override string getTypeFilter()
+		public string getTypeFilter()
 		{
 			return _typeFilter;
 		}
 		
-		public override void setTypeFilter(string typeFilter)
+		public void setTypeFilter(string typeFilter)
 		{
 			_typeFilter = typeFilter;
 		}
 		
-		public override string getCountVisible()
+		public string getCountVisible()
 		{
 			return new java.lang.StringBuffer().append("").append(_isCountVisible).ToString();
 		}
 		
-		public override void setCountVisible(string isCountVisible)
+		public void setCountVisible(string isCountVisible)
 		{
 			_isCountVisible = java.lang.Boolean.valueOf(isCountVisible).booleanValue();
 		}

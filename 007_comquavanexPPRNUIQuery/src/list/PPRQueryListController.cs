@@ -15,7 +15,7 @@ public class PPRQueryListController : PPRWidgetDialog {
 
 	private const string COMPONENT_NAME = "PPRNUIQuery";
 
-	private static CATIMonitor _trace;
+	private static CATIMonitor _trace = CATJSyMonitorServices.getCATIMonitor("PPRQueryListController");
 
 	public CATFrame _frame;
 
@@ -33,9 +33,9 @@ public class PPRQueryListController : PPRWidgetDialog {
 		checkProductLicense("W3N.prd");
 	}
 
-	public override string getCtrlName() { return "QueryListWidget"; }
+	public string getCtrlName() { return "QueryListWidget"; }
 	
-	public override com.quavanex.PPRNBregistry.action.interfaces.ActionDescription[] getSupportedActions() { return null; }
+	public com.quavanex.PPRNBregistry.action.interfaces.ActionDescription[] getSupportedActions() { return null; }
 	
 	public virtual void onCreate(CATDialog iDialog,CATNotification iNotification, object iData) {
 		_tableModel = new PPRQueryDefTableModel(_tableQueryDef, this);

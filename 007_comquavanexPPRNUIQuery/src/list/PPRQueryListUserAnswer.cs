@@ -17,7 +17,7 @@ public class PPRQueryListUserAnswer : PPRAskBoxUserAnswer
 {
 	private const string FIND_IN_QUERY_LIST_PROPERTY = "PPRNUIQuery.FindInList";
 	
-	private static CATIMonitor _trace;
+	private static CATIMonitor _trace = CATJSyMonitorServices.getCATIMonitor("PPRQueryListUserAnswer");
 	
 	private Hashtable _inputs;
 	

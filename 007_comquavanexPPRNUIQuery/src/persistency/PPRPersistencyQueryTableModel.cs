@@ -83,7 +83,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
 		/// After this the pending lists and menu are null, so the model cannot be initialised or
 		/// used again.
 		/// </summary>
-		public override void clearModel()
+		public void clearModel()
 		{
 			_updatedQueryList.Clear();
             _updatedQueryList = null;
@@ -96,7 +96,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
         /// Any unapplied additions, renames and removals are discarded here. Cached lists bound to
         /// the session are not reset.
         /// </summary>
-        public override void initModel(String adapterId, int queryType)
+        public void initModel(String adapterId, int queryType)
 		{
 			_trace.traceText("PPRPersistencyQueryTableModel.initModel");
 			_adapter = adapterId;
@@ -227,7 +227,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
 		/// Returns the index of the specified key, or -1 if the key can not be found.
 		/// </summary>
 		/// <param name="iKey">Key used to search the index</param>
-		public override int getKeyIndex(string iKey)
+		public int getKeyIndex(string iKey)
 		{
 			// False means no load is triggered, so this returns -1 until a count, key or cell read
 			// has filled the cache.
@@ -269,7 +269,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
         /// <br><b>Implementation note:</b>The persitency manager is retrieved from the
         /// CATPPRPersistencyQuery server.</br>
         /// </summary>
-        public override PPRPersistencyQueryManager getPersistencyQueryManager()
+        public PPRPersistencyQueryManager getPersistencyQueryManager()
         {
             PPRPersistencyQueryManager manager = null;
             PPRPersistencyQueryServer queryServer =
@@ -285,7 +285,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
         /// Selects a key in the table from its associated query identifier
         /// </summary>
         /// <param name="queryId"></param>
-        public override void setSelectedQueryId(string queryId)
+        public void setSelectedQueryId(string queryId)
         {
             // Replaces the whole selection with this single key.
             int length = 1;
@@ -298,7 +298,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
         /// Add a new query to be stored in the manager
         /// </summary>
         /// <param name="query"></param>
-        public override void addQuery(PPRPersistencyQuery query)
+        public void addQuery(PPRPersistencyQuery query)
         {
             // Status 1 makes performRequest list the query and makes applyChanges store it. If it
             // is removed before that, it is dropped without a delete call.
@@ -312,7 +312,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
         /// </summary>
         /// <param name="query"></param>
         /// <exception cref="CATPPRAccessError">if a problem occured in persistency</exception>
-        public override void updateQuery(string queryId, string newName)
+        public void updateQuery(string queryId, string newName)
         {
             if (queryId != null)
             {
@@ -372,7 +372,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
         /// Remove a query with specified id
         /// </summary>
         /// <param name="queryId"></param>
-        public override void removeSelectedQuery()
+        public void removeSelectedQuery()
         {
             string selectedKey = getSelectedKey();
             _trace.traceText("removeSelectedQuery selectedKey=" + selectedKey);
@@ -401,7 +401,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
         /// Apply changes on queries : create, update or delete
         /// </summary>
         /// <exception cref="CATPPRAccessError">if problem occured in persistency</exception>
-        public override void applyChanges()
+        public void applyChanges()
         {
             PPRPersistencyQuery query;
             IEnumerator queries = _updatedQueryList.GetEnumerator();
@@ -436,7 +436,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
         /// Gets the selected query in the table
         /// </summary>
         /// <exception cref="CATPPRAccessError">if any access error occured</exception>
-        public override PPRPersistencyQuery getSelectedQuery()
+        public PPRPersistencyQuery getSelectedQuery()
         {
             PPRPersistencyQuery query = null;
             string selectedKey = getSelectedKey();

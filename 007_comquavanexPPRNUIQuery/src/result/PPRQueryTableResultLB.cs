@@ -15,7 +15,7 @@ namespace com.quavanex.PPRNUIQuery.result
 public class PPRQueryTableResultLB : PPRWidgetDialog {
 
 	/** trace object used by the common trace system */
-    private static com.quavanex.catjsystem.catjsymonitor.CATIMonitor _trace;
+    private static com.quavanex.catjsystem.catjsymonitor.CATIMonitor _trace = com.quavanex.catjsystem.catjsymonitor.CATJSyMonitorServices.getCATIMonitor("PPRQueryTableResultLB");
 
     public CATTable  _table;
     public CATFrame  _frame;
@@ -44,12 +44,12 @@ public class PPRQueryTableResultLB : PPRWidgetDialog {
      * Returns the istance name. This attribute is used when it comes to test !
      * @return instance name
      */
-    public override string getCtrlName()
+    public string getCtrlName()
     {
         return "TableResult";
     }
     
-    public override ActionDescription[] getSupportedActions()
+    public ActionDescription[] getSupportedActions()
     {
         return null;
     }

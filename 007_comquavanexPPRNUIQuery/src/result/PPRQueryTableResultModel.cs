@@ -17,7 +17,7 @@ namespace com.quavanex.PPRNUIQuery.result
 	[JavaInterfaces("1;com/quavanex/catjdialog/CATKeyTableModelCtxMenuEx;")]
 	public class PPRQueryTableResultModel : PPRQueryTableResultWSModel, CATKeyTableModelCtxMenuEx
 	{
-		private static CATIMonitor _trace;
+		private static CATIMonitor _trace = CATJSyMonitorServices.getCATIMonitor("PPRQueryTableResultModel");
 
 		private ActionMenuModel _menu;
 
@@ -36,7 +36,7 @@ namespace com.quavanex.PPRNUIQuery.result
 		/// Fixes a leak problem
 		/// </summary>
 		/// <seealso cref= CATTableModel#RemoveModel() </seealso>
-		public override void clearModel()
+		public void clearModel()
 		{
 			base.clearModel();
 			// Releasing the menu here lets it and the table it holds be collected once the model

@@ -16,7 +16,7 @@ namespace com.quavanex.PPRNUIQuery.result
 	[JavaInterfaces("1;com/quavanex/catjdialog/CATKeyTableModelTypeExCollab;")]
 	public class PPRQueryTableResultWSModel : CATKeyTableModel, CATKeyTableModelTypeExCollab
 	{
-		private static CATIMonitor _trace;
+		private static CATIMonitor _trace = CATJSyMonitorServices.getCATIMonitor("PPRQueryTableResultWSModel");
 
 		private CATTable _table;
 		private String _adapter;
@@ -38,7 +38,7 @@ namespace com.quavanex.PPRNUIQuery.result
 		/// <summary>
 		/// @return the table
 		/// </summary>
-		public override CATTable getTable()
+		public CATTable getTable()
 		{
 			return _table;
 		}
@@ -46,7 +46,7 @@ namespace com.quavanex.PPRNUIQuery.result
 		/// <summary>
 		/// @return the adapter
 		/// </summary>
-		public override String getAdapter()
+		public String getAdapter()
 		{
 			return _adapter;
 		}
@@ -54,7 +54,7 @@ namespace com.quavanex.PPRNUIQuery.result
 		/// <summary>
 		/// @return the environment
 		/// </summary>
-		public override String getEnvironment()
+		public String getEnvironment()
 		{
 			return _criteria != null ? _criteria.getEnvironment() : null;
 		}
@@ -62,7 +62,7 @@ namespace com.quavanex.PPRNUIQuery.result
 		/// <summary>
 		/// @return the type
 		/// </summary>
-		public override String getTypeName()
+		public String getTypeName()
 		{
 			return _criteria != null ? _criteria.getTypeName() : null;
 		}
@@ -70,7 +70,7 @@ namespace com.quavanex.PPRNUIQuery.result
 		/// <summary>
 		/// @see com.quavanex.catjdialog.CATTableModel#initModel()
 		/// </summary>
-		public override void initModel()
+		public void initModel()
 		{
 			if (_trace.isTracing(1))
 				_trace.traceText("initModel");
@@ -96,7 +96,7 @@ namespace com.quavanex.PPRNUIQuery.result
 		/// <summary>
 		/// @see com.quavanex.catjdialog.CATTableModel#RemoveModel()
 		/// </summary>
-		public override void clearModel()
+		public void clearModel()
 		{
 		}
 

@@ -24,7 +24,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
 
     private const string COMPONENT_NAME = "PPRNUIQuery";
     /** trace object used by the common trace system */
-    private static com.quavanex.catjsystem.catjsymonitor.CATIMonitor _trace;
+    private static com.quavanex.catjsystem.catjsymonitor.CATIMonitor _trace = com.quavanex.catjsystem.catjsymonitor.CATJSyMonitorServices.getCATIMonitor("PPRQueryTabsController");
 
 
     //graphical objects
@@ -62,7 +62,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
      * Returns the istance name. This attribute is used when it comes to test !
      * @return instance name
      */
-    public override string getCtrlName() {
+    public string getCtrlName() {
         return "QueryWidget";
     }
 
@@ -72,7 +72,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
      * @param iNotification record of the createWidget() API
      * @param iData the arguments of the createWidget() API
      */
-    public override void onCreate(CATDialog iDialog, CATNotification iNotification, object iData)
+    public void onCreate(CATDialog iDialog, CATNotification iNotification, object iData)
     {
         CATHookup catHookup = CATHookup.getHookup(iDialog.getSession());
         // Any "openQuery" hookup notification in this session is routed to onHookup, which opens
@@ -183,7 +183,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
      * Returns the new actions supported in the context menu.
      * @return new actions supported in the context menu
      */
-    public override ActionDescription[] getSupportedActions()
+    public ActionDescription[] getSupportedActions()
     {
         if (_trace.isTracing(1))
             _trace.traceText("PPRQueryTabsController.getSupportedActions()") ;
@@ -218,7 +218,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
      * @param uids the PPRuids responsible of the context menu creation
      * @return new actions supported in the context menu
      */
-    public override ActionDescription[] getSupportedActions(PortalUID[] uids) {
+    public ActionDescription[] getSupportedActions(PortalUID[] uids) {
         if (_trace.isTracing(1)) 
             _trace.traceText("PPRQueryTabsController.getSupportedActions(uids.length="+(uids != null ? uids.Length.ToString() : "null")+")") ;
         

@@ -27,7 +27,7 @@ public class PPRTabDialogController : CATUserDialog
      * and add a callback on the close notification of the inner dialog
      * @param dialog the dialog to instanciate.
      */
-    public override void activateDialog(CATDialog dialog)
+    public void activateDialog(CATDialog dialog)
     {
         // Embedded widgets are not put on top, and their close notification is wired so that
         // closing the inner dialog removes this tab.

@@ -16,7 +16,7 @@ namespace com.quavanex.PPRNBJdialog
         // Lists the labels of the actions offered on the object.
         public virtual void setObject(PortalUID iUID)
         {
-            ActionRepSet actions = ActionMenuModel.getActionsOn(getSession(), iUID);
+            ActionRepSet actions = ActionMenuModel.getActionsOn(getSession(), new PortalUID[] { iUID });
             _items = new string[actions.size()];
             for (int i = 0; i < _items.Length; i++) _items[i] = ((ActionRepIF)actions.elementAt(i)).getAlias();
         }

@@ -104,6 +104,22 @@ namespace com.quavanex.pprgenericws
             return OK;
         }
 
+        // The objects of a type (found as by getAttributesDefinition) with all their attributes, in file order: what the
+        // adapter's query executor (PPRGenericQueryResultModel) filters.
+        public virtual Status queryObjects(SessionToken iToken, ClassIdentifier iClass, ReplicaHolder oResult)
+        {
+            XElement root = open(iToken);
+            if (root == null) return failed("unknown session token");
+            XElement package = find(root.Elements("Package"), iClass.getPackage() == null ? null : StringImpl.createString(iClass.getPackage()));
+            XElement type = package == null ? null : find(package.Elements("Class"), iClass.getName());
+            if (type == null) return failed("unknown type " + iClass.getName());
+            Replica replica = new Replica("Query");
+            foreach (XElement o in type.Elements("Object"))
+                addRow(replica, o, type.Elements("Attribute").Select(a => (string)a.Attribute("Name")).ToArray());
+            oResult.setValue(replica);
+            return OK;
+        }
+
         // The objects reached from the object through the relation in at most iLevels steps, each once, in the order reached,
         // with all their attributes. Direction and filter: only the default and "not defined" are ever sent.
         public virtual Status expandObject(SessionToken iToken, Identifier iObject, string iRelation, DirEnum iDirection, SelectExpression iFilter, int iLevels, ReplicaHolder oResult)

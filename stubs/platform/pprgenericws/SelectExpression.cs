@@ -5,6 +5,8 @@ namespace com.quavanex.pprgenericws
     {
         private readonly string _value;
         public SelectExpression(string iValue) { _value = iValue; }
+        // An XML object's text.
+        public SelectExpression(com.quavanex.catjsystem.catjsyxmlapp.ICATXml iXml) : this(iXml == null ? null : iXml.ToString()) { }
         public virtual string getValue() { return _value; }
     }
 }

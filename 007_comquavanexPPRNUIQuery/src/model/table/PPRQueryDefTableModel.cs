@@ -22,7 +22,7 @@ public class PPRQueryDefTableModel : CATKeyTableModel, CATKeyTableModelCtxMenuEx
 
 	private const string COMPONENT_NAME = "PPRNUIQuery";
 
-	private static CATIMonitor _trace;
+	private static CATIMonitor _trace = CATJSyMonitorServices.getCATIMonitor("PPRQueryDefTableModel");
 
 	private CATTable _table;
 

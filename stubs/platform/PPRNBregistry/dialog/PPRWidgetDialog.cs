@@ -1,10 +1,10 @@
-// Stand-in for the platform's widget base: com.quavanex.PPRNBregistry.dialog.PPRWidgetDialog (a user dialog that loads its view from its XMLDlg file; its close and focus notifications, id, on-top flag, destroy hook).
+// Stand-in for the platform's widget base: com.quavanex.PPRNBregistry.dialog.PPRWidgetDialog (a user dialog that loads its view from its XMLDlg file; its activation hook, close and focus notifications, id, on-top flag, destroy hook).
 using com.quavanex.catjdialog;
 using com.quavanex.catjsystem;
 
 namespace com.quavanex.PPRNBregistry.dialog
 {
-    public class PPRWidgetDialog : CATUserDialog
+    public class PPRWidgetDialog : CATUserDialog, com.quavanex.PPRNBbase.interfaces.PPRActivateIF
     {
         private readonly CATNotification _close = new CATNotification("PPRWidgetClose");
         private readonly CATNotification _focus = new CATNotification("PPRWidgetFocus");
@@ -36,6 +36,9 @@ namespace com.quavanex.PPRNBregistry.dialog
         // True (the default) when the widget is the command on top of the stack, false when embedded.
         public virtual bool isOnTop() { return _isOnTop; }
         public virtual void setIsOnTop(bool iIsOnTop) { _isOnTop = iIsOnTop; }
+
+        // The host's "initialise now" once the widget's properties are set: nothing here.
+        public virtual void activate() { }
 
         // Called when the widget is destroyed, before its children go: subclasses release their listeners.
         public virtual void listenDestroyEvent() { }

@@ -1,4 +1,4 @@
-// Stand-in for the action registry (PPRNBregistry): com.quavanex.PPRNBregistry.action.model.ActionMenuModel (the actions the registered action adapters offer on an object, as a toolbar model).
+// Stand-in for the action registry (PPRNBregistry): com.quavanex.PPRNBregistry.action.model.ActionMenuModel (the actions the registered action adapters offer on objects, as a toolbar or a table's context menu).
 using com.quavanex.catjdialog;
 using com.quavanex.catjsystem;
 using com.quavanex.PPRNBbase.uid;
@@ -12,31 +12,39 @@ namespace com.quavanex.PPRNBregistry.action.model
     public class ActionMenuModel : CATMenuModel
     {
         private readonly CATDialog _toolbar;
+        private readonly bool _menu;
         private bool _all;
         private java.util.Vector _actions = new java.util.Vector();
 
         public ActionMenuModel(CATToolbar iToolbar, PPRWidgetDialog iWidget) { _toolbar = iToolbar; }
 
+        // A table's context menu: the actions meant for a context menu.
+        public ActionMenuModel(CATTable iTable) { _toolbar = iTable; _menu = true; }
+        public ActionMenuModel(CATTable iTable, PPRWidgetDialog iWidget, string iSourceID, int iInputType) : this(iTable) { }
+
         // True: every action offered; false: only those meant for a toolbar.
         public virtual void showAllCommandsInToolbar(bool iAll) { _all = iAll; }
 
-        public virtual void setObjectUID(PortalUID iUID)
+        public virtual void setObjectUID(PortalUID iUID) { setObjectUID(_toolbar.getSession(), new PortalUID[] { iUID }); }
+
+        public virtual void setObjectUID(CATSession iSession, PortalUID[] iUIDs)
         {
             _actions = new java.util.Vector();
-            ActionRepSet actions = getActionsOn(_toolbar.getSession(), iUID);
+            ActionRepSet actions = getActionsOn(iSession, iUIDs);
             for (int i = 0; i < actions.size(); i++)
-                if (_all || ((ActionRepIF)actions.elementAt(i)).addInToolBar()) _actions.addElement(actions.elementAt(i));
+                if (_all || (_menu ? ((ActionRepIF)actions.elementAt(i)).addInCtxMenu() : ((ActionRepIF)actions.elementAt(i)).addInToolBar())) _actions.addElement(actions.elementAt(i));
         }
 
         // What each class named in the environment's "PPRActionAdapters" (';'-separated ActionAdapterIF classes) offers on
-        // the object, given the session token of the object's adapter.
-        internal static ActionRepSet getActionsOn(CATSession iSession, PortalUID iUID)
+        // the objects, given the session token of the first object's adapter; nothing on no object.
+        internal static ActionRepSet getActionsOn(CATSession iSession, PortalUID[] iUIDs)
         {
             ActionRepSet actions = new ActionRepSet();
-            com.quavanex.catjwsinfra.SessionToken token = WSRegisterManager.getRegisterManager(iSession).getSessionToken(iUID.getAdapter());
+            if (iUIDs.Length == 0) return actions;
+            com.quavanex.catjwsinfra.SessionToken token = WSRegisterManager.getRegisterManager(iSession).getSessionToken(iUIDs[0].getAdapter());
             foreach (string name in iSession.getEnv().getValue("PPRActionAdapters", "").Split(';', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries))
             {
-                ActionRepSet offered = ((ActionAdapterIF)java.lang.Class.forName(name).newInstance()).getActionsOn(token, new PortalUID[] { iUID });
+                ActionRepSet offered = ((ActionAdapterIF)java.lang.Class.forName(name).newInstance()).getActionsOn(token, iUIDs);
                 for (int i = 0; i < offered.size(); i++) actions.addElement(offered.elementAt(i));
             }
             return actions;

@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using com.quavanex.catjdialog;
+using com.quavanex.catjsystem;
+using com.quavanex.catjsystem.catjsyenv;
+using com.quavanex.PPRNBbase.query;
+using com.quavanex.PPRNUIQuery.criteria;
+using Xunit;
+
+namespace Tests007
+{
+    /// <summary> A portal over a temporary install folder (a command Host, an empty frame), then 007, 004, 005 and the framework;
+    /// the repository file holds ann/pw (token T-1) and, in environment Design, parts P-1 Wing (revision 3, ann), P-2 Flap
+    /// (bob), P-3 Wing tip (revision 5, ann) and document D-1; adapter ENOVIA's executor is the generic one. </summary>
+    public class CriteriaPortal : PortalHost.RequestLoop
+    {
+        private static readonly Type[] _loaded = { typeof(com.quavanex.PPRProcess.RunPPRProcessControler), typeof(com.quavanex.PPRNPEWS.process.form.UserInfoForm) };
+        private const string Repository = "<Repository><Session Token='T-1' User='ann' Password='pw'/><Package Name='Design'>"
+            + "<Class Name='Part'><Attribute Name='Name'/><Attribute Name='Revision' Type='Integer'/><Attribute Name='Owner'/>"
+            + "<Object ID='P-1' Name='Wing' Revision='3' Owner='ann'/><Object ID='P-2' Name='Flap' Owner='bob'/><Object ID='P-3' Name='Wing tip' Revision='5' Owner='ann'/></Class>"
+            + "<Class Name='Document'><Attribute Name='Title'/><Object ID='D-1' Title='Wing'/></Class></Package></Repository>";
+
+        public CriteriaPortal() : this(Path.Combine(Path.GetTempPath(), "criteria-" + Guid.NewGuid().ToString("N"))) { }
+        private CriteriaPortal(string iDir) : base(Env(iDir)) { RepositoryFile = Path.Combine(iDir, "Repository.xml"); }
+
+        public readonly string RepositoryFile;
+
+        private static CATEnvironment Env(string dir)
+        {
+            Directory.CreateDirectory(Path.Combine(dir, "resources", "dialog"));
+            File.WriteAllText(Path.Combine(dir, "resources", "dialog", "Host.XMLDlg"), "<Frame Name='Host'/>");
+            File.WriteAllText(Path.Combine(dir, "Repository.xml"), Repository);
+            string root = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "010_comquavanexcatjdialog"))) root = Path.GetDirectoryName(root);
+            return new CATEnvironment(new Dictionary<string, string> {
+                { "CATInstallPath", string.Join(";", dir, Path.Combine(root, "007_comquavanexPPRNUIQuery"), Path.Combine(root, "004_comquavanexPPRProcess"),
+                    Path.Combine(root, "005_comquavanexPPRNPEWS"), Path.Combine(root, "010_comquavanexcatjdialog")) },
+                { "CATSettingsPath", Path.Combine(dir, "settings") },
+                { "CATServer.CATSecurityManager", "com.quavanex.catjdialog.CATSecurityManager" },
+                { "PPRRepositoryFile", Path.Combine(dir, "Repository.xml") }, { "PPRAdapterService.ENOVIA", "Repository" },
+                { "CATService.Repository", "com.quavanex.pprgenericws.PPRGenericServicesImpl" },
+                { "PPRWSEngine", "com.quavanex.PPRNPEWS.wscontroler.PPRWServiceEngine" },
+                { "PPRQueryResultModel.ENOVIA", "com.quavanex.pprgenericws.PPRGenericQueryResultModel" } });
+        }
+
+        /// <summary> The sign-in command (J36) as ann, to its end. </summary>
+        public CriteriaPortal signIn()
+        {
+            const string A = "/Root0/PPRSignIn/Process/Process/frame/appli/";
+            request("activate PPRSignIn");
+            request(A + "renderer/PPRUserInfoForm/TextFieldUser SetText ann");
+            request(A + "renderer/PPRUserInfoForm/TextFieldPasswd SetText pw");
+            request(A + "actions/Next Activate");
+            request(A + "actions/Next Activate");
+            return this;
+        }
+
+        /// <summary> The form in the command Host as built before its licence check throws, for adapter ENOVIA, activated. </summary>
+        public T form<T>(Func<CATDialog, T> iConstruct) where T : CATDialog
+        {
+            request("activate Host");
+            CATDialog host = getSessionManager().getDialog("/Root0/Host");
+            Assert.Throws<CATLicensingError>(() => iConstruct(host));
+            T form = (T)host.getChild("Query");
+            form.GetType().GetMethod("setAdapterID").Invoke(form, new object[] { "ENOVIA" });
+            ((com.quavanex.PPRNBregistry.dialog.PPRWidgetDialog)(object)form).activate();
+            return form;
+        }
+
+        public string at(string iWidget, string iAction) { return request("/Root0/Host/Query/Query/frame/" + iWidget + " " + iAction); }
+    }
+
+    public class CriteriaTests
+    {
+        [Fact]
+        public void J42_TheSimpleFormBuildsItsCriteriaFromEnvironmentTypeAndTextAndCountsTheMatches()
+        {
+            CriteriaPortal portal = new CriteriaPortal().signIn();
+            CriteriaZoneComponent form = portal.form(h => new CriteriaZoneComponent(h, "Query"));
+            portal.at("tfCriteria", "SetText Wing*");
+            Assert.Contains("frame/wpfCount/lblCount (CATLabel) Title=\"2 object(s) found matching Wing*.\"", portal.at("btCount", "Activate"));
+            PPRCriteria criteria = PPRCriteria.readCriteria(new java.io.StringReader(form.getSelectExpression().getValue()));
+            Assert.Equal(new object[] { 1, "ENOVIA", "Design", "Part", "Wing*" },
+                new object[] { criteria.getSearchType(), criteria.getAdapter(), criteria.getEnvironment(), criteria.getTypeName(), criteria.getSearchString() });
+        }
+    
+        private static string[] Conditions(PPRCriteria iCriteria)
+        {
+            List<string> c = new List<string>();
+            for (int i = 0; i < iCriteria.getNumConditions(); i++) c.Add(iCriteria.getConditionAttributeAt(i) + " " + iCriteria.getConditionOperatorAt(i) + " " + iCriteria.getConditionOperandAt(i));
+            return c.ToArray();
+        }
+
+        private static string Count(int iCount, string iMatching) { return "wpfCount/lblCount (CATLabel) Title=\"" + iCount + " object(s) found matching " + iMatching + ".\""; }
+
+        [Fact]
+        public void TheConditionFormAddsUpdatesAndRemovesConditionsJoinedByAndOrAndAddsItsRootContextOnce()
+        {
+            CriteriaPortal portal = new CriteriaPortal().signIn();
+            PPRIntermediateCriteriaZoneComponent form = portal.form(h => new PPRIntermediateCriteriaZoneComponent(h, "Query"));
+            Assert.Contains("cbOperator (CATComboBox) Title=\"cbOperator\" ItemList=[\"=\",\"!=\",\"like\"]", portal.at("cbOperator", "SetSelection like"));
+            portal.at("frameOperand/Field0", "SetText Wing*");
+            portal.at("btAdd", "Activate");
+            portal.at("cbAttribute", "SetSelection Owner");
+            portal.at("frameOperand/Field2", "SetText bob");
+            portal.at("btAdd", "Activate");
+            Assert.Contains(Count(0, "Part"), portal.at("btCount", "Activate"));
+            portal.at("cbMultiOperator", "SetSelection OR");
+            Assert.Contains(Count(3, "Part"), portal.at("btCount", "Activate"));
+            // Editing row 1 brings its attribute, operator and operand back; Update replaces it.
+            portal.at("tableCriteria", "ActivateCell 1,0");
+            portal.at("frameOperand/Field2", "SetText ann");
+            portal.at("tableCriteria", "SetSelectedKeys 1");
+            portal.at("btUpdate", "Activate");
+            portal.at("cbMultiOperator", "SetSelection AND");
+            Assert.Contains(Count(2, "Part"), portal.at("btCount", "Activate"));
+            Assert.Equal(new[] { "Name like Wing*", "Owner = ann" }, Conditions(form.getPPRCriteria()));
+            portal.at("tableCriteria", "SetSelectedKeys 0");
+            portal.at("tableCriteria", "ActivateToolbar Remove");
+            form.setRootContext("P-1?type=Part&adapter=ENOVIA");
+            form.getPPRCriteria();
+            PPRCriteria criteria = PPRCriteria.readCriteria(new java.io.StringReader(form.getSelectExpression().getValue()));
+            Assert.Equal(new object[] { 2, "AND", 1, "P-1?type=Part&adapter=ENOVIA" },
+                new object[] { criteria.getSearchType(), criteria.getMultiOperator(), criteria.getNumContexts(), criteria.getContextAt(0).getRoot() });
+            Assert.Equal(new[] { "Owner = ann" }, Conditions(criteria));
+        }
+
+        [Fact]
+        public void TheGridAndTheEditorsGiveEqualsConditionsJoinedByAnd()
+        {
+            CriteriaPortal portal = new CriteriaPortal().signIn();
+            PPRSimpleListCriteriaZoneComponent list = portal.form(h => new PPRSimpleListCriteriaZoneComponent(h, "Query"));
+            portal.at("frameAttributes/tableAttributes", "SetCell Owner,1 ann");
+            Assert.Contains(Count(2, "Part"), portal.at("btCount", "Activate"));
+            portal.at("frameAttributes/tableAttributes", "SetCell Revision,1 5");
+            Assert.Contains(Count(1, "Part"), portal.at("btCount", "Activate"));
+            PPRCriteria criteria = list.getPPRCriteria();
+            Assert.Equal(new object[] { 4, "AND" }, new object[] { criteria.getSearchType(), criteria.getMultiOperator() });
+            Assert.Equal(new[] { "Owner = ann", "Revision = 5" }, Conditions(criteria).OrderBy(c => c));
+
+            portal = new CriteriaPortal().signIn();
+            PPRSimpleIdCardCriteriaZoneComponent card = portal.form(h => new PPRSimpleIdCardCriteriaZoneComponent(h, "Query"));
+            portal.at("wpfAttributes/frameAttributes/Field2", "SetText ann");
+            portal.at("wpfAttributes/frameAttributes/Field1", "SetText 3");
+            Assert.Contains(Count(1, "Part"), portal.at("btCount", "Activate"));
+            criteria = card.getPPRCriteria();
+            Assert.Equal(new object[] { 6, "AND" }, new object[] { criteria.getSearchType(), criteria.getMultiOperator() });
+            Assert.Equal(new[] { "Owner = ann", "Revision = 3" }, Conditions(criteria));
+        }
+
+        [Fact]
+        public void TheStepCheckShowsTheFirstMissingEnvironmentTypeTextOrConditionAndCountsNothing()
+        {
+            CriteriaPortal portal = new CriteriaPortal().signIn();
+            CriteriaZoneComponent simple = portal.form(h => new CriteriaZoneComponent(h, "Query"));
+            string screen = portal.at("btCount", "Activate");
+            Assert.Contains("Type a text to search for.", screen);
+            Assert.DoesNotContain("lblCount", screen);
+            Assert.False(simple.onNextButton());
+
+            portal = new CriteriaPortal().signIn();
+            PPRIntermediateCriteriaZoneComponent conditions = portal.form(h => new PPRIntermediateCriteriaZoneComponent(h, "Query"));
+            Assert.Contains("Give at least one condition.", portal.at("btCount", "Activate"));
+            // An operand left empty is refused before it becomes a condition.
+            Assert.Contains("Give a value.", portal.at("btAdd", "Activate"));
+            Assert.Equal(0, conditions.getPPRCriteria().getNumConditions());
+
+            portal = new CriteriaPortal().signIn();
+            File.WriteAllText(portal.RepositoryFile, "<Repository><Session Token='T-1' User='ann' Password='pw'/><Package Name='Empty'/></Repository>");
+            portal.form(h => new PPRSimpleListCriteriaZoneComponent(h, "Query"));
+            Assert.Contains("Choose a type.", portal.at("btCount", "Activate"));
+
+            portal = new CriteriaPortal().signIn();
+            File.WriteAllText(portal.RepositoryFile, "<Repository><Session Token='T-1' User='ann' Password='pw'/></Repository>");
+            portal.form(h => new PPRSimpleIdCardCriteriaZoneComponent(h, "Query"));
+            Assert.Contains("Choose an environment.", portal.at("btCount", "Activate"));
+        }
+    }
+}
