@@ -22,19 +22,30 @@ namespace Tests007
             + "<Object ID='P-1' Name='Wing' Revision='3' Owner='ann'/><Object ID='P-2' Name='Flap' Owner='bob'/><Object ID='P-3' Name='Wing tip' Revision='5' Owner='ann'/></Class>"
             + "<Class Name='Document'><Attribute Name='Title'/><Object ID='D-1' Title='Wing'/></Class></Package></Repository>";
 
-        public CriteriaPortal() : this(Path.Combine(Path.GetTempPath(), "criteria-" + Guid.NewGuid().ToString("N"))) { }
-        private CriteriaPortal(string iDir) : base(Env(iDir)) { RepositoryFile = Path.Combine(iDir, "Repository.xml"); }
+        public CriteriaPortal(string iSavedQueries = null) : this(null, null, null, iSavedQueries) { }
+
+        /// <summary> The same portal with another repository, more files in the install folder (relative path, content)
+        /// and more environment entries. </summary>
+        protected CriteriaPortal(string iRepository, IDictionary<string, string> iFiles, IDictionary<string, string> iEnv, string iSavedQueries = null)
+            : this(Path.Combine(Path.GetTempPath(), "query-" + Guid.NewGuid().ToString("N")), iRepository, iFiles, iEnv, iSavedQueries) { }
+
+        private CriteriaPortal(string iDir, string iRepository, IDictionary<string, string> iFiles, IDictionary<string, string> iEnv, string iSavedQueries)
+            : base(Env(iDir, iRepository ?? Repository, iFiles, iEnv, iSavedQueries)) { RepositoryFile = Path.Combine(iDir, "Repository.xml"); }
 
         public readonly string RepositoryFile;
 
-        private static CATEnvironment Env(string dir)
+        private static CATEnvironment Env(string dir, string iRepository, IDictionary<string, string> iFiles, IDictionary<string, string> iEnv, string iSavedQueries)
         {
-            Directory.CreateDirectory(Path.Combine(dir, "resources", "dialog"));
-            File.WriteAllText(Path.Combine(dir, "resources", "dialog", "Host.XMLDlg"), "<Frame Name='Host'/>");
-            File.WriteAllText(Path.Combine(dir, "Repository.xml"), Repository);
+            var files = new Dictionary<string, string> { { "resources/dialog/Host.XMLDlg", "<Frame Name='Host'/>" }, { "Repository.xml", iRepository } };
+            if (iFiles != null) foreach (var f in iFiles) files[f.Key] = f.Value;
+            foreach (var f in files)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(dir, f.Key)));
+                File.WriteAllText(Path.Combine(dir, f.Key), f.Value);
+            }
             string root = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "010_comquavanexcatjdialog"))) root = Path.GetDirectoryName(root);
-            return new CATEnvironment(new Dictionary<string, string> {
+            var env = new Dictionary<string, string> {
                 { "CATInstallPath", string.Join(";", dir, Path.Combine(root, "007_comquavanexPPRNUIQuery"), Path.Combine(root, "004_comquavanexPPRProcess"),
                     Path.Combine(root, "005_comquavanexPPRNPEWS"), Path.Combine(root, "010_comquavanexcatjdialog")) },
                 { "CATSettingsPath", Path.Combine(dir, "settings") },
@@ -42,7 +53,11 @@ namespace Tests007
                 { "PPRRepositoryFile", Path.Combine(dir, "Repository.xml") }, { "PPRAdapterService.ENOVIA", "Repository" },
                 { "CATService.Repository", "com.quavanex.pprgenericws.PPRGenericServicesImpl" },
                 { "PPRWSEngine", "com.quavanex.PPRNPEWS.wscontroler.PPRWServiceEngine" },
-                { "PPRQueryResultModel.ENOVIA", "com.quavanex.pprgenericws.PPRGenericQueryResultModel" } });
+                { "PPRQueryResultModel.ENOVIA", "com.quavanex.pprgenericws.PPRGenericQueryResultModel" },
+                { "CATServer.CATPPRPersistencyQuery", "com.quavanex.PPRNBregistry.services.persistency.query.PPRPersistencyQueryServer" },
+                { "PPRPersistencyQueryFile", iSavedQueries ?? Path.Combine(dir, "SavedQueries.xml") } };
+            if (iEnv != null) foreach (var e in iEnv) env[e.Key] = e.Value;
+            return new CATEnvironment(env);
         }
 
         /// <summary> The sign-in command (J36) as ann, to its end. </summary>

@@ -16,48 +16,15 @@ namespace Tests007
     /// and the framework; the repository service answers from a file holding ann/pw (token T-1) and, in environment Design,
     /// parts P-1 Wing (revision 3, ann), P-2 Flap (1, bob), P-3 Rib (2, ann), P-4 Spar (no revision, bob) whose Note is
     /// a query-only attribute; the ENOVIA executor is the repository's; the action adapter is 002's process registry. </summary>
-    public class ResultsPortal : PortalHost.RequestLoop
+    public class ResultsPortal : CriteriaPortal
     {
-        private static readonly Type[] _loaded = { typeof(com.quavanex.PPRProcess.RunPPRProcessControler), typeof(com.quavanex.PPRNPEWS.process.form.UserInfoForm) };
-        private const string Repository = "<Repository><Session Token='T-1' User='ann' Password='pw'/><Package Name='Design'>"
+        public ResultsPortal() : base("<Repository><Session Token='T-1' User='ann' Password='pw'/><Package Name='Design'>"
             + "<Class Name='Part'><Attribute Name='Name'/><Attribute Name='Revision' Type='Integer'/><Attribute Name='Owner'/><Attribute Name='Note' Modes='QUERY'/>"
             + "<Mask Name='_QUERYMASK' Attributes='Name'/><Object ID='P-1' Name='Wing' Revision='3' Owner='ann'/><Object ID='P-2' Name='Flap' Revision='1' Owner='bob'/>"
-            + "<Object ID='P-3' Name='Rib' Revision='2' Owner='ann'/><Object ID='P-4' Name='Spar' Owner='bob' Note='x'/></Class></Package></Repository>";
-
-        public ResultsPortal() : base(Env()) { }
-
-        private static CATEnvironment Env()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "results-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(dir, "resources", "dialog"));
-            File.WriteAllText(Path.Combine(dir, "resources", "dialog", "Host.XMLDlg"), "<Frame Name='Host'/>");
-            File.WriteAllText(Path.Combine(dir, "Repository.xml"), Repository);
-            string root = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "010_comquavanexcatjdialog"))) root = Path.GetDirectoryName(root);
-            return new CATEnvironment(new Dictionary<string, string> {
-                { "CATInstallPath", string.Join(";", dir, Path.Combine(root, "007_comquavanexPPRNUIQuery"), Path.Combine(root, "004_comquavanexPPRProcess"),
-                    Path.Combine(root, "005_comquavanexPPRNPEWS"), Path.Combine(root, "010_comquavanexcatjdialog")) },
-                { "CATSettingsPath", Path.Combine(dir, "settings") },
-                { "CATServer.CATSecurityManager", "com.quavanex.catjdialog.CATSecurityManager" },
-                { "PPRRepositoryFile", Path.Combine(dir, "Repository.xml") }, { "PPRAdapterService.ENOVIA", "Repository" },
-                { "CATService.Repository", "com.quavanex.pprgenericws.PPRGenericServicesImpl" },
-                { "PPRWSEngine", "com.quavanex.PPRNPEWS.wscontroler.PPRWServiceEngine" },
-                { "PPRQueryResultModel.ENOVIA", "com.quavanex.pprgenericws.PPRGenericQueryResultModel" },
-                { "PPRActionAdapters", "com.quavanex.PPRNPEWebSrvRegistry.PPRProcessServices" } });
-        }
+            + "<Object ID='P-3' Name='Rib' Revision='2' Owner='ann'/><Object ID='P-4' Name='Spar' Owner='bob' Note='x'/></Class></Package></Repository>", null,
+            new Dictionary<string, string> { { "PPRActionAdapters", "com.quavanex.PPRNPEWebSrvRegistry.PPRProcessServices" } }) { }
 
         public CATDialog get(string iPath) { return getSessionManager().getDialog(iPath); }
-
-        /// <summary> The sign-in command (J36) as ann, to its end. </summary>
-        public void signIn()
-        {
-            const string A = "/Root0/PPRSignIn/Process/Process/frame/appli/";
-            request("activate PPRSignIn");
-            request(A + "renderer/PPRUserInfoForm/TextFieldUser SetText ann");
-            request(A + "renderer/PPRUserInfoForm/TextFieldPasswd SetText pw");
-            request(A + "actions/Next Activate");
-            request(A + "actions/Next Activate");
-        }
 
         /// <summary> The results panel "Results" in the command Host, given its properties and activated as a process form does
         /// (it has no licence check of its own). </summary>

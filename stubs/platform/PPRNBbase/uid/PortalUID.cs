@@ -43,5 +43,9 @@ namespace com.quavanex.PPRNBbase.uid
         }
 
         public override string ToString() { return _uid; }
+
+        // The same object whatever the parameters.
+        public override bool Equals(object iOther) { return iOther is PortalUID u && u.toStringWithoutParameters() == toStringWithoutParameters(); }
+        public override int GetHashCode() { return toStringWithoutParameters().GetHashCode(); }
     }
 }

@@ -15,12 +15,30 @@ namespace com.quavanex.PPRNBregistry.action.model
         private readonly bool _menu;
         private bool _all;
         private java.util.Vector _actions = new java.util.Vector();
+        private PortalUID[] _uids = new PortalUID[0];
+        private string _sourceID;
 
         public ActionMenuModel(CATToolbar iToolbar, PPRWidgetDialog iWidget) { _toolbar = iToolbar; }
 
         // A table's context menu: the actions meant for a context menu.
         public ActionMenuModel(CATTable iTable) { _toolbar = iTable; _menu = true; }
-        public ActionMenuModel(CATTable iTable, PPRWidgetDialog iWidget, string iSourceID, int iInputType) : this(iTable) { }
+        // A widget's table: a chosen command runs through the registered action controllers.
+        public ActionMenuModel(CATTable iTable, PPRWidgetDialog iWidget, string iSourceID, int iInputType) : this(iTable)
+        {
+            _sourceID = iSourceID;
+            iTable.addCallback(iTable.getMenuNotification(), this, "onCommand", null);
+        }
+
+        // The first controller named in the environment's "PPRActionControllers" (';'-separated ActionControllerSessionIF
+        // classes) that has one for the command on the menu's objects runs it.
+        public virtual void onCommand(CATDialog iDialog, CATNotification iNotification, object iData)
+        {
+            foreach (string name in iDialog.getSession().getEnv().getValue("PPRActionControllers", "").Split(';', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries))
+            {
+                ActionCtrlIF ctrl = ((ActionControllerSessionIF)java.lang.Class.forName(name).newInstance()).getActionController(iDialog.getSession(), _sourceID, ((CATMenuNotification)iNotification).getCommand(), _uids);
+                if (ctrl != null) { ((ActionCtrl)ctrl).run(iDialog); return; }
+            }
+        }
 
         // True: every action offered; false: only those meant for a toolbar.
         public virtual void showAllCommandsInToolbar(bool iAll) { _all = iAll; }
@@ -30,13 +48,14 @@ namespace com.quavanex.PPRNBregistry.action.model
         public virtual void setObjectUID(CATSession iSession, PortalUID[] iUIDs)
         {
             _actions = new java.util.Vector();
+            _uids = iUIDs;
             ActionRepSet actions = getActionsOn(iSession, iUIDs);
             for (int i = 0; i < actions.size(); i++)
                 if (_all || (_menu ? ((ActionRepIF)actions.elementAt(i)).addInCtxMenu() : ((ActionRepIF)actions.elementAt(i)).addInToolBar())) _actions.addElement(actions.elementAt(i));
         }
 
-        // What each class named in the environment's "PPRActionAdapters" (';'-separated ActionAdapterIF classes) offers on
-        // the objects, given the session token of the first object's adapter; nothing on no object.
+        // What each class named in the environment's "PPRActionAdapters" (';'-separated ActionAdapterIF classes, given the
+        // session token of the first object's adapter, or ActionAdapterSessionIF classes) offers on the objects; nothing on no object.
         internal static ActionRepSet getActionsOn(CATSession iSession, PortalUID[] iUIDs)
         {
             ActionRepSet actions = new ActionRepSet();
@@ -44,7 +63,8 @@ namespace com.quavanex.PPRNBregistry.action.model
             com.quavanex.catjwsinfra.SessionToken token = WSRegisterManager.getRegisterManager(iSession).getSessionToken(iUIDs[0].getAdapter());
             foreach (string name in iSession.getEnv().getValue("PPRActionAdapters", "").Split(';', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries))
             {
-                ActionRepSet offered = ((ActionAdapterIF)java.lang.Class.forName(name).newInstance()).getActionsOn(token, iUIDs);
+                object adapter = java.lang.Class.forName(name).newInstance();
+                ActionRepSet offered = adapter is ActionAdapterSessionIF s ? s.getActionsOn(iSession, iUIDs) : ((ActionAdapterIF)adapter).getActionsOn(token, iUIDs);
                 for (int i = 0; i < offered.size(); i++) actions.addElement(offered.elementAt(i));
             }
             return actions;

@@ -49,14 +49,14 @@ namespace com.quavanex.PPRNBregistry.services.query
 
         public static PPRSettingQuery buildPPRSettingQuery(PPRPersistencyQuery iQuery)
         {
-            return new PPRSettingQuery(2, iQuery.getQueryName(), iQuery.getPortalUid(), null, iQuery, null);
+            return new PPRSettingQuery(2, iQuery.getQueryName(), iQuery.getPortalUid(), "PPRQueryProcess" + iQuery.getCriteria().getSearchType(), iQuery, null);
         }
 
         // A Find-In query (search type 1 or 4) on the root object, kept in the session.
         public static PPRSettingQuery buildPPRSettingQuery(CATSession iSession, PortalUID iRoot, int iSearchType)
         {
             PortalUID uid = PortalUID.getPortalUID(iRoot.toStringWithoutParameters() + "-" + iSearchType + "?adapter=QueryAdapter&type=QUERYFindIn");
-            PPRSettingQuery query = new PPRSettingQuery(3, "Find in " + iRoot.toStringWithoutParameters(), uid, null, null, iRoot);
+            PPRSettingQuery query = new PPRSettingQuery(3, "Find in " + iRoot.toStringWithoutParameters(), uid, "PPRQueryProcess" + iSearchType, null, iRoot);
             iSession.setProperty("PPRSettingQuery." + uid, query);
             return query;
         }
@@ -71,10 +71,12 @@ namespace com.quavanex.PPRNBregistry.services.query
         public virtual int getSettingQueryType() { return _type; }
         public virtual string getTag() { return _tag; }
         public virtual PortalUID getPortalUid() { return _uid; }
+        // A preset's view; for a saved or Find-In query, the view of the process that edits it ("PPRQueryProcess<search type>"),
+        // and "PPRQueryResultsProcess" the one that shows its results.
         public virtual string getXmlDlg() { return _xmlDlg; }
         public virtual PPRPersistencyQuery getPersistentQuery() { return _persistent; }
         public virtual string getLazyQueryXmlDlg() { return _xmlDlg; }
-        public virtual string getLazyQueryResultsXmlDlg() { return _xmlDlg; }
+        public virtual string getLazyQueryResultsXmlDlg() { return "PPRQueryResultsProcess"; }
         public virtual string getFindInPortalUid() { return _root == null ? null : _root.ToString(); }
     }
 }

@@ -18,6 +18,9 @@ namespace com.quavanex.PPRNBregistry.services.persistency.query
             _id = System.Guid.NewGuid().ToString("N");
         }
 
+        internal PPRPersistencyQuery(string iId, string iUserName, string iAdapterId, string iQueryName, PPRCriteria iCriteria)
+            : this(iUserName, iAdapterId, iQueryName, iCriteria) { _id = iId; }
+
         public virtual string getId() { return _id; }
         public virtual string getUserName() { return _userName; }
         public virtual string getAdapterId() { return _adapterId; }
