@@ -15,48 +15,15 @@ namespace Tests003
     /// <summary> A portal over a temporary install folder (a command Host, an empty frame), then the folders of 003, 004, 005
     /// and the framework; the repository service answers from a file holding ann/pw (token T-1), parts P-1 (Wing, revision 3,
     /// owner ann) and P-2 (Flap, no revision, owner bob), document D-1; the action adapter is 002's process registry. </summary>
-    public class TestProperties : PortalHost.RequestLoop
+    public class TestProperties : TestsShared.SignedInPortal
     {
-        // The sign-in's classes are found by name among the loaded assemblies: these load 004's and 005's.
-        private static readonly Type[] _loaded = { typeof(com.quavanex.PPRProcess.RunPPRProcessControler), typeof(com.quavanex.PPRNPEWS.process.form.UserInfoForm) };
-        private const string Repository = "<Repository><Session Token='T-1' User='ann' Password='pw'/><Package Name='Design'>"
+        public TestProperties() : base("003_comquavanexPPRNUIProperties", "<Repository><Session Token='T-1' User='ann' Password='pw'/><Package Name='Design'>"
             + "<Class Name='Part'><Attribute Name='Name'/><Attribute Name='Revision' Type='Integer'/><Attribute Name='Owner'/>"
             + "<Mask Name='_QUERYMASK' Attributes='Name,Revision,Owner'/><Object ID='P-1' Name='Wing' Revision='3' Owner='ann'/><Object ID='P-2' Name='Flap' Owner='bob'/></Class>"
-            + "<Class Name='Document'><Attribute Name='Title'/><Mask Name='_QUERYMASK' Attributes='Title'/><Object ID='D-1' Title='Wing &amp; flaps'/></Class></Package></Repository>";
-
-        public TestProperties() : base(Env()) { }
-
-        private static CATEnvironment Env()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "properties-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(dir, "resources", "dialog"));
-            File.WriteAllText(Path.Combine(dir, "resources", "dialog", "Host.XMLDlg"), "<Frame Name='Host'/>");
-            File.WriteAllText(Path.Combine(dir, "Repository.xml"), Repository);
-            string root = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "010_comquavanexcatjdialog"))) root = Path.GetDirectoryName(root);
-            return new CATEnvironment(new Dictionary<string, string> {
-                { "CATInstallPath", string.Join(";", dir, Path.Combine(root, "003_comquavanexPPRNUIProperties"), Path.Combine(root, "004_comquavanexPPRProcess"),
-                    Path.Combine(root, "005_comquavanexPPRNPEWS"), Path.Combine(root, "010_comquavanexcatjdialog")) },
-                { "CATSettingsPath", Path.Combine(dir, "settings") },
-                { "CATServer.CATSecurityManager", "com.quavanex.catjdialog.CATSecurityManager" },
-                { "PPRRepositoryFile", Path.Combine(dir, "Repository.xml") }, { "PPRAdapterService.ENOVIA", "Repository" },
-                { "CATService.Repository", "com.quavanex.pprgenericws.PPRGenericServicesImpl" },
-                { "PPRWSEngine", "com.quavanex.PPRNPEWS.wscontroler.PPRWServiceEngine" },
-                { "PPRActionAdapters", "com.quavanex.PPRNPEWebSrvRegistry.PPRProcessServices" } });
-        }
+            + "<Class Name='Document'><Attribute Name='Title'/><Mask Name='_QUERYMASK' Attributes='Title'/><Object ID='D-1' Title='Wing &amp; flaps'/></Class></Package></Repository>", null,
+            new Dictionary<string, string> { { "PPRActionAdapters", "com.quavanex.PPRNPEWebSrvRegistry.PPRProcessServices" } }) { }
 
         public CATDialog get(string iPath) { return getSessionManager().getDialog(iPath); }
-
-        /// <summary> The sign-in command (J36) as ann, to its end. </summary>
-        public void signIn()
-        {
-            const string A = "/Root0/PPRSignIn/Process/Process/frame/appli/";
-            request("activate PPRSignIn");
-            request(A + "renderer/PPRUserInfoForm/TextFieldUser SetText ann");
-            request(A + "renderer/PPRUserInfoForm/TextFieldPasswd SetText pw");
-            request(A + "actions/Next Activate");
-            request(A + "actions/Next Activate");
-        }
 
         /// <summary> The widget in the command Host as built before its licence check throws. </summary>
         public PPRPropertiesWidget widget()

@@ -14,9 +14,8 @@ namespace Tests007
     /// <summary> A portal over a temporary install folder (a command Host, an empty frame), then 007, 004, 005 and the framework;
     /// the repository file holds ann/pw (token T-1) and, in environment Design, parts P-1 Wing (revision 3, ann), P-2 Flap
     /// (bob), P-3 Wing tip (revision 5, ann) and document D-1; adapter ENOVIA's executor is the generic one. </summary>
-    public class CriteriaPortal : PortalHost.RequestLoop
+    public class CriteriaPortal : TestsShared.SignedInPortal
     {
-        private static readonly Type[] _loaded = { typeof(com.quavanex.PPRProcess.RunPPRProcessControler), typeof(com.quavanex.PPRNPEWS.process.form.UserInfoForm) };
         private const string Repository = "<Repository><Session Token='T-1' User='ann' Password='pw'/><Package Name='Design'>"
             + "<Class Name='Part'><Attribute Name='Name'/><Attribute Name='Revision' Type='Integer'/><Attribute Name='Owner'/>"
             + "<Object ID='P-1' Name='Wing' Revision='3' Owner='ann'/><Object ID='P-2' Name='Flap' Owner='bob'/><Object ID='P-3' Name='Wing tip' Revision='5' Owner='ann'/></Class>"
@@ -27,48 +26,22 @@ namespace Tests007
         /// <summary> The same portal with another repository, more files in the install folder (relative path, content)
         /// and more environment entries. </summary>
         protected CriteriaPortal(string iRepository, IDictionary<string, string> iFiles, IDictionary<string, string> iEnv, string iSavedQueries = null)
-            : this(Path.Combine(Path.GetTempPath(), "query-" + Guid.NewGuid().ToString("N")), iRepository, iFiles, iEnv, iSavedQueries) { }
+            : base("007_comquavanexPPRNUIQuery", iRepository ?? Repository, iFiles, Env(iEnv, iSavedQueries)) { }
 
-        private CriteriaPortal(string iDir, string iRepository, IDictionary<string, string> iFiles, IDictionary<string, string> iEnv, string iSavedQueries)
-            : base(Env(iDir, iRepository ?? Repository, iFiles, iEnv, iSavedQueries)) { RepositoryFile = Path.Combine(iDir, "Repository.xml"); }
-
-        public readonly string RepositoryFile;
-
-        private static CATEnvironment Env(string dir, string iRepository, IDictionary<string, string> iFiles, IDictionary<string, string> iEnv, string iSavedQueries)
+        private static IDictionary<string, string> Env(IDictionary<string, string> iEnv, string iSavedQueries)
         {
-            var files = new Dictionary<string, string> { { "resources/dialog/Host.XMLDlg", "<Frame Name='Host'/>" }, { "Repository.xml", iRepository } };
-            if (iFiles != null) foreach (var f in iFiles) files[f.Key] = f.Value;
-            foreach (var f in files)
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(dir, f.Key)));
-                File.WriteAllText(Path.Combine(dir, f.Key), f.Value);
-            }
-            string root = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "010_comquavanexcatjdialog"))) root = Path.GetDirectoryName(root);
             var env = new Dictionary<string, string> {
-                { "CATInstallPath", string.Join(";", dir, Path.Combine(root, "007_comquavanexPPRNUIQuery"), Path.Combine(root, "004_comquavanexPPRProcess"),
-                    Path.Combine(root, "005_comquavanexPPRNPEWS"), Path.Combine(root, "010_comquavanexcatjdialog")) },
-                { "CATSettingsPath", Path.Combine(dir, "settings") },
-                { "CATServer.CATSecurityManager", "com.quavanex.catjdialog.CATSecurityManager" },
-                { "PPRRepositoryFile", Path.Combine(dir, "Repository.xml") }, { "PPRAdapterService.ENOVIA", "Repository" },
-                { "CATService.Repository", "com.quavanex.pprgenericws.PPRGenericServicesImpl" },
-                { "PPRWSEngine", "com.quavanex.PPRNPEWS.wscontroler.PPRWServiceEngine" },
                 { "PPRQueryResultModel.ENOVIA", "com.quavanex.pprgenericws.PPRGenericQueryResultModel" },
-                { "CATServer.CATPPRPersistencyQuery", "com.quavanex.PPRNBregistry.services.persistency.query.PPRPersistencyQueryServer" },
-                { "PPRPersistencyQueryFile", iSavedQueries ?? Path.Combine(dir, "SavedQueries.xml") } };
+                { "CATServer.CATPPRPersistencyQuery", "com.quavanex.PPRNBregistry.services.persistency.query.PPRPersistencyQueryServer" } };
+            env["PPRPersistencyQueryFile"] = iSavedQueries ?? Path.Combine(Path.GetTempPath(), "saved-" + Guid.NewGuid().ToString("N") + ".xml");
             if (iEnv != null) foreach (var e in iEnv) env[e.Key] = e.Value;
-            return new CATEnvironment(env);
+            return env;
         }
 
         /// <summary> The sign-in command (J36) as ann, to its end. </summary>
-        public CriteriaPortal signIn()
+        public new CriteriaPortal signIn()
         {
-            const string A = "/Root0/PPRSignIn/Process/Process/frame/appli/";
-            request("activate PPRSignIn");
-            request(A + "renderer/PPRUserInfoForm/TextFieldUser SetText ann");
-            request(A + "renderer/PPRUserInfoForm/TextFieldPasswd SetText pw");
-            request(A + "actions/Next Activate");
-            request(A + "actions/Next Activate");
+            base.signIn();
             return this;
         }
 
