@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using com.quavanex.catjdialog;
 using com.quavanex.catjsystem;
 using com.quavanex.PPRNBbase.interfaces;
@@ -33,13 +34,13 @@ namespace Tests004
         private const string User = A + "renderer/PPRUserInfoForm/";
         private const string Close = "/Root0/ErrorBox/ErrorBox/MessageBox/ButtonArea/Close Activate";
 
-        /// <summary> The shipped sign-in command over a repository where alice/pw gets token T-1. </summary>
-        private static TestProcess SignIn()
+        /// <summary> The shipped sign-in commands over a repository where alice/pw gets token T-1; extra environment entries. </summary>
+        private static TestProcess SignIn(params string[] iEnv)
         {
             string file = Path.Combine(Path.GetTempPath(), "repository-" + System.Guid.NewGuid().ToString("N") + ".xml");
             File.WriteAllText(file, "<Repository><Session Token='T-1' User='alice' Password='pw'/><Package Name='Design' ID='ENV-D' Alias='Design office'/><Package Name='Plant'/></Repository>");
-            return new TestProcess(new Dictionary<string, string>(), "PPRRepositoryFile=" + file, "PPRAdapterService.ENOVIA=Repository",
-                "CATService.Repository=com.quavanex.pprgenericws.PPRGenericServicesImpl", "PPRWSEngine=com.quavanex.PPRNPEWS.wscontroler.PPRWServiceEngine");
+            return new TestProcess(new Dictionary<string, string>(), new[] { "PPRRepositoryFile=" + file, "PPRAdapterService.ENOVIA=Repository",
+                "CATService.Repository=com.quavanex.pprgenericws.PPRGenericServicesImpl", "PPRWSEngine=com.quavanex.PPRNPEWS.wscontroler.PPRWServiceEngine" }.Concat(iEnv).ToArray());
         }
 
         [Fact]
@@ -65,6 +66,21 @@ namespace Tests004
             Assert.DoesNotContain("PPRSignIn", portal.request(A + "actions/Next Activate"));
             Assert.Equal("Plant", runner.getOutputs().get("Environment"));
             Assert.Equal(1, runner.getOutputs().size());
+        }
+
+        [Fact]
+        public void J36_SsoSignInLogsInWithTheAdaptersCredentialsThroughTheUserContextOrFailsWithoutThem()
+        {
+            TestProcess portal = SignIn("SSOCredential.ENOVIA.Repository=alice:pw");
+            string screen = portal.request("activate PPRSSOSignIn");
+            Assert.Equal("T-1", WSRegisterManager.getRegisterManager(portal.getSession()).getSessionToken("ENOVIA").ToString());
+            Assert.Contains("/Root0/PPRSSOSignIn/Process/Process/frame/appli/renderer/PPREnvironmentForm/ComboRole (CATComboBox) Title=\"ComboRole\" ItemList=[\"ENV-D\",\"Plant\"]", screen);
+            // No credentials for the adapter: the login has no user and fails, the error box shows, no token.
+            portal = SignIn();
+            screen = portal.request("activate PPRSSOSignIn");
+            Assert.Contains("The process SSOSignIn failed: <BOResult Status=\"-11\" Step=\"Login\"><Error>Failed: invalid user or password for </Error>", screen);
+            Assert.DoesNotContain("PPRSSOSignIn", screen);
+            Assert.Null(WSRegisterManager.getRegisterManager(portal.getSession()).getSessionToken("ENOVIA"));
         }
 
         [Fact]

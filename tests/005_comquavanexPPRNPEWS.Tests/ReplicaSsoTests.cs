@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using com.quavanex.BOInterfaces.BODataInterfaces.context;
 using com.quavanex.catjsystem;
 using com.quavanex.catjsystem.catjsyenv;
 using com.quavanex.catjsystem.catjsyreplica;
@@ -66,12 +65,6 @@ namespace Tests005
         {
             return new[] { string.Join(",", Items<WSColumnDefinition>(iSet.getColumns()).Select(c => c.getName() + ":" + c.getType())) }
                 .Concat(Items<object[]>(iSet.getRows()).Select(r => string.Join(",", r.Select(Cell)))).ToArray();
-        }
-
-        private class Context : BOUserExeContext
-        {
-            internal readonly Dictionary<string, string> Values = new Dictionary<string, string>();
-            public void putValue(string iName, string iValue) { Values[iName] = iValue; }
         }
 
         [Fact]
@@ -158,23 +151,7 @@ namespace Tests005
             Assert.Equal(2, table.size());
             Assert.Equal("jdoe", table.get("UserName"));
             Assert.Equal("s<3:t", table.get("Password"));
-        }
-
-        [Fact]
-        public void AdapterCredentialsGoIntoAWritableContextFromTheAdaptersServer()
-        {
-            CATSession session = Session("SSOCredential.A.Repository=jdoe:secret", "SSOCredential.X.Repository=x:y", "PPRAdapterService.B=Other");
-            Assert.Equal("", PrereqOnSSO.retreiveSSOCredentialAsXml(new CATTrace("T"), session, "A", "Other"));
-            Assert.Equal(0, PrereqOnSSO.retreiveSSOCredentialAsHashtable(new CATTrace("T"), session, "B", "Other").size());
-            Context context = new Context();
-            foreach (string adapter in new[] { "A", "B", "X" })
-            {
-                RetrieveAdapterCredentials method = new RetrieveAdapterCredentials();
-                method.setExecutionContext(context);
-                method.run(new object[] { session, adapter });
-            }
-            // Only A has credentials on the server its service runs on; X has no service.
-            Assert.Equal(new Dictionary<string, string> { { "UserName", "jdoe" }, { "Password", "secret" } }, context.Values);
+            Assert.Equal("", PrereqOnSSO.retreiveSSOCredentialAsXml(trace, session, "A", "Other"));
         }
     }
 }

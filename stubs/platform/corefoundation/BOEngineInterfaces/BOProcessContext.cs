@@ -18,7 +18,8 @@ namespace com.quavanex.corefoundation.BOEngineInterfaces
     /// <summary> A definition, resource "process/&lt;process uid&gt;.xml": &lt;Process Outputs&gt; with &lt;Value Name Value|Class/&gt;
     /// (start values: a text or a new object), then the steps in order: &lt;Method Name Class Inputs Outputs/&gt;,
     /// &lt;Operation Name Service Operation Inputs Outputs/&gt; (Service: the value holding the service name) and
-    /// &lt;Form Name Class Outputs&gt; with &lt;Attribute Name Value|Input/&gt;. Inputs and Outputs are comma lists of value names.
+    /// &lt;Form Name Class Outputs&gt; with &lt;Attribute Name Value|Input/&gt;. Inputs and Outputs are comma lists of value names;
+    /// a name the run has no value for is taken from the user context (putValue).
     /// The checks of a form that claims BOCheckFormItf can refuse a button's step: the call then returns null. </summary>
     public class BOProcessContext : DefaultBOUserExeContext
     {
@@ -199,12 +200,13 @@ namespace com.quavanex.corefoundation.BOEngineInterfaces
             return ((string)iElement.Attribute(iAttribute) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
         }
 
-        private static object value(Run iRun, string iName)
+        // The run's own value, else the one put into the user context (putValue, e.g. a method's credentials).
+        private object value(Run iRun, string iName)
         {
-            return iName != null && iRun.Values.TryGetValue(iName, out object v) ? v : null;
+            return iName == null ? null : iRun.Values.TryGetValue(iName, out object v) ? v : _values.get(iName);
         }
 
-        private static object[] inputs(Run iRun, XElement iStep) { return names(iStep, "Inputs").Select(n => value(iRun, n)).ToArray(); }
+        private object[] inputs(Run iRun, XElement iStep) { return names(iStep, "Inputs").Select(n => value(iRun, n)).ToArray(); }
 
         // The i-th result goes to the i-th output name; a name without a result gets null.
         private static void outputs(Run iRun, XElement iStep, object[] iResults)

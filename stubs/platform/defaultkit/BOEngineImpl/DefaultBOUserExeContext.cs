@@ -8,7 +8,7 @@ namespace com.quavanex.defaultkit.BOEngineImpl
 {
     public class DefaultBOUserExeContext : BOUserExeContext
     {
-        private readonly java.util.Hashtable _values = new java.util.Hashtable();
+        protected readonly java.util.Hashtable _values = new java.util.Hashtable();
         private readonly Dictionary<(string, BOObject), int> _instances = new Dictionary<(string, BOObject), int>();
 
         public virtual void putValue(string iName, string iValue) { _values.put(iName, iValue); }
