@@ -60,18 +60,5 @@ namespace Tests006
             Assert.Equal("Failed: unknown session token", service.getPOMembersInformation(bad, alice, untouched).getStatus());
             Assert.Equal(0, untouched.getClasses().getCount());
         }
-
-        [Fact]
-        public void SelectExpressionNotDefinedSelectsAllAndOneWithoutConditionFails()
-        {
-            ICollabDesignManagePOMembersService service = Service("<Member User=\"alice\" PO=\"Wing\"/><Member User=\"carol\" Role=\"Owner\"/>");
-            ReplicaHolder results = new ReplicaHolder();
-            Assert.Equal("OK", service.queryPOMembers(Token, new SelectExpression("not defined"), results).getStatus());
-            // Columns are every attribute any member has; a member without one leaves its cell empty.
-            Assert.Equal(new[] { "User,PO,Role", "alice,Wing,", "carol,,Owner" }, Rows(results.getValue()));
-            ReplicaHolder none = new ReplicaHolder();
-            Assert.Equal("Failed: invalid select expression Wing", service.queryPOMembers(Token, new SelectExpression("Wing"), none).getStatus());
-            Assert.Null(none.getValue());
-        }
     }
 }

@@ -29,6 +29,14 @@ namespace Tests010
         public ToolDialog(CATDialog iParent, string iName) : base(iParent, iName, "ToolDialog") { }
     }
 
+    /// <summary> Turns the wizard's pages on its Next and Previous buttons. </summary>
+    public class StepsController
+    {
+        public CATWizard _Steps;
+        public void onNext(CATDialog iDialog, CATNotification iNotification, object iData) { _Steps.moveNext(); }
+        public void onPrevious(CATDialog iDialog, CATNotification iNotification, object iData) { _Steps.movePrevious(); }
+    }
+
     /// <summary> Sizes widgets by name: A 30x10, B 20x10, others 100x20. </summary>
     public class NameSizer : CATIDialogSizer
     {
@@ -68,6 +76,8 @@ namespace Tests010
                 { "dialog/Grid.XMLDlg", "<Frame Name=\"Grid\"><Label Name=\"A\"/><Label Name=\"B\"/><Label Name=\"C\"/>" +
                     "<GC Name=\"A\" X=\"1\" Y=\"0\"/><GC Name=\"B\" X=\"2\" Y=\"0\" A=\"R\"/><GC Name=\"C\" X=\"1\" Y=\"1\" W=\"2\" J=\"H\"/>" +
                     "<Column X=\"1\" W=\"1\"/><Column X=\"2\" W=\"2\"/><Row Y=\"1\" W=\"1\"/></Frame>" },
+                { "dialog/Steps.XMLDlg", "<Frame Name=\"Steps\" Controller=\"Tests010.StepsController\"><Wizard Name=\"Steps\" Previous=\"onPrevious\" Next=\"onNext\">" +
+                    "<Frame Name=\"One\"/><Frame Name=\"Two\"/><Frame Name=\"Three\"/></Wizard><CardContainer Name=\"Cards\"><Label Name=\"First\"/><Label Name=\"Second\"/></CardContainer></Frame>" },
                 { "dialog/BoxView.XMLDlg", "<DialogBox Name=\"BoxView\" Controller=\"Tests010.WidgetListener\" CANCEL=\"on\" CLOSE=\"on\"/>" },
                 { "dialog/ToolDialog.XMLDlg", "<DialogBox Style=\"3\" ToolbarModelURL=\"com.quavanex.catjdialog.CATSimpleMenuModel@Print\"/>" } });
         }
@@ -93,6 +103,7 @@ namespace Tests010
             CATDateEditor day = (CATDateEditor)controls.getChild("Day");
             Assert.Equal("M/d/yyyy", day.getFormat());
             Assert.Equal(new CATDate(new java.text.SimpleDateFormat("yyyy-MM-dd").parse("2024-03-14")), day.getDate());
+            Assert.Contains("/Day (CATDateEditor) Format=\"M/d/yyyy\" Date=\"" + day.getDate().getDate() + "\"", screen);
         }
 
         [Fact]
@@ -225,21 +236,29 @@ namespace Tests010
         }
 
         [Fact]
-        public void WizardMovesThroughItsPagesAndRelabelsItsButtons()
+        public void J13_WizardShowsOnePageAtATimeWithTheRightButtonsAndCardsTheirCurrentCard()
         {
-            CATWizard steps = (CATWizard)Portal().getWindow().activate("Form", null).getChild("Steps");
-            CATDialog buttons = steps.getChild("PrivateButtonArea");
-            Assert.Equal("One", steps.getPosition());
-            Assert.False(buttons.getChild("Previous").getVisibility());
-            steps.moveNext();
-            steps.moveNext();
-            Assert.Equal("Three", steps.getPosition());
-            Assert.Equal("Finish", ((CATButton)buttons.getChild("Next")).getTitle());
-            Assert.True(buttons.getChild("Previous").getVisibility());
-            steps.moveNext();
-            Assert.Equal("Three", steps.getPosition());
-            steps.movePrevious();
-            Assert.Equal("Next >", ((CATButton)buttons.getChild("Next")).getTitle());
+            TestPortal portal = Portal();
+            const string W = "/Root0/Steps/Steps/", B = W + "PrivateButtonArea/";
+            string screen = portal.request("activate Steps");
+            Assert.Contains(W + "One (CATFrame)\n", screen);
+            Assert.DoesNotContain(W + "Two", screen);
+            Assert.DoesNotContain(B + "Previous", screen);
+            Assert.Contains(B + "Next (CATButton) Title=\"Next >\"", screen);
+            Assert.Contains("/Root0/Steps/Cards/First (CATLabel)", screen);
+            Assert.DoesNotContain("/Cards/Second", screen);
+            portal.request(B + "Next Activate");
+            screen = portal.request(B + "Next Activate");
+            Assert.Contains(W + "Three (CATFrame)\n", screen);
+            Assert.DoesNotContain(W + "One", screen);
+            Assert.Contains(B + "Previous (CATButton) Title=\"< Previous\"", screen);
+            Assert.Contains(B + "Next (CATButton) Title=\"Finish\"", screen);
+            Assert.Contains(W + "Three (CATFrame)\n", portal.request(B + "Next Activate"));
+            screen = portal.request(B + "Previous Activate");
+            Assert.Contains(W + "Two (CATFrame)\n", screen);
+            Assert.Contains(B + "Next (CATButton) Title=\"Next >\"", screen);
+            ((CATCardContainer)portal.getSessionManager().getDialog("/Root0/Steps/Cards")).setCurrentCard("Second");
+            Assert.DoesNotContain("/Cards/First", portal.request(""));
         }
 
         [Fact]

@@ -103,7 +103,8 @@ namespace Tests010
             Assert.Equal("Disk almost full", area.getLastMessage().getMessage(portal.getSession()));
             string screen = portal.request("/Root0/Panel/Area ShowHistory");
             Assert.Contains("/MsgWin/MessagesHistory/DlgBox/History (CATTable)\n  | Rank | Type | Message |\n  | 0 |  | Disk almost full |\n", screen);
-            Assert.DoesNotContain("/MsgWin/", portal.request("/MsgWin/MessagesHistory/DlgBox ClickCLOSE"));
+            Assert.DoesNotContain("/MsgWin", portal.request("/MsgWin/MessagesHistory/DlgBox ClickCLOSE"));
+            Assert.Contains("/MsgWin/MessagesHistory/DlgBox/History (CATTable)", portal.request("/Root0/Panel/Area ShowHistory"));
         }
 
         [Fact]

@@ -32,8 +32,8 @@ namespace Tests010
         public CATMenuModel getContextualMenu(int iRow, int iColumn) { return iRow == 2 ? new CATSimpleMenuModel(null, new[] { "Two" }) : null; }
     }
 
-    /// <summary> Key tree: root > a (a1, a2), b. </summary>
-    public class FolderTree : CATKeyTreeModelBase, CATKeyTreeModel
+    /// <summary> Key tree: root > a (a1, a2), b; b offers Open. </summary>
+    public class FolderTree : CATKeyTreeModelBase, CATKeyTreeModel, CATIMenuProvider
     {
         public static FolderTree Last;
         public FolderTree() { Last = this; }
@@ -45,6 +45,9 @@ namespace Tests010
             if (iGetChildren && info.isExpandable()) info.setChildrenKeys(Children[iKey]);
             return info;
         }
+        public bool hasMenu() { return true; }
+        public CATMenuModel getMenu(object iKey) { return (string)iKey == "b" ? new CATSimpleMenuModel(null, new[] { "Open" }) : null; }
+        public CATMenuNotification getMenuNotification() { return null; }
     }
 
     /// <summary> Key-path tree where every node has the children x and y/z and offers Open. </summary>
@@ -118,7 +121,7 @@ namespace Tests010
             CATTable table = Open<CATTable>(portal);
             Seen seen = Seen.On(table, table.getCellSelectNotification(), table.getCellActionNotification(), table.getActionLinkNotification(),
                 table.getCellChangedNotification(), table.getColumnSortNotification(), table.getToolbarNotification(), table.getMenuNotification());
-            Assert.Contains("  | Name | Note |\n  | Part p1 | plain |\n", portal.request(""));
+            Assert.Contains("  | Name | Note |\n  | Part p1 | plain |\n  | Part p2 | a, \"b\" |\n  | Part p3 | say \"hi\" |\n  p1 Menu=[\"Open\",\"Delete\"]\n", portal.request(""));
             portal.request("/Root0/Panel/Parts SetSelection p2,1");
             portal.request("/Root0/Panel/Parts ActivateCell p1,0");
             portal.request("/Root0/Panel/Parts ClickLink p3,1");
@@ -126,7 +129,8 @@ namespace Tests010
             portal.request("/Root0/Panel/Parts Sort 1 false");
             portal.request("/Root0/Panel/Parts Sort 0 true");
             portal.request("/Root0/Panel/Parts ActivateToolbar Export");
-            table._internalFireCommand(new CATCellSelection("p2", 0), "Delete");
+            portal.request("/Root0/Panel/Parts FireCommand p2,0 Delete");
+            Assert.Contains("No command Copy", Assert.Throws<System.ArgumentException>(() => portal.request("/Root0/Panel/Parts FireCommand p2,0 Copy")).Message);
             Assert.Equal(new[] { "Table Cell Selected ", "Table Cell Action p1:0", "Table Internal Link p3:1", "Table Cell Changed p1=new",
                 "Table Column Sort Requested ", "Table Column Sort Requested ", "Table Toolbar Command Export", "Table Menu Command Delete" }, seen.Log);
             Assert.Equal("p2", table.getSelection()._key);
@@ -260,10 +264,10 @@ namespace Tests010
             Seen seen = Seen.On(tree, tree.getExpandNotification(), tree.getSelectionNotification(), tree.getCommandNotification(), new CATNodeRefreshNotification(""));
             Assert.EndsWith("(CATTree)\n  Folder root\n", portal.request(""));
             portal.request("/Root0/Panel/Files Expand root");
-            Assert.EndsWith("  Folder root\n    Folder a\n      Folder a1\n      Folder a2\n    Folder b\n", portal.request("/Root0/Panel/Files Expand a"));
-            Assert.EndsWith("      Folder a1 *\n      Folder a2\n    Folder b *\n", portal.request("/Root0/Panel/Files SetSelectedKeys a1,b"));
-            Assert.EndsWith("  Folder root\n    Folder a\n    Folder b *\n", portal.request("/Root0/Panel/Files Collapse a"));
-            tree._internalFireCommandKey("b", "Open");
+            Assert.EndsWith("  Folder root\n    Folder a\n      Folder a1\n      Folder a2\n    Folder b Menu=[\"Open\"]\n", portal.request("/Root0/Panel/Files Expand a"));
+            Assert.EndsWith("      Folder a1 *\n      Folder a2\n    Folder b * Menu=[\"Open\"]\n", portal.request("/Root0/Panel/Files SetSelectedKeys a1,b"));
+            Assert.EndsWith("  Folder root\n    Folder a\n    Folder b * Menu=[\"Open\"]\n", portal.request("/Root0/Panel/Files Collapse a"));
+            portal.request("/Root0/Panel/Files FireCommandKey b Open");
             FolderTree.Last.refreshNode("a");
             Assert.Equal(new[] { "Tree Expand root", "Tree Expand a", "Selection ", "Tree Command b:Open", "Refresh Notification a" }, seen.Log);
         }
@@ -274,8 +278,8 @@ namespace Tests010
             TestPortal portal = Portal("<Tree Name=\"Paths\" ModelURL=\"Tests010.PathTree\" DisplayRoot=\"false\"/>");
             CATTree tree = Open<CATTree>(portal);
             Seen seen = Seen.On(tree, tree.getExpandNotification(), tree.getSelectionNotification(), tree.getCommandNotification(), new CATNodeRefreshNotification(""));
-            Assert.EndsWith("(CATTree)\n    r.x\n    r.y/z\n", portal.request(""));
-            Assert.Contains("    r.y/z\n      r.y/z.x\n", portal.request("/Root0/Panel/Paths ExpandSKeyPath r/y%1z"));
+            Assert.EndsWith("(CATTree)\n    r.x Menu=[\"Open\"]\n    r.y/z Menu=[\"Open\"]\n", portal.request(""));
+            Assert.Contains("    r.y/z Menu=[\"Open\"]\n      r.y/z.x Menu=[\"Open\"]\n", portal.request("/Root0/Panel/Paths ExpandSKeyPath r/y%1z"));
             Assert.True(tree._internalSetSelectedSKeyPath(new CATNotificationList(), "r/y%1z"));
             Assert.False(tree._internalSetSelectedKeyPath(new CATNotificationList(), new[] { "r", "y/z" }));
             Assert.Equal(new[] { "r", "y/z" }, tree.getSelectedKeyPath());

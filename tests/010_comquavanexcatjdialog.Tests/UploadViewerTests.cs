@@ -17,12 +17,22 @@ namespace Tests010
         }
     }
 
+    /// <summary> Asks for the legacy upload on Send and keeps what the uploader hands over. </summary>
+    public class LegacyUpload : UploadListener
+    {
+        public static LegacyUpload Last;
+        public CATFileUploader _File;
+        public LegacyUpload() { Last = this; }
+        public void onSend(CATDialog iDialog, CATNotification iNotification, object iData) { _File.proceedWithUpload(); }
+    }
+
     public class UploadViewerTests
     {
         private static TestPortal Portal()
         {
             return new TestPortal(new Dictionary<string, string> {
                 { "dialog/Upload.XMLDlg", "<Frame Name=\"Upload\"><UploadButton Name=\"Up\"/><FileUploader Name=\"File\"/></Frame>" },
+                { "dialog/Legacy.XMLDlg", "<Frame Name=\"Legacy\" Controller=\"Tests010.LegacyUpload\"><FileUploader Name=\"File\" Upload=\"onUpload\"/><Button Name=\"Send\" ButtonActivated=\"onSend\"/></Frame>" },
                 { "dialog/Viewers.XMLDlg", "<Frame Name=\"Viewers\"><Viewer3D Name=\"V3\"/><Viewer2D Name=\"V2\"/></Frame>" },
                 { "widget/UploadButton.XMLWidget", "<Widget Class=\"com.quavanex.catjdialog.CATUploadButton\"/>" },
                 { "widget/FileUploader.XMLWidget", "<Widget Class=\"com.quavanex.catjdialog.CATFileUploader\"/>" },
@@ -72,6 +82,19 @@ namespace Tests010
             Assert.Equal("Form1", ((CATUploadForm)window.stack("UploadBox", "$Form1").getChild("DlgBox").getChild("Frm").getChild("UploadForm")).getID());
             portal.request("/Root0/UploadBox/DlgBox ClickCLOSE");
             Assert.Equal("Upload", window.getActiveCommand().getName());
+        }
+
+        [Fact]
+        public void J17_LegacyUploaderHandsTheNamedFileToTheApplicationOnceItAsks()
+        {
+            TestPortal portal = Portal();
+            string file = Path.Combine(portal.Install, "report.txt");
+            File.WriteAllText(file, "hello");
+            portal.request("activate Legacy");
+            portal.request("/Root0/Legacy/File SetFileName " + file);
+            Assert.Empty(LegacyUpload.Last.Calls);
+            portal.request("/Root0/Legacy/Send Activate");
+            Assert.Equal(new[] { file + " application/octet-stream False 104" }, LegacyUpload.Last.Calls);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the host's request loop: replays "<widget path> <Event> [<arg>...]" lines on the widgets; records and replays ODT scripts.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using com.quavanex.catjsystem;
@@ -49,7 +50,10 @@ namespace PortalHost
                     fire(list, words);
                 CATPrivate.fireBeforeEventProcessing(_session, list);
                 list.flush();
+                if ("true".Equals(_session.getVolatileProperty("CATJDialog_DoUpload"))) upload();
                 CATPrivate.fireEndOfEventProcessing(_session);
+                foreach (CATDocumentManager window in _manager.getAllCommandWindows())
+                    if (window.isTerminated()) _manager.killCommandWindow(window);
                 if (_window.getRecordSupport() != null) _window._internalRecordState(_window.getRecordSupport(), true);
                 return TextRenderer.render(_manager);
             }
@@ -66,19 +70,42 @@ namespace PortalHost
             foreach (MethodInfo m in widget.GetType().GetMethods())
             {
                 ParameterInfo[] ps = m.GetParameters();
-                if (m.Name != "_internal" + iWords[1] || ps.Length != iWords.Length - 1 || ps[0].ParameterType != typeof(CATNotificationList)) continue;
+                // A context-menu command takes no notification list: a table's cell ("key,column") or a tree's key or path, then the command.
+                int first = ps.Length > 0 && ps[0].ParameterType == typeof(CATNotificationList) ? 1 : 0;
+                bool cell = first == 0 && widget is CATTable && ps.Length > 0 && ps[0].ParameterType == typeof(object);
+                if (m.Name != "_internal" + iWords[1] || ps.Length != iWords.Length - 2 + first
+                    || first == 0 && !(m.Name.StartsWith("_internalFireCommand") && (cell || widget is CATTree && ps[0].ParameterType == typeof(string)))) continue;
                 object[] args = new object[ps.Length];
-                args[0] = iList;
+                if (first == 1) args[0] = iList;
                 try
                 {
-                    for (int i = 1; i < ps.Length; i++) args[i] = convert(iWords[i + 1], ps[i].ParameterType);
+                    for (int i = first; i < ps.Length; i++) args[i] = convert(iWords[i + 2 - first], cell && i == 0 ? typeof(CATCellSelection) : ps[i].ParameterType);
                 }
                 catch (FormatException) { continue; }
+                // The client sends only a command of the cell's context menu.
+                CATMenuModel menu = cell ? ((CATTable)widget).getMenu(args[0]) : null;
+                if (cell && (menu == null || !CATPrivate.containsCommand(menu, args[0], null, iWords[3])))
+                    throw new ArgumentException("No command " + iWords[3] + " in the context menu of " + iWords[0] + " at " + iWords[2]);
                 try { m.Invoke(widget, args); }
                 catch (TargetInvocationException e) { throw e.InnerException; }
                 return;
             }
             throw new ArgumentException("No event " + iWords[1] + " with " + (iWords.Length - 2) + " argument(s) on " + iWords[0]);
+        }
+
+        /// <summary> Hands each file uploader's named file of this machine to it as the upload, as the client does once the flag is set. </summary>
+        private void upload()
+        {
+            List<CATFileUploader> uploaders = new List<CATFileUploader>();
+            foreach (CATDocumentManager window in _manager.getAllCommandWindows()) find(window, uploaders);
+            foreach (CATFileUploader uploader in uploaders) uploader._internalUpload(new UploadSupport(uploader.getFileName()));
+        }
+
+        private static void find(CATDialog iWidget, List<CATFileUploader> oUploaders)
+        {
+            if (iWidget is CATFileUploader && ((CATFileUploader)iWidget).getFileName() != null) oUploaders.Add((CATFileUploader)iWidget);
+            java.util.Enumeration children = iWidget.getChildren();
+            while (children != null && children.hasMoreElements()) find((CATDialog)children.nextElement(), oUploaders);
         }
 
         /// <summary> Text to a parameter: String, int, bool, arrays as comma lists, else a constructor over the comma list. </summary>
@@ -131,6 +158,22 @@ namespace PortalHost
             string input = iEnv.getValue("ADL_ODT_IN", Path.GetDirectoryName(Path.GetFullPath(iScript)));
             try { return new CATReplay(new OdtSupport(session, input, iOut)).replay(File.ReadAllText(iScript)); }
             catch (CATReplay.ReplayException e) { iOut.WriteLine(e.getMessage()); return e.getCode(); }
+        }
+
+        /// <summary> A file of this machine as an upload; a missing file is an invalid, empty one. </summary>
+        private class UploadSupport : CATIUploadSupport
+        {
+            private readonly string _name;
+
+            public UploadSupport(string iName) { _name = iName; }
+            public string getFileName() { return _name; }
+            public string getFileContentType() { return "application/octet-stream"; }
+            public bool looksLikeAnInvalidFile() { return !File.Exists(_name); }
+
+            public java.io.InputStream getFileInputStream()
+            {
+                return looksLikeAnInvalidFile() ? new java.io.ByteArrayInputStream(new sbyte[0]) : new java.io.FileInputStream(_name);
+            }
         }
 
         private class OdtSupport : CATIOdtSupport
