@@ -5,7 +5,10 @@ using System.Linq;
 using com.quavanex.catjdialog;
 using com.quavanex.catjsystem;
 using com.quavanex.catjsystem.catjsyenv;
+using com.quavanex.PPRNBbase.interfaces;
 using com.quavanex.PPRNBbase.query;
+using com.quavanex.PPRNPEWS.process.form;
+using com.quavanex.PPRProcess;
 using com.quavanex.PPRNUIQuery.criteria;
 using Xunit;
 
@@ -45,19 +48,49 @@ namespace Tests007
             return this;
         }
 
-        /// <summary> The form in the command Host as built before its licence check throws, for adapter ENOVIA, activated. </summary>
-        public T form<T>(Func<CATDialog, T> iConstruct) where T : CATDialog
+        /// <summary> The shipped view of a query process (e.g. PPRQueryProcess1) activated as a command and given adapter ENOVIA and
+        /// the other parameters (name, value...), as the query tabs hand them; not started. </summary>
+        public RunPPRProcessControler process(string iView, params object[] iParameters)
         {
-            request("activate Host");
-            CATDialog host = getSessionManager().getDialog("/Root0/Host");
-            Assert.Throws<CATLicensingError>(() => iConstruct(host));
-            T form = (T)host.getChild("Query");
-            form.GetType().GetMethod("setAdapterID").Invoke(form, new object[] { "ENOVIA" });
-            ((com.quavanex.PPRNBregistry.dialog.PPRWidgetDialog)(object)form).activate();
+            request("activate " + iView);
+            RunPPRProcessControler runner = (RunPPRProcessControler)getWindow().getActiveCommand();
+            java.util.Hashtable parameters = new java.util.Hashtable();
+            parameters.put("AdapterID", "ENOVIA");
+            for (int i = 0; i < iParameters.Length; i += 2) parameters.put(iParameters[i], iParameters[i + 1]);
+            runner.setParamList(parameters);
+            return runner;
+        }
+
+        /// <summary> The form of the query process of that search type (1, 2, 4 or 6), started: its widget refuses the licence as
+        /// its step builds it, and the test goes on behind the check. </summary>
+        public T step<T>(int iSearchType, params object[] iParameters) where T : CATDialog
+        {
+            RunPPRProcessControler runner = process("PPRQueryProcess" + iSearchType, iParameters);
+            Assert.Throws<CATLicensingError>(() => runner.start(runner));
+            T form = (T)behind(runner);
+            _frame = form.getPath() + "/" + form.getName() + "/frame/";
             return form;
         }
 
-        public string at(string iWidget, string iAction) { return request("/Root0/Host/Query/Query/frame/" + iWidget + " " + iAction); }
+        /// <summary> Behind the licence check of the step a process shows: the widget its view built before the check threw, given
+        /// the properties the process hands the step and activated, as the step's renderer (JDialogRendererForm) goes on. </summary>
+        public static CATDialog behind(RunPPRProcessControler iRunner)
+        {
+            JDialogRendererForm step = (JDialogRendererForm)iRunner._output;
+            CATDialog widget = iRunner._frame.getChild("appli").getChild("renderer").getChild(step.xmlFile);
+            for (java.util.Enumeration e = step.wigdetproperties.keys(); e.hasMoreElements();)
+            {
+                string name = (string)e.nextElement();
+                object value = step.wigdetproperties.get(name);
+                widget.GetType().GetMethod("set" + name, new[] { value.GetType() }).Invoke(widget, new[] { value });
+            }
+            ((PPRActivateIF)widget).activate();
+            return widget;
+        }
+
+        private string _frame;
+
+        public string at(string iWidget, string iAction) { return request(_frame + iWidget + " " + iAction); }
     }
 
     public class CriteriaTests
@@ -66,7 +99,7 @@ namespace Tests007
         public void J42_TheSimpleFormBuildsItsCriteriaFromEnvironmentTypeAndTextAndCountsTheMatches()
         {
             CriteriaPortal portal = new CriteriaPortal().signIn();
-            CriteriaZoneComponent form = portal.form(h => new CriteriaZoneComponent(h, "Query"));
+            CriteriaZoneComponent form = portal.step<CriteriaZoneComponent>(1);
             portal.at("tfCriteria", "SetText Wing*");
             Assert.Contains("frame/wpfCount/lblCount (CATLabel) Title=\"2 object(s) found matching Wing*.\"", portal.at("btCount", "Activate"));
             PPRCriteria criteria = PPRCriteria.readCriteria(new java.io.StringReader(form.getSelectExpression().getValue()));
@@ -87,7 +120,7 @@ namespace Tests007
         public void TheConditionFormAddsUpdatesAndRemovesConditionsJoinedByAndOrAndAddsItsRootContextOnce()
         {
             CriteriaPortal portal = new CriteriaPortal().signIn();
-            PPRIntermediateCriteriaZoneComponent form = portal.form(h => new PPRIntermediateCriteriaZoneComponent(h, "Query"));
+            PPRIntermediateCriteriaZoneComponent form = portal.step<PPRIntermediateCriteriaZoneComponent>(2);
             Assert.Contains("cbOperator (CATComboBox) Title=\"cbOperator\" ItemList=[\"=\",\"!=\",\"like\"]", portal.at("cbOperator", "SetSelection like"));
             portal.at("frameOperand/Field0", "SetText Wing*");
             portal.at("btAdd", "Activate");
@@ -119,7 +152,7 @@ namespace Tests007
         public void TheGridAndTheEditorsGiveEqualsConditionsJoinedByAnd()
         {
             CriteriaPortal portal = new CriteriaPortal().signIn();
-            PPRSimpleListCriteriaZoneComponent list = portal.form(h => new PPRSimpleListCriteriaZoneComponent(h, "Query"));
+            PPRSimpleListCriteriaZoneComponent list = portal.step<PPRSimpleListCriteriaZoneComponent>(4);
             portal.at("frameAttributes/tableAttributes", "SetCell Owner,1 ann");
             Assert.Contains(Count(2, "Part"), portal.at("btCount", "Activate"));
             portal.at("frameAttributes/tableAttributes", "SetCell Revision,1 5");
@@ -129,7 +162,7 @@ namespace Tests007
             Assert.Equal(new[] { "Owner = ann", "Revision = 5" }, Conditions(criteria).OrderBy(c => c));
 
             portal = new CriteriaPortal().signIn();
-            PPRSimpleIdCardCriteriaZoneComponent card = portal.form(h => new PPRSimpleIdCardCriteriaZoneComponent(h, "Query"));
+            PPRSimpleIdCardCriteriaZoneComponent card = portal.step<PPRSimpleIdCardCriteriaZoneComponent>(6);
             portal.at("wpfAttributes/frameAttributes/Field2", "SetText ann");
             portal.at("wpfAttributes/frameAttributes/Field1", "SetText 3");
             Assert.Contains(Count(1, "Part"), portal.at("btCount", "Activate"));
@@ -142,14 +175,14 @@ namespace Tests007
         public void TheStepCheckShowsTheFirstMissingEnvironmentTypeTextOrConditionAndCountsNothing()
         {
             CriteriaPortal portal = new CriteriaPortal().signIn();
-            CriteriaZoneComponent simple = portal.form(h => new CriteriaZoneComponent(h, "Query"));
+            CriteriaZoneComponent simple = portal.step<CriteriaZoneComponent>(1);
             string screen = portal.at("btCount", "Activate");
             Assert.Contains("Type a text to search for.", screen);
             Assert.DoesNotContain("lblCount", screen);
             Assert.False(simple.onNextButton());
 
             portal = new CriteriaPortal().signIn();
-            PPRIntermediateCriteriaZoneComponent conditions = portal.form(h => new PPRIntermediateCriteriaZoneComponent(h, "Query"));
+            PPRIntermediateCriteriaZoneComponent conditions = portal.step<PPRIntermediateCriteriaZoneComponent>(2);
             Assert.Contains("Give at least one condition.", portal.at("btCount", "Activate"));
             // An operand left empty is refused before it becomes a condition.
             Assert.Contains("Give a value.", portal.at("btAdd", "Activate"));
@@ -157,12 +190,12 @@ namespace Tests007
 
             portal = new CriteriaPortal().signIn();
             File.WriteAllText(portal.RepositoryFile, "<Repository><Session Token='T-1' User='ann' Password='pw'/><Package Name='Empty'/></Repository>");
-            portal.form(h => new PPRSimpleListCriteriaZoneComponent(h, "Query"));
+            portal.step<PPRSimpleListCriteriaZoneComponent>(4);
             Assert.Contains("Choose a type.", portal.at("btCount", "Activate"));
 
             portal = new CriteriaPortal().signIn();
             File.WriteAllText(portal.RepositoryFile, "<Repository><Session Token='T-1' User='ann' Password='pw'/></Repository>");
-            portal.form(h => new PPRSimpleIdCardCriteriaZoneComponent(h, "Query"));
+            portal.step<PPRSimpleIdCardCriteriaZoneComponent>(6);
             Assert.Contains("Choose an environment.", portal.at("btCount", "Activate"));
         }
     }

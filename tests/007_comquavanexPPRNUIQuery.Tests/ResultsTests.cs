@@ -6,6 +6,7 @@ using com.quavanex.catjsystem;
 using com.quavanex.catjsystem.catjsyenv;
 using com.quavanex.PPRNBbase.query;
 using com.quavanex.PPRNPEWebSrvRegistry;
+using com.quavanex.PPRProcess;
 using com.quavanex.PPRNUIQuery.result;
 using com.quavanex.pprgenericws;
 using Xunit;
@@ -26,23 +27,20 @@ namespace Tests007
 
         public CATDialog get(string iPath) { return getSessionManager().getDialog(iPath); }
 
-        /// <summary> The results panel "Results" in the command Host, given its properties and activated as a process form does
-        /// (it has no licence check of its own). </summary>
+        /// <summary> The results process as the query tabs' Execute runs it: its shipped view as a command, given adapter ENOVIA and
+        /// the criteria as a select expression, started (its panel has no licence check of its own). </summary>
         public PPRQueryTableResultLB results(PPRCriteria iCriteria)
         {
-            request("activate Host");
-            PPRQueryTableResultLB widget = new PPRQueryTableResultLB(get("/Root0/Host"), "Results");
-            widget.setAdapterID("ENOVIA");
-            widget.setSelectExpression(new SelectExpression(PPRCriteria.getXmlApplication().getXml(iCriteria, false)));
-            widget.activate();
-            return widget;
+            RunPPRProcessControler runner = process("PPRQueryResultsProcess", "SelectExpression", new SelectExpression(PPRCriteria.getXmlApplication().getXml(iCriteria, false)));
+            runner.start(runner);
+            return (PPRQueryTableResultLB)get("/Root0/PPRQueryResultsProcess/PPRQueryResultsProcess/frame/appli/renderer/PPRQueryResultsStep");
         }
     }
 
     // One class: 002's action registry is static.
     public class ResultsTests
     {
-        private const string T = "/Root0/Host/Results/Results/frame/table";
+        private const string T = "/Root0/PPRQueryResultsProcess/PPRQueryResultsProcess/frame/appli/renderer/PPRQueryResultsStep/PPRQueryResultsStep/frame/table";
         private const string Uid = "?type=Part&adapter=ENOVIA";
 
         public ResultsTests()
@@ -110,7 +108,7 @@ namespace Tests007
             ResultsPortal portal = new ResultsPortal();
             portal.results(Criteria());
             Assert.Contains("Title=\"The repository ENOVIA cannot be searched: sign in first.\"", portal.request(""));
-            Assert.EndsWith(T + " (CATTable)\n", portal.request("/Root0/ErrorBox/ErrorBox/MessageBox/ButtonArea/Close Activate"));
+            Assert.Contains(T + " (CATTable)\n/", portal.request("/Root0/ErrorBox/ErrorBox/MessageBox/ButtonArea/Close Activate"));
         }
 
         [Fact]
@@ -120,7 +118,7 @@ namespace Tests007
             portal.signIn();
             portal.results(Criteria("Tool"));
             // The failures are shown as the screen is drawn: the boxes show on the next screen.
-            Assert.EndsWith(T + " (CATTable)\n  |\n", portal.request(""));
+            Assert.Contains(T + " (CATTable)\n  |\n", portal.request(""));
             Assert.Contains("(CATLongText) Title=\"The repository refused the query: Failed: unknown type Tool\"", portal.request(""));
         }
     }

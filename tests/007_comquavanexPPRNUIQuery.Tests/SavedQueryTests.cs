@@ -21,11 +21,11 @@ namespace Tests007
         }
 
         [Fact]
-        public void J43_SaveStoresTheCriteriaUnderTheNameGivenAndTheFormRestoresItByItsPersistentId()
+        public void J43_SaveStoresTheCriteriaUnderTheNameGivenItsProcessRestoresItByItsPersistentIdAndAnUnknownIdLeavesTheFormEmpty()
         {
             string file = Path.Combine(Path.GetTempPath(), "saved-" + Guid.NewGuid().ToString("N") + ".xml");
             CriteriaPortal portal = Portal(file);
-            portal.form(h => new CriteriaZoneComponent(h, "Query"));
+            portal.step<CriteriaZoneComponent>(1);
             portal.at("tfCriteria", "SetText Wing*");
             portal.at("btSave", "Activate");
             portal.request(Form + "tfName SetText Wings");
@@ -36,10 +36,10 @@ namespace Tests007
             java.util.Vector saved = com.quavanex.PPRNBregistry.services.query.PPRSettingQuery.getPersistencyQueryManager(session).getPersistencyQueryListFor(session, true);
             var query = (com.quavanex.PPRNBregistry.services.persistency.query.PPRPersistencyQuery)saved.elementAt(0);
             Assert.Equal(new object[] { 1, "Wings" }, new object[] { saved.size(), query.getQueryName() });
-            CriteriaZoneComponent form = portal.form(h => new CriteriaZoneComponent(h, "Query"));
-            form.setPersistentID(query.getPortalUid().ToString());
-            form.activate();
+            portal.step<CriteriaZoneComponent>(1, "PersistentID", query.getPortalUid().ToString());
             Assert.Contains("frame/tfCriteria (CATTextField) Text=\"Wing*\"", portal.at("btCount", "Activate"));
+            portal.step<CriteriaZoneComponent>(1, "PersistentID", "q0?adapter=QueryAdapter&type=QUERYPERSIST");
+            Assert.Contains("frame/tfCriteria (CATTextField) Text=\"\"\n", portal.request(""));
         }
 
         [Fact]

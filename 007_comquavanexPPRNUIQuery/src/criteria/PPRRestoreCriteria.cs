@@ -127,11 +127,13 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			return combo.getSelection();
 		}
 
+		// Null without a saved-query store or when the id is not in it.
 		public static PPRCriteria getCriteriaFromPersistentID(CATSession session, String persistentId)
 		{
 			PPRPersistencyQueryManager manager = PPRSettingQuery.getPersistencyQueryManager(session);
-			PPRPersistencyQuery query = manager != null ? manager.getPersistencyQuery(session, persistentId) : null;
-			return query != null ? query.getCriteria() : null;
+			if (manager == null) return null;
+			try { return manager.getPersistencyQuery(session, persistentId).getCriteria(); }
+			catch (CATPPRAccessError) { return null; }
 		}
 
 		// The adapter's query executor: the class named by the environment entry PPRQueryResultModel.<adapter>, built with the adapter; null without one.

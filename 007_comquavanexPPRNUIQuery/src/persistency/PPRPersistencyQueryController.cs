@@ -75,7 +75,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
 			CATSession session = iDialog.getSession();
 			if (isSave())
 				_model.addQuery(new PPRPersistencyQuery(session.getUserID(), (string)_params.get("AdapterID"), _tfName.getText(),
-					(PPRCriteria)session.getProperty("PPRPersistencyQueryController." + Uri.UnescapeDataString((string)_params.get("RegisterId")))));
+					(PPRCriteria)session.getProperty("PPRPersistencyQueryController." + (string)_params.get("RegisterId"))));
 			else
 				keepRename();
 			_model.applyChanges();

@@ -20,7 +20,8 @@ namespace com.quavanex.pprgenericws
     /// value) and its conditions joined by its multi-operator; "=", "!=" and the orders compare integers as numbers, dates
     /// by day (yyyy-MM-dd) and texts without case, "like" takes * and ? on the whole text; a missing value matches only "!=".
     /// Sorted by the criteria's sorts (missing values first), ids as PortalUID texts "&lt;ID&gt;?type=&lt;type&gt;&amp;adapter=&lt;adapter&gt;".
-    /// Contexts are not applied. Service failures throw CATPPRAccessError "query_error" (P1: the service's status). </summary>
+    /// With contexts, only the objects a context's root contains (its "Contains" relations at any depth, as the service expands
+    /// them). Service failures throw CATPPRAccessError "query_error" (P1: the service's status). </summary>
     public class PPRGenericQueryResultModel : PPRQueryResultModelIF
     {
         private readonly string _adapter;
@@ -60,9 +61,28 @@ namespace com.quavanex.pprgenericws
             for (int i = 0; table != null && i < table.getInstances().getCount(); i++) rows.Add(table.getInstances().getItem(i));
             string text = iCriteria.getSearchString();
             bool or = iCriteria.getMultiOperator() == "OR";
-            return rows.Where(r => (string.IsNullOrEmpty(text) || Enumerable.Range(0, table.getAttributes().getCount()).Any(a => like(format(r.getValue(a)), text)))
+            HashSet<string> scope = contained(iSession, iCriteria);
+            return rows.Where(r => (scope == null || scope.Contains((string)r.getValue(0))) && (string.IsNullOrEmpty(text) || Enumerable.Range(0, table.getAttributes().getCount()).Any(a => like(format(r.getValue(a)), text)))
                 && (iCriteria.getNumConditions() == 0 || (or ? Enumerable.Range(0, iCriteria.getNumConditions()).Any(c => test(r, iCriteria.getConditionAt(c)))
                     : Enumerable.Range(0, iCriteria.getNumConditions()).All(c => test(r, iCriteria.getConditionAt(c)))))).ToList();
+        }
+
+        // The IDs of the objects the contexts' roots contain; null without contexts.
+        private HashSet<string> contained(CATSession iSession, PPRCriteria iCriteria)
+        {
+            if (iCriteria.getNumContexts() == 0) return null;
+            HashSet<string> ids = new HashSet<string>();
+            for (int c = 0; c < iCriteria.getNumContexts(); c++)
+            {
+                Identifier root = new Identifier();
+                root.setIdentifier(StringImpl.getBytes(iCriteria.getContextAt(c).getRoot()));
+                ReplicaHolder holder = new ReplicaHolder();
+                check(service(iSession).expandObject(token(iSession), root, "Contains", new DirEnum(), new SelectExpression("not defined"), int.MaxValue, holder));
+                for (int t = 0; t < holder.getValue().getClasses().getCount(); t++)
+                    for (int i = 0; i < holder.getValue().getClasses().getItem(t).getInstances().getCount(); i++)
+                        ids.Add((string)holder.getValue().getClasses().getItem(t).getInstances().getItem(i).getValue(0));
+            }
+            return ids;
         }
 
         private static bool test(Instance iRow, PPRCriteriaCondition iCondition)

@@ -3,13 +3,14 @@ namespace com.quavanex.PPRNBbase.utils
 {
     public class ParametersServices
     {
-        // Pairs split on iSeparator, each split at its first iEqual; a pair without iEqual is skipped.
+        // Pairs split on iSeparator, each split at its first iEqual, the value decoded (EncodeDecodeString.encode escapes
+        // separators in values); a pair without iEqual is skipped.
         public static java.util.Hashtable extractParameters(string iParameters, char iSeparator, char iEqual)
         {
             java.util.Hashtable table = new java.util.Hashtable();
             foreach (string pair in iParameters.Split(iSeparator, System.StringSplitOptions.RemoveEmptyEntries))
                 if (pair.IndexOf(iEqual) >= 0)
-                    table.put(pair.Substring(0, pair.IndexOf(iEqual)), pair.Substring(pair.IndexOf(iEqual) + 1));
+                    table.put(pair.Substring(0, pair.IndexOf(iEqual)), System.Uri.UnescapeDataString(pair.Substring(pair.IndexOf(iEqual) + 1)));
             return table;
         }
 
