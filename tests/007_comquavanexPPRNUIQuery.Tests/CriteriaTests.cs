@@ -96,7 +96,7 @@ namespace Tests007
     public class CriteriaTests
     {
         [Fact]
-        public void J42_TheSimpleFormBuildsItsCriteriaFromEnvironmentTypeAndTextAndCountsTheMatches()
+        public void J42_TheSimpleFormComesUpAsItsProcessStepBuildsItsCriteriaFromEnvironmentTypeAndTextAndCountsTheMatches()
         {
             CriteriaPortal portal = new CriteriaPortal().signIn();
             CriteriaZoneComponent form = portal.step<CriteriaZoneComponent>(1);
