@@ -14,5 +14,8 @@ namespace com.quavanex.catjsystem
         }
 
         public override int GetHashCode() { return _date == null ? 0 : _date.GetHashCode(); }
+
+        // The date's text, so that a recorded check of the date compares the date itself.
+        public override string ToString() { return _date == null ? "null" : _date.ToString(); }
     }
 }

@@ -119,6 +119,7 @@ namespace Tests010
             window.errorBox(new CATError(new CATError("Cause", "Inner"), "Top", "Outer"), "App", CATErrorBox.WARNING);
             CATErrorBox errors = Assert.IsType<CATErrorBox>(window.getActiveCommand());
             string screen = portal.request("/Root0/ErrorBox/ErrorBox/MessageBox/MoreOrLess Activate");
+            Assert.Contains("/Root0/ErrorBox/ErrorBox/MessageBox (CATDialogBox) Title=\"Warning\"", screen);
             Assert.Contains("Top - Outer", screen);
             Assert.Contains("Cause - Inner", screen);
         }

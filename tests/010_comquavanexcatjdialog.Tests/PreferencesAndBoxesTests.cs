@@ -9,7 +9,6 @@ namespace Tests010
     public class ReplyListener
     {
         public readonly List<string> Replies = new List<string>();
-        public int Calls;
         /// <summary> Records the reply and the command that is active when it arrives. </summary>
         public void onReply(CATDialog iDialog, CATNotification iNotification, object iData)
         {
@@ -17,7 +16,6 @@ namespace Tests010
             string name = reply == CATReplyNotification.YES ? "yes" : reply == CATReplyNotification.NO ? "no" : "?" + reply;
             Replies.Add(name + " over " + CATDocumentManager.getDocumentManager(iDialog).getActiveCommand().getName());
         }
-        public void onCall(CATDialog iDialog, CATNotification iNotification, object iData) { Calls++; }
     }
 
     /// <summary> A table model with three columns whose preferences live under the given repository. </summary>
@@ -34,15 +32,41 @@ namespace Tests010
         public override string getTablePrefsRepository(CATTable iTable) { return _repo; }
     }
 
+    /// <summary> An option page and its repository: the toolbar policy typed in Policy is stored when OK flushes it. </summary>
+    public class DisplayOptions : CATOptionRepository
+    {
+        public static readonly List<string> Calls = new List<string>();
+        public CATTextField _Policy;
+        private CATSetting _setting;
+        public void onInit(CATDialog iDialog, CATNotification iNotification, object iData)
+        {
+            CATOptionPanel panel = (CATOptionPanel)iDialog;
+            _setting = panel.getSetting();
+            _Policy.setText("" + CATJDialogPrefs.getToolbarDisplayPolicy(_setting));
+            panel.setOptionRepository("Toolbar", this);
+            panel.registerToBeforeSubmit("Display", this, "onSubmit", "before");
+            // A second registration under the same ID is ignored.
+            panel.registerToBeforeSubmit("Display", this, "onSubmit", "again");
+            panel.registerToAfterSubmit("Display", this, "onSubmit", "after");
+        }
+        public void onSubmit(CATDialog iDialog, CATNotification iNotification, object iData) { Calls.Add((string)iData); }
+        public override void flush(CATSession iSession, bool isAdmin)
+        {
+            Calls.Add("flush");
+            CATJDialogPrefs.setToolbarDisplayPolicy(_setting, int.Parse(_Policy.getText()));
+            CATJDialogPrefs.save(_setting);
+        }
+        public override void cancel(CATSession iSession, bool isAdmin) { Calls.Add("cancel"); }
+    }
+
     public class PreferencesAndBoxesTests
     {
         private static TestPortal Portal()
         {
             return new TestPortal(new Dictionary<string, string> {
                 { "dialog/Panel.XMLDlg", "<Frame Name=\"Panel\"><Table Name=\"Parts\"/><MessageArea Name=\"Area\"/></Frame>" },
-                { "dialog/Options.XMLDlg", "<Frame Name=\"Options\"><OptionPanel Name=\"Display\"/></Frame>" },
-                { "widget/MessageArea.XMLWidget", "<Widget Class=\"com.quavanex.catjdialog.CATMessageArea\"/>" },
-                { "widget/OptionPanel.XMLWidget", "<Widget Class=\"com.quavanex.catjdialog.CATOptionPanel\"/>" } });
+                { "dialog/Display.XMLDlg", "<OptionPanel Name=\"Display\" Controller=\"Tests010.DisplayOptions\" Initialize=\"onInit\"><TextField Name=\"Policy\"/></OptionPanel>" },
+                { "widget/MessageArea.XMLWidget", "<Widget Class=\"com.quavanex.catjdialog.CATMessageArea\"/>" } });
         }
 
         private static CATAskBox Ask(CATDocumentManager iWindow, ReplyListener iListener, string iRepository)
@@ -131,29 +155,26 @@ namespace Tests010
         }
 
         [Fact]
-        public void J11_OptionPanelOutsideTheOptionsFrameOpensCATJadOptionsAndInitsOnce()
+        public void J11_OptionPageOpensInCATJadOptionsWhereOKStoresItsRepositoriesAndCancelDropsThem()
         {
             TestPortal portal = Portal();
-            CATDocumentManager window = portal.getWindow();
-            Assert.Null(window.activate("Options", null));
-            CATDialog options = window.getActiveCommand();
-            Assert.Equal("CATJadOptions", options.getName());
-            Assert.Equal("Display", window.getCommandDocument(options));
-
-            CATOptionPanel panel = new CATOptionPanel(options.getChild("OptionsFrame"), "Display");
-            Assert.Same(options, window.getActiveCommand());
-            ReplyListener listener = new ReplyListener();
-            panel.addCallback(panel.getInitializeNotification(), listener, "onCall", null);
+            DisplayOptions.Calls.Clear();
+            string policy = "/Root0/CATJadOptions/DlgBox/OptionsFrame/Display/Policy";
+            Assert.Contains(policy + " (CATTextField) Text=\"0\"", portal.request("activate CATJadOptions Display"));
+            portal.request(policy + " SetText 2");
+            portal.request("/Root0/CATJadOptions/DlgBox ClickCANCEL");
+            Assert.Null(portal.getWindow().getActiveCommand());
             CATSetting setting = new CATSetting(portal.getSession().getEnv(), false);
-            CATCallbackSource source = new CATCallbackSource();
-            CATNotification before = new CATNotification("BeforeSubmit");
-            panel.init(setting, new java.util.Hashtable(), new java.util.Hashtable(), new java.util.Hashtable(), source, before, new CATNotification("AfterSubmit"));
-            panel.init(new CATSetting(portal.getSession().getEnv(), true), null, null, null, null, null, null);
-            Assert.Same(setting, panel.getSetting());
-            panel.registerToBeforeSubmit("id", listener, "onCall", null);
-            panel.registerToBeforeSubmit("id", listener, "onCall", "again");
-            source.sendNotification(before);
-            Assert.Equal(2, listener.Calls);
+            Assert.Equal(CATJDialogPrefs.TOOLBAR_ICON_ONLY, CATJDialogPrefs.getToolbarDisplayPolicy(setting));
+
+            // The page opened as a command of its own is replaced by CATJadOptions showing it.
+            portal.request("activate Display");
+            portal.request(policy + " SetText 2");
+            portal.request("/Root0/CATJadOptions/DlgBox ClickOK");
+            Assert.Equal(new[] { "cancel", "before", "flush", "after" }, DisplayOptions.Calls);
+            Assert.Contains("Toolbar.Policy=2", File.ReadAllText(Path.Combine(portal.Install, "settings", "Tools.Options.JDialog.properties")));
+            Assert.Equal("Icon and text on the right", CATJDialogPrefs.getToolbarPolicyNls(CATJDialogPrefs.getToolbarDisplayPolicy(setting), portal.getSession()));
+            Assert.Equal("Wrap", CATJDialogPrefs.getCellTruncatePolicyNls(CATJDialogPrefs.getCellTruncatePolicy(setting), portal.getSession()));
         }
 
         [Fact]

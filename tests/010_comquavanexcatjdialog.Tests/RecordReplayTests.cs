@@ -7,19 +7,26 @@ using Xunit;
 
 namespace Tests010
 {
-    /// <summary> Controller of the recorded view: OK stacks the same command again (a second instance, "Rec2"). </summary>
+    /// <summary> Controller of the recorded views: OK stacks the same command again (a second instance, "Rec2");
+    /// the table's and the tree's selections are kept in Selected. </summary>
     public class OdtRecordController
     {
+        public static readonly List<string> Selected = new List<string>();
         public void onOk(CATDialog iDialog, CATNotification iNotification, object iData) { CATDocumentManager.getDocumentManager(iDialog).stack("Rec", "again"); }
+        public void onSelect(CATDialog iDialog, CATNotification iNotification, object iData)
+        {
+            Selected.Add(iDialog is CATTable table ? string.Join(",", table.getSelectedKeys()) : ((CATTree)iDialog).getSelectedKey());
+        }
     }
 
-    /// <summary> A tree whose node labels are the keys' last letters: r / {ka "a/b" / {kd "d"}, kc "[c"}. </summary>
-    public class OdtPathTreeModel : CATKeyTreeModel, CATKeyTreeModelFatherEx
+    /// <summary> A tree recorded through the "Path" driver: r "R" / {ka "a/b" / {kd "d", kf "d"}, kc "[c"}. </summary>
+    public class OdtPathTreeModel : CATKeyTreeModel, CATKeyTreeModelFatherEx, CATIRecordDriverSupport
     {
-        private static readonly Dictionary<string, string[]> Children = new Dictionary<string, string[]> { { "r", new[] { "ka", "kc" } }, { "ka", new[] { "kd" } } };
-        private static readonly Dictionary<string, string> Labels = new Dictionary<string, string> { { "r", "R" }, { "ka", "a/b" }, { "kc", "[c" }, { "kd", "d" } };
+        private static readonly Dictionary<string, string[]> Children = new Dictionary<string, string[]> { { "r", new[] { "ka", "kc" } }, { "ka", new[] { "kd", "kf" } } };
+        private static readonly Dictionary<string, string> Labels = new Dictionary<string, string> { { "r", "R" }, { "ka", "a/b" }, { "kc", "[c" }, { "kd", "d" }, { "kf", "d" } };
+        public string getRecordDriverName() => "Path";
         public string getRootKey(CATDialog iDialog) => "r";
-        public string getFatherKey(string iKey) => iKey == "r" ? null : iKey == "kd" ? "ka" : "r";
+        public string getFatherKey(string iKey) => iKey == "r" ? null : iKey == "kd" || iKey == "kf" ? "ka" : "r";
         public CATTreeNodeInfo getNodeInfo(CATDialog iDialog, string iKey, bool iGetChildren)
         {
             CATTreeNodeInfo info = new CATTreeNodeInfo(Children.ContainsKey(iKey), Labels[iKey]);
@@ -28,12 +35,15 @@ namespace Tests010
         }
     }
 
-    public class OdtRowsModel : CATKeyTableModel
+    /// <summary> Four rows recorded through the "RowNb" driver, keyed Prefix + row number. </summary>
+    public class OdtRowsModel : CATKeyTableModel, CATIRecordDriverSupport
     {
+        public static string Prefix = "k";
+        public string getRecordDriverName() => "RowNb";
         public override int getColumnCount() => 1;
         public override string getColumnTitle(int iColumn) => "Name";
         public override int getKeyCount() => 4;
-        public override void getKeys(int iOffset, string[] oKeys) { for (int i = 0; i < oKeys.Length; i++) oKeys[i] = "k" + (iOffset + i); }
+        public override void getKeys(int iOffset, string[] oKeys) { for (int i = 0; i < oKeys.Length; i++) oKeys[i] = Prefix + (iOffset + i); }
         public override string getCell(string iKey, int iColumn) => iKey;
     }
 
@@ -41,13 +51,15 @@ namespace Tests010
     {
         private const string View = "<Frame Name=\"Rec\" Controller=\"Tests010.OdtRecordController\"><TextField Name=\"Text\"/>" +
             "<CheckBox Name=\"Check\"/><Button Name=\"Ok\" ButtonActivated=\"onOk\"/></Frame>";
+        private const string DriversView = "<Frame Name=\"Drv\" Controller=\"Tests010.OdtRecordController\">" +
+            "<Table Name=\"Rows\" ModelURL=\"Tests010.OdtRowsModel\" RowSelect=\"onSelect\"/>" +
+            "<Tree Name=\"Nodes\" ModelURL=\"Tests010.OdtPathTreeModel\" Selection=\"onSelect\"/><DateEditor Name=\"Day\"/></Frame>";
 
         private static TestPortal Record(out string oScript, params string[] iSettings)
         {
             oScript = Path.Combine(Path.GetTempPath(), "odt-" + System.Guid.NewGuid().ToString("N"), "rec.odt");
             var settings = new List<string>(iSettings) { "ADL_ODT_OUT=" + oScript, "CATServer.RecordDriverManager=com.quavanex.catjdialog.odt.CATRecordDriverManager" };
-            return new TestPortal(new Dictionary<string, string> { { "dialog/Rec.XMLDlg", View },
-                { "odtdriver/RowNb.XMLRecordDriver", "<RecordDriver Class=\"com.quavanex.catjdialog.odt.CATTableRowNbDriver\"/>" } }, settings.ToArray());
+            return new TestPortal(new Dictionary<string, string> { { "dialog/Rec.XMLDlg", View }, { "dialog/Drv.XMLDlg", DriversView } }, settings.ToArray());
         }
 
         private static int Replay(TestPortal iPortal, string iScript, StringWriter iOut = null)
@@ -90,22 +102,21 @@ namespace Tests010
         }
 
         [Fact]
-        public void J20_DriversTurnKeysIntoCriteriaAndBack()
+        public void J20_DriversReplayOnTheSameRowsAndTheSecondOfTwoSameLabelNodesAndAChangedDateFailsItsCheck()
         {
             TestPortal portal = Record(out string script);
-            portal.request("activate Rec");
-            CATRecordDriverManager drivers = (CATRecordDriverManager)com.quavanex.catjsystem.CATServerManager.getServer(portal.getSession().getEnv(), "RecordDriverManager");
-            CATTree tree = new CATTree(portal.getWindow().getActiveCommand(), "Tree");
-            tree.setKeyModel(new OdtPathTreeModel());
-            object[] paths = drivers.getCriteriasFromKeyPaths(tree, null, "Path", new[] { new[] { "r", "ka", "kd" }, new[] { "r", "kc" } });
-            Assert.Equal(new object[] { "R/a%1b/d", "R/%2c" }, paths);
-            Assert.Equal(new[] { new[] { "r", "ka", "kd" }, new[] { "r", "kc" } }, drivers.getKeyPathsFromCriterias(tree, null, "Path", paths));
-            Assert.Equal(new[] { "kd" }, drivers.getKeysFromCriterias(tree, null, "Path", drivers.getCriteriasFromKeys(tree, null, "Path", new[] { "kd" })));
-            CATTable table = new CATTable(portal.getWindow().getActiveCommand(), "Table");
-            table.setKeyModel(new OdtRowsModel());
-            object[] rows = drivers.getCriteriasFromKeys(table, null, "RowNb", new[] { "k3", "k1" });
-            Assert.Equal(new object[] { new java.lang.Integer(3), new java.lang.Integer(1) }, rows);
-            Assert.Equal(new[] { "k3", "k1" }, drivers.getKeysFromCriterias(table, null, "RowNb", rows));
+            OdtRowsModel.Prefix = "k";
+            portal.request("activate Drv");
+            portal.request("/Root0/Drv/Rows SetSelectedKeys k3,k1");
+            portal.request("/Root0/Drv/Nodes SetSelectedKey kf");
+            portal.request("/Root0/Drv/Day SetInputValue 3/14/2024");
+            Assert.Contains("\"R/a%1b/[1[d\"", File.ReadAllText(script));
+            OdtRecordController.Selected.Clear();
+            OdtRowsModel.Prefix = "n";
+            Assert.Equal(0, Replay(portal, script));
+            Assert.Equal(new[] { "n3,n1", "kf" }, OdtRecordController.Selected);
+            File.WriteAllText(script, File.ReadAllText(script).Replace("\"3/14/2024\"", "\"3/15/2024\""));
+            Assert.Equal(7, Replay(portal, script));
         }
     }
 }

@@ -33,11 +33,7 @@ namespace Tests010
             return new TestPortal(new Dictionary<string, string> {
                 { "dialog/Upload.XMLDlg", "<Frame Name=\"Upload\"><UploadButton Name=\"Up\"/><FileUploader Name=\"File\"/></Frame>" },
                 { "dialog/Legacy.XMLDlg", "<Frame Name=\"Legacy\" Controller=\"Tests010.LegacyUpload\"><FileUploader Name=\"File\" Upload=\"onUpload\"/><Button Name=\"Send\" ButtonActivated=\"onSend\"/></Frame>" },
-                { "dialog/Viewers.XMLDlg", "<Frame Name=\"Viewers\"><Viewer3D Name=\"V3\"/><Viewer2D Name=\"V2\"/></Frame>" },
-                { "widget/UploadButton.XMLWidget", "<Widget Class=\"com.quavanex.catjdialog.CATUploadButton\"/>" },
-                { "widget/FileUploader.XMLWidget", "<Widget Class=\"com.quavanex.catjdialog.CATFileUploader\"/>" },
-                { "widget/Viewer3D.XMLWidget", "<Widget Class=\"com.quavanex.catjdialog.CAT3DViewer\"/>" },
-                { "widget/Viewer2D.XMLWidget", "<Widget Class=\"com.quavanex.catjdialog.CAT2DViewer\"/>" } });
+                { "dialog/Viewers.XMLDlg", "<Frame Name=\"Viewers\"><Viewer3D Name=\"V3\"/><Viewer2D Name=\"V2\"/></Frame>" } });
         }
 
         private static java.io.InputStream Content(string iText) { return new java.io.ByteArrayInputStream((sbyte[])(object)System.Text.Encoding.ASCII.GetBytes(iText)); }

@@ -220,11 +220,23 @@ namespace com.quavanex.catjdialog.odt
 		  java.lang.System.arraycopy(kp, 0, instancesKp, 0, i);
 		  CATTreeNodeInfo nodeInfo = fullKpTreeModel.getNodeInfo(tree, instancesKp, false);
 		  string label = nodeInfo.getLabel();
-		  // Always 0
+		  // Counts the earlier siblings that carry the same label, as CATTreeRecordSupport does; a
+		  // node not found among its father's children gets no index.
 		  int index = 0;
 		  if (i > 1)
 		  {
 			sb.Append(separatorChar);
+			string[] fatherKp = new string[i - 1];
+			java.lang.System.arraycopy(kp, 0, fatherKp, 0, i - 1);
+			string[] children = fullKpTreeModel.getNodeInfo(tree, fatherKp, true).getChildrenKeys();
+			bool found = false;
+			for (int j = 0; children != null && j < children.Length; j++)
+			{
+			  if (children[j].Equals(kp[i - 1])) {found = true; break;}
+			  instancesKp[i - 1] = children[j];
+			  if (fullKpTreeModel.getNodeInfo(tree, instancesKp, false).getLabel().Equals(label)) index++;
+			}
+			if (!found) index = 0;
 		  }
 		  sb.Append(encodeLabel(label, index));
 		}
