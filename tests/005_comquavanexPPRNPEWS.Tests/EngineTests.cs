@@ -145,11 +145,30 @@ namespace Tests005
             Assert.Equal("MsgWebService_error", Assert.Throws<CATPPRCtrlError>(() => engine.getObjectProperties(session, Uid("P1", "B"), "Short", holder)).getMsgId());
             Assert.Equal("MsgWebService_error", Assert.Throws<CATPPRCtrlError>(() => engine.getDomain(session, "B")).getMsgId());
             Assert.Empty(engine.getEnvironmentList(session, "B").getIds());
-            // A repository that can't be read is a service failure: wrapped, or swallowed where the engine does so.
+            // A repository that can't be read is a service failure, wrapped in the engine's error.
             File.Delete(session.getEnv().getValue("PPRRepositoryFile", null));
             Assert.Equal("get_env_error", Assert.Throws<CATPPRCtrlError>(() => engine.getEnvironmentList(session, "A")).getMsgId());
             Assert.StartsWith("getObject error repository data file", Assert.Throws<CATPPRCtrlError>(() => engine.getObjectProperties(session, Uid("P1"), "Short", holder)).getMsgId());
-            Assert.Empty(engine.getDomain(session, "A"));
+            Assert.Equal("get_env_error", Assert.Throws<CATPPRCtrlError>(() => engine.getDomain(session, "A")).getMsgId());
+        }
+
+        [Fact]
+        public void TracesTellWhetherThereIsATokenNeverTheToken()
+        {
+            CATSession session = Session(Repository);
+            WSRegisterManager.getRegisterManager(session).registerSessionToken("A", new SessionToken("T-7"));
+            TextWriter stderr = Console.Error;
+            StringWriter traces = new StringWriter();
+            Environment.SetEnvironmentVariable("CATJSyTrace", "1");
+            Console.SetError(traces);
+            try
+            {
+                Engine().getDocumentStream(session, Uid("D1"));
+                Engine().expandObject(session, Uid("P1"), "Contains", null, 0, 1);
+            }
+            finally { Console.SetError(stderr); Environment.SetEnvironmentVariable("CATJSyTrace", null); }
+            Assert.Contains("sessionToken null?=false", traces.ToString());
+            Assert.DoesNotContain("T-7", traces.ToString());
         }
 
         [Fact]

@@ -94,10 +94,11 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				}
 				catch (CATServiceException wsExp)
 				{
-					// In this overload a service exception is printed and swallowed, so callers
-					// receive null rather than an error. The replica-holder overload below
-					// rethrows instead.
 					wsExp.printStackTrace();
+					
+					// As in the replica-holder overload below, the service exception is wrapped
+					// in CATPPRCtrlError.
+					throw new CATPPRCtrlError(wsExp, COMPONENT_NAME, "getObject error " + wsExp.getMessage());
 				}
 				
 				long t2 = java.lang.System.currentTimeMillis() ;
@@ -268,8 +269,8 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 		public virtual string[] getDomain(CATSession _session, string adapterID)
 		{
 			
-		    // Returns domain names. When the token or service is missing, the package list is
-		    // null, or a service exception occurs, the result is an empty array, never null.
+		    // Returns domain names. When the token or service is missing, or the package list is
+		    // null, the result is an empty array, never null.
 		    string webServiceName = WSRegisterManager.getRegisterManager(_session).getWebServiceForAdapter(adapterID);
 			SessionToken sessionToken = WSRegisterManager.getRegisterManager(_session).getSessionToken(adapterID);
 			
@@ -304,8 +305,9 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				}
 				catch (CATServiceException wsExp)
 				{
-					// The exception is printed and then falls through to the empty array.
 					wsExp.printStackTrace();
+					
+					throw new CATPPRCtrlError(wsExp, COMPONENT_NAME, "get_env_error");
 				}
 			}
 			
@@ -377,8 +379,8 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				    _trace.traceException("PPRWSServiceEngine.getEnvironmentList("+adapter+")",wsExp);
 					wsExp.printStackTrace();
 					
-					// Unlike getDomain, a service exception here is traced and rethrown as
-					// CATPPRCtrlError with the key "get_env_error".
+					// A service exception here is traced and rethrown as CATPPRCtrlError with
+					// the key "get_env_error", as in getDomain.
 					throw new CATPPRCtrlError(wsExp, COMPONENT_NAME, "get_env_error");
 				}
 			}
@@ -399,7 +401,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 		public virtual string[] getTypes(CATSession _session, string adapterID, string domain)
 		{
 		    // Lists type names in a domain. This returns null, not an empty array, when the token
-		    // or service is missing or a service exception occurs.
+		    // or service is missing. A service exception is rethrown as CATPPRCtrlError.
 		    string webServiceName = WSRegisterManager.getRegisterManager(_session).getWebServiceForAdapter(adapterID);
 			SessionToken sessionToken = WSRegisterManager.getRegisterManager(_session).getSessionToken(adapterID);
 			
@@ -441,11 +443,12 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				catch (CATServiceException wsExp)
 				{
 					wsExp.printStackTrace();
+					
+					throw new CATPPRCtrlError(wsExp, COMPONENT_NAME, "get_type_error");
 				}
 			}
 			
-			// Reached when the token or service is missing, or after a swallowed service
-			// exception.
+			// Reached when the token or service is missing.
 			return null;
 		}
 		
@@ -666,11 +669,11 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 		    string webServiceName = WSRegisterManager.getRegisterManager(_session).getWebServiceForAdapter(uid.getAdapter());
 			_trace.traceText("\n ws = " + webServiceName) ;
 			SessionToken sessionToken = WSRegisterManager.getRegisterManager(_session).getSessionToken(uid.getAdapter());
-			// The token is logged through its string form, whatever that yields.
-			_trace.traceText("\n sessionToken = " + sessionToken) ;
+			// Only whether there is a token is logged, never the token itself.
+			_trace.traceText("\n sessionToken null?=" + (sessionToken == null ? "true" : "false")) ;
 			WSDatasResultSet result = null;
 
-			_trace.traceText("sessionToken "+sessionToken+" ws "+webServiceName) ;
+			_trace.traceText("sessionToken null?="+(sessionToken == null ? "true" : "false")+" ws "+webServiceName) ;
 			
 			if(sessionToken != null && webServiceName != null)
 			{
@@ -722,7 +725,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 		    string webServiceName = WSRegisterManager.getRegisterManager(_session).getWebServiceForAdapter(uid.getAdapter());
 			_trace.traceText("\n getDocumentStream ws = " + webServiceName);
 			SessionToken sessionToken = WSRegisterManager.getRegisterManager(_session).getSessionToken(uid.getAdapter());
-			_trace.traceText("\n getDocumentStream sessionToken = " + sessionToken);
+			_trace.traceText("\n getDocumentStream sessionToken null?=" + (sessionToken == null ? "true" : "false"));
 			// Starts as an empty array, so a missing token or service, or an empty replica,
 			// returns zero bytes rather than null.
 			sbyte[] stream = new sbyte[0];

@@ -94,9 +94,7 @@ namespace com.quavanex.PPRNPEWS.process.form
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;com/quavanex/BOInterfaces/exception/BOException;")]
 		public override System.Object getAttributeValue(BOuid uuid)
 		{
-			// This trace reads uuid before the null check below, so a null uuid throws here when
-			// level 1 tracing is on.
-			if (_trace.isTracing(1)) _trace.traceText("getAttributeValue[EnvironmentForm]=" + uuid.getAsString());
+			if (_trace.isTracing(1)) _trace.traceText("getAttributeValue[EnvironmentForm]=" + (uuid != null ? uuid.getAsString() : null));
 			if (uuid == null || uuid.getAsString() == null) return null;
 
 			// Only the names "Environment" and "Project" are served by this form. The match is

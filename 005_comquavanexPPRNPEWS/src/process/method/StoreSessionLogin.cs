@@ -32,7 +32,7 @@ namespace com.quavanex.PPRNPEWS.process.method
 		
 		public static System.String COMPONENT_NAME = "PPRPWS.Webservice.StoreSessionLogin";
 		/// <summary>
-		/// Every input, including the token holder, is traced at level 32.
+		/// Whether each input is set is traced at level 32, never its value: the token holder carries the session token.
 		/// </summary>
 		private static CATIMonitor _trace = CATMonitorManager.getMonitor(StoreSessionLogin.COMPONENT_NAME);
 		[com.ms.vjsharp.cor.JavaFlags(0)]
@@ -72,7 +72,7 @@ namespace com.quavanex.PPRNPEWS.process.method
 				throw new com.quavanex.corefoundation.BODataInterfaces.BOMethodExecutionException(new com.quavanex.BOInterfaces.exception.BOException("Missing parameter to execute ExecuteQuery method"));
 			// Needs three inputs, one more than the other methods.
 			for (int i = 0; i < ( inputs.Length ); i++)
-				_trace.traceText(32 , ">>>>>> StoreSessionLogin input["+i+"]=" + inputs[i]);
+				_trace.traceText(32 , ">>>>>> StoreSessionLogin input["+i+"] null?=" + (inputs[i] == null ? "true" : "false"));
             
 			// A null key skips registration without error. Otherwise the holder must be a
 			// SessionTokenHolder, or the cast throws. A null register manager throws here, unlike
