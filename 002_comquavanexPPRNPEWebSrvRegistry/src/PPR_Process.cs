@@ -68,12 +68,20 @@ namespace com.quavanex.PPRNPEWebSrvRegistry
 				description = ((org.w3c.dom.Element)node).getAttribute("description");
 
 				org.w3c.dom.NodeList children = node.getChildNodes();
-				// Exactly one child node, of whatever kind, makes the process single-step.
-				// Whitespace text between tags counts as a child, and a lone text child would fail
-				// the cast to Element.
-				if (children != null && children.getLength() == 1)
+				// Exactly one child element, of whatever name, makes the process single-step.
+				// Text between tags is skipped.
+				org.w3c.dom.Node child = null;
+				int elements = 0;
+				for (int i = 0; children != null && i < children.getLength(); i++)
 				{
-					org.w3c.dom.Node child = children.item(0);
+					if (children.item(i) is org.w3c.dom.Element)
+					{
+						child = children.item(i);
+						elements++;
+					}
+				}
+				if (elements == 1)
+				{
 					monostep = true;
 					stepname = ((org.w3c.dom.Element)child).getAttribute("stepname");
 					inputname = ((org.w3c.dom.Element)child).getAttribute("inputname");
@@ -83,7 +91,7 @@ namespace com.quavanex.PPRNPEWebSrvRegistry
 		}
 
 		/// <summary>
-		/// Values are inserted without escaping, so a quote or "&lt;" in them yields malformed XML.
+		/// Values are escaped, so a quote, "&amp;" or "&lt;" in them reads back as written.
 		/// The element names match those read by the node constructor.
 		/// </summary>
 		public virtual System.String toXML()
@@ -91,26 +99,33 @@ namespace com.quavanex.PPRNPEWebSrvRegistry
 			System.Text.StringBuilder txt = new System.Text.StringBuilder();
 			txt.Append(
 				"<PPR_Process name=\"" + 
-				name + 
+				escape(name) + 
 				"\" id=\"" + 
-				id + 
+				escape(id) + 
 				"\" alias=\"" + 
-				alias + 
+				escape(alias) + 
 				"\" description=\"" + 
-				description + "\" >\n");
+				escape(description) + "\" >\n");
 			if (monostep)
 			{
 				txt.Append(
 					"<monostep stepname=\"" + 
-					stepname + 
+					escape(stepname) + 
 					"\" inputname=\"" + 
-					inputname + 
+					escape(inputname) + 
 					"\" inputtype=\"" + 
-					inputtype + "\" >\n");
+					escape(inputtype) + "\" >\n");
 				txt.Append("</monostep>\n");
 			}
 			txt.Append("</PPR_Process>\n");
 			return txt.ToString();
+		}
+
+		private static System.String escape(System.String value)
+		{
+			if (value == null)
+				return null;
+			return value.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;").Replace(">", "&gt;");
 		}
 
 		public override System.String ToString()

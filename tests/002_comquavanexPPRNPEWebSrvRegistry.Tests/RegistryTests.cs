@@ -87,6 +87,25 @@ namespace Tests002
         }
 
         [Fact]
+        public void ProcessesWrittenAsXMLReadBackWithTheirStepAndSpecialCharacters()
+        {
+            PPR_Process one = new PPR_Process("One", "svc1", "A & B", "Say \"<hi>\"", "s", "in", "String");
+            File.WriteAllText(Path.Combine(_dir, "one.xml"), one.toXML());
+            File.WriteAllText(Path.Combine(_dir, "two.xml"), P("b").toXML());
+            var builder = javax.xml.parsers.DocumentBuilderFactory.newInstance().newDocumentBuilder();
+            PPR_Process back = new PPR_Process(builder.parse(Path.Combine(_dir, "one.xml")).getDocumentElement());
+            Assert.Equal(one.ToString() + one.description, back.ToString() + back.description);
+            Assert.False(new PPR_Process(builder.parse(Path.Combine(_dir, "two.xml")).getDocumentElement()).monostep);
+
+            PPRProcessDataRegAccess.regpath = _dir;
+            PPRProcessDataRegAccess.regname = "registry.xml";
+            _svc.registerActions("Part", new[] { one });
+            _svc.SaveActionRegistry();
+            _svc.LoadFromActionRegistry();
+            Assert.Equal("A & B/Say \"<hi>\"", Registered("Part")[0].alias + "/" + Registered("Part")[0].description);
+        }
+
+        [Fact]
         public void OffersEachListedTypesActionsAndNothingForUnknownTypes()
         {
             _svc.registerActions("Part", new[] { P("a") });
