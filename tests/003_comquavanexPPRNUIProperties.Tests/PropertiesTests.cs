@@ -111,6 +111,11 @@ namespace Tests003
             widget.EditPerformed(Uid("P-1?type=Part"));
             widget.EditPerformed(Uid("P-2?type=Part"));
             Assert.Contains(Card + "  | Name | Flap |\n  | Revision |  |\n  | Owner | bob |\n/", portal.request(""));
+            // The first card read before the second object: the new card of the same path reads its own object.
+            widget.EditPerformed(Uid("P-1?type=Part"));
+            Assert.Equal(3, ((CATTable)portal.get(W + "zone/Properties/IdCard")).getKeyModel().getKeyCount());
+            widget.EditPerformed(Uid("D-1?type=Document"));
+            Assert.Contains(Card + "  | Title | Wing & flaps |\n/", portal.request(""));
         }
 
         [Fact]
@@ -140,9 +145,9 @@ namespace Tests003
             widget.EditPerformed(Uid("P-1?type=Part"));
             CATTable table = (CATTable)portal.get(W + "zone/Properties/IdCard");
             CATKeyTableModel model = table.getKeyModel();
-            string[] keys = new string[2];
+            string[] keys = new string[3];
             model.getKeys(1, keys);
-            Assert.Equal(new[] { "Revision", "Owner" }, keys);
+            Assert.Equal(new[] { "Revision", "Owner", null }, keys);
             Assert.True(model.isALiveName("Owner", 1));
             Assert.False(model.isALiveName("Owner", 0) || model.isALiveName("Name", 1));
             Assert.Equal(new[] { 20, 35 }, new[] { CATJDialogPrefs.getColWidth(null, table, model, 0), CATJDialogPrefs.getColWidth(null, table, model, 1) });

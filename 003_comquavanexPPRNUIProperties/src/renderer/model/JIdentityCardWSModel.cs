@@ -35,7 +35,8 @@ public class JIdentityCardWSModel : CATKeyTableModel, CATKeyTableModelTypeExColl
     }
 
     /// <summary>
-    /// Resets the key count to -1 (unknown) so the next getResults or getKeyCount reloads; a null
+    /// Resets the key count to -1 (unknown) and drops the cached results, which a table of the same
+    /// path may hold for an earlier object, so the next getResults or getKeyCount reloads; a null
     /// UID gives an empty table name.
     /// </summary>
     public void initModel(PortalUID uid)
@@ -43,6 +44,9 @@ public class JIdentityCardWSModel : CATKeyTableModel, CATKeyTableModelTypeExColl
         _uid = uid;
         _tableName = (null != _uid ? _uid.getType() : "");
         _keyCount = -1;
+        CATSession session = ((null != _table) ? _table.getSession() : CATSession.getCurrentSession());
+        if (null != session)
+            session.removeVolatileProperty(getVolatilePrefix() + ".Results");
     }
 
     /**
@@ -270,8 +274,8 @@ public class JIdentityCardWSModel : CATKeyTableModel, CATKeyTableModelTypeExColl
                  length -= 1;
                 offset += 1;
             }
-            // Copies no more names than the caller's array holds.
-            int n = System.Math.Min(length, oKeys.Length);
+            // Copies no more names than the caller's array holds or than are left after the offset.
+            int n = System.Math.Min(length - iOffset, oKeys.Length);
             for (int i = 0; i < n; i++)
                 oKeys[i] = ((com.quavanex.catjsystem.catjsyreplica.Element)aAttributeDefList.getItem(i + offset)).getName();
         }
