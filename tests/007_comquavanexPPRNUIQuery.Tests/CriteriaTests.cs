@@ -172,6 +172,18 @@ namespace Tests007
         }
 
         [Fact]
+        public void AnAttributeWithoutNameGetsNoEditorAndTheNextOnesKeepTheirOwnType()
+        {
+            CriteriaPortal portal = new CriteriaPortal().signIn();
+            File.WriteAllText(portal.RepositoryFile, "<Repository><Session Token='T-1' User='ann' Password='pw'/><Package Name='Design'><Class Name='Part'>"
+                + "<Attribute Type='Date'/><Attribute Name='Revision' Type='Integer'/><Attribute Name='Owner'/><Object ID='P-1' Revision='3' Owner='ann'/></Class></Package></Repository>");
+            PPRSimpleIdCardCriteriaZoneComponent card = portal.step<PPRSimpleIdCardCriteriaZoneComponent>(6);
+            portal.at("wpfAttributes/frameAttributes/Field2", "SetText ann");
+            Assert.Contains(Count(1, "Part"), portal.at("btCount", "Activate"));
+            Assert.Equal(new[] { "Owner = ann" }, Conditions(card.getPPRCriteria()));
+        }
+
+        [Fact]
         public void TheStepCheckShowsTheFirstMissingEnvironmentTypeTextOrConditionAndCountsNothing()
         {
             CriteriaPortal portal = new CriteriaPortal().signIn();

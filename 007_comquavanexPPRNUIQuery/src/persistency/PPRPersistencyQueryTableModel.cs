@@ -460,7 +460,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
 		{
 			string value = null;
 			Hashtable queryId2Query = (Hashtable)getVolatileProperty("QueryId2Query", true);
-			PPRPersistencyQuery query = (PPRPersistencyQuery)queryId2Query[iKey];
+			PPRPersistencyQuery query = (queryId2Query != null ? (PPRPersistencyQuery)queryId2Query[iKey] : null);
 			if (query != null)
 			{
 				switch (iColumn)
