@@ -38,13 +38,15 @@ namespace com.quavanex.catjdialog
 		 */
 		public virtual void setCurrentCard(System.String iCard)
 		{
-			// The notification is sent before _current changes, so listeners still see the
-			// previous card.
-			sendNotification(getCurrentCardChangedNotification());
-
 			// An unknown name sets _current to null; the next getCurrentCard then falls back to
 			// the first child.
-			_current = getChild(iCard);
+			CATDialog card = getChild(iCard);
+			if (card == _current)
+				return;
+			_current = card;
+
+			// The notification is sent once _current has changed, so listeners see the new card.
+			sendNotification(getCurrentCardChangedNotification());
 		}
 
 		/**

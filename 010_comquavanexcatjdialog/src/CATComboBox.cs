@@ -257,9 +257,8 @@ namespace com.quavanex.catjdialog
 		/// </summary>
 		public virtual void  removeItem(System.String item)
 		{
-			// Reference comparison: an equal but distinct string does not clear the selection,
-			// although removeElement below still removes the equal entry.
-			if ((System.Object) _selected == (System.Object) item)
+			// Textual comparison, as removeElement below removes the equal entry.
+			if ((System.Object) _selected != null && _selected.Equals(item))
 				_selected = null;
 			_items.removeElement((System.Object) item);
 			
@@ -279,8 +278,6 @@ namespace com.quavanex.catjdialog
 		/// </summary>
 		public virtual void  removeItem(int index)
 		{
-			// Passes the stored instance, so the reference comparison in removeItem(String)
-			// matches when that item is selected.
 			removeItem((System.String) _items.elementAt(index));
 		}
 		
@@ -339,9 +336,9 @@ namespace com.quavanex.catjdialog
 		{
 			System.Object[] state = new System.Object[3];
 			state[0] = _selected;
-			// The item Vector itself is stored, not a copy, so later changes to the list also
-			// appear in the saved state.
-			state[1] = _items;
+			// A copy of the item Vector is stored, so later changes to the list leave the saved
+			// state as it was.
+			state[1] = _items.clone();
 			state[2] = _enable ? "true" : "false";
 			return state;
 		}
@@ -355,7 +352,7 @@ namespace com.quavanex.catjdialog
 				if (state.Length == 3)
 				{
 					_selected = (System.String) state[0];
-					_items = (Vector) state[1];
+					_items = (Vector) ((Vector) state[1]).clone();
 					// Only the exact string "true" enables; null or anything else disables.
 					if (state[2] != null && ((System.String) state[2]).CompareTo("true") == 0)
 						_enable = true;

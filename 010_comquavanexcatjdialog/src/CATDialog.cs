@@ -422,9 +422,11 @@ namespace com.quavanex.catjdialog
 				return ;
 			if (!_newParent.Equals(_parent))
 			{
-				// Assumes a current parent; a widget created without one throws here.
-				_parent._children.removeElement(_parent.getChild(_name));
-				_parent.sendNotification(_removeChild);
+				if (_parent != null)
+				{
+					_parent._children.removeElement(this);
+					_parent.sendNotification(_removeChild);
+				}
 				
 				if (_newParent.getChild(_name) != null)
 					System.Console.Out.WriteLine("The name " + _name + " is already used in the same container");
@@ -593,9 +595,7 @@ namespace com.quavanex.catjdialog
 			}
 			if (_parent != null)
 			{
-				// Removes the first child with this name, which is another widget if names were
-				// duplicated.
-				_parent._children.removeElement(_parent.getChild(_name));
+				_parent._children.removeElement(this);
 				_parent.sendNotification(_removeChild);
 			}
 			sendNotification(_destroy);

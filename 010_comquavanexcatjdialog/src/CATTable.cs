@@ -665,10 +665,10 @@ namespace com.quavanex.catjdialog {
                 iNotifications.add(this, this.getCellSelectNotification());
                 // If the model names a record driver and that driver returns criteria for the key,
                 // the Driver* form is recorded with the first criterion. Otherwise the key is
-                // externalized through extCell.
+                // externalized through extCell, and a cleared selection is recorded as null.
                 if ((this.getRecordSupport() != null)) {
                     string recordDriverName = this.getRecordDriverName();
-                    object[] criterias = ((object[])(((recordDriverName == null) 
+                    object[] criterias = ((object[])((((recordDriverName == null) || (iSelection == null)) 
                                     ? null 
                                     : this.getDriverMgr().getCriteriasFromKeys(this, this._model, recordDriverName, new string[] {
                                             iSelection._key}))));
@@ -921,7 +921,7 @@ namespace com.quavanex.catjdialog {
                 iNotifications.add(this, this.getRowSelectNotification());
                 if ((this.getRecordSupport() != null)) {
                     string recordDriverName = this.getRecordDriverName();
-                    object[] criterias = ((object[])(((recordDriverName != null) 
+                    object[] criterias = ((object[])((((recordDriverName != null) && (iSelection != null)) 
                                     ? this.getDriverMgr().getCriteriasFromKeys(this, this._model, recordDriverName, iSelection) 
                                     : null)));
                     if ((criterias != null)) {
@@ -1039,6 +1039,9 @@ namespace com.quavanex.catjdialog {
         /// may stay null.
         /// </summary>
         private object extCell(CATCellSelection iCell) {
+            if ((iCell == null)) {
+                return null;
+            }
             CATIOdtKeyExternalizer externalizer = this.getExternalizer();
             string absName = null;
             string repName = null;
@@ -1054,6 +1057,9 @@ namespace com.quavanex.catjdialog {
         }
         
         private object[] extKeys(string[] iKeys) {
+            if ((iKeys == null)) {
+                return null;
+            }
             object[] res = new object[iKeys.Length];
             for (int i = 0; (i < iKeys.Length); i = (i + 1)) {
                 string absName = null;

@@ -25,6 +25,7 @@ namespace com.quavanex.catjdialog
                 else
                     this.getRecordSupport().addEvent(this,"CollapseSKeyPath",new Object[]{this.extKeyPath(iKeyPath)});
             }
+            if (iNotifications != null) { _expandNotification.set(iKeyPath); iNotifications.add(this, _expandNotification); }
             return true;
         }
 

@@ -189,8 +189,9 @@ namespace com.quavanex.catjdialog
                 if (_selectedKeys.size() == 0) { return; }
                 _selectedKeys.removeAllElements();
             } else {
-                if (_selectedKey == null) { return; }
+                if (_selectedKey == null && _selectedKeyPath == null) { return; }
                 _selectedKey = null;
+                _selectedKeyPath = null;
             }
         }
 
@@ -700,8 +701,6 @@ namespace com.quavanex.catjdialog
         {
             if (this.isKeyPathMode()) { this.getSession().Assert("CATJDialog", "CATTree", "CATTree [" + this.getPath() + "] is using a keypath model. Please use _internalCollapseKeyPath() instead of _internalCollapse()."); }
             if (!this.isKeyExpanded(iKey)) { return false; }
-            // Unlike the expand path, collapse never adds an expand or collapse notification to
-            // the list. It is only recorded for replay.
             _expand.removeElement(iKey);
             if (iNotifications != null && this.getRecordSupport() != null) {
                 Object[] ilist = null;
@@ -711,6 +710,12 @@ namespace com.quavanex.catjdialog
                     this.getRecordSupport().addEvent(this,"DriverCollapse",new Object[]{_driver,ilist[0]});
                 else
                     this.getRecordSupport().addEvent(this,"Collapse",new Object[]{this.extKey(iKey)});
+            }
+            // As for expand, the expand/collapse notification carries the node of the old node
+            // model, or else the key.
+            if (iNotifications != null) {
+                _expandNotification.set((_model is CATTreeModelWrapper) ? ((CATTreeModelWrapper)_model).key2Node(iKey) : iKey);
+                iNotifications.add(this, _expandNotification);
             }
             return true;
         }
@@ -811,12 +816,14 @@ namespace com.quavanex.catjdialog
         /// <summary>
         /// In flat-key mode, replaces the whole multi-selection. It returns false, and records
         /// nothing, when the new set matches the current one. Callers use the return value to
-        /// decide whether to refresh the scrollbar. It dereferences _selectedKeys, so multiple
-        /// selection must be on.
+        /// decide whether to refresh the scrollbar. In single-selection mode the first key becomes
+        /// the selected key, and no key clears the selection.
         /// </summary>
         public virtual bool _internalSetSelectedKeys(CATNotificationList iNotifications, String[] iKeys)
         {
             if (this.isKeyPathMode()) { this.getSession().Assert("CATJDialog", "CATTree", "CATTree [" + this.getPath() + "] is using a keypath model. Please use _internalSetSelectedKeyPaths() instead of _internalSetSelectedKeys()."); }
+            if (!_isMultiSel && iKeys != null && iKeys.Length > 0) return _internalSetSelectedKey(iNotifications, iKeys[0]);
+            if (!_isMultiSel) return clearSingleSelection(iNotifications, "SetSelectedKeys");
             // Avoid multiple scrollbar refreshes 
             // 1) no change 
             if (_selectedKeys.size() == 0 && (iKeys == null || iKeys.Length == 0)) return false;
@@ -882,7 +889,8 @@ namespace com.quavanex.catjdialog
 
         /// <summary>
         /// Key-path version of _internalSetSelectedKeys. On a flat-key model, each path is reduced
-        /// to its last element and handed to the key version.
+        /// to its last element and handed to the key version. In single-selection mode the first
+        /// path becomes the selected path, and no path clears the selection.
         /// </summary>
         public virtual bool _internalSetSelectedKeyPaths(CATNotificationList iNotifications, String[][] iKeyPaths)
         {
@@ -893,6 +901,8 @@ namespace com.quavanex.catjdialog
                 for (int i = 0; i < iKeyPaths.Length; i++) _keys[i] = iKeyPaths[i][iKeyPaths[i].Length - 1];
                 return _internalSetSelectedKeys(iNotifications,_keys);
             }
+            if (!_isMultiSel && iKeyPaths.Length > 0) return _internalSetSelectedKeyPath(iNotifications, iKeyPaths[0]);
+            if (!_isMultiSel) return clearSingleSelection(iNotifications, "SetSelectedSKeyPaths");
             {
                 // Avoid multiple scrollbar refreshes 
                 // 1) no change 
@@ -936,6 +946,22 @@ namespace com.quavanex.catjdialog
                     }
                     iNotifications.add(this, getSelectionNotification());
                 }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Clears the single selection for the multiple-selection setters; the clearing is recorded
+        /// as iEvent with no keys. Returns false when nothing was selected.
+        /// </summary>
+        private bool clearSingleSelection(CATNotificationList iNotifications, String iEvent)
+        {
+            if (_selectedKey == null && _selectedKeyPath == null) return false;
+            this.unselectAll();
+            if (iNotifications != null) {
+                if (this.getRecordSupport() != null)
+                    this.getRecordSupport().addEvent(this,iEvent,new Object[]{new Object[0]});
+                iNotifications.add(this, getSelectionNotification());
             }
             return true;
         }

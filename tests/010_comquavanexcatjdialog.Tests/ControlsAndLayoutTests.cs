@@ -37,6 +37,13 @@ namespace Tests010
         public void onPrevious(CATDialog iDialog, CATNotification iNotification, object iData) { _Steps.movePrevious(); }
     }
 
+    /// <summary> Keeps the card a card container shows when it tells of a change. </summary>
+    public class CardReader
+    {
+        public readonly List<string> Cards = new List<string>();
+        public void on(CATDialog iDialog, CATNotification iNotification, object iData) { Cards.Add(((CATCardContainer)iDialog).getCurrentCard()); }
+    }
+
     /// <summary> Sizes widgets by name: A 30x10, B 20x10, others 100x20. </summary>
     public class NameSizer : CATIDialogSizer
     {
@@ -146,6 +153,45 @@ namespace Tests010
             size.setItemTranslator(new CATSimpleTranslator("menu"));
             Assert.Equal("Big", size.getItemTranslator().translate(size, "Large"));
             Assert.Equal("Huge", size.getItemTranslator().translate(size, "Huge"));
+        }
+
+        [Fact]
+        public void ComboKeepsItsSavedItemsAndDropsAnEqualSelectionAndCardsTellTheNewCardOnce()
+        {
+            TestPortal portal = Portal();
+            CATComboBox size = (CATComboBox)portal.getWindow().activate("Controls", null).getChild("Size");
+            size.removeItem(new string("Small".ToCharArray()));
+            Assert.Equal("Large", size.getSelection());
+            object state = size.saveState();
+            size.addItem("Huge");
+            size.restoreState(state);
+            size.addItem("Tiny");
+            size.restoreState(state);
+            Assert.Equal(new[] { "Large" }, size.getItemList());
+            portal.request("activate Steps");
+            CATCardContainer cards = (CATCardContainer)portal.getSessionManager().getDialog("/Root0/Steps/Cards");
+            CardReader reader = new CardReader();
+            cards.addCallback(cards.getCurrentCardChangedNotification(), reader, "on", null);
+            cards.setCurrentCard("Second");
+            cards.setCurrentCard("Second");
+            Assert.Equal(new[] { "Second" }, reader.Cards);
+        }
+
+        [Fact]
+        public void SameNamedChildrenAreEachDestroyedOnceAndAParentlessWidgetTakesAParent()
+        {
+            CATDialog controls = Portal().getWindow().activate("Controls", null);
+            CATFrame box = new CATFrame(controls, "Box");
+            CATLabel first = new CATLabel(box, "Twin"), second = new CATLabel(box, "Twin"), lone = new CATLabel(null, "Lone");
+            Seen firstGone = Seen.On(first, first.getDestroyNotification()), secondGone = Seen.On(second, second.getDestroyNotification());
+#pragma warning disable 612, 618
+            lone._setParent(box);
+#pragma warning restore 612, 618
+            Assert.Same(box, lone.getParent());
+            Assert.Same(lone, box.getChild("Lone"));
+            box.requestDestruction();
+            Assert.Single(firstGone.Log);
+            Assert.Single(secondGone.Log);
         }
 
         [Fact]

@@ -269,7 +269,7 @@ namespace Tests010
             Assert.EndsWith("  Folder root\n    Folder a\n    Folder b * Menu=[\"Open\"]\n", portal.request("/Root0/Panel/Files Collapse a"));
             portal.request("/Root0/Panel/Files FireCommandKey b Open");
             FolderTree.Last.refreshNode("a");
-            Assert.Equal(new[] { "Tree Expand root", "Tree Expand a", "Selection ", "Tree Command b:Open", "Refresh Notification a" }, seen.Log);
+            Assert.Equal(new[] { "Tree Expand root", "Tree Expand a", "Selection ", "Tree Expand a", "Tree Command b:Open", "Refresh Notification a" }, seen.Log);
         }
 
         [Fact]
@@ -293,6 +293,42 @@ namespace Tests010
             Assert.False(tree.isKeyPathSelected(new[] { "x" }));
             tree.setKeyPathModel(new PathTree());
             Assert.False(tree.isKeyPathExpanded(new[] { "r", "y/z" }));
+        }
+
+        [Fact]
+        public void SingleSelectionTreeTakesKeyListsUnselectsItsPathAndTellsOfACollapse()
+        {
+            TestPortal portal = Portal("<Tree Name=\"Files\" ModelURL=\"Tests010.FolderTree\"/><Tree Name=\"Paths\" ModelURL=\"Tests010.PathTree\"/>");
+            CATTree files = Open<CATTree>(portal), paths = (CATTree)portal.getWindow().getActiveCommand().getChild("Paths");
+            files.setSelectedKeys(new[] { "b" });
+            Assert.Equal("b", files.getSelectedKey());
+            files.setSelectedKeys(null);
+            Assert.Null(files.getSelectedKey());
+            paths.setSelectedKeyPaths(new[] { new[] { "r", "x" } });
+            Assert.True(paths.isKeyPathSelected(new[] { "r", "x" }));
+            paths.unselectAll();
+            Assert.Null(paths.getSelectedKeyPath());
+            Seen seen = Seen.On(paths, paths.getExpandNotification());
+            portal.request("/Root0/Panel/Paths ExpandSKeyPath r");
+            portal.request("/Root0/Panel/Paths CollapseSKeyPath r");
+            Assert.Equal(new[] { "Tree Expand r", "Tree Expand r" }, seen.Log);
+        }
+
+        [Fact]
+        public void RecordedTableClearsItsCellAndKeySelections()
+        {
+            TestPortal portal = Portal("<Table Name=\"Parts\" ModelURL=\"Tests010.PartsModel\"/>");
+            CATTable table = Open<CATTable>(portal);
+            string script = System.IO.Path.Combine(portal.Install, "rec.odt");
+            portal.getWindow()._internalSetRecordSupport(new CATRecord(script, portal.getSession()));
+            CATNotificationList list = new CATNotificationList();
+            table._internalSetSelection(list, new CATCellSelection("p1", 0));
+            Assert.True(table._internalSetSelection(list, null));
+            table._internalSetSelectedKeys(list, new[] { "p2" });
+            Assert.True(table._internalSetSelectedKeys(list, null));
+            string recorded = System.IO.File.ReadAllText(script);
+            Assert.Contains("._internalSetSelection(GetEventsList(), null);", recorded);
+            Assert.Contains("._internalSetSelectedKeys(GetEventsList(), null);", recorded);
         }
 
         [Fact]
