@@ -68,7 +68,7 @@ namespace com.quavanex.catjdialog
 
         /// <summary>
         /// Starts the search from the parent, so a manager passed in looks up its own enclosing
-        /// manager; no null check is made on the manager found.
+        /// manager; null when there is none.
         /// </summary>
         public static string getDocument(com.quavanex.catjdialog.CATDialog iDialog)
         {
@@ -76,7 +76,7 @@ namespace com.quavanex.catjdialog
             com.quavanex.catjdialog.CATDocumentManager manager = com.quavanex.catjdialog.CATDocumentManager
                 .getDocumentManager(iDialog.getParent());
             // Returns null when the dialog's command root is not on the stack.
-            return manager.getCommandDocument(iDialog);
+            return manager == null ? null : manager.getCommandDocument(iDialog);
         }
 
         public static void registerToDocumentChanged(com.quavanex.catjdialog.CATDialog iDialog, object iListener

@@ -24,7 +24,7 @@ namespace com.quavanex.catjdialog
         //	     Equals
         //======================================
         public override bool Equals(System.Object iObject)
-            { return (Object.ReferenceEquals(iObject.GetType(), this.GetType())); }
+            { return (iObject != null && Object.ReferenceEquals(iObject.GetType(), this.GetType())); }
 
 		/**
 		 * The GetHashCode method serves as a hash function for a particular type.

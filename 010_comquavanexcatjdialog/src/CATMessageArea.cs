@@ -53,6 +53,7 @@ namespace com.quavanex.catjdialog
 		{
 			CATPrivate.getPageHookup(this.getParent()).removeCallback((CATNotification) _msgNotifProto, this, "onMessage", null);
 			CATPrivate.unregisterToBeforeEventProcessing(iDialog.getSession(), false, this, "onBeforeEvents", null);
+			CATHookup.getHookup(iDialog.getSession()).removeCallback((CATNotification) _msgNotifProto, this, "onMessage", null);
 		}
 		
 		// from CATManageablePage : called before display and after extended events of

@@ -63,7 +63,8 @@ namespace com.quavanex.catjdialog
         }
 
         /// <summary>
-        /// Detaches the model and the area callbacks so the table no longer reads from the area.
+        /// Detaches the model, the area callbacks and the show requests so the table no longer reads
+        /// from the area.
         /// </summary>
         public virtual void error(String iMessage)
         {
@@ -75,6 +76,8 @@ namespace com.quavanex.catjdialog
                 _area.removeCallback(_area.getMessageNotification(), this, "onNewMsg", null);
                 _area = null;
             }
+            CATHookup session = CATHookup.getHookup(_dialog.getSession());
+            session.removeCallback(new CATMessagesHistory.CATShowMessageNotification(null, -1), this, "onHookupMessage", null);
         }
 
         public virtual void onCreate(CATDialog iDialog, CATNotification iNotification, System.Object iData)
@@ -362,9 +365,8 @@ namespace com.quavanex.catjdialog
 
             public override bool Equals(Object iObject)
             {
-                // All instances are equal regardless of area and rank. A null argument throws
-                // NullReferenceException.
-                return (iObject.GetType() == this.GetType()) ? true : false;
+                // All instances are equal regardless of area and rank.
+                return (iObject != null && iObject.GetType() == this.GetType()) ? true : false;
             }
 
             public override int GetHashCode()

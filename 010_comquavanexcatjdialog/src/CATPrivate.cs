@@ -14,8 +14,8 @@ namespace com.quavanex.catjdialog
     public class CATPrivate
     {
         /// <summary>
-        /// The text travels as the second attribute, but CATPrivateNotification equality reads only
-        /// the first, so all clipboard notifications compare equal whatever their text.
+        /// The text travels as the second attribute, so two clipboard notifications compare equal
+        /// only for the same text.
         /// </summary>
         public static CATNotification getClientClipboardNotification(System.String iText)
         {
@@ -400,7 +400,7 @@ namespace com.quavanex.catjdialog
             /// </summary>
             public override bool Equals(System.Object iObject)
             {
-                return (iObject.GetType() == this.GetType());
+                return (iObject != null && iObject.GetType() == this.GetType());
             }
 
             public override int GetHashCode()
@@ -434,7 +434,7 @@ namespace com.quavanex.catjdialog
             private CATDialog _cmdInstance;
 
             public CATActivateNotification(CATDialog iSource, bool iStack, System.String iCommand, System.String iDocument)
-                : base(((!iStack) ? "Stack" : "Activate") + " Notification", iSource)
+                : base(((iStack) ? "Stack" : "Activate") + " Notification", iSource)
             {
                 this._stack = iStack;
                 this._cmd = iCommand;

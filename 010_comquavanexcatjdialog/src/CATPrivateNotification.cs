@@ -32,9 +32,8 @@ namespace com.quavanex.catjdialog
 				return false;
 			}
 			CATPrivateNotification notif = (CATPrivateNotification) iObject;
-            // Only the first attribute is compared, so later attributes affect neither equality
-            // nor the hash code.
-            return _args[0].Equals(notif._args[0]);
+            // All attributes are compared in order; the hash code reads only the first.
+            return System.Linq.Enumerable.SequenceEqual(_args, notif._args);
 		}
 
 		public override int GetHashCode()

@@ -70,45 +70,57 @@ namespace com.quavanex.catjdialog
 			return acl.isAuthorized((com.quavanex.catjsystem.CATSecurityID) iSession.getUser(), _token);
 		}
 
-		public static void  setRoleACL (com.quavanex.catjsystem.CATSetting iSettings, System.String iRoleName, com.quavanex.catjsystem.CATACL iAcl)
+		/// <summary>
+		/// False when the access list could not be streamed or the settings refused it.
+		/// </summary>
+		public static bool  setRoleACL (com.quavanex.catjsystem.CATSetting iSettings, System.String iRoleName, com.quavanex.catjsystem.CATACL iAcl)
 		{
 			if (iAcl == null)
 			{
 				try { iSettings.delete("CATSecurityManager", "r." + iRoleName, 1); }
 				catch (com.quavanex.catjsystem.catjsysetting.CATSettingException)
 				{
+					return false;
 				}
-				return ;
+				return true;
 			}
 			
 			java.io.ByteArrayOutputStream output = new java.io.ByteArrayOutputStream();
 			try { iAcl.stream(output); }
 			catch (java.io.IOException)
 			{
-				return ;
+				return false;
 			}
 			
 			try { iSettings.setString("CATSecurityManager", "r." + iRoleName, com.quavanex.catjsystem.catjsysso.CATBase64Utils.encode(output.toByteArray()), 0); }
 			catch (com.quavanex.catjsystem.catjsysetting.CATSettingException)
 			{
+				return false;
 			}
+			return true;
 		}
 
-		public static void  setAllowedRoleForCommand (com.quavanex.catjsystem.CATSetting iSettings, System.String iCommandName, System.String iRoleName)
+		/// <summary>
+		/// False when the settings refused the role.
+		/// </summary>
+		public static bool  setAllowedRoleForCommand (com.quavanex.catjsystem.CATSetting iSettings, System.String iCommandName, System.String iRoleName)
 		{
 			if (iRoleName == null)
 			{
 				try { iSettings.delete("CATSecurityManager", "c." + iCommandName, 1); }
 				catch (com.quavanex.catjsystem.catjsysetting.CATSettingException)
 				{
+					return false;
 				}
-				return ;
+				return true;
 			}
 			
 			try { iSettings.setString("CATSecurityManager", "c." + iCommandName, com.quavanex.catjsystem.catjsysso.CATBase64Utils.encode(com.ms.vjsharp.lang.StringImpl.getBytes(iRoleName)), 0); }
 			catch (com.quavanex.catjsystem.catjsysetting.CATSettingException)
 			{
+				return false;
 			}
+			return true;
 		}
 	}
 }

@@ -53,6 +53,17 @@ namespace Tests010
         }
 
         [Fact]
+        public void PrivateNotificationsDifferingInALaterAttributeReachOnlyTheirOwnListeners()
+        {
+            CATButton press = (CATButton)Portal().getWindow().activate("Panel", null).getChild("Press");
+            Listener l = new Listener();
+            press.addCallback(new CATPrivateNotification(new[] { "OID1", ">" }), l, "onEvent", "greater");
+            press.sendNotification(new CATPrivateNotification(new[] { "OID1", "<" }));
+            press.sendNotification(new CATPrivateNotification(new[] { "OID1", ">" }));
+            Assert.Equal(new object[] { "greater" }, l.Data);
+        }
+
+        [Fact]
         public void LabelTakesItsTitleFromTheCommandCatalogByWidgetPath()
         {
             CATDialog panel = Portal().getWindow().activate("Panel", null);

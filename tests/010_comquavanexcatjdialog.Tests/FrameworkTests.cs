@@ -61,6 +61,7 @@ namespace Tests010
             CATDocumentManager window = portal.getWindow();
             Assert.Equal("Panel", window.activate("Panel", "doc1").getName());
             Assert.Equal("doc1", window.getCommandDocument(window.getActiveCommand()));
+            Assert.Null(CATDocumentManager.getDocument(window));
             Assert.Equal("Other", window.stack("Other", null).getName());
             Assert.False(window.isChildDisplayed(window.getChild("Panel")));
             window.unstack();
@@ -121,7 +122,7 @@ namespace Tests010
             string screen = portal.request("/Root0/ErrorBox/ErrorBox/MessageBox/MoreOrLess Activate");
             Assert.Contains("/Root0/ErrorBox/ErrorBox/MessageBox (CATDialogBox) Title=\"Warning\"", screen);
             Assert.Contains("Top - Outer", screen);
-            Assert.Contains("Cause - Inner", screen);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, "Cause - Inner"));
         }
 
     }

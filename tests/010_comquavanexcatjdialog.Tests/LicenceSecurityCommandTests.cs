@@ -125,8 +125,8 @@ namespace Tests010
             CATSession session = portal.getSession();
             CATSecurityManager manager = portal.getWindow().getSecurityManager();
             CATSetting settings = new CATSetting(session.getEnv(), true);
-            CATSecurityManager.setRoleACL(settings, "Editor", Acl("alice"));
-            CATSecurityManager.setAllowedRoleForCommand(settings, "Open", "Editor");
+            Assert.True(CATSecurityManager.setRoleACL(settings, "Editor", Acl("alice")));
+            Assert.True(CATSecurityManager.setAllowedRoleForCommand(settings, "Open", "Editor"));
             string[] roles = CATSecurityManager.getAllRoles(settings);
             Array.Sort(roles, StringComparer.Ordinal);
             Assert.Equal(new[] { "Administrator", "Editor" }, roles);
@@ -136,6 +136,17 @@ namespace Tests010
             CATSecurityManager.setRoleACL(settings, "Editor", Acl("alice"));
             CATSecurityManager.setAllowedRoleForCommand(settings, "Open", null);
             Assert.True(manager.isAuthorized(session, "Open"));
+        }
+
+        [Fact]
+        public void RoleAndCommandEntriesReportAnUnreadableSettingsStore()
+        {
+            TestPortal portal = Portal();
+            Directory.CreateDirectory(Path.Combine(portal.Install, "settings"));
+            File.WriteAllText(Path.Combine(portal.Install, "settings", "CATSecurityManager.properties"), "r.Editor=\\uZZZZ\n");
+            CATSetting settings = new CATSetting(portal.getSession().getEnv(), true);
+            Assert.False(CATSecurityManager.setRoleACL(settings, "Editor", Acl("alice")));
+            Assert.False(CATSecurityManager.setAllowedRoleForCommand(settings, "Open", "Editor"));
         }
 
         [Fact]

@@ -155,6 +155,23 @@ namespace Tests010
         }
 
         [Fact]
+        public void HistoryDetachedByAnErrorAndAreaOfAClosedCommandTakeNoMoreRequests()
+        {
+            TestPortal portal = Portal();
+            CATMessageArea area = (CATMessageArea)portal.getWindow().activate("Panel", null).getChild("Area");
+            CATMessageServices.displayMessage(area, CATMessageServices.INFO_MSGTYPE, "Plain");
+            portal.request("/Root0/Panel/Area ShowHistory");
+            CATTable table = (CATTable)portal.getSessionManager().getDialog("/MsgWin/MessagesHistory/DlgBox/History");
+            ((CATMessagesHistory)typeof(CATMessagesHistory.MessageTableModel).GetField("f", System.Reflection.BindingFlags.NonPublic
+                | System.Reflection.BindingFlags.Instance).GetValue(table.getKeyModel())).error("Lost");
+            portal.request("/Root0/Panel/Area ShowHistory");
+
+            portal.getWindow().unstack();
+            CATMessageServices.displayMessage(portal.getWindow(), CATMessageServices.INFO_MSGTYPE, "Later");
+            Assert.Equal("Plain", area.getLastMessage().getMessage(portal.getSession()));
+        }
+
+        [Fact]
         public void J11_OptionPageOpensInCATJadOptionsWhereOKStoresItsRepositoriesAndCancelDropsThem()
         {
             TestPortal portal = Portal();

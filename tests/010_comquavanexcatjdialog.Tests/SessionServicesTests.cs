@@ -33,6 +33,7 @@ namespace Tests010
             CATIActionBroker broker = CATJDialogServices.getActionBroker(panel.getChild("Press"));
             Assert.Same(broker, CATJDialogServices.getActionBroker(panel.getChild("Note")));
             Provider press = new Provider(), note = new Provider();
+            Assert.Null(broker.getActionInfo("Doc", "/Root0/Panel/Note.DocOpen"));
             broker.addActionProvider(panel.getChild("Press"), press);
             broker.addActionProvider(panel.getChild("Note"), note);
             string[] ids = broker.getActionIDs("Doc");
@@ -41,6 +42,7 @@ namespace Tests010
             Assert.Equal("DocOpen.gif", broker.getActionInfo("Doc", "/Root0/Panel/Note.DocOpen").getIcon());
             broker.fireAction("Doc", "/Root0/Panel/Press.DocClose", "x");
             Assert.Equal(new[] { "DocClose:x" }, press.Fired);
+            Assert.False(broker.fireAction("Doc", "/Root0/Panel/Missing.DocOpen", "x"));
             Assert.Empty(note.Fired);
             broker.removeActionProvider(panel.getChild("Note"), note);
             Assert.Equal(2, broker.getActionIDs("Doc").Length);

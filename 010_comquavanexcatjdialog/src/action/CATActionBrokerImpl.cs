@@ -89,6 +89,7 @@ namespace com.quavanex.catjdialog.action
 			string S_dialog = h.Substring(0, h.IndexOf('.'));
 			string actionID = h.Substring(h.IndexOf('.') + 1);
 
+			if (_providersID == null) return null;
 			CATIActionProvider P = (CATIActionProvider)_providersID.get(S_dialog);
 			if (P == null) return null;
 			return P.getActionInfo(iType, actionID);
@@ -111,8 +112,9 @@ namespace com.quavanex.catjdialog.action
 				CATIActionProvider P =
 					(CATIActionProvider)_providersID.get(S_dialog);
 
-				// Each ID is sent to the provider registered for its dialog path; the result is
-				// false regardless of what is fired.
+				// Each ID is sent to the provider registered for its dialog path; an ID without one
+				// stops the loop. The result is false regardless of what is fired.
+				if (P == null) return false;
 				P.fireAction(iType, actionID, iData);
 			}
 			return false;
