@@ -81,6 +81,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             catch (CATSystemException e)
             {
                 e.printStackTrace();
+                return 1;
             }
 
             return 0;
@@ -307,7 +308,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
             // add app
             CATAppProfile[] iAppList = swp.getAppList(wpprof, CATPageProfile.ALL);
-            int nbApp = iAppList.Length;
+            int nbApp = iAppList == null ? 0 : iAppList.Length;
             java.util.Hashtable appHandleCheck = new java.util.Hashtable();
             for (int iApp = 0; iApp < nbApp; iApp++)
                 appHandleCheck.put(iAppList[iApp].Id, "");
@@ -814,7 +815,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 } // For groups
 
                 if (wp_version_idx == V412_IDX)
-                    ff.println("<pagegroup action=\"delete\" name=\"" + wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME) + "\"/>");
+                    ff.println("<pagegroup action=\"delete\" name=\"" + idWorkplace + "\"/>");
                 else if (wp_version_idx == V50_IDX)
                     ff.println("<content-node action=\"delete\" uniquename=\"" + idWorkplace + "\"/>");
 
@@ -831,10 +832,10 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                         continue;
                     }
 
-                    // For V4.2.0 the workplace component is deleted by its dialog name, encoded as
-                    // in the builder titles.
-                    String idWorkplace = wpprof[cc].getName(CATWorkplaceProfile.WP_DIALOGNAME);
-                    ff.println(iSpc1 + iSpc1 + "<component action=\"delete\" active=\"true\" name=\"" + encodeToXML(idWorkplace) + "\" ordinal=\"" + (100 + cc) + "\"/>");
+                    // For V4.2.0 the workplace component is deleted by the workplace id the builder
+                    // named it with.
+                    String idWorkplace = getWorkplaceId(wp_version_idx, wpprof[cc]);
+                    ff.println(iSpc1 + iSpc1 + "<component action=\"delete\" active=\"true\" name=\"" + idWorkplace + "\" ordinal=\"" + (100 + cc) + "\"/>");
                 }
                 ff.println(iSpc1 + "</component>");
                 ff.println(iSpc1 + "</composition>");
@@ -1362,7 +1363,10 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
             // A missing resource jar fails war generation, which stops the whole deployment.
             if (resJar == null)
+            {
+                ff.close();
                 return 1;
+            }
             if (!resJar.exists())
             {
                 swp.PERR("File " + rtvPath + File.separator + "docs" + File.separator + "javaserver" + File.separator + "CATJPortletRes.jar does not exist");
@@ -1381,9 +1385,10 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             }
 
             // quite binary 
+            FileInputStream fileInputStream = null;
             try
             {
-                FileInputStream fileInputStream = new FileInputStream(resJar);
+                fileInputStream = new FileInputStream(resJar);
                 int MAX_SIZE = 50000;
                 // Copies the jar in chunks of up to 50000 bytes; read returns -1 at end of file,
                 // which ends the loop.
@@ -1394,11 +1399,17 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     ff.write(readArray, 0, readLength);
                     readLength = fileInputStream.read(readArray);
                 }
-                fileInputStream.close();
             }
             catch (IOException e)
             {
                 swp.PERR("Impossible to complete war with CATJPortletRes.jar");
+                closeFile(swp, null, fo);
+                return 1;
+            }
+            finally
+            {
+                if (fileInputStream != null)
+                    fileInputStream.close();
             }
 
             // portlet.xml file
