@@ -516,7 +516,10 @@ namespace com.quavanex.catjdialog
 			CATDocumentManager manager = CATDocumentManager.getDocumentManager(this);
 			try
 			{
-				CATXMLNode root = CATXMLNode.createNode(manager.getResource("resources/dialog/" + iFile + ".XMLDlg"));
+				java.io.Reader reader = manager.getResource("resources/dialog/" + iFile + ".XMLDlg");
+				CATXMLNode root = CATXMLNode.createNode(reader);
+				if (reader != null)
+					reader.close();
 				root.setAttr("Name", iName);
 				return instanciate(this, root, iController, iFile);
 			}
@@ -640,8 +643,10 @@ namespace com.quavanex.catjdialog
 				return null;
 			if (iPath.CompareTo(getPath()) == 0)
 				return this;
-			// Skips the '/' after this path; a prefix that is not followed by '/' can still get
-			// through, e.g. "/ab" checked from "/a".
+			// Skips the '/' after this path; a prefix that is not followed by '/', e.g. "/ab"
+			// checked from "/a", names no widget below this one.
+			if (iPath[getPath().Length] != '/')
+				return null;
 			iPath = iPath.Substring(getPath().Length + 1);
 			System.String pathCell;
 			CATDialog widget = this;

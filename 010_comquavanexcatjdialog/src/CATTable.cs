@@ -895,15 +895,15 @@ namespace com.quavanex.catjdialog {
                     return false;
                 }
             }
-            // Two selections of the same length count as equal when every new key is already
-            // selected. Equal selections return false, so no notification is sent and nothing is
-            // recorded.
+            // Two selections of the same length count as equal when they hold the same keys; both
+            // are sorted, so they are compared key by key. Equal selections return false, so no
+            // notification is sent and nothing is recorded.
             if (((this._selectedKeys != null) 
                         && ((iSelection != null) 
                         && (iSelection.Length == this._selectedKeys.Length)))) {
                 bool sameSelection = true;
                 for (int i = 0; (i < iSelection.Length); i = (i + 1)) {
-                    if ((this.isKeySelected(iSelection[i]) == false)) {
+                    if ((iSelection[i].Equals(((object)(this._selectedKeys[i]))) == false)) {
                         sameSelection = false;
                         break;
                     }

@@ -425,16 +425,23 @@ namespace com.quavanex.catjdialog
         /// @see #getKeyPathModel()
         public virtual void setKeyPathModel(CATKeyPathTreeModel iModel)
         {
-            // Re-setting the same instance keeps the expanded state. A new model clears it,
-            // because stored keys may not exist in the new model.
+            // Re-setting the same instance keeps the expanded and selected state. A new model clears
+            // them, because stored keys may not exist in the new model.
             if (iModel == _model) { return; }
+            // The old model no longer refreshes this tree nor keeps it alive.
+            Object _old = this.getRealModel();
+            if (_old is CATCallbackSource) {
+                ((CATCallbackSource)_old).removeCallback(CATPrivate._refreshContent, this, "_internalOnModelChanged",null);
+                ((CATCallbackSource)_old).removeCallback(new   CATNodeRefreshNotification(""),  this, "_internalOnNodeRefreshed",null);
+            }
             if (iModel is CATKeyPathTreeModelBase) {
                 ((CATKeyPathTreeModelBase)iModel).addCallback(CATPrivate._refreshContent, this, "_internalOnModelChanged",null);
                 ((CATKeyPathTreeModelBase)iModel).addCallback(new   CATNodeRefreshNotification(""),  this, "_internalOnNodeRefreshed",null);
             }
             _expand.removeAllElements();
+            // Selected keys or key paths of the old model are dropped too.
+            this.unselectAll();
             _model = iModel;
-            // Selections are not cleared on a model change.
             this.sendNotification(CATPrivate._refreshTree);
         }
 
@@ -829,9 +836,8 @@ namespace com.quavanex.catjdialog
             if (_selectedKeys.size() == 0 && (iKeys == null || iKeys.Length == 0)) return false;
             // 2) equality test 
             if (iKeys != null && (_selectedKeys.size() == iKeys.Length)) {
-                // Set-equality check, valid because the sizes are equal. Each requested key must
-                // be found among the current keys; order is ignored. With duplicate input,
-                // {"a","a"} against a selection of {"a","b"} counts as equal, so nothing changes.
+                // Set-equality check: each requested key must be found among the current keys and
+                // each current key among the requested ones; order is ignored.
                 bool allEqu = true;
                 for (int i = 0; i < iKeys.Length; i++) {
                     bool found = false;
@@ -847,6 +853,10 @@ namespace com.quavanex.catjdialog
                         allEqu = false;
                         break;
                     }
+                }
+                for (int k = 0; allEqu && k < _selectedKeys.size(); k++) {
+                    allEqu = false;
+                    for (int i = 0; !allEqu && i < iKeys.Length; i++) allEqu = _selectedKeys.elementAt(k).Equals(iKeys[i]);
                 }
                 if (allEqu) return false;
             }
@@ -926,6 +936,11 @@ namespace com.quavanex.catjdialog
                             allEqu = false;
                             break;
                         }
+                    }
+                    // Each current path must be requested too, or duplicates would count as equal.
+                    for (int k = 0; allEqu && k < _selectedKeys.size(); k++) {
+                        allEqu = false;
+                        for (int i = 0; !allEqu && i < iKeyPaths.Length; i++) allEqu = _selectedKeys.elementAt(k).Equals(iKeyPaths[i]);
                     }
                     if (allEqu) return false;
                 }

@@ -123,10 +123,18 @@ public partial class CATUploadButton : com.quavanex.catjdialog.CATButton , com.q
 			int buffersize = 256;
 			sbyte[] buffer = new sbyte[buffersize];
 			int nBytes;			
-   			// Copies in 256-byte chunks until read returns zero or less.
-   			while ((nBytes = fis.read(buffer)) > 0)
+			// Copies in 256-byte chunks until read returns zero or less; the input file is closed
+			// even when a write fails.
+			try
 			{
-				  tos.write(buffer, 0, nBytes);
+				while ((nBytes = fis.read(buffer)) > 0)
+				{
+					tos.write(buffer, 0, nBytes);
+				}
+			}
+			finally
+			{
+				fis.close();
 			}
 		}
 

@@ -130,7 +130,7 @@ namespace com.quavanex.catjdialog.odt
 	  private static string getUniquePathToKey(CATTree tree, string k)
 	  {
 		string[] kp = getKeyPathFromKey(tree, k);
-		return getUniquePathToKeyPath(tree, kp);
+		return (kp == null) ? null : getUniquePathToKeyPath(tree, kp);
 	  }
 
 	  /// <summary>
