@@ -192,9 +192,9 @@ namespace com.quavanex.catjdialog
 	  }
 
 	  /// <summary>
-	  /// Empties every listener list before dropping the table. Unlike add and remove, this method
-	  /// takes no lock.
+	  /// Empties every listener list before dropping the table.
 	  /// </summary>
+	  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 	  public virtual void reset()
 	  {
 		if (_callbacks != null)

@@ -556,12 +556,13 @@ namespace com.quavanex.catjdialog
             try
             {
                 // The canonical file name replaces the requested one so the command is named by
-                // the real file casing; on failure the requested name plus extension is kept.
+                // the real file casing; on failure the found file's name is kept.
                 iCommand = new java.io.File(file.getCanonicalPath()).getName();
             }
             catch (java.io.IOException e)
             {
                 e.printStackTrace();
+                iCommand = file.getName();
             }
             // Strips the ".XMLDlg" suffix, e.g. "Open.XMLDlg" gives "Open".
             iCommand = com.ms.vjsharp.lang.StringImpl.substring(iCommand, 0, com.ms.vjsharp.lang.StringImpl.length(

@@ -156,7 +156,7 @@ namespace com.quavanex.catjdialog
         /// </summary>
         public virtual void onDestroyMsgArea(CATDialog iDialog, CATNotification iNotification, System.Object iData)
         {
-            CATDocumentManager.getDocumentManager(iDialog).unstack();
+            CATDocumentManager.getDocumentManager(_dialog).unstack();
         }
 
         public virtual void onNewMsg(CATDialog iDialog, CATNotification iNotification, System.Object iData)

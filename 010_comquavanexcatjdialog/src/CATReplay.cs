@@ -393,7 +393,8 @@ public class CATReplay
         // The file is located through the replay support and parsed completely inside the
         // DataTable constructor.
         java.io.InputStream input = _support.readOdtInFile(iFilename);
-        return new CATReplay.DataTable(input);
+        try { return new CATReplay.DataTable(input); }
+        finally { input.close(); }
     }
     /// Returns the notifications list ~
     /// @return The list ~

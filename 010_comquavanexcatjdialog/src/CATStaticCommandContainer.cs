@@ -129,6 +129,7 @@ namespace com.quavanex.catjdialog
 			}
 
 			var removed = _removeCommand(active.getName());
+			if (removed != null) _destroyable.removeElement(active.getName());
 			return (removed != null);
 		}
 

@@ -80,10 +80,13 @@ public class CATTransientCtrlServer : CATServer
 	  }
 
 	/// <summary>
-	/// Drops every wrapper for the session at once; the next getCallbackListener builds fresh ones.
+	/// Drops every wrapper for the session at once, with its request listener; the next
+	/// getCallbackListener builds fresh ones.
 	/// </summary>
 	public static  void purgeWrappers(CATSession iSession)
 	  {
+		Hashtable hash = (Hashtable)iSession.getProperty("TransientCtrlList");
+		if (hash != null) for (Enumeration e = hash.elements(); e.hasMoreElements(); ) iSession.removeRequestListener((ListenerWrapper)e.nextElement());
 		iSession.removeProperty("TransientCtrlList");
 	  }
 public class ListenerWrapper : CATRequestListener

@@ -52,6 +52,11 @@ namespace com.quavanex.catjsystem
             lock (_listeners) if (!_listeners.contains(iListener)) _listeners.addElement(iListener);
         }
 
+        public virtual void removeRequestListener(CATRequestListener iListener)
+        {
+            lock (_listeners) _listeners.removeElement(iListener);
+        }
+
         // Host: called at the start of each request.
         public virtual void beginRequest()
         {

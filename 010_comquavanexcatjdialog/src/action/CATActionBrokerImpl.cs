@@ -113,11 +113,11 @@ namespace com.quavanex.catjdialog.action
 					(CATIActionProvider)_providersID.get(S_dialog);
 
 				// Each ID is sent to the provider registered for its dialog path; an ID without one
-				// stops the loop. The result is false regardless of what is fired.
+				// gives false.
 				if (P == null) return false;
 				P.fireAction(iType, actionID, iData);
 			}
-			return false;
+			return true;
 		}
 
 		public CATActionBrokerImpl()
