@@ -21,23 +21,25 @@ public class  ENOVPropertiesUtil {
         url = oENV.getValue("CATInstallPath", null);
   	
         File[] oResult = CATUtilities.searchFiles(url,"resources/properties", NamePropertiesFile);
-        // Takes the first match only; with no match, indexing the result array throws rather than
-        // returning null.
+        // Takes the first match only; with no match the value is missing.
+        if (oResult.Length == 0)
+            return null;
         url=oResult[0].getAbsolutePath();
        } //endif ( oENV != null )
 
-	// A read failure is swallowed, and because result is static the value from an earlier call is
-	// returned.
+	// A read failure gives a missing value.
+	FileInputStream fis = null;
 	try {
 	    
 	    // When the session has no environment, the path is the one resolved by the previous call.
-	    FileInputStream fis = new FileInputStream(url);
+	    fis = new FileInputStream(url);
 	    Properties p = new Properties();
 
 	    p.load(fis);  //load your properties file
 	    result = p.getProperty(PropertiesSearch);
 	    
-	} catch (IOException) { } 
+	} catch (IOException) { result = null; }
+	finally { if (fis != null) fis.close(); }
 
 	return result;
 	
