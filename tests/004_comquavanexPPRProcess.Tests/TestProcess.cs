@@ -25,9 +25,9 @@ namespace Tests004
                 File.WriteAllText(file, r.Value);
             }
             string root = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "010_comquavanexcatjdialog"))) root = Path.GetDirectoryName(root);
+            while (!Directory.Exists(Path.Combine(root, "com.quavanex.catjdialog"))) root = Path.GetDirectoryName(root);
             Dictionary<string, string> env = new Dictionary<string, string> {
-                { "CATInstallPath", string.Join(";", dir, Path.Combine(root, "004_comquavanexPPRProcess"), Path.Combine(root, "005_comquavanexPPRNPEWS"), Path.Combine(root, "010_comquavanexcatjdialog")) },
+                { "CATInstallPath", string.Join(";", dir, Path.Combine(root, "004_comquavanexPPRProcess"), Path.Combine(root, "005_comquavanexPPRNPEWS"), Path.Combine(root, "com.quavanex.catjdialog")) },
                 { "CATSettingsPath", Path.Combine(dir, "settings") },
                 { "CATServer.CATSecurityManager", "com.quavanex.catjdialog.CATSecurityManager" } };
             foreach (string e in iEnv) env[e.Substring(0, e.IndexOf('='))] = e.Substring(e.IndexOf('=') + 1);

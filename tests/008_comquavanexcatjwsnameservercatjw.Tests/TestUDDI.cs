@@ -28,9 +28,9 @@ namespace Tests008
             Directory.CreateDirectory(Path.Combine(iDir, "settings"));
             File.WriteAllText(Path.Combine(iDir, "settings", "UDDIRegistry.properties"), iSettings);
             string root = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "010_comquavanexcatjdialog"))) root = Path.GetDirectoryName(root);
+            while (!Directory.Exists(Path.Combine(root, "com.quavanex.catjdialog"))) root = Path.GetDirectoryName(root);
             return new CATEnvironment(new Dictionary<string, string> {
-                { "CATInstallPath", Path.Combine(root, "008_comquavanexcatjwsnameservercatjw") + ";" + Path.Combine(root, "010_comquavanexcatjdialog") },
+                { "CATInstallPath", Path.Combine(root, "008_comquavanexcatjwsnameservercatjw") + ";" + Path.Combine(root, "com.quavanex.catjdialog") },
                 { "CATSettingsPath", Path.Combine(iDir, "settings") },
                 { "CATServer.CATSecurityManager", "com.quavanex.catjdialog.CATSecurityManager" },
                 { "CATUDDIPublishURL", "http://uddi/publish" },

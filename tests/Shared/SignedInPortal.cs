@@ -31,10 +31,10 @@ namespace TestsShared
                 File.WriteAllText(Path.Combine(dir, f.Key), f.Value);
             }
             string root = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "010_comquavanexcatjdialog"))) root = Path.GetDirectoryName(root);
+            while (!Directory.Exists(Path.Combine(root, "com.quavanex.catjdialog"))) root = Path.GetDirectoryName(root);
             var env = new Dictionary<string, string> {
                 { "CATInstallPath", string.Join(";", dir, Path.Combine(root, iFolder), Path.Combine(root, "004_comquavanexPPRProcess"),
-                    Path.Combine(root, "005_comquavanexPPRNPEWS"), Path.Combine(root, "010_comquavanexcatjdialog")) },
+                    Path.Combine(root, "005_comquavanexPPRNPEWS"), Path.Combine(root, "com.quavanex.catjdialog")) },
                 { "CATSettingsPath", Path.Combine(dir, "settings") },
                 { "CATServer.CATSecurityManager", "com.quavanex.catjdialog.CATSecurityManager" },
                 { "PPRRepositoryFile", Path.Combine(dir, "Repository.xml") }, { "PPRAdapterService.ENOVIA", "Repository" },

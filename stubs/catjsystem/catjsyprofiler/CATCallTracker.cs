@@ -23,7 +23,7 @@ namespace com.quavanex.catjsystem.catjsyprofiler
         // Each timed call goes to the framework's callback journal, reached by class name, while it is active.
         private static void journal(object iTarget, string iMethod, long iTime)
         {
-            System.Type journal = System.Type.GetType("com.quavanex.catjdialog.CATCallbackJournal, 010_comquavanexcatjdialog");
+            System.Type journal = System.Type.GetType("com.quavanex.catjdialog.CATCallbackJournal, com.quavanex.catjdialog");
             if (journal != null && (bool)journal.GetMethod("isActivated").Invoke(null, null))
                 journal.GetMethod("addStat").Invoke(null, new object[] { java.lang.Class.FromType(iTarget.GetType()).getName(), iMethod, iTime });
         }

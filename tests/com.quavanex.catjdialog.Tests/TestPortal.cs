@@ -44,8 +44,8 @@ namespace Tests010
         public static string Framework()
         {
             string dir = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "010_comquavanexcatjdialog"))) dir = Path.GetDirectoryName(dir);
-            return Path.Combine(dir, "010_comquavanexcatjdialog");
+            while (!Directory.Exists(Path.Combine(dir, "com.quavanex.catjdialog"))) dir = Path.GetDirectoryName(dir);
+            return Path.Combine(dir, "com.quavanex.catjdialog");
         }
     }
 }
