@@ -32,8 +32,8 @@ namespace com.quavanex.catjdialog
 			// register callbacks
 			CATPrivate.getPageHookup(iParent).addCallback((CATNotification) _msgNotifProto, this, "onMessage", null);
 			CATPrivate.registerToBeforeEventProcessing(iParent.getSession(), false, this, "onBeforeEvents", null);
-			CATHookup h = CATHookup.getHookup(iParent.getSession());
-			h.addCallback((CATNotification) _msgNotifProto, this, "onMessage", null);
+			CATHookup hookup = CATHookup.getHookup(iParent.getSession());
+			hookup.addCallback((CATNotification) _msgNotifProto, this, "onMessage", null);
 			addCallback(getDestroyNotification(), this, "onDestroy", null);
 		}
 		
@@ -66,10 +66,10 @@ namespace com.quavanex.catjdialog
 			if (ev._list == null || ev._list.size() == 0) return ;
 			for (int i = 0; i < ev._list.size(); i++)
 			{
-				CATCallbackSource s = ev._list.getSource(i);
-				if (s is CATDialog)
+				CATCallbackSource source = ev._list.getSource(i);
+				if (source is CATDialog)
 				{
-					if (CATPrivate.areInSamePage(this, (CATDialog) s))
+					if (CATPrivate.areInSamePage(this, (CATDialog) source))
 					{
 						_curMsg = null;
 						sendNotification(CATPrivate._refreshContent);
@@ -137,12 +137,12 @@ namespace com.quavanex.catjdialog
 			// newest slot is 19 % 15 = 4, and rank 10 gives 4 - 9 = -5, then 10. A rank older than
 			// the ring (below 5 here) has no message.
 			if (_nbMsg - 1 - iRank >= this._history.Length) return null;
-			int curMsg = (_nbMsg - 1) % this._history.Length;
-			int theMsg = curMsg - (_nbMsg - 1 - iRank);
-			if (theMsg < 0) theMsg += this._history.Length;
+			int newestSlot = (_nbMsg - 1) % this._history.Length;
+			int slot = newestSlot - (_nbMsg - 1 - iRank);
+			if (slot < 0) slot += this._history.Length;
 			// A slot still negative after one wrap has no message, so null is returned.
-			if (theMsg < 0) return null;
-			return this._history[theMsg];
+			if (slot < 0) return null;
+			return this._history[slot];
 		}
 		
 		public virtual bool  _internalShowHistory(CATNotificationList iNotifications)

@@ -49,8 +49,8 @@ namespace com.quavanex.catjdialog
 			// CATMessageArea picks this up through onMessage on the session hookup. True is
 			// returned whether or not any area received it.
 			CATPrivate.CATMessageNotification msg = new CATPrivate.CATMessageNotification("MessageForCATMessageArea", iFrom, iMessage);
-            CATHookup session = CATHookup.getHookup(iFrom.getSession());
-            session.sendNotification(msg);
+            CATHookup hookup = CATHookup.getHookup(iFrom.getSession());
+            hookup.sendNotification(msg);
 			return true;
 		}
 

@@ -29,37 +29,37 @@ namespace com.quavanex.catjdialog
         public static void showMessageDetails(CATMessageArea iArea, int iRank)
         {
             CATMessagesHistory.CATShowMessageNotification notif = new CATMessagesHistory.CATShowMessageNotification(iArea, iRank);
-            CATHookup h = CATHookup.getHookup(iArea.getSession());
-            h.sendNotification(notif);
+            CATHookup hookup = CATHookup.getHookup(iArea.getSession());
+            hookup.sendNotification(notif);
             if (notif.isConsumed()) return;
 
             //not found so far -> pop the history up
-            CATSessionManager cnm = CATSessionManager.getSessionManager(iArea.getSession());
-            CATDocumentManager dm = cnm.getCommandWindow("MsgWin");
+            CATSessionManager sessionManager = CATSessionManager.getSessionManager(iArea.getSession());
+            CATDocumentManager dm = sessionManager.getCommandWindow("MsgWin");
             // An existing "MsgWin" window is reused; one is created only when absent.
-            if (dm == null) dm = cnm.newCommandWindow("MsgWin", true);
+            if (dm == null) dm = sessionManager.newCommandWindow("MsgWin", true);
             dm.activate("MessagesHistory", null);
 
             //now send again the notification so that the history take it
-            h.sendNotification(notif);
+            hookup.sendNotification(notif);
         }
 
         public static void showMessagesHistory(CATMessageArea iArea)
         {
             // Rank -1 asks for the history only, with no details.
             CATMessagesHistory.CATShowMessageNotification notif = new CATMessagesHistory.CATShowMessageNotification(iArea, -1);
-            CATHookup h = CATHookup.getHookup(iArea.getSession());
-            h.sendNotification(notif);
+            CATHookup hookup = CATHookup.getHookup(iArea.getSession());
+            hookup.sendNotification(notif);
             if (notif.isConsumed()) return;
 
             //not found so far -> pop the history up
-            CATSessionManager cnm = CATSessionManager.getSessionManager(iArea.getSession());
-            CATDocumentManager dm = cnm.getCommandWindow("MsgWin");
-            if (dm == null) dm = cnm.newCommandWindow("MsgWin", true);
+            CATSessionManager sessionManager = CATSessionManager.getSessionManager(iArea.getSession());
+            CATDocumentManager dm = sessionManager.getCommandWindow("MsgWin");
+            if (dm == null) dm = sessionManager.newCommandWindow("MsgWin", true);
             dm.activate("MessagesHistory", null);
 
             //now send again the notification so that the history take it
-            h.sendNotification(notif);
+            hookup.sendNotification(notif);
         }
 
         /// <summary>
@@ -76,8 +76,8 @@ namespace com.quavanex.catjdialog
                 _area.removeCallback(_area.getMessageNotification(), this, "onNewMsg", null);
                 _area = null;
             }
-            CATHookup session = CATHookup.getHookup(_dialog.getSession());
-            session.removeCallback(new CATMessagesHistory.CATShowMessageNotification(null, -1), this, "onHookupMessage", null);
+            CATHookup hookup = CATHookup.getHookup(_dialog.getSession());
+            hookup.removeCallback(new CATMessagesHistory.CATShowMessageNotification(null, -1), this, "onHookupMessage", null);
         }
 
         public virtual void onCreate(CATDialog iDialog, CATNotification iNotification, System.Object iData)
@@ -91,11 +91,11 @@ namespace com.quavanex.catjdialog
             _History.setSelectionMode(0);
 
             iDialog.addCallback(iDialog.getDestroyNotification(), this, "onDestroy", null);
-            CATHookup session = CATHookup.getHookup(iDialog.getSession());
+            CATHookup hookup = CATHookup.getHookup(iDialog.getSession());
             // Equals on CATShowMessageNotification compares only the type, so this prototype
             // stands for every show request, whatever its area and rank.
-            CATMessagesHistory.CATShowMessageNotification msg = new CATMessagesHistory.CATShowMessageNotification(null, -1);
-            session.addCallback(msg, this, "onHookupMessage", null);
+            CATMessagesHistory.CATShowMessageNotification notif = new CATMessagesHistory.CATShowMessageNotification(null, -1);
+            hookup.addCallback(notif, this, "onHookupMessage", null);
         }
 
         public virtual void onDestroy(CATDialog iDialog, CATNotification iNotification, System.Object iData)
@@ -106,11 +106,11 @@ namespace com.quavanex.catjdialog
                 _area.removeCallback(_area.getMessageNotification(), this, "onNewMsg", null);
                 _area = null;
             }
-            CATHookup session = CATHookup.getHookup(iDialog.getSession());
+            CATHookup hookup = CATHookup.getHookup(iDialog.getSession());
             // A fresh instance equals the one registered in onCreate, because only the type is
             // compared.
-            CATMessagesHistory.CATShowMessageNotification msg = new CATMessagesHistory.CATShowMessageNotification(null, -1);
-            session.removeCallback(msg, this, "onHookupMessage", null);
+            CATMessagesHistory.CATShowMessageNotification notif = new CATMessagesHistory.CATShowMessageNotification(null, -1);
+            hookup.removeCallback(notif, this, "onHookupMessage", null);
         }
 
         /// <summary>
@@ -123,10 +123,10 @@ namespace com.quavanex.catjdialog
             if (!CATDocumentManager.getDocumentManager(_dialog).getActiveCommand().Equals(_dialog))
                 return;
 
-            CATMessagesHistory.CATShowMessageNotification msg = (CATMessagesHistory.CATShowMessageNotification)iNotification;
+            CATMessagesHistory.CATShowMessageNotification notif = (CATMessagesHistory.CATShowMessageNotification)iNotification;
             // Moves the destroy and new-message callbacks to the new area, so only one area is
             // followed at a time.
-            if (!Object.ReferenceEquals(_area, msg._area))
+            if (!Object.ReferenceEquals(_area, notif._area))
             {
                 if (_area != null)
                 {
@@ -134,7 +134,7 @@ namespace com.quavanex.catjdialog
                     _area.removeCallback(_area.getMessageNotification(), this, "onNewMsg", null);
                 }
 
-                _area = msg._area;
+                _area = notif._area;
                 _area.addCallback(_area.getDestroyNotification(), this, "onDestroyMsgArea", null);
                 _area.addCallback(_area.getMessageNotification(), this, "onNewMsg", null);
             }
@@ -142,11 +142,11 @@ namespace com.quavanex.catjdialog
             _History.getKeyModel().refreshContent();
             // Consuming tells showMessageDetails and showMessagesHistory that no window needs to
             // be opened.
-            msg.consume();
+            notif.consume();
             // A negative rank is a history-only request, so no details are shown.
-            if (msg._rank >= 0)
+            if (notif._rank >= 0)
             {
-                CATIDispMessage theMsg = _area.getMessage(msg._rank);
+                CATIDispMessage theMsg = _area.getMessage(notif._rank);
                 if (theMsg != null) theMsg.showDetails(_History);
             }
         }
@@ -321,9 +321,9 @@ namespace com.quavanex.catjdialog
             //*************
             // constructors
             //*************
-            public MessageTableModel(CATMessagesHistory c)
+            public MessageTableModel(CATMessagesHistory iHistory)
             {
-                f = c;
+                f = iHistory;
                 NBCOLS = 3;
             }
 
