@@ -59,10 +59,10 @@ namespace com.quavanex.catjdialog
 			if (iWeightsTable == null)
 				return 0;
 			
-			java.lang.Integer t = (java.lang.Integer) iWeightsTable.get(new java.lang.Integer(i));
-			if (t != null)
+			java.lang.Integer weight = (java.lang.Integer) iWeightsTable.get(new java.lang.Integer(i));
+			if (weight != null)
 			{
-				return t.intValue();
+				return weight.intValue();
 			}
 			else
 				return 0;
@@ -95,11 +95,11 @@ namespace com.quavanex.catjdialog
 				if (!enlargeIfNoWeight)
 					return ;
 				// no weights, spread uniformly
-				int nb = addSpace / iLength;
+				int share = addSpace / iLength;
 				// Integer division: spreading 10 over 3 slots adds 3 to each and leaves 1 unused.
 				// iLength must be positive on this path.
 				for (int i = iFirst; i < iFirst + iLength; i++)
-					ioSize[i] += nb;
+					ioSize[i] += share;
 			}
 			else
 			{

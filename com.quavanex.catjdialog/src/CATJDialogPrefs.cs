@@ -596,15 +596,15 @@ namespace com.quavanex.catjdialog
 			{
 				try
 				{
-					int w = iSetting.getInt(JDialogPrefsRepository, "Table." + repoPrefix + ".H", System.Int32.MinValue);
-					if (w != System.Int32.MinValue)
+					int height = iSetting.getInt(JDialogPrefsRepository, "Table." + repoPrefix + ".H", System.Int32.MinValue);
+					if (height != System.Int32.MinValue)
 					{
 						// Stored heights below 3 read back as 3. An unset height falls through to
 						// the table's own height, which is not raised.
-						if (w < TABLE_MIN_ROWS)
+						if (height < TABLE_MIN_ROWS)
 							return TABLE_MIN_ROWS;
 						else
-							return w;
+							return height;
 					}
 				}
 				catch (com.quavanex.catjsystem.catjsysetting.CATSettingException se)

@@ -53,9 +53,9 @@ namespace com.quavanex.catjdialog
 		{
 			if (_keyPath != null) return _keyPath;
             // A single key is returned as a one-element path, which may hold null.
-            System.String[] tmp = new System.String[1];
-			tmp[0] = _key;
-			return tmp;
+            System.String[] keyPath = new System.String[1];
+			keyPath[0] = _key;
+			return keyPath;
 		}
 
         #endregion

@@ -161,10 +161,10 @@ namespace com.quavanex.catjdialog
         public virtual CATDialog getContent()
         {
             // Returns the first child only, or null when there are no children.
-            Enumeration c = getChildren();
-            while (c != null && c.hasMoreElements())
+            Enumeration children = getChildren();
+            while (children != null && children.hasMoreElements())
             {
-                CATDialog child = (CATDialog)c.nextElement();
+                CATDialog child = (CATDialog)children.nextElement();
                 return child;
             }
             return null;

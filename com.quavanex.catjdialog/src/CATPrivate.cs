@@ -158,17 +158,17 @@ namespace com.quavanex.catjdialog
         /// A null array gives "null". Null elements print as nothing because "" + null is empty,
         /// e.g. {1, null, "a"} gives "[1, , a]".
         /// </summary>
-        public static string toString(System.Object[] o)
+        public static string toString(System.Object[] iArray)
         {
-            if (o == null)
+            if (iArray == null)
                 return "null";
 
             System.Text.StringBuilder buf = new System.Text.StringBuilder("[");
-            for (int i = 0; i < o.Length; i++)
+            for (int i = 0; i < iArray.Length; i++)
             {
                 if (i > 0)
                     buf.Append(", ");
-                buf.Append("" + o[i]);
+                buf.Append("" + iArray[i]);
             }
             buf.Append("]");
             return buf.ToString();
@@ -263,14 +263,14 @@ namespace com.quavanex.catjdialog
             }
             try
             {
-                java.lang.Class c = java.lang.Class.forName(iUrl);
+                java.lang.Class modelClass = java.lang.Class.forName(iUrl);
                 try
                 {
-                    return c.getConstructor(new java.lang.Class[] { java.lang.Class.FromType(typeof(CATDialog)), java.lang.Class.FromType(typeof(System.String[])) }).newInstance(new object[] { iDialog, args });
+                    return modelClass.getConstructor(new java.lang.Class[] { java.lang.Class.FromType(typeof(CATDialog)), java.lang.Class.FromType(typeof(System.String[])) }).newInstance(new object[] { iDialog, args });
                 }
                 catch (java.lang.NoSuchMethodException)
                 {
-                    return c.newInstance();
+                    return modelClass.newInstance();
                 }
             }
             catch (java.lang.Exception)
@@ -643,10 +643,10 @@ namespace com.quavanex.catjdialog
 		/// Returns short name of class Sent
 		/// e.g.: "java.lang.String" returns "String"
 		/// </summary>
-		public static System.String getShortClassName(Class c)
+		public static System.String getShortClassName(Class iClass)
         {
             // FullName keeps '+' for nested types, so "A.B+C" gives "B+C".
-            String full = c.FullName;
+            String full = iClass.FullName;
             int index = full.LastIndexOf(".");
             if (index > 0)
             {

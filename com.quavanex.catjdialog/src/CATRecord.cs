@@ -60,13 +60,13 @@ namespace com.quavanex.catjdialog
 			// Each run of tab, newline, CR or space becomes one '_'. Leading blanks are dropped
 			// and a trailing run leaves one '_', e.g. "  my  var \n" gives "my_var_".
 			int length = iStr.Length;
-			char[] result = new char[length];
-            iStr.CopyTo(0, result, 0, length);
-            StringBuilder buff = new StringBuilder(result.Length);
+			char[] chars = new char[length];
+            iStr.CopyTo(0, chars, 0, length);
+            StringBuilder buff = new StringBuilder(chars.Length);
 			bool wasBlank = true;
-			for (int i = 0; i < result.Length; i++)
+			for (int i = 0; i < chars.Length; i++)
 			{
-				if (result[i] == '\t' || result[i] == '\n' || result[i] == '\r' || result[i] == ' ')
+				if (chars[i] == '\t' || chars[i] == '\n' || chars[i] == '\r' || chars[i] == ' ')
 				{
 					if (!wasBlank)
 					{
@@ -77,7 +77,7 @@ namespace com.quavanex.catjdialog
 				else
 				{
 					wasBlank = false;
-					buff.Append(result[i]);
+					buff.Append(chars[i]);
 				}
 			}
 			return buff.ToString();
@@ -99,10 +99,10 @@ namespace com.quavanex.catjdialog
 			if (!_externalizeWidgetPaths)
 				return iDialog.getPath();
             ExternalTable extTable = getExternalTable("dlgPaths", getOdtName() + "_DlgPaths.tbl", "Dialog Paths");
-			System.String trans = extTable.getEntry(iDialog.getName(), iDialog.getPath());
+			System.String entry = extTable.getEntry(iDialog.getName(), iDialog.getPath());
 
 			// Reuse CATScriptWriter.serialize to protect the result!
-			return new SerializableObj(this, extTable.getVarName()+".get("+CATScriptWriter.serialize(trans)+")");
+			return new SerializableObj(this, extTable.getVarName()+".get("+CATScriptWriter.serialize(entry)+")");
 		}
 
 		/// <summary>
@@ -159,10 +159,10 @@ namespace com.quavanex.catjdialog
 			// Table" gives "<odt>_My_Table.tbl". A null repository uses the shared "Data" table.
 			ExternalTable extTable = (iRepository != null) ? getExternalTable(normalizeVarName(iRepository), getOdtName() + "_" + normalizeVarName(iRepository) + ".tbl", iRepository) : getExternalTable("data", getOdtName() + "_Data.tbl", "Data");
 
-			System.String trans = extTable.getEntry(iType, iData);
+			System.String entry = extTable.getEntry(iType, iData);
 
 			// Reuse CATScriptWriter.serialize to protect the result!
-			return new SerializableObj(this, extTable.getVarName()+".get("+CATScriptWriter.serialize(trans)+")");
+			return new SerializableObj(this, extTable.getVarName()+".get("+CATScriptWriter.serialize(entry)+")");
 		}
 
 
@@ -203,15 +203,15 @@ namespace com.quavanex.catjdialog
 
         private class SerializableObj
 		{
-			private System.String _s;
+			private System.String _expression;
 			private CATRecord _record;
 
 			/// <summary>Serializable object constructor.  </summary>
 
-			public SerializableObj(CATRecord record, System.String iString)
+			public SerializableObj(CATRecord iRecord, System.String iString)
 			{
-				this._record = record;
-				_s = iString;
+				this._record = iRecord;
+				_expression = iString;
 			}
 
 			/// <summary> toString method for this object
@@ -221,7 +221,7 @@ namespace com.quavanex.catjdialog
 
 			public override System.String ToString()
 			{
-				return _s;
+				return _expression;
 			}
 		}
 	}

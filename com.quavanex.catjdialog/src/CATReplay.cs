@@ -372,18 +372,18 @@ public class CATReplay
     /// @throws ReplayException if no widget found ~
     public virtual CATDialog SCRIPT_GetVisibleWidget(String iDialogPath)
     {
-        CATDialog w = searchDisplayedWidget(iDialogPath);
-        if (w == null)
+        CATDialog widget = searchDisplayedWidget(iDialogPath);
+        if (widget == null)
         {
             throw new CATReplay.ReplayException(RC_WIDGET_NOT_FOUND, "Widget not found: [" + iDialogPath + "]");
         }
         // The last widget also gets its own isDisplayed test. Only this failure uses
         // RC_WIDGET_NOT_DISPLAYED; failures on the path before it use RC_WIDGET_NOT_FOUND.
-        if (!w.isDisplayed())
+        if (!widget.isDisplayed())
         {
             throw new CATReplay.ReplayException(RC_WIDGET_NOT_DISPLAYED, "Widget not displayed: [" + iDialogPath + "]");
         }
-        return w;
+        return widget;
     }
     /// Loads a data table from a file ~
     /// @param iFilename The file name ~
@@ -498,8 +498,8 @@ public class CATReplay
             prefix = methods.Substring(0, i);
             suffix = methods.Substring(i + 1);
         }
-        java.lang.reflect.Method v = java.lang.Class.FromType(o.GetType()).getMethod(prefix, new java.lang.Class[0]);
-        Object result = v.invoke(o, new Object[0]);
+        java.lang.reflect.Method method = java.lang.Class.FromType(o.GetType()).getMethod(prefix, new java.lang.Class[0]);
+        Object result = method.invoke(o, new Object[0]);
         if (suffix == null)
         {
             return result;

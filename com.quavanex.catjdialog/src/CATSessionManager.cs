@@ -176,16 +176,16 @@ namespace com.quavanex.catjdialog
 		public virtual CATDocumentManager[] getAllCommandWindows()
 		{
 			int count = _commands.size();
-			CATDocumentManager[] tmp = new CATDocumentManager[count];
+			CATDocumentManager[] result = new CATDocumentManager[count];
 			Enumeration windows = _commands.elements();
 			// Relies on the enumeration yielding exactly size() elements, so the table must not
 			// change while this runs.
-			for (int i = 0; i < tmp.Length; i++)
+			for (int i = 0; i < result.Length; i++)
 			{
-				tmp[i] = (CATDocumentManager)windows.nextElement();
+				result[i] = (CATDocumentManager)windows.nextElement();
 			}
 
-			return tmp;
+			return result;
 		}
 
 		public virtual CATDocumentManager getCommandWindow(System.String iID)
@@ -314,10 +314,10 @@ namespace com.quavanex.catjdialog
 			var keys = _renderers.keys();
 			while (keys.hasMoreElements())
 			{
-				var tag = (System.String)keys.nextElement();
-				if (tag.EndsWith(suffix, StringComparison.Ordinal))
+				var key = (System.String)keys.nextElement();
+				if (key.EndsWith(suffix, StringComparison.Ordinal))
 				{
-					found.addElement(_renderers.get(tag));
+					found.addElement(_renderers.get(key));
 				}
 			}
 

@@ -18,24 +18,24 @@ namespace com.quavanex.catjdialog
 
 		public virtual CATDialog addCommand(System.String iCommand, System.String iDocument)
 		{
-			var tmp = _addCommand(iCommand, iDocument);
-			if (tmp == null)
+			var added = _addCommand(iCommand, iDocument);
+			if (added == null)
 			{
 				return null;
 			}
 
-			return tmp._command;
+			return added._command;
 		}
 
 		public virtual CATDialog addCommand(java.lang.Class iClass, System.String iDocument)
 		{
-			var tmp = _addCommand(iClass, iDocument, null);
-			if (tmp == null)
+			var added = _addCommand(iClass, iDocument, null);
+			if (added == null)
 			{
 				return null;
 			}
 
-			return tmp._command;
+			return added._command;
 		}
 
 		public override CATDialog _internalDoActivate(bool iRecord, System.String iCommand, System.String iDocument)
