@@ -30,10 +30,10 @@ namespace com.quavanex.catjdialog
             _curMsg = null;
 			
 			// register callbacks
-			CATPrivate.getPageHookup(iParent).addCallback((CATNotification) _msgNotifProto, this, "onMessage", null);
+			CATPrivate.getPageHookup(iParent).addCallback(_msgNotifProto, this, "onMessage", null);
 			CATPrivate.registerToBeforeEventProcessing(iParent.getSession(), false, this, "onBeforeEvents", null);
 			CATHookup hookup = CATHookup.getHookup(iParent.getSession());
-			hookup.addCallback((CATNotification) _msgNotifProto, this, "onMessage", null);
+			hookup.addCallback(_msgNotifProto, this, "onMessage", null);
 			addCallback(getDestroyNotification(), this, "onDestroy", null);
 		}
 		
@@ -51,9 +51,9 @@ namespace com.quavanex.catjdialog
 		// be in the same page as this)
 		public virtual void  onDestroy(CATDialog iDialog, CATNotification iNotification, System.Object iData)
 		{
-			CATPrivate.getPageHookup(this.getParent()).removeCallback((CATNotification) _msgNotifProto, this, "onMessage", null);
+			CATPrivate.getPageHookup(this.getParent()).removeCallback(_msgNotifProto, this, "onMessage", null);
 			CATPrivate.unregisterToBeforeEventProcessing(iDialog.getSession(), false, this, "onBeforeEvents", null);
-			CATHookup.getHookup(iDialog.getSession()).removeCallback((CATNotification) _msgNotifProto, this, "onMessage", null);
+			CATHookup.getHookup(iDialog.getSession()).removeCallback(_msgNotifProto, this, "onMessage", null);
 		}
 		
 		// from CATManageablePage : called before display and after extended events of

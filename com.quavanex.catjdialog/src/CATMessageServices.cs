@@ -24,7 +24,7 @@ namespace com.quavanex.catjdialog
 		public static bool  displayMessage(CATDialog iFrom, int iMsgType, System.String iMsgText)
 		{
 			// Plain text becomes a message without details and with a null ID.
-			return CATMessageServices.displayMessage(iFrom, (CATIDispMessage) new CATMessageServices.SimpleMessage(iMsgType, iMsgText));
+			return CATMessageServices.displayMessage(iFrom, new CATMessageServices.SimpleMessage(iMsgType, iMsgText));
 		}
 
 		[Obsolete]
@@ -36,12 +36,12 @@ namespace com.quavanex.catjdialog
 
 		public static bool  displayMessage(CATDialog iFrom, int iMsgType, CATMessage iMessage)
 		{
-			return CATMessageServices.displayMessage(iFrom, (CATIDispMessage) new CATMessageServices.Message(iMsgType, iMessage));
+			return CATMessageServices.displayMessage(iFrom, new CATMessageServices.Message(iMsgType, iMessage));
 		}
 
 		public static bool  displayError(CATDialog iFrom, int iSeverity, CATError iError)
 		{
-			return CATMessageServices.displayMessage(iFrom, (CATIDispMessage) new CATMessageServices.Error(iSeverity, iError));
+			return CATMessageServices.displayMessage(iFrom, new CATMessageServices.Error(iSeverity, iError));
 		}
 
 		public static bool  displayMessage(CATDialog iFrom, CATIDispMessage iMessage)
@@ -168,7 +168,7 @@ namespace com.quavanex.catjdialog
 			
 			public virtual  System.String getID()
             {
-               return _err.getComponent() + " - " + _err.getMsgId(); ;
+               return _err.getComponent() + " - " + _err.getMsgId();
             }
 		} //end private class Error
 

@@ -164,8 +164,7 @@ namespace com.quavanex.catjdialog
             Enumeration children = getChildren();
             while (children != null && children.hasMoreElements())
             {
-                CATDialog child = (CATDialog)children.nextElement();
-                return child;
+                return (CATDialog)children.nextElement();
             }
             return null;
         }

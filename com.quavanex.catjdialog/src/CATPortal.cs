@@ -70,8 +70,7 @@ namespace com.quavanex.catjdialog
 			CATWorkArea workarea = getWorkArea();
 			// Activation always adds a persistent view in the work area, and the record flag is
 			// ignored.
-			CATDialog dialog = workarea.addPersistent(iCommand, iDocument);
-			return dialog;
+			return workarea.addPersistent(iCommand, iDocument);
 		}
 
 		[JavaFlags(4)]
@@ -79,8 +78,7 @@ namespace com.quavanex.catjdialog
 		public CATDialog _internalDoStack(bool iCheck, System.String iCommand, System.String iDocument)
 		{
 			CATWorkArea workarea = getWorkArea();
-			CATDialog dialog = workarea.setTransient(iCommand, iDocument);
-			return dialog;
+			return workarea.setTransient(iCommand, iDocument);
 		}
 
 		[JavaFlags(4)]
@@ -88,8 +86,7 @@ namespace com.quavanex.catjdialog
 		public CATDialog _internalDoStack(bool iCheck, bool iInStacker, java.lang.Class iClass, System.String iDocument, System.String iCommandName)
 		{
 			CATWorkArea workarea = getWorkArea();
-			CATDialog dialog = workarea.setTransient(iClass, iDocument);
-			return dialog;
+			return workarea.setTransient(iClass, iDocument);
 		}
 
 		[JavaFlags(4)]

@@ -406,7 +406,7 @@ namespace com.quavanex.catjdialog
             public override int GetHashCode()
             {
                 Class c = this.GetType();
-                return ((System.Object)c).GetHashCode();
+                return c.GetHashCode();
             }
         }
 

@@ -124,10 +124,9 @@ namespace com.quavanex.catjdialog
             String groupName = iNode.getAttr("Group", null);
             if (groupName == null)
                 return;
-            String groupKey = groupName;
             // Buttons with the same Group attribute in one session share one group object, so the
             // first to load creates it.
-            _group = (CATRadioButtonGroup)getSession().getVolatileProperty(groupKey);
+            _group = (CATRadioButtonGroup)getSession().getVolatileProperty(groupName);
             if (_group == null)
             {
                 _group = new CATRadioButtonGroup();
@@ -135,7 +134,7 @@ namespace com.quavanex.catjdialog
                 // checked against the group.
                 if (_state)
                     _group.setSelection(this);
-                getSession().setVolatileProperty(groupKey, _group);
+                getSession().setVolatileProperty(groupName, _group);
             }
         }
 

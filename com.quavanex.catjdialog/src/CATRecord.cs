@@ -33,8 +33,8 @@ namespace com.quavanex.catjdialog
 		public virtual System.String getOdtName()
 		{
 			System.String name = _file.Name;
-			int index = name.IndexOf((Char) '.');
-            if (index >= 0) name = name.Substring(0, (index) - (0));
+			int index = name.IndexOf('.');
+            if (index >= 0) name = name.Substring(0, index);
 			return name;
 		}
 

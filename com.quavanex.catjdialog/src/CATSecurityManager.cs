@@ -22,12 +22,12 @@ namespace com.quavanex.catjdialog
 		{
 			com.quavanex.catjsystem.CATSetting settings = new com.quavanex.catjsystem.CATSetting(_env, true);
 			System.String role = getAllowedRoleForCommand(settings, iName);
-			if ((System.Object) role == null) return true;
+			if (role == null) return true;
 			
 			com.quavanex.catjsystem.CATACL acl = getRoleACL(settings, role);
 			if (acl == null) return true;
 			
-			return acl.isAuthorized((com.quavanex.catjsystem.CATSecurityID) iSession.getUser(), _token);
+			return acl.isAuthorized(iSession.getUser(), _token);
 		}
 
 		public static com.quavanex.catjsystem.CATSecurityToken getAccessToken ()
@@ -67,7 +67,7 @@ namespace com.quavanex.catjdialog
 				return true;
 			}
 			
-			return acl.isAuthorized((com.quavanex.catjsystem.CATSecurityID) iSession.getUser(), _token);
+			return acl.isAuthorized(iSession.getUser(), _token);
 		}
 
 		/// <summary>
