@@ -88,7 +88,7 @@ namespace com.quavanex.catjdialog
             _History.setKeyModel(new MessageTableModel(this));
             _History.setHeight(10);
             _History.addCallback(_History.getActionLinkNotification(), this, "onDetails", null);
-            _History.setSelectionMode(0);
+            _History.setSelectionMode(CATTable.NO_SELECTION_MODE);
 
             iDialog.addCallback(iDialog.getDestroyNotification(), this, "onDestroy", null);
             CATHookup hookup = CATHookup.getHookup(iDialog.getSession());
@@ -236,15 +236,15 @@ namespace com.quavanex.catjdialog
             {
                 // With three columns, the type of column 2 depends on whether the message has
                 // details.
-                if (iColumn == 0) return 0;
-                else if (iColumn == 1) return 1;
+                if (iColumn == 0) return tSTRING;
+                else if (iColumn == 1) return tIMAGE;
                 else if (NBCOLS == 3)
                 {
                     CATIDispMessage msg = f._area.getMessage(Int32.Parse(iKey));
-                    return (msg.hasDetails()) ? 64 : 0;
+                    return (msg.hasDetails()) ? tACTIONLINK : tSTRING;
                 }
-                else if (iColumn == 2) return 0;
-                else return 64;
+                else if (iColumn == 2) return tSTRING;
+                else return tACTIONLINK;
             }
 
             public override System.String getCell(System.String iKey, int iColumn)
@@ -301,13 +301,13 @@ namespace com.quavanex.catjdialog
 
             public override int getCellTruncatePolicy(CATTable iTable)
             {
-                return 2;
+                return WRAP_POLICY;
             }
 
             public override int getColumnAlignment(int iColumn)
             {
-                if (iColumn == 1 || iColumn == 3) return 1;
-                return 0;
+                if (iColumn == 1 || iColumn == 3) return ALIGN_CENTER;
+                return ALIGN_LEFT;
             }
        
             private int NBCOLS;
