@@ -10,9 +10,9 @@ namespace com.quavanex.catjdialog.odt {
 		 */
 		private object getDriver(String iDriverName, object self) {
 			String name = getOnlyName(iDriverName);
-			object o = _recordDrivers.get(name);
-			if (o == null) {
-				o = NULLDRIVER;
+			object driver = _recordDrivers.get(name);
+			if (driver == null) {
+				driver = NULLDRIVER;
 				try {
 					java.io.File f = CATUtilities.searchFile(_env.getValue("CATInstallPath", null), SUBDIR + "/" + name + EXTENSION);
 					CATXMLNode root = (f == null) ? null : CATXMLNode.createNode(f);
@@ -22,27 +22,27 @@ namespace com.quavanex.catjdialog.odt {
 					} else {
 						java.lang.Class c = java.lang.Class.forName(className);
 						if (self != null && c.ToType().IsInstanceOfType(self)) return self;
-						o = c.getConstructor(new java.lang.Class[0]).newInstance(new object[0]);
+						driver = c.getConstructor(new java.lang.Class[0]).newInstance(new object[0]);
 					}
 				} catch (System.Exception e) {
 					java.lang.System.err.println("CATRecordDriverManager: RecordDriver '" + name + "' could not be loaded: " + e.Message);
 				}
-				_recordDrivers.put(name, o);
+				_recordDrivers.put(name, driver);
 			}
-			return (o == NULLDRIVER) ? null : o;
+			return (driver == NULLDRIVER) ? null : driver;
 		}
 
 		public virtual object[] getCriteriasFromKeys(CATDialog iDialog, object self, String iDriverName, String[] iKeys) /*throws Exception*/ {
-			CATIKeyRecordDriver d = getKeyDriver(iDriverName, self);
+			CATIKeyRecordDriver driver = getKeyDriver(iDriverName, self);
 			// Without the driver the caller records the plain keys.
-			if (d == null) return null;
-			return d.getCriteriasFromKeys(getDriverArgs(iDriverName), iDialog, iKeys);
+			if (driver == null) return null;
+			return driver.getCriteriasFromKeys(getDriverArgs(iDriverName), iDialog, iKeys);
 		}
 
 		public virtual object[] getCriteriasFromKeyPaths(CATDialog iDialog, object self, String iDriverName, String[][] iKeyPaths) /*throws Exception*/ {
-			CATIKeyPathRecordDriver d = getKeyPathDriver(iDriverName, self);
-			if (d == null) return null;
-			return d.getCriteriasFromKeyPaths(getDriverArgs(iDriverName), iDialog, iKeyPaths);
+			CATIKeyPathRecordDriver driver = getKeyPathDriver(iDriverName, self);
+			if (driver == null) return null;
+			return driver.getCriteriasFromKeyPaths(getDriverArgs(iDriverName), iDialog, iKeyPaths);
 		}
 	}
 }

@@ -40,8 +40,8 @@ namespace com.quavanex.catjdialog.odt {
 			// The environment is kept even when CATInstallPath is missing; that case is only
 			// reported on stderr.
 			_env = iEnv;
-			String S = iEnv.getValue("CATInstallPath", null);
-			if (S == null)
+			String installPath = iEnv.getValue("CATInstallPath", null);
+			if (installPath == null)
 				java.lang.System.err.println("CATRecordDriverManager: Parameter " + "CATInstallPath" + " not set in environment, init failed.");
 		}
 
@@ -56,24 +56,24 @@ namespace com.quavanex.catjdialog.odt {
 		/// interface. The caller decides whether that is fatal.
 		/// </summary>
 		public virtual CATIKeyRecordDriver getKeyDriver(String iDriverName, object self) {
-			object o = getDriver(iDriverName, self);
-			if (o == null) {
+			object driver = getDriver(iDriverName, self);
+			if (driver == null) {
 				java.lang.System.err.println("CATRecordDriverManager: Warning. RecordDriver '" + iDriverName + "' not instantiated.");
 				return null;
 			}
-			if (o is CATIKeyRecordDriver)
-				return (CATIKeyRecordDriver)o;
+			if (driver is CATIKeyRecordDriver)
+				return (CATIKeyRecordDriver)driver;
 			java.lang.System.err.println("CATRecordDriverManager: Warning. RecordDriver '" + iDriverName + "' is not of type CATIKeyRecordDriver.");
 			return null;
 		}
 		public virtual CATIKeyPathRecordDriver getKeyPathDriver(String iDriverName, object self) {
-			object o = getDriver(iDriverName, self); 
-			if (o == null) {
+			object driver = getDriver(iDriverName, self); 
+			if (driver == null) {
 				java.lang.System.err.println("CATRecordDriverManager: Warning. RecordDriver '" + iDriverName + "' not instantiated.");
 				return null;
 			}
-			if (o is CATIKeyPathRecordDriver)
-				return (CATIKeyPathRecordDriver)o;
+			if (driver is CATIKeyPathRecordDriver)
+				return (CATIKeyPathRecordDriver)driver;
 			java.lang.System.err.println("CATRecordDriverManager: Warning. RecordDriver '" + iDriverName + "' is not of type CATIKeyPathRecordDriver.");
 			return null;
 		}
@@ -93,28 +93,28 @@ namespace com.quavanex.catjdialog.odt {
 			java.util.StringTokenizer t = new java.util.StringTokenizer(iDriverName.Substring(i+1), ",");
 			int n = t.countTokens();
 			if (n == 0) return null;
-			String[] a = new String[n];
+			String[] args = new String[n];
 			for (int j=0; j<n; j++)
-				a[j] = t.nextToken();
-			return a;
+				args[j] = t.nextToken();
+			return args;
 		}
 		//----------------------------------------------------------------------
 			
 		public virtual String[] getKeysFromCriterias(CATDialog iDialog, object self, String iDriverName, object[] iCriterias) /*throws Exception*/ {
-			CATIKeyRecordDriver d = getKeyDriver(iDriverName, self);
-			if (d == null) throw new java.lang.Exception("Error: Could not get RecordDriver '" + iDriverName + "'.");
-			String[] k = d.getKeysFromCriterias(getDriverArgs(iDriverName), iDialog, iCriterias);
-			if (k == null) throw new java.lang.Exception("Error: RecordDriver '" + iDriverName + "' could not retreive keys from criterias.");
-			return k;
+			CATIKeyRecordDriver driver = getKeyDriver(iDriverName, self);
+			if (driver == null) throw new java.lang.Exception("Error: Could not get RecordDriver '" + iDriverName + "'.");
+			String[] keys = driver.getKeysFromCriterias(getDriverArgs(iDriverName), iDialog, iCriterias);
+			if (keys == null) throw new java.lang.Exception("Error: RecordDriver '" + iDriverName + "' could not retreive keys from criterias.");
+			return keys;
 		}
 
 
 		public virtual String[][] getKeyPathsFromCriterias(CATDialog iDialog, object self, String iDriverName, object[] iCriterias) /*throws Exception*/ {
-			CATIKeyPathRecordDriver d = getKeyPathDriver(iDriverName, self);
-			if (d == null) throw new java.lang.Exception("Error: Could not get RecordDriver '" + iDriverName + "'.");
-			String[][] k = d.getKeyPathsFromCriterias(getDriverArgs(iDriverName), iDialog, iCriterias);
-			if (k == null) throw new java.lang.Exception("Error: RecordDriver '" + iDriverName + "' could not retreive keys from criterias.");
-			return k;
+			CATIKeyPathRecordDriver driver = getKeyPathDriver(iDriverName, self);
+			if (driver == null) throw new java.lang.Exception("Error: Could not get RecordDriver '" + iDriverName + "'.");
+			String[][] keyPaths = driver.getKeyPathsFromCriterias(getDriverArgs(iDriverName), iDialog, iCriterias);
+			if (keyPaths == null) throw new java.lang.Exception("Error: RecordDriver '" + iDriverName + "' could not retreive keys from criterias.");
+			return keyPaths;
 		}
 		
 	}

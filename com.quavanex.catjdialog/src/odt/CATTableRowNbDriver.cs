@@ -19,63 +19,63 @@ namespace com.quavanex.catjdialog.odt {
 		{
 			// Maps each key to its row index in the table's key model. Returns null if any key is
 			// missing or there is no model, and an empty array for no keys.
-			CATKeyTableModel m = ((CATTable)iDialog).getKeyModel();
-			if (m == null) return null;
+			CATKeyTableModel model = ((CATTable)iDialog).getKeyModel();
+			if (model == null) return null;
 			
-			Integer[] iCriterias = new Integer[iKeys.Length];
+			Integer[] criterias = new Integer[iKeys.Length];
 			
-			if (iKeys.Length == 0) return iCriterias;
+			if (iKeys.Length == 0) return criterias;
 			
-			int I_KeyCount = m.getKeyCount();
+			int keyCount = model.getKeyCount();
 			
-			String[] iV_Keys = new String[I_KeyCount];
+			String[] allKeys = new String[keyCount];
 			
-			m.getKeys(0, iV_Keys);
+			model.getKeys(0, allKeys);
 			
-			Hashtable iH_Keys = new Hashtable(I_KeyCount);
+			Hashtable rowOfKey = new Hashtable(keyCount);
 			
-			for (int i=0;i < iV_Keys.Length  ; i++)
-				iH_Keys.put(iV_Keys[i], new Integer(i));
+			for (int i=0;i < allKeys.Length  ; i++)
+				rowOfKey.put(allKeys[i], new Integer(i));
 			
 			for (int i=0; i<iKeys.Length; i++)
 			{
-				iCriterias[i] = (Integer)iH_Keys.get(iKeys[i]);
-				if (iCriterias[i] == null) return null;
+				criterias[i] = (Integer)rowOfKey.get(iKeys[i]);
+				if (criterias[i] == null) return null;
 			}
-			return iCriterias;
+			return criterias;
 		}
 
 		/**
 		 * Returns for an array of row nb corresponding key Strings.
 		 */
 		public virtual String[] getKeysFromCriterias(String[] iArgs, CATDialog iDialog, object[] iCriterias) /*throws Exception*/ {
-			// Despite the names, iLow ends up as the largest row and iUp as the smallest. Only
-			// that span is fetched: rows {5,2,7} fetch 6 keys from row 2. iLow starts at 0, so
+			// maxRow ends up as the largest row and minRow as the smallest. Only
+			// that span is fetched: rows {5,2,7} fetch 6 keys from row 2. maxRow starts at 0, so
 			// rows are assumed non-negative.
-			CATKeyTableModel m = ((CATTable)iDialog).getKeyModel();
-			if (m == null) return null;
+			CATKeyTableModel model = ((CATTable)iDialog).getKeyModel();
+			if (model == null) return null;
 			
-			String[] iKeys = new String[iCriterias.Length];
-			if (iCriterias.Length == 0) return iKeys;
-			int iLow = 0;
-			int iUp = int.MaxValue;
+			String[] keys = new String[iCriterias.Length];
+			if (iCriterias.Length == 0) return keys;
+			int maxRow = 0;
+			int minRow = int.MaxValue;
 			for (int i=0; i<iCriterias.Length; i++)
 			{
-				int j = ((Integer)iCriterias[i]).intValue();
-				if (j > iLow)
-					iLow = j;
-				if (j < iUp)
-					iUp = j;
+				int row = ((Integer)iCriterias[i]).intValue();
+				if (row > maxRow)
+					maxRow = row;
+				if (row < minRow)
+					minRow = row;
 			}
 			
-			String[] iV_Keys = new String[iLow - iUp + 1];
-			m.getKeys(iUp, iV_Keys);
+			String[] spanKeys = new String[maxRow - minRow + 1];
+			model.getKeys(minRow, spanKeys);
 			for (int i=0; i<iCriterias.Length; i++)
 			{
-				int j = ((Integer)iCriterias[i]).intValue();
-				iKeys[i] = iV_Keys[j - iUp];
+				int row = ((Integer)iCriterias[i]).intValue();
+				keys[i] = spanKeys[row - minRow];
 			}
-			return iKeys;
+			return keys;
 		}
 	}
 }

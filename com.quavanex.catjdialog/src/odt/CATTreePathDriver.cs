@@ -127,9 +127,9 @@ namespace com.quavanex.catjdialog.odt
 		return keyPaths;
 	  }
 
-	  private static string getUniquePathToKey(CATTree tree, string k)
+	  private static string getUniquePathToKey(CATTree tree, string iKey)
 	  {
-		string[] kp = getKeyPathFromKey(tree, k);
+		string[] kp = getKeyPathFromKey(tree, iKey);
 		return (kp == null) ? null : getUniquePathToKeyPath(tree, kp);
 	  }
 
@@ -137,7 +137,7 @@ namespace com.quavanex.catjdialog.odt
 	  /// Builds the root-first key path of a node by following fathers until a null father key.
 	  /// Returns null when the model is neither of the two supported wrappers.
 	  /// </summary>
-	  private static string[] getKeyPathFromKey(CATTree tree, string k)
+	  private static string[] getKeyPathFromKey(CATTree tree, string iKey)
 	  {
 		CATKeyPathTreeModel fullKpTreeModel = tree.getKeyPathModel();
 		if (fullKpTreeModel is CATKeyTreeModelWrapper)
@@ -153,33 +153,33 @@ namespace com.quavanex.catjdialog.odt
 		  return null;
 		}
 
-		int maxdepth = 0;
-		string key = k;
+		int depth = 0;
+		string key = iKey;
 		java.util.Vector path = new java.util.Vector();
 		while (key != null)
 		{
-		  maxdepth++;
-		  if (maxdepth > MAXDEPTH)
+		  depth++;
+		  if (depth > MAXDEPTH)
 		  {
-			throw new java.lang.Exception("CATTreePathDriver: failed to get path from key '" + k + "': maxdepth reached");
+			throw new java.lang.Exception("CATTreePathDriver: failed to get path from key '" + iKey + "': maxdepth reached");
 		  }
 
 		  // Inserting at the front keeps the result ordered root first, leaf last, although the
 		  // walk goes leaf to root.
 		  path.insertElementAt(key, 0);
 
-		  string newKey = null;
+		  string fatherKey = null;
 		  if (fullKpTreeModel is CATKeyTreeModelWrapper)
 		  {
 			CATKeyTreeModel keyTreeModel = ((CATKeyTreeModelWrapper) fullKpTreeModel).getKeyTreeModel();
-			newKey = ((CATKeyTreeModelFatherEx) keyTreeModel).getFatherKey(key);
+			fatherKey = ((CATKeyTreeModelFatherEx) keyTreeModel).getFatherKey(key);
 		  }
 		  else if (fullKpTreeModel is CATTreeModelWrapper)
 		  {
 			CATTreeModelWrapper treeModel = (CATTreeModelWrapper) fullKpTreeModel;
-			newKey = treeModel.node2Key(treeModel.getTreeModel().getFather(treeModel.key2Node(key)));
+			fatherKey = treeModel.node2Key(treeModel.getTreeModel().getFather(treeModel.key2Node(key)));
 		  }
-		  key = newKey;
+		  key = fatherKey;
 		}
 		string[] kp;
 		int szKp = path.size();
@@ -259,7 +259,7 @@ namespace com.quavanex.catjdialog.odt
 		}
 
 		System.Text.StringBuilder sbCheck = new System.Text.StringBuilder();
-		LabelAndIndex key = decodeLabel(st.nextToken());
+		LabelAndIndex segment = decodeLabel(st.nextToken());
 
 		// Process root
 		string[] keyPath;
@@ -276,24 +276,24 @@ namespace com.quavanex.catjdialog.odt
 		keyPath = keyArray;
 		// Children are requested only when further segments remain.
 		CATTreeNodeInfo nodeInfo = fullKpTreeModel.getNodeInfo(tree, keyPath, st.hasMoreTokens());
-		if (tree.getDisplayRoot() && !nodeInfo.getLabel().Equals(key._label))
+		if (tree.getDisplayRoot() && !nodeInfo.getLabel().Equals(segment._label))
 		{
 		  if (tree.getReplaySupport() != null)
 		  {
-			tree.getReplaySupport().printTrace("Warning: first recorded node (" + key._label + ") doesn't match actual root label (" + nodeInfo.getLabel() + ")");
+			tree.getReplaySupport().printTrace("Warning: first recorded node (" + segment._label + ") doesn't match actual root label (" + nodeInfo.getLabel() + ")");
 		  }
 		  else
 		  {
-			java.lang.System.@out.println("Warning: first recorded node (" + key._label + ") doesn't match actual root label (" + nodeInfo.getLabel() + ")");
+			java.lang.System.@out.println("Warning: first recorded node (" + segment._label + ") doesn't match actual root label (" + nodeInfo.getLabel() + ")");
 		  }
 		}
 
-		sbCheck.Append(key._label);
+		sbCheck.Append(segment._label);
 
 		while (st.hasMoreTokens())
 		{
 
-		  key = decodeLabel(st.nextToken());
+		  segment = decodeLabel(st.nextToken());
 		  string[] children = nodeInfo.getChildrenKeys();
 		  if (children == null || children.Length == 0)
 		  {
@@ -318,13 +318,13 @@ namespace com.quavanex.catjdialog.odt
 		  {
 			nextKeyArray[nextKeyArray.Length - 1] = children[l];
 			CATTreeNodeInfo child = fullKpTreeModel.getNodeInfo(tree, nextKeyArray, false);
-			if (child.getLabel().Equals(key._label))
+			if (child.getLabel().Equals(segment._label))
 			{
-			  if (rank == key._index)
+			  if (rank == segment._index)
 			  {
 				keyPath = nextKeyArray;
 				sbCheck.Append(separatorChar);
-				sbCheck.Append(key._label);
+				sbCheck.Append(segment._label);
 				if (st.hasMoreTokens())
 				{
 				  nodeInfo = fullKpTreeModel.getNodeInfo(tree, keyPath, true);
@@ -339,7 +339,7 @@ namespace com.quavanex.catjdialog.odt
 		  }
 		  if (keyPath == null)
 		  {
-			throw new java.lang.Exception("CATTreePathDriver: child '" + key._label + "' was not found among '" + sbCheck.ToString() + "' children");
+			throw new java.lang.Exception("CATTreePathDriver: child '" + segment._label + "' was not found among '" + sbCheck.ToString() + "' children");
 		  }
 		}
 
@@ -367,7 +367,7 @@ namespace com.quavanex.catjdialog.odt
 	  private static LabelAndIndex decodeLabel(string indexAndEncodedLabel)
 	  {
 		LabelAndIndex result = new LabelAndIndex();
-		string check = null;
+		string encodedLabel = null;
 		if (indexAndEncodedLabel.Length > 0 && indexAndEncodedLabel[0] == indexChar)
 		{
 		  int i = 1;
@@ -384,18 +384,18 @@ namespace com.quavanex.catjdialog.odt
 		  i++;
 		  if (i < indexAndEncodedLabel.Length)
 		  {
-			check = indexAndEncodedLabel.Substring(i);
+			encodedLabel = indexAndEncodedLabel.Substring(i);
 		  }
 		  else
 		  {
-			check = "";
+			encodedLabel = "";
 		  }
 		}
 		else
 		{
-		  check = indexAndEncodedLabel;
+		  encodedLabel = indexAndEncodedLabel;
 		}
-		result._label = CATUtilities.decode(specialChar, encoderTab, check);
+		result._label = CATUtilities.decode(specialChar, encoderTab, encodedLabel);
 		return result;
 	  }
 
