@@ -19,9 +19,9 @@ namespace com.quavanex.catjdialog
             _expand.removeElement(_keyPath);
             if (iNotifications != null && this.getRecordSupport() != null) {
                 String _driver = this.getRecordDriverName();
-                Object[] ilist = (_driver == null) ? ((Object[])null) : this.getDriverMgr().getCriteriasFromKeyPaths(this, this.getRealModel(), _driver, new String[][]{iKeyPath});
-                if (ilist != null)
-                    this.getRecordSupport().addEvent(this,"DriverCollapse",new Object[]{_driver,ilist[0]});
+                Object[] criterias = (_driver == null) ? null : this.getDriverMgr().getCriteriasFromKeyPaths(this, this.getRealModel(), _driver, new String[][]{iKeyPath});
+                if (criterias != null)
+                    this.getRecordSupport().addEvent(this,"DriverCollapse",new Object[]{_driver,criterias[0]});
                 else
                     this.getRecordSupport().addEvent(this,"CollapseSKeyPath",new Object[]{this.extKeyPath(iKeyPath)});
             }
@@ -41,9 +41,9 @@ namespace com.quavanex.catjdialog
             if (iNotifications != null) {
                 if (this.getRecordSupport() != null) {
                     String _driver = this.getRecordDriverName();
-                    Object[] ilist = (_driver == null) ? ((Object[])null) : this.getDriverMgr().getCriteriasFromKeyPaths(this, this.getRealModel(), _driver, new String[][]{iKeyPath});
-                    if (ilist != null)
-                        this.getRecordSupport().addEvent(this,"DriverExpand",new Object[]{_driver,ilist[0]});
+                    Object[] criterias = (_driver == null) ? null : this.getDriverMgr().getCriteriasFromKeyPaths(this, this.getRealModel(), _driver, new String[][]{iKeyPath});
+                    if (criterias != null)
+                        this.getRecordSupport().addEvent(this,"DriverExpand",new Object[]{_driver,criterias[0]});
                     else
                         this.getRecordSupport().addEvent(this,"ExpandSKeyPath",new Object[]{this.extKeyPath(iKeyPath)});
                 }
@@ -65,9 +65,9 @@ namespace com.quavanex.catjdialog
             if (iNotifications != null) {
                 if (this.getRecordSupport() != null) {
                     String _driver = this.getRecordDriverName();
-                    Object[] ilist = (_driver == null) ? ((Object[])null) : this.getDriverMgr().getCriteriasFromKeyPaths(this, this.getRealModel(), _driver, new String[][]{iKeyPath});
-                    if (ilist != null)
-                        this.getRecordSupport().addEvent(this,"DriverSingleSelect",new Object[]{_driver,ilist[0]});
+                    Object[] criterias = (_driver == null) ? null : this.getDriverMgr().getCriteriasFromKeyPaths(this, this.getRealModel(), _driver, new String[][]{iKeyPath});
+                    if (criterias != null)
+                        this.getRecordSupport().addEvent(this,"DriverSingleSelect",new Object[]{_driver,criterias[0]});
                     else
                         this.getRecordSupport().addEvent(this,"SetSelectedSKeyPath",new Object[]{this.extKeyPath(iKeyPath)});
                 }
@@ -95,25 +95,25 @@ namespace com.quavanex.catjdialog
         {
             if (this.getRecordSupport() != null) {
                 String _driver = this.getRecordDriverName();
-                Object[] ilist;
+                Object[] criterias;
                 if (iContext is String[]) {
                     String[] _keyPath = (String[])iContext;
-                    ilist = (_driver == null) ? ((Object[])null) : this.getDriverMgr().getCriteriasFromKeyPaths(this, this.getRealModel(), _driver, new String[][]{_keyPath});
-                    if (ilist == null) this.getRecordSupport().recordWidgetCall(this,"FireCommandSKeyPath",new Object[]{this.extKeyPath(_keyPath),iCommand});
+                    criterias = (_driver == null) ? null : this.getDriverMgr().getCriteriasFromKeyPaths(this, this.getRealModel(), _driver, new String[][]{_keyPath});
+                    if (criterias == null) this.getRecordSupport().recordWidgetCall(this,"FireCommandSKeyPath",new Object[]{this.extKeyPath(_keyPath),iCommand});
                 } else {
 #pragma warning disable 612, 618
                     String _key = (_model is CATTreeModelWrapper) ? ((CATTreeModelWrapper)_model).node2Key(iContext) : (String)iContext;
 #pragma warning restore 612, 618
-                    ilist = (_driver == null) ? ((Object[])null) : this.getDriverMgr().getCriteriasFromKeys(this, this.getRealModel(), _driver, new String[]{_key});
-                    if (ilist == null) this.getRecordSupport().recordWidgetCall(this,"FireCommandKey",new Object[]{this.extKey(_key),iCommand});
+                    criterias = (_driver == null) ? null : this.getDriverMgr().getCriteriasFromKeys(this, this.getRealModel(), _driver, new String[]{_key});
+                    if (criterias == null) this.getRecordSupport().recordWidgetCall(this,"FireCommandKey",new Object[]{this.extKey(_key),iCommand});
                 }
-                if (ilist != null) this.getRecordSupport().recordWidgetCall(this,"DriverFireCommand",new Object[]{_driver,ilist[0],iCommand});
+                if (criterias != null) this.getRecordSupport().recordWidgetCall(this,"DriverFireCommand",new Object[]{_driver,criterias[0],iCommand});
             }
             if (this.getReplaySupport() != null) {
                 if (_model == null) { throw new java.lang.RuntimeException("No TreeModel"); }
-                CATMenuModel m = this.getMenu(iContext);
-                if (m == null) { throw new java.lang.RuntimeException("TreeModel doesn't support Contextual Menu"); }
-                if (!CATPrivate.containsCommand(m, iContext, null, iCommand)) { throw new java.lang.RuntimeException("CommandID [" + iCommand + "] not found in MenuModel"); }
+                CATMenuModel menu = this.getMenu(iContext);
+                if (menu == null) { throw new java.lang.RuntimeException("TreeModel doesn't support Contextual Menu"); }
+                if (!CATPrivate.containsCommand(menu, iContext, null, iCommand)) { throw new java.lang.RuntimeException("CommandID [" + iCommand + "] not found in MenuModel"); }
             }
             _commandNotification.set(iContext, iCommand);
             this.sendNotification(_commandNotification);

@@ -299,8 +299,8 @@ namespace com.quavanex.catjdialog
         /// @see #setKeyModel
         public virtual CATKeyTreeModel getKeyModel()
         {
-            CATKeyPathTreeModel m = this.getKeyPathModel();
-            return (m is CATKeyTreeModelWrapper) ? ((CATKeyTreeModelWrapper)m).getKeyTreeModel() : null;
+            CATKeyPathTreeModel model = this.getKeyPathModel();
+            return (model is CATKeyTreeModelWrapper) ? ((CATKeyTreeModelWrapper)model).getKeyTreeModel() : null;
         }
 
         /// Collapses the node associated with the specified key.
@@ -592,9 +592,9 @@ namespace com.quavanex.catjdialog
         [ObsoleteAttribute()]
         public virtual CATTreeModel getModel()
         {
-            CATKeyPathTreeModel m = this.getKeyPathModel();
+            CATKeyPathTreeModel model = this.getKeyPathModel();
 #pragma warning disable 612, 618
-           return (m is CATTreeModelWrapper) ? ((CATTreeModelWrapper)m).getTreeModel() : null;
+           return (model is CATTreeModelWrapper) ? ((CATTreeModelWrapper)model).getTreeModel() : null;
 #pragma warning restore 612, 618
         }
 
@@ -710,11 +710,11 @@ namespace com.quavanex.catjdialog
             if (!this.isKeyExpanded(iKey)) { return false; }
             _expand.removeElement(iKey);
             if (iNotifications != null && this.getRecordSupport() != null) {
-                Object[] ilist = null;
-                // ilist[0] is taken as the criterion for the single key that was passed.
-                String _driver = this.getRecordDriverName(); ilist = ((_driver == null) ? ((Object[])null) : this.getDriverMgr().getCriteriasFromKeys(this, this.getRealModel(), _driver, new String[]{iKey}));
-                if (ilist != null)
-                    this.getRecordSupport().addEvent(this,"DriverCollapse",new Object[]{_driver,ilist[0]});
+                Object[] criterias = null;
+                // criterias[0] is taken as the criterion for the single key that was passed.
+                String _driver = this.getRecordDriverName(); criterias = ((_driver == null) ? null : this.getDriverMgr().getCriteriasFromKeys(this, this.getRealModel(), _driver, new String[]{iKey}));
+                if (criterias != null)
+                    this.getRecordSupport().addEvent(this,"DriverCollapse",new Object[]{_driver,criterias[0]});
                 else
                     this.getRecordSupport().addEvent(this,"Collapse",new Object[]{this.extKey(iKey)});
             }
@@ -754,10 +754,10 @@ namespace com.quavanex.catjdialog
             _expand.addElement(iKey);
             if (iNotifications != null) {
                 if (this.getRecordSupport() != null) {
-                    Object[] ilist = null;
-                    String _driver = this.getRecordDriverName(); ilist = ((_driver == null) ? ((Object[])null) : this.getDriverMgr().getCriteriasFromKeys(this, this.getRealModel(), _driver, new String[]{iKey}));
-                    if (ilist != null)
-                        this.getRecordSupport().addEvent(this,"DriverExpand",new Object[]{_driver,ilist[0]});
+                    Object[] criterias = null;
+                    String _driver = this.getRecordDriverName(); criterias = ((_driver == null) ? null : this.getDriverMgr().getCriteriasFromKeys(this, this.getRealModel(), _driver, new String[]{iKey}));
+                    if (criterias != null)
+                        this.getRecordSupport().addEvent(this,"DriverExpand",new Object[]{_driver,criterias[0]});
                     else
                         this.getRecordSupport().addEvent(this,"Expand",new Object[]{this.extKey(iKey)});
                 }
@@ -796,10 +796,10 @@ namespace com.quavanex.catjdialog
             _selectedKey=iKey;
             if (iNotifications != null) {
                 if (this.getRecordSupport() != null) {
-                    Object[] ilist = null;
-                    String _driver = this.getRecordDriverName(); ilist = ((_driver == null) ? ((Object[])null) : this.getDriverMgr().getCriteriasFromKeys(this, this.getRealModel(), _driver, new String[]{iKey}));
-                    if (ilist != null)
-                        this.getRecordSupport().addEvent(this,"DriverSingleSelect",new Object[]{_driver,ilist[0]});
+                    Object[] criterias = null;
+                    String _driver = this.getRecordDriverName(); criterias = ((_driver == null) ? null : this.getDriverMgr().getCriteriasFromKeys(this, this.getRealModel(), _driver, new String[]{iKey}));
+                    if (criterias != null)
+                        this.getRecordSupport().addEvent(this,"DriverSingleSelect",new Object[]{_driver,criterias[0]});
                     else
                         this.getRecordSupport().addEvent(this,"SetSelectedKey",new Object[]{this.extKey(iKey)});
                 }
@@ -874,9 +874,9 @@ namespace com.quavanex.catjdialog
                     String _driver;
                     // If the model names a record driver, the selection is recorded as driver
                     // criteria. Otherwise it is recorded as externalized raw keys.
-                    Object[] ilist = ((_driver = this.getRecordDriverName()) == null) ? ((Object[])null) : this.getDriverMgr().getCriteriasFromKeys(this, this.getRealModel(), _driver, iKeys);
-                    if (ilist != null)
-                        this.getRecordSupport().addEvent(this,"DriverMultipleSelect",new Object[]{_driver,ilist});
+                    Object[] criterias = ((_driver = this.getRecordDriverName()) == null) ? null : this.getDriverMgr().getCriteriasFromKeys(this, this.getRealModel(), _driver, iKeys);
+                    if (criterias != null)
+                        this.getRecordSupport().addEvent(this,"DriverMultipleSelect",new Object[]{_driver,criterias});
                     else
                         this.getRecordSupport().addEvent(this,"SetSelectedKeys",new Object[]{this.extKeys(iKeys)});
                 }
@@ -924,10 +924,10 @@ namespace com.quavanex.catjdialog
                         bool found = false;
                         // Wraps the requested path so that KeyPath.Equals can compare it with the
                         // stored wrappers.
-                        KeyPath kp2 = new KeyPath(iKeyPaths[i]);
+                        KeyPath requestedPath = new KeyPath(iKeyPaths[i]);
                         for (int k = 0; k < _selectedKeys.size(); k++) {
-                            KeyPath kp = (KeyPath)_selectedKeys.elementAt(k);
-                            if (kp.Equals(kp2)) {
+                            KeyPath selectedPath = (KeyPath)_selectedKeys.elementAt(k);
+                            if (selectedPath.Equals(requestedPath)) {
                                 found = true;
                                 break;
                             }
@@ -953,9 +953,9 @@ namespace com.quavanex.catjdialog
                 if (iNotifications != null) {
                     if (this.getRecordSupport() != null) {
                         String _driver;
-                        Object[] ilist = ((_driver = this.getRecordDriverName()) == null) ? ((Object[])null) : this.getDriverMgr().getCriteriasFromKeyPaths(this, this.getRealModel(), _driver, iKeyPaths);
-                        if (ilist != null)
-                            this.getRecordSupport().addEvent(this,"DriverMultipleSelect",new Object[]{_driver,ilist});
+                        Object[] criterias = ((_driver = this.getRecordDriverName()) == null) ? null : this.getDriverMgr().getCriteriasFromKeyPaths(this, this.getRealModel(), _driver, iKeyPaths);
+                        if (criterias != null)
+                            this.getRecordSupport().addEvent(this,"DriverMultipleSelect",new Object[]{_driver,criterias});
                         else
                             this.getRecordSupport().addEvent(this,"SetSelectedSKeyPaths",new Object[]{this.extKeyPaths(iKeyPaths)});
                     }
@@ -983,8 +983,8 @@ namespace com.quavanex.catjdialog
 
         private String getRecordDriverName()
         {
-            Object m = this.getRealModel();
-            return (m is CATIRecordDriverSupport) ? ((CATIRecordDriverSupport)m).getRecordDriverName() : null;
+            Object model = this.getRealModel();
+            return (model is CATIRecordDriverSupport) ? ((CATIRecordDriverSupport)model).getRecordDriverName() : null;
         }
 
         private CATRecordDriverManager getDriverMgr() => (CATRecordDriverManager)CATServerManager.getServer(this.getSession().getEnv(), "RecordDriverManager");
@@ -1007,8 +1007,8 @@ namespace com.quavanex.catjdialog
 
         private CATIOdtKeyExternalizer getExternalizer()
         {
-            Object m = this.getRealModel();
-            return (m is CATIOdtKeyExternalizer) ? (CATIOdtKeyExternalizer)m : null;
+            Object model = this.getRealModel();
+            return (model is CATIOdtKeyExternalizer) ? (CATIOdtKeyExternalizer)model : null;
         }
 
         /// <summary>
@@ -1082,16 +1082,16 @@ namespace com.quavanex.catjdialog
         /// </summary>
         private Object   extKeyPath(String[] iKeyPath)
         {
-            String iPath = this.keyPath2Path(iKeyPath);
+            String path = this.keyPath2Path(iKeyPath);
             CATIOdtKeyExternalizer _externalizer   = this.getExternalizer();
             String _abstractName  = null;
             String _repositoryName = null;
             if (_externalizer != null) {
-                _abstractName  = _externalizer.getKeyAbstractName  (this, iPath);
-                _repositoryName = _externalizer.getKeyRepositoryName(this, iPath);
+                _abstractName  = _externalizer.getKeyAbstractName  (this, path);
+                _repositoryName = _externalizer.getKeyRepositoryName(this, path);
             }
             if (_abstractName == null) _abstractName = "keypath";
-            return getRecordSupport().extData(_abstractName,iPath,_repositoryName);
+            return getRecordSupport().extData(_abstractName,path,_repositoryName);
         }
 
         private Object[]   extKeyPaths(String[][] iKeyPaths)
@@ -1100,15 +1100,15 @@ namespace com.quavanex.catjdialog
             CATRecord     _record     = this.getRecordSupport();
             Object[]      _rec        = new Object[iKeyPaths.Length];
             for (int i = 0; i < iKeyPaths.Length; i++) { 
-                String iPath = this.keyPath2Path(iKeyPaths[i]);
+                String path = this.keyPath2Path(iKeyPaths[i]);
                 String _abstractName  = null;
                 String _repositoryName = null;
                 if (_externalizer != null) {
-                    _abstractName  = _externalizer.getKeyAbstractName  (this, iPath);
-                    _repositoryName = _externalizer.getKeyRepositoryName(this, iPath);
+                    _abstractName  = _externalizer.getKeyAbstractName  (this, path);
+                    _repositoryName = _externalizer.getKeyRepositoryName(this, path);
                 }
                 if (_abstractName == null) _abstractName = "keypath";
-                _rec[i] = _record.extData(_abstractName,iPath,_repositoryName);
+                _rec[i] = _record.extData(_abstractName,path,_repositoryName);
             }
             return _rec;
         }

@@ -4,30 +4,30 @@ using System;
 
 public class CATTreeExpandNotification : com.quavanex.catjdialog.CATNotification
 {
-    private Object _o;
+    private Object _context;
     public CATTreeExpandNotification(String description) : 
             base(description)
     {}
     [Obsolete]
     public virtual Object getNode()
     {
-        return _o;
+        return _context;
     }
     /// <summary>
     /// The value may be a single key or a key path; getKey and getKeyPath each cast, so only the
     /// matching getter works.
     /// </summary>
-    public virtual void set(Object o)
+    public virtual void set(Object iContext)
     {
-        _o = o;
+        _context = iContext;
     }
     public virtual String getKey()
     {
-        return ((String) _o);
+        return ((String) _context);
     }
     public virtual String[] getKeyPath()
     {
-        return (String[]) _o;
+        return (String[]) _context;
     }
 } /* com.quavanex.catjdialog.CATTreeExpandNotification */
 }

@@ -21,33 +21,33 @@ namespace  com.quavanex.catjdialog
 /// Prints a key, its path and the key found again, to check that the two conversions reverse each
 /// other.
 /// </summary>
-public static void circularTest(CATTree tree,String k)
+public static void circularTest(CATTree tree,String iKey)
 	  {
 		java.lang.System.@out.println("CATTreeRecordSupport - CircularTest");
-		java.lang.System.@out.println(" --> in key: ["+k+"]");
-		String path = getUniquePathToKey(tree,k);
+		java.lang.System.@out.println(" --> in key: ["+iKey+"]");
+		String path = getUniquePathToKey(tree,iKey);
 		java.lang.System.@out.println(" --> path: ["+path+"]");
-		String k1 = getKeyFromUniquePath(tree,path);
-		java.lang.System.@out.println(" --> out key: ["+k1+"]");
-		java.lang.System.@out.println(" --> equals: ["+(equals(k,k1) ? "true" : "false")+"]");
+		String foundKey = getKeyFromUniquePath(tree,path);
+		java.lang.System.@out.println(" --> out key: ["+foundKey+"]");
+		java.lang.System.@out.println(" --> equals: ["+(equals(iKey,foundKey) ? "true" : "false")+"]");
 	  }
 
-public static String getUniquePathToKey(CATTree tree,String k)
+public static String getUniquePathToKey(CATTree tree,String iKey)
 	  {
 		int depth;
 		String result = null;
-		String key = k;
+		String key = iKey;
 		CATKeyPathTreeModel model = tree.getKeyPathModel();
 		if (model is CATKeyTreeModelWrapper)
 		  {
-			CATKeyTreeModel wrapper = ((CATKeyTreeModelWrapper)model).getKeyTreeModel();
+			CATKeyTreeModel keyTreeModel = ((CATKeyTreeModelWrapper)model).getKeyTreeModel();
 			// A father lookup is needed to walk up, so models without one give no path.
-			if (!(wrapper is CATKeyTreeModelFatherEx)) return null;
+			if (!(keyTreeModel is CATKeyTreeModelFatherEx)) return null;
 		  }
 		else if (!(model is CATTreeModelWrapper)) return null;
 		depth = 0;
 		String fatherKey;
-		CATTreeNodeInfo info = model.getNodeInfo(tree,new string[]{k},false);
+		CATTreeNodeInfo info = model.getNodeInfo(tree,new string[]{iKey},false);
 		// Walks from the node to the root, putting each level's label at the front of the result.
 		while (key!=null)
 		  {
@@ -55,8 +55,8 @@ public static String getUniquePathToKey(CATTree tree,String k)
 			fatherKey = null;
 			if (model is CATKeyTreeModelWrapper)
 			  {
-				CATKeyTreeModel wrapper = ((CATKeyTreeModelWrapper)model).getKeyTreeModel();
-				fatherKey = ((CATKeyTreeModelFatherEx)wrapper).getFatherKey(key);
+				CATKeyTreeModel keyTreeModel = ((CATKeyTreeModelWrapper)model).getKeyTreeModel();
+				fatherKey = ((CATKeyTreeModelFatherEx)keyTreeModel).getFatherKey(key);
 			  }
 			else if (model is CATTreeModelWrapper)
 			  {
@@ -64,7 +64,7 @@ public static String getUniquePathToKey(CATTree tree,String k)
 				fatherKey = wrapper.node2Key(wrapper.getTreeModel().getFather(wrapper.key2Node(key)));
 			  }
 			CATTreeNodeInfo fatherInfo = (fatherKey==null)?null:model.getNodeInfo(tree,new string[]{fatherKey},true);
-			int i = 0;
+			int index = 0;
 			string[] children = (fatherInfo!=null)?fatherInfo.getChildrenKeys():null;
 			if (children!=null&&(children.Length>0))
 			  {
@@ -75,22 +75,22 @@ public static String getUniquePathToKey(CATTree tree,String k)
 				  {
 					if (equals(children[j],key)) {found = true;break;}
 					CATTreeNodeInfo childInfo = model.getNodeInfo(tree,new string[]{children[j]},false);
-					if (equals(childInfo.getLabel(),label)) i++;
+					if (equals(childInfo.getLabel(),label)) index++;
 				  }
 				// If the node is not among its father's children, no index is written.
-				if (!found) i = 0;
+				if (!found) index = 0;
 			  }
 			String colKey = CATUtilities.encode(specialChar,encoderTab,label);
 			// An index is only written for a repeated label; the third "A" becomes indexChar, "2",
 			// indexChar, then the encoded "A".
-			if (i!=0) colKey = "" + indexChar + i + indexChar + colKey;
+			if (index!=0) colKey = "" + indexChar + index + indexChar + colKey;
 			if (result==null) result = colKey;
 			else result = colKey + separatorChar + result;
 			depth++;
 			// Stops tree cycles or deep trees from looping forever; the result is null.
 			if (depth>_maxDepth)
 			  {
-				java.lang.System.@out.println("CATTreeRecordSupport.getUniquePathToKey("+k+") failed: maxdepth reached");
+				java.lang.System.@out.println("CATTreeRecordSupport.getUniquePathToKey("+iKey+") failed: maxdepth reached");
 				return null;
 			  }
 			key = fatherKey;
@@ -117,7 +117,7 @@ public static String getKeyFromUniquePath(CATTree tree,String path)
 				for (int i=1;i<length(label);i++)
 				  {
 					if ((i<length(label))&&(charAt(label,i)!=indexChar))
-					  index = index * 10 + (int)(charAt(label,i)-(int)'0');
+					  index = index * 10 + (charAt(label,i)-(int)'0');
 					else
 					  {
 						i++;
