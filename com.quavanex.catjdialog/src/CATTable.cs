@@ -80,9 +80,9 @@ namespace com.quavanex.catjdialog {
         /// </summary>
         [System.Obsolete()]
         public virtual CATTableModel getModel() {
-            CATKeyTableModel m = this.getKeyModel();
-            if ((m is CATTableModel)) {
-                return ((CATTableModel)(m));
+            CATKeyTableModel model = this.getKeyModel();
+            if ((model is CATTableModel)) {
+                return ((CATTableModel)(model));
             }
             return null;
         }
@@ -144,12 +144,12 @@ namespace com.quavanex.catjdialog {
             
             [JavaFlags(32770)]
             [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-            private CATTable r;
+            private CATTable _table;
             
-            public ScriptCell(CATTable c, object iExtKey, int iColumn) {
-                this.r = c;
-                if ((c == null)) {
-                    c.GetType();
+            public ScriptCell(CATTable iTable, object iExtKey, int iColumn) {
+                this._table = iTable;
+                if ((iTable == null)) {
+                    iTable.GetType();
                 }
                 this._extKey = iExtKey;
                 this._col = iColumn;
@@ -191,7 +191,7 @@ namespace com.quavanex.catjdialog {
             this._lineGroup = 1;
             this._firstLine = 0;
             this._minWidth = 12;
-            this._selectionMode = 2;
+            this._selectionMode = CATTable.CELL_SELECTION_MODE;
             this._multiSel = false;
             this._rowSelect = new CATNotification("Table Row Selected");
             this._cellSelect = new CATNotification("Table Cell Selected");
@@ -206,13 +206,13 @@ namespace com.quavanex.catjdialog {
         [JavaThrownExceptions("1;com/quavanex/catjsystem/CATError;")]
         public virtual void setModelURL(string iModelURL) {
             this._modelURL = iModelURL;
-            object m = CATPrivate.instanciateModelFromUrl(this._modelURL, this);
-            if (((m == null) 
-                        || (!(m is CATKeyTableModel)))) {
+            object model = CATPrivate.instanciateModelFromUrl(this._modelURL, this);
+            if (((model == null) 
+                        || (!(model is CATKeyTableModel)))) {
                 this._modelURL = null;
                 return;
             }
-            this.setKeyModel(((CATKeyTableModel)(m)));
+            this.setKeyModel(((CATKeyTableModel)(model)));
         }
         
         public virtual string getModelURL() {
@@ -573,10 +573,10 @@ namespace com.quavanex.catjdialog {
                 iNotifications.add(this, this._cellAction);
                 if ((this.getRecordSupport() != null)) {
                     string recordDriverName = this.getRecordDriverName();
-                    object[] criterias = ((object[])(((recordDriverName == null) 
+                    object[] criterias = ((recordDriverName == null) 
                                     ? null 
                                     : this.getDriverMgr().getCriteriasFromKeys(this, this._model, recordDriverName, new string[] {
-                                            iSelection._key}))));
+                                            iSelection._key}));
                     if ((criterias != null)) {
                         this.getRecordSupport().addEvent(this, "DriverActivateCell", new object[] {
                                     recordDriverName, 
@@ -606,10 +606,10 @@ namespace com.quavanex.catjdialog {
                 iNotifications.add(this, this._actionLink);
                 if ((this.getRecordSupport() != null)) {
                     string recordDriverName = this.getRecordDriverName();
-                    object[] criterias = ((object[])(((recordDriverName == null) 
+                    object[] criterias = ((recordDriverName == null) 
                                     ? null 
                                     : this.getDriverMgr().getCriteriasFromKeys(this, this._model, recordDriverName, new string[] {
-                                            iSelection._key}))));
+                                            iSelection._key}));
                     if ((criterias != null)) {
                         this.getRecordSupport().addEvent(this, "DriverClickLink", new object[] {
                                     recordDriverName, 
@@ -668,10 +668,10 @@ namespace com.quavanex.catjdialog {
                 // externalized through extCell, and a cleared selection is recorded as null.
                 if ((this.getRecordSupport() != null)) {
                     string recordDriverName = this.getRecordDriverName();
-                    object[] criterias = ((object[])((((recordDriverName == null) || (iSelection == null)) 
+                    object[] criterias = (((recordDriverName == null) || (iSelection == null)) 
                                     ? null 
                                     : this.getDriverMgr().getCriteriasFromKeys(this, this._model, recordDriverName, new string[] {
-                                            iSelection._key}))));
+                                            iSelection._key}));
                     if ((criterias != null)) {
                         this.getRecordSupport().addEvent(this, "DriverSetSelection", new object[] {
                                     recordDriverName, 
@@ -702,10 +702,10 @@ namespace com.quavanex.catjdialog {
             if ((iNotifications != null)) {
                 if ((this.getRecordSupport() != null)) {
                     string recordDriverName = this.getRecordDriverName();
-                    object[] criterias = ((object[])(((recordDriverName == null) 
+                    object[] criterias = ((recordDriverName == null) 
                                     ? null 
                                     : this.getDriverMgr().getCriteriasFromKeys(this, this._model, recordDriverName, new string[] {
-                                            iSelection._key}))));
+                                            iSelection._key}));
                     if ((criterias != null)) {
                         this.getRecordSupport().addEvent(this, "DriverSetCell", new object[] {
                                     recordDriverName, 
@@ -769,7 +769,7 @@ namespace com.quavanex.catjdialog {
                 if (((i >= this._sortHistory.Length) 
                             || (this._sortHistory[i] == 0))) {
                     int[] newHistory = new int[(this._sortHistory.Length + 1)];
-                    System.Array.Copy(((System.Array)(this._sortHistory)), 0, ((System.Array)(newHistory)), 1, this._sortHistory.Length);
+                    System.Array.Copy(this._sortHistory, 0, newHistory, 1, this._sortHistory.Length);
                     newHistory[0] = newEntry;
                     this._sortHistory = newHistory;
                 }
@@ -812,9 +812,9 @@ namespace com.quavanex.catjdialog {
             }
             else {
                 if ((this._filters.Length <= iColumn)) {
-                    string[] temp = new string[(iColumn + 1)];
-                    System.Array.Copy(((System.Array)(this._filters)), 0, ((System.Array)(temp)), 0, this._filters.Length);
-                    this._filters = temp;
+                    string[] newFilters = new string[(iColumn + 1)];
+                    System.Array.Copy(this._filters, 0, newFilters, 0, this._filters.Length);
+                    this._filters = newFilters;
                 }
             }
             this._filters[iColumn] = iFilter;
@@ -885,7 +885,7 @@ namespace com.quavanex.catjdialog {
                 return false;
             }
             if ((iSelection != null)) {
-                CATSortServices.sort(((object[])(iSelection)), CATSortServices.getStringComparator(true), false);
+                CATSortServices.sort(iSelection, CATSortServices.getStringComparator(true), false);
             }
             // Clearing an already empty selection is a no-op and returns false.
             if (((this._selectedKeys == null) 
@@ -921,9 +921,9 @@ namespace com.quavanex.catjdialog {
                 iNotifications.add(this, this.getRowSelectNotification());
                 if ((this.getRecordSupport() != null)) {
                     string recordDriverName = this.getRecordDriverName();
-                    object[] criterias = ((object[])((((recordDriverName != null) && (iSelection != null)) 
+                    object[] criterias = (((recordDriverName != null) && (iSelection != null)) 
                                     ? this.getDriverMgr().getCriteriasFromKeys(this, this._model, recordDriverName, iSelection) 
-                                    : null)));
+                                    : null);
                     if ((criterias != null)) {
                         this.getRecordSupport().addEvent(this, "DriverSetSelectedKeys", new object[] {
                                     recordDriverName, 
@@ -953,10 +953,10 @@ namespace com.quavanex.catjdialog {
             if ((this.getRecordSupport() != null)) {
                 CATCellSelection cell = ((CATCellSelection)(iContext));
                 string recordDriverName = this.getRecordDriverName();
-                object[] criterias = ((object[])(((recordDriverName == null) 
+                object[] criterias = ((recordDriverName == null) 
                                 ? null 
                                 : this.getDriverMgr().getCriteriasFromKeys(this, this._model, recordDriverName, new string[] {
-                                        cell._key}))));
+                                        cell._key}));
                 if ((criterias != null)) {
                     this.getRecordSupport().recordWidgetCall(this, "DriverFireCommand", new object[] {
                                 recordDriverName, 
@@ -977,11 +977,11 @@ namespace com.quavanex.catjdialog {
                 if ((this.getKeyModel() == null)) {
                     throw new java.lang.RuntimeException("No TableModel");
                 }
-                CATMenuModel m = this.getMenu(iContext);
-                if ((m == null)) {
+                CATMenuModel menu = this.getMenu(iContext);
+                if ((menu == null)) {
                     throw new java.lang.RuntimeException("TableModel doesn\'t support Contextual Menu");
                 }
-                if ((CATPrivate.containsCommand(m, iContext, null, iCommand) == false)) {
+                if ((CATPrivate.containsCommand(menu, iContext, null, iCommand) == false)) {
                     throw new java.lang.RuntimeException(("CommandID ["
                                     + (iCommand + "] not found in MenuModel")));
                 }
