@@ -30,8 +30,8 @@ namespace com.quavanex.catjdialog {
       this.lastModelType = 0;
       // The callback is keyed by getUUID, which is the session ID, so every viewer in the same
       // session registers under the same key.
-      CATHookup h = CATHookup.getHookup ( com.quavanex.catjsystem.CATSession.getCurrentSession () );
-      h.addCallback ( new CATViewerNotification ( null , this.getUUID () ) , this , "onViewerUpdate" , null );
+      CATHookup hookup = CATHookup.getHookup ( com.quavanex.catjsystem.CATSession.getCurrentSession () );
+      hookup.addCallback ( new CATViewerNotification ( null , this.getUUID () ) , this , "onViewerUpdate" , null );
      }
 
     /**
@@ -86,7 +86,7 @@ namespace com.quavanex.catjdialog {
 	this.docs3DLoaded = iDocs;
       // Mode 0 opens 3D, 1 opens 2D and 2 adds to a viewer. A later call replaces an action that
       // getAction has not yet taken.
-      this.action = new CATViewerAction ( iDocs , scripts , 0 );
+      this.action = new CATViewerAction ( iDocs , scripts , CATViewerAction.OPEN_IN_3D );
        sendNotification(com.quavanex.catjdialog.CATPrivate._refreshUrl);
         return;
      }
@@ -118,7 +118,7 @@ namespace com.quavanex.catjdialog {
      {
       this.is2Dready = true;
 	this.docs2DLoaded = iDocs;
-      this.action = new CATViewerAction ( iDocs , scripts , 1 );
+      this.action = new CATViewerAction ( iDocs , scripts , CATViewerAction.OPEN_IN_2D );
        sendNotification(com.quavanex.catjdialog.CATPrivate._refreshUrl);
       return;
      }
@@ -178,7 +178,7 @@ namespace com.quavanex.catjdialog {
 	}
 
       // Only the new documents go into the action, tagged with the target viewer ID.
-      this.action = new CATViewerAction ( iDocs , null, 2 , iViewerID);
+      this.action = new CATViewerAction ( iDocs , null, CATViewerAction.ADD_IN , iViewerID);
        sendNotification(com.quavanex.catjdialog.CATPrivate._refreshUrl);
         return;
      }
@@ -221,9 +221,9 @@ namespace com.quavanex.catjdialog {
     public virtual CATViewerAction getAction ()
      {
       // The action is handed out once. A second call returns null until another load or add.
-      CATViewerAction a = this.action;
+      CATViewerAction pending = this.action;
       this.action = null;
-      return a;
+      return pending;
      }
 
     /**
@@ -333,25 +333,25 @@ namespace com.quavanex.catjdialog {
 	
      java.lang.System.@out.println ( "NCT - CATViewer::addDocument - DEPRECATED" );
 	//Some tests are done to call the addInViewer function with the corresponding descriptor.
-	string[] iDocs = new string [ 1 ] { iDoc };
+	string[] docs = new string [ 1 ] { iDoc };
       if ( this is CAT3DViewer )
         {
 	   // The first descriptor of the matching type is the target. Without descriptors, the session
 	   // ID is used as the viewer ID.
 	   if (descriptors3D != null)
            {
-	      addInViewer ( iDocs , descriptors3D[0].getViewerID() );
+	      addInViewer ( docs , descriptors3D[0].getViewerID() );
 	    return;
            }
         }
        else
         {
 	   if (descriptors2D != null) {
-	      addInViewer ( iDocs , descriptors2D[0].getViewerID() );
+	      addInViewer ( docs , descriptors2D[0].getViewerID() );
 	    return;
            }
         }
-      addInViewer ( iDocs , (this.getUUID ()));
+      addInViewer ( docs , (this.getUUID ()));
     }
 
     /**
@@ -412,16 +412,16 @@ namespace com.quavanex.catjdialog {
                 if ( p == -1 ) return;
                 string strType = data.Substring( 0 , p );
                 data = data.Substring( p + 1 );
-                int iType = 0;
+                int type = 0;
                 // Any type text other than "3D" is counted as 2D (type 1).
                 if ( strType.Equals( "3D" ) )
                  {
-			 iType = 0;
+			 type = CATViewerDescriptor.TYPE_3D;
 			 nbcnt3D++;
 		   }
                  else
                   {
-			 iType = 1;
+			 type = CATViewerDescriptor.TYPE_2D;
 			 nbcnt2D++;
 		   }
                 p = data.IndexOf( '\n' );
@@ -432,7 +432,7 @@ namespace com.quavanex.catjdialog {
                 if ( currentType.Equals( "current" ) ) current = true;
                  else current = false;
                 // If several records are marked "current", the last one wins.
-                result[i] = new CATViewerDescriptor ( url , id , iType , current );
+                result[i] = new CATViewerDescriptor ( url , id , type , current );
                 //remember the current descriptor
                 if ( current ) currentDescriptor = result[i];
                }
@@ -447,7 +447,7 @@ namespace com.quavanex.catjdialog {
 		   for (i = 0; i < result.Length ; ++i)
 		    {
                     //we know result is 3d or 2d..
-		      if ( result[i].getType() == 0)
+		      if ( result[i].getType() == CATViewerDescriptor.TYPE_3D)
                {
 				descriptors3D[i3D] = result[i]; 
 				i3D++;

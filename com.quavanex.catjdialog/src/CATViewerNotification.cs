@@ -10,7 +10,7 @@ namespace  com.quavanex.catjdialog
     {
 	private String  id ;
 
-public CATViewerNotification(Object @object , String viewerId):base(@object)
+public CATViewerNotification(Object iObject , String viewerId):base(iObject)
 	  {
 		id = viewerId;
 	  }
