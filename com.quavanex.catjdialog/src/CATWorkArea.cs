@@ -124,10 +124,10 @@ namespace com.quavanex.catjdialog
 			/// </summary>
 			private java.util.Vector  _unclosable;
 
-			private CATWorkArea _CATWorkArea_this;
+			private CATWorkArea _workArea;
 
-			/*inner*/ public CATPersistentCmdContainer(CATWorkArea _CATWorkArea_this, CATDialog iParent, string iName):base(iParent, iName) {
-				this._CATWorkArea_this = _CATWorkArea_this;
+			/*inner*/ public CATPersistentCmdContainer(CATWorkArea iWorkArea, CATDialog iParent, string iName):base(iParent, iName) {
+				this._workArea = iWorkArea;
 			}
 			
 			public virtual void setUnclosable(string iCommandName) {
@@ -136,9 +136,9 @@ namespace com.quavanex.catjdialog
 			}
 
 			public override bool isClosable(string iCommandName) {
-				bool flag = true;
-				if (_unclosable == null) return flag;
-				return _unclosable.contains(iCommandName) ? false : flag;
+				bool closable = true;
+				if (_unclosable == null) return closable;
+				return _unclosable.contains(iCommandName) ? false : closable;
 			}
 			
 			/// <summary>
@@ -151,7 +151,7 @@ namespace com.quavanex.catjdialog
 					return null;
 				}
 				setActiveCommand(cmd._command.getName());
-				_CATWorkArea_this._internalSetAreaVisibility(this, true);
+				_workArea._internalSetAreaVisibility(this, true);
 				return cmd._command;
 			}
 			/// <summary>
@@ -159,19 +159,19 @@ namespace com.quavanex.catjdialog
 			/// emptied first.
 			/// </summary>
 			public override CATDialog _internalDoStack(bool iCheck, string iCommand, string iDocument) {
-				return _CATWorkArea_this.setTransient(iCommand, iDocument);
+				return _workArea.setTransient(iCommand, iDocument);
 			}
 			public override CATDialog stackReplace(string iCommand, string iDocument) {
 				// The active command is removed only when it is closable; an unclosable one stays
 				// and the new command is still added beside it.
 				if (_activeCommand != null && isClosable(_activeCommand)) {
-					bool flag = this._removeCommand(_activeCommand) != null;
+					this._removeCommand(_activeCommand);
 					_activeCommand = null;
 				}
-				return _CATWorkArea_this.addPersistent(iCommand, iDocument);
+				return _workArea.addPersistent(iCommand, iDocument);
 			}
 			public override CATDialog _internalDoStack(bool iCheck, bool iInStacker, java.lang.Class iClass, string iDocument, string iCommandName) {
-				return _CATWorkArea_this.setTransient(iClass, iDocument);
+				return _workArea.setTransient(iClass, iDocument);
 			}
 			/// <summary>
 			/// Returns false if there is no active command or it is unclosable; otherwise it clears
@@ -187,10 +187,10 @@ namespace com.quavanex.catjdialog
 			}
 		} // -------------------------------------------------
 		public class CATTransientCmdContainer : CATCommandContainer		 {
-			private CATWorkArea _CATWorkArea_this;
+			private CATWorkArea _workArea;
 
-			/*inner*/ public CATTransientCmdContainer(CATWorkArea _CATWorkArea_this, CATDialog iParent, string iName):base(iParent, iName) {
-				this._CATWorkArea_this = _CATWorkArea_this;
+			/*inner*/ public CATTransientCmdContainer(CATWorkArea iWorkArea, CATDialog iParent, string iName):base(iParent, iName) {
+				this._workArea = iWorkArea;
 			}
 
 			public override bool isClosable(string iCommandName) {
@@ -231,7 +231,7 @@ namespace com.quavanex.catjdialog
 				return true;
 			}
 			public override CATDialog _internalDoActivate(bool iRecord, string iCommand, string iDocument) {
-				return _CATWorkArea_this.addPersistent(iCommand, iDocument);
+				return _workArea.addPersistent(iCommand, iDocument);
 			}
 			/// <summary>
 			/// After popping, the new top becomes active. If the stack is empty, the area is
@@ -241,7 +241,7 @@ namespace com.quavanex.catjdialog
 				bool ret = base._internalDoUnstack(false);
 				if (_stack.size() == 0) {
 					setActiveCommand(null);
-					_CATWorkArea_this._internalSetAreaVisibility(this, false);
+					_workArea._internalSetAreaVisibility(this, false);
 				} else {
 					setActiveCommand(getCurrentCommand().getName());
 				}
@@ -251,7 +251,7 @@ namespace com.quavanex.catjdialog
 				CATDialog cmd = base._internalDoStack(false, iCommand, iDocument);
 				if (cmd != null) {
 					setActiveCommand(cmd.getName());
-					_CATWorkArea_this._internalSetAreaVisibility(this, true);
+					_workArea._internalSetAreaVisibility(this, true);
 				}
 				return cmd;
 			}
@@ -259,7 +259,7 @@ namespace com.quavanex.catjdialog
 				CATDialog cmd = base._internalDoStack(false, iInStacker, iClass, iDocument, iCommandName);
 				if (cmd != null) {
 					setActiveCommand(cmd.getName());
-					_CATWorkArea_this._internalSetAreaVisibility(this, true);
+					_workArea._internalSetAreaVisibility(this, true);
 				}
 				return cmd;
 			}
@@ -272,7 +272,7 @@ namespace com.quavanex.catjdialog
 				bool ret = base._internalCloseCommand(iNotifications, iName);
 				if (_stack.size() == 0) {
 					setActiveCommand(null);
-					_CATWorkArea_this._internalSetAreaVisibility(this, false);
+					_workArea._internalSetAreaVisibility(this, false);
 				} else {
 					setActiveCommand(getCurrentCommand().getName());
 				}
