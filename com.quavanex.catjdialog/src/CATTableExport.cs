@@ -100,7 +100,6 @@ namespace com.quavanex.catjdialog
 
 		public override void makeReport(java.io.OutputStream iOutput)
 		{
-			var me = this;
 			var dialogPath = (System.String)getParameters().get("dialog");
 			if (dialogPath == null)
 			{
@@ -115,7 +114,7 @@ namespace com.quavanex.catjdialog
 				return;
 			}
 
-			var rootName = me.getDocMgrName(dialogPath);
+			var rootName = getDocMgrName(dialogPath);
 			if (rootName == null)
 			{
 				_trace.traceText("Error: 'dialog' parameter is invalid.");
@@ -172,7 +171,7 @@ namespace com.quavanex.catjdialog
 
 				// A leading space is added to every title and cell before encoding.
 				title = " " + title;
-				iOutput.write(me.encode(title));
+				iOutput.write(encode(title));
 			}
 
 			iOutput.write('\n');
@@ -190,8 +189,8 @@ namespace com.quavanex.catjdialog
 					System.String cell = " " + model.getCell(keys[row], column);
 					// Tabs and line breaks inside a cell become spaces so they cannot split
 					// columns or rows.
-					cell = me.ReplaceSpecialChars(cell);
-					iOutput.write(me.encode(cell));
+					cell = ReplaceSpecialChars(cell);
+					iOutput.write(encode(cell));
 				}
 
 				iOutput.write('\n');

@@ -95,11 +95,11 @@ namespace com.quavanex.catjdialog
 		/// </summary>
 		public override System.Object saveState()
 		{
-			System.String[] st = new System.String[2];
-			st[0] = _text;
-			st[1] = _enable ? "true" : "false";
+			System.String[] state = new System.String[2];
+			state[0] = _text;
+			state[1] = _enable ? "true" : "false";
 			
-			return st;
+			return state;
 		}
 		public override void  restoreState(System.Object iState)
 		{
@@ -107,14 +107,14 @@ namespace com.quavanex.catjdialog
 			// field unchanged.
 			if (iState is System.String[])
 			{
-				System.String[] st = (System.String[]) iState;
-				if (st.Length == 2)
+				System.String[] state = (System.String[]) iState;
+				if (state.Length == 2)
 				{
-					_text = st[0];
+					_text = state[0];
 					
 					// Only the exact ordinal string "true" enables the field; null or any other
 					// value disables it.
-					if (st[1] != null && String.CompareOrdinal(st[1], "true") == 0)
+					if (state[1] != null && String.CompareOrdinal(state[1], "true") == 0)
 						_enable = true;
 					else
 						_enable = false;

@@ -10,7 +10,7 @@ namespace com.quavanex.catjdialog
 		public CATToolbar(CATDialog iParent, System.String iName):base(iParent, iName)
 		{
 			_model = null;
-			_command = new CATToolbarCommandNotification("Toolbar Command");
+			_commandNotification = new CATToolbarCommandNotification("Toolbar Command");
 			_layout = HORIZONTAL;
 		}
 		public virtual void  setModelURL(System.String iModelURL)
@@ -19,18 +19,18 @@ namespace com.quavanex.catjdialog
 			
 			// On failure or a wrong model type, the URL is reset to null and the current model is
 			// kept.
-			System.Object o = CATPrivate.instanciateModelFromUrl(_modelURL, this);
+			System.Object model = CATPrivate.instanciateModelFromUrl(_modelURL, this);
 			
-			if (o == null)
+			if (model == null)
 			{
 				System.Console.WriteLine("Warning: could not instanciate model URL [" + iModelURL + "].");
 				_modelURL = null;
 				return ;
 			}
 			
-			if (o is CATMenuModel)
+			if (model is CATMenuModel)
 			{
-				setModel((CATMenuModel) o);
+				setModel((CATMenuModel) model);
 				return ;
 			}
 			
@@ -43,7 +43,7 @@ namespace com.quavanex.catjdialog
 		}
 		public virtual CATToolbarCommandNotification getCommandNotification()
 		{
-			return _command;
+			return _commandNotification;
 		}
 		public virtual int getLayout()
 		{
@@ -71,8 +71,8 @@ namespace com.quavanex.catjdialog
 			// success.
 			if (iNotifications != null)
 			{
-				_command.set(iCommand);
-				iNotifications.add(this, _command);
+				_commandNotification.set(iCommand);
+				iNotifications.add(this, _commandNotification);
 				if (getRecordSupport() != null)
 					getRecordSupport().addEvent(this, "Activate", new System.Object[]{iCommand});
 			}
@@ -90,7 +90,7 @@ namespace com.quavanex.catjdialog
 		}
 		private CATMenuModel _model;
 		private System.String _modelURL;
-		private CATToolbarCommandNotification _command;
+		private CATToolbarCommandNotification _commandNotification;
 		private int _layout;
 	}
 }

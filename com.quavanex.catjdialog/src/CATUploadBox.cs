@@ -15,34 +15,34 @@ public class CATUploadBox
 
 public virtual  void onDocumentChanged(CATDialog iDialog,CATNotification iNotification,Object iData)
 	  {
-		String iD = CATDocumentManager.getDocument(_UploadForm);
-		if (iD == null) return;
+		String document = CATDocumentManager.getDocument(_UploadForm);
+		if (document == null) return;
 		// A document id like "$.a;.b$rest" carries its accepted extensions between the two dollar
 		// signs; "rest" becomes the form id.
-		if (startsWith(iD,"$"))
+		if (startsWith(document,"$"))
 		  {
 			// With no second "$" this gives -1, so the whole string after the first char is used
 			// as the id.
-			int i = indexOf(iD,"$",1);
-			if (i < 0) { _UploadForm.setID(substring(iD,1)); return; }
-			_UploadForm.setID(substring(iD,i+1));
-			String extensions = substring(iD,1,i);
+			int i = indexOf(document,"$",1);
+			if (i < 0) { _UploadForm.setID(substring(document,1)); return; }
+			_UploadForm.setID(substring(document,i+1));
+			String extensions = substring(document,1,i);
 			StringTokenizer st = new StringTokenizer(extensions,";");
-			String[] tab = new String[st.countTokens()];
+			String[] acceptedExtensions = new String[st.countTokens()];
 			java.lang.StringBuffer buffer = new java.lang.StringBuffer();
 			int k=0;
 			while (st.hasMoreTokens())
 			  {
-				tab[k] = st.nextToken();
+				acceptedExtensions[k] = st.nextToken();
 				if (k>0) buffer.append(", ");
-				buffer.append(tab[k]);
+				buffer.append(acceptedExtensions[k]);
 				k++;
 			  }
-			_UploadForm.setAcceptedExtensions(tab);
+			_UploadForm.setAcceptedExtensions(acceptedExtensions);
 			// The label lists the extensions joined by ", ", after a localized prefix.
 			_Label1.setTitle(_Label1.getNLS("SelectWithExt","Select a file with extension: ")+buffer.ToString());
 		  }
-		else _UploadForm.setID(iD);
+		else _UploadForm.setID(document);
 	  }
 
 public virtual  void onClose(CATDialog iDialog,CATNotification iNotification,Object iData)

@@ -27,7 +27,6 @@ public partial class CATUploadButton : com.quavanex.catjdialog.CATButton , com.q
 	}
 	public virtual void _internalOnUpload(com.quavanex.catjdialog.CATDialog iDialog, com.quavanex.catjdialog.CATNotification iNotification, Object iData)
 	{
-		com.quavanex.catjdialog.CATUploadButton cb = this;
 		// Registration comes before showing the box so the servlet can route the upload to this
 		// button; uploadDone unregisters it.
 		com.quavanex.catjsystem.CATUploadServlet.register(this);
@@ -36,7 +35,7 @@ public partial class CATUploadButton : com.quavanex.catjdialog.CATButton , com.q
 		if (null == _acceptedExtensions)
 		    com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this).stack("UploadBox", getID(this));
 		else
-		    com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this).stack("UploadBox", ("$"+cb.getAcceptedExtensionsList()+"$"+getID(this)));
+		    com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this).stack("UploadBox", ("$"+getAcceptedExtensionsList()+"$"+getID(this)));
 		_stack = true;
 	}
 	public virtual void setTarget(String iFileName)
@@ -104,7 +103,7 @@ public partial class CATUploadButton : com.quavanex.catjdialog.CATButton , com.q
 		if (null != getReplaySupport())
 		{
 			// Received bytes are copied into the stream returned by getTarget(null).
-			java.io.OutputStream tos = this.getTarget((Object) null);
+			java.io.OutputStream tos = this.getTarget(null);
 			java.io.InputStream fis;
 			try
 			{

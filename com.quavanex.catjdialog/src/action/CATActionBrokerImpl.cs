@@ -63,36 +63,34 @@ namespace com.quavanex.catjdialog.action
 			if (_actionProviders == null)
 				return null;
 			
-			Vector l = new Vector();
+			Vector prefixedIDs = new Vector();
 			// Each ID is prefixed with its dialog path, e.g. path "a" and action "save" give
 			// "a.save". This relies on providers never returning null.
 			for (Enumeration e = _providersID.keys(); e.hasMoreElements(); )
 				{
-					string S = (string) e.nextElement();
-					CATIActionProvider P = (CATIActionProvider) _providersID.get(S);
-				string[] ids=P.getActionIDs(iType);
+					string dialogPath = (string) e.nextElement();
+					CATIActionProvider provider = (CATIActionProvider) _providersID.get(dialogPath);
+				string[] ids=provider.getActionIDs(iType);
 					for (int i=0; i < ids.Length;i++)
-						l.addElement(new StringBuffer().append(S).append(".").append(ids[i]).ToString());
+						prefixedIDs.addElement(new StringBuffer().append(dialogPath).append(".").append(ids[i]).ToString());
 			}
 			
-			string[] res=new string[l.size()];
-			l.copyInto(res);
+			string[] res=new string[prefixedIDs.size()];
+			prefixedIDs.copyInto(res);
 			return res;
 		}
 		
 		public virtual CATActionDesc getActionInfo(string iType, string iActionID)
 		{
-			string h=(string)iActionID;		
-			
 			// Splits at the first '.', so a dialog path containing a dot would be split in the
 			// wrong place.
-			string S_dialog = h.Substring(0, h.IndexOf('.'));
-			string actionID = h.Substring(h.IndexOf('.') + 1);
+			string dialogPath = iActionID.Substring(0, iActionID.IndexOf('.'));
+			string actionID = iActionID.Substring(iActionID.IndexOf('.') + 1);
 
 			if (_providersID == null) return null;
-			CATIActionProvider P = (CATIActionProvider)_providersID.get(S_dialog);
-			if (P == null) return null;
-			return P.getActionInfo(iType, actionID);
+			CATIActionProvider provider = (CATIActionProvider)_providersID.get(dialogPath);
+			if (provider == null) return null;
+			return provider.getActionInfo(iType, actionID);
 		}
 		
 		public virtual bool fireAction(string iType, string iActionID, object iData)
@@ -107,15 +105,15 @@ namespace com.quavanex.catjdialog.action
 
 			for (int i=0;i < iActionIDs.Length; i++)
 			{
-				string S_dialog = iActionIDs[i].Substring(0, iActionIDs[i].IndexOf('.'));
+				string dialogPath = iActionIDs[i].Substring(0, iActionIDs[i].IndexOf('.'));
 				string actionID = iActionIDs[i].Substring(iActionIDs[i].IndexOf('.') + 1);
-				CATIActionProvider P =
-					(CATIActionProvider)_providersID.get(S_dialog);
+				CATIActionProvider provider =
+					(CATIActionProvider)_providersID.get(dialogPath);
 
 				// Each ID is sent to the provider registered for its dialog path; an ID without one
 				// gives false.
-				if (P == null) return false;
-				P.fireAction(iType, actionID, iData);
+				if (provider == null) return false;
+				provider.fireAction(iType, actionID, iData);
 			}
 			return true;
 		}
