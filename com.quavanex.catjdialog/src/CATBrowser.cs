@@ -163,10 +163,10 @@ namespace com.quavanex.catjdialog
 		/**
 		 * @see #getToolbarExpanded
 		 */
-		public virtual void setToolbarExpanded(bool iSystemToolbarVisible)
+		public virtual void setToolbarExpanded(bool iExpanded)
 		{
 			// Only the flag is stored here; it changes no widget.
-			_expanded = iSystemToolbarVisible;
+			_expanded = iExpanded;
 		}
 
 		/**
@@ -180,7 +180,7 @@ namespace com.quavanex.catjdialog
 		/**
 		 * @@see CATMenuModel#getItem
 		 */
-		public virtual System.String getItemIcon(System.String iItem, Object iObject)
+		public virtual System.String getItemIcon(System.String iItem, Object iContext)
 		{
 			// Builds an icon path from the item name, for example "Help" gives
 			// "resources/graphic/SystemToolbar_Help.gif".

@@ -416,11 +416,11 @@ namespace com.quavanex.catjdialog
 		/// [Deprecated]
 		/// </summary>
 		[Obsolete(null, false)]
-		public virtual void  _setParent(CATDialog _newParent)
+		public virtual void  _setParent(CATDialog iNewParent)
 		{
-			if (_newParent == null)
+			if (iNewParent == null)
 				return ;
-			if (!_newParent.Equals(_parent))
+			if (!iNewParent.Equals(_parent))
 			{
 				if (_parent != null)
 				{
@@ -428,14 +428,14 @@ namespace com.quavanex.catjdialog
 					_parent.sendNotification(_removeChild);
 				}
 				
-				if (_newParent.getChild(_name) != null)
+				if (iNewParent.getChild(_name) != null)
 					System.Console.Out.WriteLine("The name " + _name + " is already used in the same container");
-				if (_newParent._children == null)
-					_newParent._children = new Vector();
-				_newParent._children.addElement(this);
-				_newParent.sendNotification(_newChild);
+				if (iNewParent._children == null)
+					iNewParent._children = new Vector();
+				iNewParent._children.addElement(this);
+				iNewParent.sendNotification(_newChild);
 				
-				_parent = _newParent;
+				_parent = iNewParent;
 			}
 		}
 		
@@ -465,11 +465,11 @@ namespace com.quavanex.catjdialog
 			for (int i = 0; i < properties.Length; i++)
 			{
 				System.String name = (System.String) properties[i][0];
-				System.String value_Renamed = iNode.getAttr(name, null);
+				System.String value = iNode.getAttr(name, null);
 				
-				if (value_Renamed != null)
+				if (value != null)
 				{
-					setProperty(name, value_Renamed);
+					setProperty(name, value);
 				}
 			}
 		}

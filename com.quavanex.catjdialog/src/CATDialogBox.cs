@@ -348,19 +348,19 @@ namespace com.quavanex.catjdialog
 			// The base class is initialised first, and the default button is applied afterwards.
 			base.initFromXML(iNode);
 			// Sets the default button
-			string v = iNode.getAttr("DefaultButton", null);
-			if (v != null)
+			string defaultButton = iNode.getAttr("DefaultButton", null);
+			if (defaultButton != null)
 			{
 				// Matching ignores case, so "OK", "ok" and "1" all select OK_BUTTON. An
 				// unrecognised value leaves the default button unchanged.
-				v = v.ToLower();
-				if (v.Equals("1") || v.Equals("ok"))
+				defaultButton = defaultButton.ToLower();
+				if (defaultButton.Equals("1") || defaultButton.Equals("ok"))
 					setDefaultButton(OK_BUTTON);
-				if (v.Equals("2") || v.Equals("cancel"))
+				if (defaultButton.Equals("2") || defaultButton.Equals("cancel"))
 					setDefaultButton(CANCEL_BUTTON);
-				if (v.Equals("3") || v.Equals("apply"))
+				if (defaultButton.Equals("3") || defaultButton.Equals("apply"))
 					setDefaultButton(APPLY_BUTTON);
-				if (v.Equals("4") || v.Equals("close"))
+				if (defaultButton.Equals("4") || defaultButton.Equals("close"))
 					setDefaultButton(CLOSE_BUTTON);
 			}
 		}
@@ -392,15 +392,15 @@ namespace com.quavanex.catjdialog
 			// The button area is a child of the dialog box, created in the constructor. It and the
 			// focal area are skipped, so the first remaining child is the user content. The result
 			// is null if there is none.
-			CATDialog ctt = getFocalArea();
+			CATDialog focalArea = getFocalArea();
 
 			// Not interested in buttons or focal content.
-			java.util.Enumeration c = getChildren();
-			while (c != null && c.hasMoreElements())
+			java.util.Enumeration children = getChildren();
+			while (children != null && children.hasMoreElements())
 			{
-				CATDialog obj = (CATDialog) c.nextElement();
-				if (obj != _ButtonArea && obj != ctt)
-					return obj;
+				CATDialog child = (CATDialog) children.nextElement();
+				if (child != _ButtonArea && child != focalArea)
+					return child;
 			}
 			return null;
 		}
@@ -707,11 +707,11 @@ namespace com.quavanex.catjdialog
 			java.util.Enumeration children = getChildren();
 			while (children != null && children.hasMoreElements())
 			{
-				CATDialog obj = (CATDialog) children.nextElement();
+				CATDialog child = (CATDialog) children.nextElement();
 				// The first child that is not the focal area is returned. CATDialogBox overrides
 				// this so that its button area is skipped as well.
-				if (obj != _focalArea)
-					return obj;
+				if (child != _focalArea)
+					return child;
 			}
 			return null;
 		}

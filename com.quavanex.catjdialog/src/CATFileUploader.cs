@@ -34,9 +34,9 @@ namespace com.quavanex.catjdialog
 			/// constructor.
 			/// </summary>
 			private CATFileUploader _uploader;
-			public UploadNotification(CATFileUploader c, System.String description):base(description)
+			public UploadNotification(CATFileUploader iUploader, System.String description):base(description)
 			{
-				_uploader = c;
+				_uploader = iUploader;
 			}
 			/// <summary>Returns the information about the uploaded file.
 			/// </summary>
@@ -50,7 +50,7 @@ namespace com.quavanex.catjdialog
 			public CATIUploadSupport _uploadsupport;
 		}
 		
-		private UploadNotification uploadNotif;
+		private UploadNotification _uploadNotif;
 		private System.String _fileName = null;
 		private System.String _tooltip = null;
 		/// <summary>
@@ -64,7 +64,7 @@ namespace com.quavanex.catjdialog
 		{
 			// One notification instance is created per uploader and reused for every upload.
 			// getUploadNotification always returns this same object.
-			uploadNotif = new UploadNotification(this, "Upload Notification");
+			_uploadNotif = new UploadNotification(this, "Upload Notification");
 			_fileName = null;
 			_tooltip = null;
 			_width = 30;
@@ -80,7 +80,7 @@ namespace com.quavanex.catjdialog
 		/// </returns>
 		public virtual CATNotification getUploadNotification()
 		{
-			return uploadNotif;
+			return _uploadNotif;
 		}
 		
 		public virtual void  proceedWithUpload()
@@ -218,8 +218,8 @@ namespace com.quavanex.catjdialog
 		/// </summary>
 		public virtual bool _internalUpload(CATIUploadSupport iUploadSupport)
 		{
-			uploadNotif._uploadsupport = iUploadSupport;
-			sendNotification(uploadNotif);
+			_uploadNotif._uploadsupport = iUploadSupport;
+			sendNotification(_uploadNotif);
 			return true;
 		}
 		
