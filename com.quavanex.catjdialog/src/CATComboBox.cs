@@ -146,7 +146,7 @@ namespace com.quavanex.catjdialog
 				// Only children tagged "Item" become entries; an Item without a Title attribute
 				// adds an empty string.
 				if (((com.quavanex.catjsystem.catjsyxmlapp.CATXmlDefaultNode) node).getTag().CompareTo("Item") == 0)
-					_items.addElement((System.Object) node.getAttr("Title", ""));
+					_items.addElement(node.getAttr("Title", ""));
 			}
 			// An existing selection survives reloading from XML even when it is no longer among
 			// the new items.
@@ -213,7 +213,7 @@ namespace com.quavanex.catjdialog
 			
 			_selected = null; // The selection is on first item
 			for (int i = 0; i < itemsTab.Length; i++)
-				_items.addElement((System.Object) itemsTab[i]);
+				_items.addElement(itemsTab[i]);
 			if (_items.size() > 0)
 				_selected = (System.String) _items.elementAt(0);
 			sendNotification(CATPrivate._refreshContent);
@@ -232,7 +232,7 @@ namespace com.quavanex.catjdialog
 		/// </summary>
 		public virtual void  addItem(System.String item)
 		{
-			_items.addElement((System.Object) item);
+			_items.addElement(item);
 			// Appending the first item to an empty list selects it; later appends keep the current
 			// selection.
 			if (_items.size() == 1)
@@ -245,9 +245,9 @@ namespace com.quavanex.catjdialog
 		/// </summary>
 		public virtual void  insertItem(System.String item, int index)
 		{
-			_items.insertElementAt((System.Object) item, index);
+			_items.insertElementAt(item, index);
 			// Unlike addItem, inserting only selects when nothing was selected before.
-			if ((System.Object) _selected == null && _items.size() == 1)
+			if (_selected == null && _items.size() == 1)
 				_selected = item;
 			sendNotification(CATPrivate._refreshContent);
 		}
@@ -258,16 +258,14 @@ namespace com.quavanex.catjdialog
 		public virtual void  removeItem(System.String item)
 		{
 			// Textual comparison, as removeElement below removes the equal entry.
-			if ((System.Object) _selected != null && _selected.Equals(item))
+			if (_selected != null && _selected.Equals(item))
 				_selected = null;
-			_items.removeElement((System.Object) item);
+			_items.removeElement(item);
 			
 			// First item if any
-			if ((System.Object) _selected == null && _items.size() > 0)
+			if (_selected == null && _items.size() > 0)
 			{
-				System.Object tempObject;
-				tempObject = _items.elementAt(0);
-				_selected = (System.String) tempObject;
+				_selected = (System.String) _items.elementAt(0);
 			}
 			
 			sendNotification(CATPrivate._refreshContent);
@@ -307,12 +305,12 @@ namespace com.quavanex.catjdialog
 		/// </summary>
 		public virtual bool _internalSetSelection(CATNotificationList iNotifications, System.String iSelection)
 		{
-			if ((System.Object) iSelection == null)
+			if (iSelection == null)
 				return false;
 			
 			// Textual comparison, so reselecting equal text is a no-op even if it is a different
 			// instance.
-			if ((System.Object) _selected != null && _selected.CompareTo(iSelection) == 0)
+			if (_selected != null && _selected.CompareTo(iSelection) == 0)
 				return false;
 			
 			_selected = iSelection;

@@ -32,7 +32,7 @@ namespace com.quavanex.catjdialog
 			_input = null;
 			// Null selects the session locale's default pattern, so this needs a session reachable
 			// through the parent at construction.
-			setFormat((System.String) null);
+			setFormat(null);
 		}
 		
 		/// <summary> Retrieves the selected Date. Could be null.

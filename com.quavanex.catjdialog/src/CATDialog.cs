@@ -280,11 +280,10 @@ namespace com.quavanex.catjdialog
 					java.lang.reflect.Method[] lMethods = java.lang.Class.forName(iClass).getMethods();
 					Vector lResults = new Vector();
 					for (int i = 0; i < lMethods.Length; i++)
-						if (lMethods[i].getName().StartsWith("get") && lMethods[i].getName().EndsWith("Notification") && (System.Object) lMethods[i].getReturnType() == (System.Object) java.lang.Class.FromType(typeof(CATNotification)))
+						if (lMethods[i].getName().StartsWith("get") && lMethods[i].getName().EndsWith("Notification") && lMethods[i].getReturnType() == java.lang.Class.FromType(typeof(CATNotification)))
 							if (lMethods[i].getParameterTypes() == null || lMethods[i].getParameterTypes().Length == 0)
 								lResults.addElement(lMethods[i].getName().Substring(3, (lMethods[i].getName().Length) - (12) - (3)));
-					int lLength = lResults.size();
-					lResult = new System.String[lLength];
+					lResult = new System.String[lResults.size()];
 					lResults.copyInto(lResult);
 					_notifications.put(iClass, lResult);
 					return lResult;
@@ -354,7 +353,7 @@ namespace com.quavanex.catjdialog
 		{
 			// E.g. class "a.b.CATComboBox" with extension "X" gives
 			// "com.quavanex.catjdialog.catjdgX.CATComboBox_X".
-			return "com.quavanex.catjdialog.catjdg" + iExtension + "." + iClass.Substring(iClass.LastIndexOf((System.Char) '.') + 1) + "_" + iExtension;
+			return "com.quavanex.catjdialog.catjdg" + iExtension + "." + iClass.Substring(iClass.LastIndexOf('.') + 1) + "_" + iExtension;
 		}
 		
 		/// <summary> Retrieves the dialog widget name.
@@ -639,7 +638,7 @@ namespace com.quavanex.catjdialog
 			// one name at a time through getChild.
 			if (getPath().Length > iPath.Length)
 				return null;
-			if (iPath.Substring(0, (getPath().Length) - (0)).CompareTo(getPath()) != 0)
+			if (iPath.Substring(0, getPath().Length).CompareTo(getPath()) != 0)
 				return null;
 			if (iPath.CompareTo(getPath()) == 0)
 				return this;
@@ -655,7 +654,7 @@ namespace com.quavanex.catjdialog
 				int i = iPath.IndexOf('/');
 				if (i >= 0)
 				{
-					pathCell = iPath.Substring(0, (i) - (0));
+					pathCell = iPath.Substring(0, i);
 					iPath = iPath.Substring(i + 1);
 				}
 				else

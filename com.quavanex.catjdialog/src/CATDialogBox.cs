@@ -166,7 +166,7 @@ namespace com.quavanex.catjdialog
 		public virtual bool getCANCELEnable()
 		{
 			if (_ButtonArea.getChild("Cancel") != null)
-				return ((CATButton) (CATButton) _ButtonArea.getChild("Cancel")).getEnable();
+				return ((CATButton) _ButtonArea.getChild("Cancel")).getEnable();
 			return true;
 		}
 		/// <summary>
@@ -186,7 +186,7 @@ namespace com.quavanex.catjdialog
 		public virtual bool getAPPLYEnable()
 		{
 			if (_ButtonArea.getChild("Apply") != null)
-				return ((CATButton) (CATButton) _ButtonArea.getChild("Apply")).getEnable();
+				return ((CATButton) _ButtonArea.getChild("Apply")).getEnable();
 			return true;
 		}
 
@@ -452,10 +452,9 @@ namespace com.quavanex.catjdialog
 				iNotifications.add(this, getOKNotification());
 				if (getRecordSupport() != null)
 				{
-					CATRecord r = getRecordSupport();
 					// The event name must match the method's suffix, ClickOK, so that a recorded
 					// session names this click.
-					r.addEvent(this, "ClickOK", new object[0]);
+					getRecordSupport().addEvent(this, "ClickOK", new object[0]);
 				}
 			}
 			return true;
@@ -467,8 +466,7 @@ namespace com.quavanex.catjdialog
 				iNotifications.add(this, getCLOSENotification());
 				if (getRecordSupport() != null)
 				{
-					CATRecord r = getRecordSupport();
-					r.addEvent(this, "ClickCLOSE", new object[0]);
+					getRecordSupport().addEvent(this, "ClickCLOSE", new object[0]);
 				}
 			}
 			return true;
@@ -480,8 +478,7 @@ namespace com.quavanex.catjdialog
 				iNotifications.add(this, getCANCELNotification());
 				if (getRecordSupport() != null)
 				{
-					CATRecord r = getRecordSupport();
-					r.addEvent(this, "ClickCANCEL", new object[0]);
+					getRecordSupport().addEvent(this, "ClickCANCEL", new object[0]);
 				}
 			}
 			return true;
@@ -493,8 +490,7 @@ namespace com.quavanex.catjdialog
 				iNotifications.add(this, getAPPLYNotification());
 				if (getRecordSupport() != null)
 				{
-					CATRecord r = getRecordSupport();
-					r.addEvent(this, "ClickAPPLY", new object[0]);
+					getRecordSupport().addEvent(this, "ClickAPPLY", new object[0]);
 				}
 			}
 			return true;
@@ -796,9 +792,8 @@ namespace com.quavanex.catjdialog
 				iNotifications.add(this, _toolbarNotif);
 				if (getRecordSupport() != null)
 				{
-					CATRecord r = getRecordSupport();
 					// Unlike the button clicks, this event records its command as an argument.
-					r.addEvent(this, "ActivateToolbar", new object[] {iCommand});
+					getRecordSupport().addEvent(this, "ActivateToolbar", new object[] {iCommand});
 				}
 			}
 			return true;
