@@ -100,15 +100,7 @@ namespace com.quavanex.catjdialog
 	  /// </summary>
 	  public override object saveState()
 	  {
-		int sz = 3;
-		if (sz >= 0)
-		{
-		}
-		else
-		{
-		  throw new java.lang.NegativeArraySizeException();
-		}
-		string[] state = new string[sz];
+		string[] state = new string[3];
 		state[0] = _title;
 		state[1] = _tooltip;
 		state[2] = "" + (_enable ? "true" : "false");

@@ -226,15 +226,7 @@ namespace com.quavanex.catjdialog
 			  v = (Vector) v.clone();
 			  java.lang.Class[] methodSig = new java.lang.Class[]{java.lang.Class.FromType(typeof(CATDialog)), java.lang.Class.FromType(typeof(CATNotification)), java.lang.Class.FromType(typeof(object))};
 			  object[] methodArgs;
-			  int sz = 3;
-			  if (sz >= 0)
-			  {
-			  }
-			  else
-			  {
-				throw new java.lang.NegativeArraySizeException();
-			  }
-			  methodArgs = new object[sz];
+			  methodArgs = new object[3];
 			  if (this is CATDialog)
 			  {
 				// Listeners receive this source as the dialog argument only when it is a

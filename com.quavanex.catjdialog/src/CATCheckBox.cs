@@ -105,15 +105,7 @@ namespace com.quavanex.catjdialog
 		  iNotifications.add(this, getStateChangedNotification());
 		  if (getRecordSupport() != null)
 		  {
-			int sz = 1;
-			if (sz >= 0)
-			{
-			}
-			else
-			{
-			  throw new java.lang.NegativeArraySizeException();
-			}
-			object[] args = new object[sz];
+			object[] args = new object[1];
 			args[0] = new java.lang.Boolean(iState);
 			getRecordSupport().addEvent(this, "SetState", args);
 		  }
@@ -132,15 +124,7 @@ namespace com.quavanex.catjdialog
 	  /// </summary>
 	  public override object saveState()
 	  {
-		int sz = 3;
-		if (sz >= 0)
-		{
-		}
-		else
-		{
-		  throw new java.lang.NegativeArraySizeException();
-		}
-		string[] state = new string[sz];
+		string[] state = new string[3];
 		state[0] = _title;
 		state[1] = "" + (_state ? "true" : "false");
 		state[2] = "" + (_enable ? "true" : "false");
