@@ -739,7 +739,7 @@ namespace com.quavanex.catjdialog
 		public virtual void errorBox(com.quavanex.catjsystem.CATError iError)
 		{
 			CATDocumentManager manager = CATDocumentManager.getDocumentManager(this);
-			manager.errorBox(iError, null, 2);
+			manager.errorBox(iError, null, CATErrorBox.ERROR);
 		}
 		
 		public override System.String ToString()

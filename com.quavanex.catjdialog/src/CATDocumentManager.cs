@@ -315,9 +315,9 @@ namespace com.quavanex.catjdialog
             // Nested managers report their ancestor's context; for a root, replay support wins
             // over recording, giving 2, then 1, then 0.
             if (getParent() != null) return getParent().getContext();
-            if (_odtSupport != null) return 2;
-            if (_record != null) return 1;
-            return 0;
+            if (_odtSupport != null) return REPLAY_CTX;
+            if (_record != null) return RECORD_CTX;
+            return NO_CTX;
         }
 
         public override com.quavanex.catjdialog.CATRecord getRecordSupport()
@@ -547,8 +547,8 @@ namespace com.quavanex.catjdialog
                 // Uses the localized DocumentManager catalog when present, else fixed English
                 // text.
                 if (catalog != null) MessageBox(catalog.getProperty("NotFound"), new java.lang.StringBuffer().append(catalog.getProperty("TheCommand")).append(" [").append(iCommand).append(
-                    "] ").append(catalog.getProperty("NotExist")).ToString(), 2);
-                else MessageBox("Not Found", "The command [" + iCommand + "] does not exist.", 2
+                    "] ").append(catalog.getProperty("NotExist")).ToString(), com.quavanex.catjdialog.CATMessageBox.ERROR);
+                else MessageBox("Not Found", "The command [" + iCommand + "] does not exist.", com.quavanex.catjdialog.CATMessageBox.ERROR
                     );
                 java.lang.System.err.println("DocumentManager: command [" + iCommand + "] not found.");
                 return null;
@@ -572,9 +572,9 @@ namespace com.quavanex.catjdialog
             {
                 java.util.Properties catalog = _session.getMessageCatalog().getCatalog("DocumentManager");
                 if (catalog != null) MessageBox(catalog.getProperty("NotAuthorized"), new java.lang.StringBuffer().append(catalog.getProperty("TheCommand")).append(" [").append(iCommand).append(
-                    "] ").append(catalog.getProperty("NotAuthorizedText")).ToString(), 2);
+                    "] ").append(catalog.getProperty("NotAuthorizedText")).ToString(), com.quavanex.catjdialog.CATMessageBox.ERROR);
                 else MessageBox("Not Authorized", "The command [" + iCommand + "] is not authorized."
-                    , 2);
+                    , com.quavanex.catjdialog.CATMessageBox.ERROR);
                 java.lang.System.err.println("DocumentManager: command [" + iCommand + "] is not authorized."
                     );
                 return null;

@@ -97,15 +97,15 @@ namespace com.quavanex.catjdialog
                     string anchorAttr = node.getAttr("A", "L");
                     // Anchor letters map to bits: L=1, R=2, T=4, B=8, so "LT" gives 5; default "L"
                     // gives 1. Character codes 76, 82, 84, 66 are those letters.
-                    if (com.ms.vjsharp.lang.StringImpl.indexOf(anchorAttr, 76) >= 0) anchor |= 1;
-                    if (com.ms.vjsharp.lang.StringImpl.indexOf(anchorAttr, 82) >= 0) anchor |= 2;
-                    if (com.ms.vjsharp.lang.StringImpl.indexOf(anchorAttr, 84) >= 0) anchor |= 4;
-                    if (com.ms.vjsharp.lang.StringImpl.indexOf(anchorAttr, 66) >= 0) anchor |= 8;
+                    if (com.ms.vjsharp.lang.StringImpl.indexOf(anchorAttr, 76) >= 0) anchor |= com.quavanex.catjdialog.GC.LEFT;
+                    if (com.ms.vjsharp.lang.StringImpl.indexOf(anchorAttr, 82) >= 0) anchor |= com.quavanex.catjdialog.GC.RIGHT;
+                    if (com.ms.vjsharp.lang.StringImpl.indexOf(anchorAttr, 84) >= 0) anchor |= com.quavanex.catjdialog.GC.TOP;
+                    if (com.ms.vjsharp.lang.StringImpl.indexOf(anchorAttr, 66) >= 0) anchor |= com.quavanex.catjdialog.GC.BOTTOM;
                     int justify = 0;
                     string justifyAttr = node.getAttr("J", "N");
                     // Justify letters: H=1 and V=2, by codes 72 and 86; default "N" sets none.
-                    if (com.ms.vjsharp.lang.StringImpl.indexOf(justifyAttr, 72) >= 0) justify |= 1;
-                    if (com.ms.vjsharp.lang.StringImpl.indexOf(justifyAttr, 86) >= 0) justify |= 2;
+                    if (com.ms.vjsharp.lang.StringImpl.indexOf(justifyAttr, 72) >= 0) justify |= com.quavanex.catjdialog.GC.FILLH;
+                    if (com.ms.vjsharp.lang.StringImpl.indexOf(justifyAttr, 86) >= 0) justify |= com.quavanex.catjdialog.GC.FILLV;
                     // Position defaults to 0,0 and size to one cell; a non-numeric value throws
                     // NumberFormatException.
                     setConstraints(node.getAttr("Name", null), new com.quavanex.catjdialog.GC(java.lang.Integer
