@@ -37,15 +37,7 @@ namespace com.quavanex.catjdialog.odt
 	  /// </summary>
 	  public virtual object[] getCriteriasFromKeys(string[] iArgs, CATDialog iDialog, string[] iKeys)
 	  {
-		int sz = iKeys.Length;
-		if (sz >= 0)
-		{
-		}
-		else
-		{
-		  throw new java.lang.NegativeArraySizeException();
-		}
-		string[] criterias = new string[sz];
+		string[] criterias = new string[iKeys.Length];
 		for (int i = 0; i < iKeys.Length; i++)
 		{
 		  // Any dialog passed here must be a CATTree; the cast throws otherwise.
@@ -64,15 +56,7 @@ namespace com.quavanex.catjdialog.odt
 	  /// </summary>
 	  public virtual string[] getKeysFromCriterias(string[] iArgs, CATDialog iDialog, object[] iCriterias)
 	  {
-		int sz = iCriterias.Length;
-		if (sz >= 0)
-		{
-		}
-		else
-		{
-		  throw new java.lang.NegativeArraySizeException();
-		}
-		string[] keys = new string[sz];
+		string[] keys = new string[iCriterias.Length];
 		for (int i = 0; i < iCriterias.Length; i++)
 		{
 		  string[] kp = getKeyPathFromUniquePath((CATTree) iDialog, (string) iCriterias[i]);
@@ -89,15 +73,7 @@ namespace com.quavanex.catjdialog.odt
 
 	  public virtual object[] getCriteriasFromKeyPaths(string[] iArgs, CATDialog iDialog, string[][] iKeyPaths)
 	  {
-		int sz = iKeyPaths.Length;
-		if (sz >= 0)
-		{
-		}
-		else
-		{
-		  throw new java.lang.NegativeArraySizeException();
-		}
-		string[] criterias = new string[sz];
+		string[] criterias = new string[iKeyPaths.Length];
 		for (int i = 0; i < iKeyPaths.Length; i++)
 		{
 		  criterias[i] = getUniquePathToKeyPath((CATTree) iDialog, iKeyPaths[i]);
@@ -182,15 +158,7 @@ namespace com.quavanex.catjdialog.odt
 		  key = fatherKey;
 		}
 		string[] kp;
-		int szKp = path.size();
-		if (szKp >= 0)
-		{
-		}
-		else
-		{
-		  throw new java.lang.NegativeArraySizeException();
-		}
-		kp = new string[szKp];
+		kp = new string[path.size()];
 		path.copyInto(kp);
 		return kp;
 	  }
@@ -208,15 +176,7 @@ namespace com.quavanex.catjdialog.odt
 		{
 		  // Get the path instances (in order to get the label)
 		  string[] instancesKp;
-		  int sz = i;
-		  if (sz >= 0)
-		  {
-		  }
-		  else
-		  {
-			throw new java.lang.NegativeArraySizeException();
-		  }
-		  instancesKp = new string[sz];
+		  instancesKp = new string[i];
 		  java.lang.System.arraycopy(kp, 0, instancesKp, 0, i);
 		  CATTreeNodeInfo nodeInfo = fullKpTreeModel.getNodeInfo(tree, instancesKp, false);
 		  string label = nodeInfo.getLabel();
@@ -263,15 +223,7 @@ namespace com.quavanex.catjdialog.odt
 
 		// Process root
 		string[] keyPath;
-		int sz = 1;
-		if (sz >= 0)
-		{
-		}
-		else
-		{
-		  throw new java.lang.NegativeArraySizeException();
-		}
-		string[] keyArray = new string[sz];
+		string[] keyArray = new string[1];
 		keyArray[0] = fullKpTreeModel.getRootKey(tree);
 		keyPath = keyArray;
 		// Children are requested only when further segments remain.
@@ -302,15 +254,7 @@ namespace com.quavanex.catjdialog.odt
 		  // Counts earlier siblings with the same label, so a segment '[2[X' selects the third
 		  // child labelled X.
 		  int rank = 0;
-		  sz = keyPath.Length + 1;
-		  if (sz >= 0)
-		  {
-		  }
-		  else
-		  {
-			throw new java.lang.NegativeArraySizeException();
-		  }
-		  string[] nextKeyArray = new string[sz];
+		  string[] nextKeyArray = new string[keyPath.Length + 1];
 		  java.lang.System.arraycopy(keyPath, 0, nextKeyArray, 0, keyPath.Length);
 		  // Reset to null so that, if no child matches, the check below can detect it and throw.
 		  keyPath = null;
