@@ -20,7 +20,7 @@ public partial class CATCommandDescriptionServer
 
 private void init(String iInstallPath)
 {
-  _concatenation = iInstallPath;
+  _installPath = iInstallPath;
   StringTokenizer folders = new StringTokenizer(iInstallPath,";");
   while (folders.hasMoreTokens())
   {

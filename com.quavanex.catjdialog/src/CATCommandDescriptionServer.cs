@@ -23,7 +23,7 @@ public partial class CATCommandDescriptionServer : CATServer
   private Hashtable             _name2PortalTool;
   private Hashtable             _name2PortalInit;
   private OptionInfo            _rootOptionNode;
-  private String                _concatenation;
+  private String                _installPath;
 
 /**
  * Builds an empty description service.
@@ -472,7 +472,7 @@ private String getCommandMessage(String iCommandName,
 {
   String               result     = null;
   // A catalog is built for each call with the requested locale.
-  CATMessageCatalog    catalog    = new CATMessageCatalog(_concatenation,iLocale);
+  CATMessageCatalog    catalog    = new CATMessageCatalog(_installPath,iLocale);
   String               catalogId  = getInfoFileName(iCommandName);
   // Lookup order: key "<command>.<message>" in the command's component catalog, then key
   // "<message>" in a catalog named after the command, then iDefault.
