@@ -29,7 +29,7 @@ namespace com.quavanex.catjdialog
         }
 
         /// <summary>
-        /// Returns a static field that nothing shown assigns, so callers may receive null.
+        /// Returns the hookup notification that all hookups share.
         /// </summary>
         [Obsolete]
         public virtual CATHookupNotification getHookupNotification()
