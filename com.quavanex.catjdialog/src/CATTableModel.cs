@@ -53,8 +53,7 @@ namespace com.quavanex.catjdialog
 			// neutral defaults.
 			if (this is CATTableModelTypeEx)
 			{
-				int n = Int32.Parse(iKey);
-				return ((CATTableModelTypeEx)this).getType(n, iColumn);
+				return ((CATTableModelTypeEx)this).getType(Int32.Parse(iKey), iColumn);
 			}
 
 			return 0;
@@ -64,8 +63,7 @@ namespace com.quavanex.catjdialog
 		{
 			if (this is CATTableModelTypeEx)
 			{
-				int n = Int32.Parse(iKey);
-				return ((CATTableModelTypeEx)this).getCheck(n, iColumn);
+				return ((CATTableModelTypeEx)this).getCheck(Int32.Parse(iKey), iColumn);
 			}
 
 			return false;
@@ -75,8 +73,7 @@ namespace com.quavanex.catjdialog
 		{
 			if (this is CATTableModelTypeEx)
 			{
-				int n = Int32.Parse(iKey);
-				return ((CATTableModelTypeEx)this).getImage(n, iColumn);
+				return ((CATTableModelTypeEx)this).getImage(Int32.Parse(iKey), iColumn);
 			}
 
 			return null;
@@ -86,8 +83,7 @@ namespace com.quavanex.catjdialog
 		{
 			if (this is CATTableModelTypeEx)
 			{
-				int n = Int32.Parse(iKey);
-				return ((CATTableModelTypeEx)this).getLink(n, iColumn);
+				return ((CATTableModelTypeEx)this).getLink(Int32.Parse(iKey), iColumn);
 			}
 
 			return null;
@@ -97,8 +93,7 @@ namespace com.quavanex.catjdialog
 		{
 			if (this is CATTableModelTypeEx2)
 			{
-				int n = Int32.Parse(iKey);
-				return ((CATTableModelTypeEx2)this).getEnable(n, iColumn);
+				return ((CATTableModelTypeEx2)this).getEnable(Int32.Parse(iKey), iColumn);
 			}
 
 			return true;
@@ -108,8 +103,7 @@ namespace com.quavanex.catjdialog
 		{
 			if (this is CATTableModelTypeExCollab)
 			{
-				int n = Int32.Parse(iKey);
-				return ((CATTableModelTypeExCollab)this).isALiveName(n, iColumn);
+				return ((CATTableModelTypeExCollab)this).isALiveName(Int32.Parse(iKey), iColumn);
 			}
 
 			return false;
@@ -119,8 +113,7 @@ namespace com.quavanex.catjdialog
 		{
 			if (this is CATTableModelTypeExCollab)
 			{
-				int n = Int32.Parse(iKey);
-				return ((CATTableModelTypeExCollab)this).getRenderType(n, iColumn);
+				return ((CATTableModelTypeExCollab)this).getRenderType(Int32.Parse(iKey), iColumn);
 			}
 
 			return 0;
