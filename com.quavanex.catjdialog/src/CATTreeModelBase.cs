@@ -18,8 +18,7 @@ namespace  com.quavanex.catjdialog
 	  {
 		// Needs _wrapper set, which a CATTreeModelWrapper does in its constructor; otherwise this
 		// throws.
-		CATNodeRefreshNotification notif = new CATNodeRefreshNotification(_wrapper.node2Key(iNode));
-		sendNotification (notif);
+		sendNotification (new CATNodeRefreshNotification(_wrapper.node2Key(iNode)));
 	  }
 
     }

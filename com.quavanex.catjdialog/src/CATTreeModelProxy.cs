@@ -33,18 +33,15 @@ public virtual Enumeration getChildren(Object iNode)
 	  }
 public virtual Object getFather(Object iNode)
 	  {
-		Node node = getNode(iNode);
-		return node._father;
+		return getNode(iNode)._father;
 	  }
 public virtual String getIcon(Object iNode)
 	  {
-		Node node = getNode(iNode);
-		return node._icon;
+		return getNode(iNode)._icon;
 	  }
 public virtual String getLabel(Object iNode)
 	  {
-		Node node = getNode(iNode);
-		return node._label;
+		return getNode(iNode)._label;
 	  }
 
 	/// <summary>
@@ -73,8 +70,7 @@ public virtual Object getRoot()
 	  }
 public virtual bool hasChildren(Object iNode)
 	  {
-		Node node = getNode(iNode);
-		return node._hasChildren;
+		return getNode(iNode)._hasChildren;
 	  }
 
 public virtual Object MemberwiseClone()

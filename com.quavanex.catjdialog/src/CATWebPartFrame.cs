@@ -54,8 +54,7 @@ namespace com.quavanex.catjdialog {
       java.util.Enumeration children = getChildren ();
       while ( children != null && children.hasMoreElements ()  )
        {
-        CATDialog child = (CATDialog) children.nextElement();
-        return child;
+        return (CATDialog) children.nextElement();
        }
       return null;
     }
