@@ -128,8 +128,7 @@ public virtual  void onCallback(CATDialog iDialog, CATNotification iNotification
 public virtual  Object MemberwiseClone()
 		{
 			ObjectImpl.clone(this);
-			object clone = base.MemberwiseClone();
-			return clone;
+			return base.MemberwiseClone();
 		}
 
 public override string ToString()
@@ -172,8 +171,7 @@ public override int GetHashCode()
 public virtual Object MemberwiseClone()
 {
 	ObjectImpl.clone(this);
-	object clone = base.MemberwiseClone();
-	return clone;
+	return base.MemberwiseClone();
 }
 
 public override string ToString()
@@ -188,8 +186,7 @@ public CATTransientCtrlServer()
 public virtual Object MemberwiseClone()
 {
 	ObjectImpl.clone(this);
-	object clone = base.MemberwiseClone();
-	return clone;
+	return base.MemberwiseClone();
 }
 
 public override string ToString()

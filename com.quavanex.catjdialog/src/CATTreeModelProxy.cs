@@ -76,8 +76,7 @@ public virtual bool hasChildren(Object iNode)
 public virtual Object MemberwiseClone()
 {
 	ObjectImpl.clone(this);
-	object clone = base.MemberwiseClone();
-	return clone;
+	return base.MemberwiseClone();
 }
 
 public override string ToString()
@@ -100,8 +99,7 @@ public override string ToString()
 		public virtual Object MemberwiseClone()
 		{
 			ObjectImpl.clone(this);
-			object clone = base.MemberwiseClone();
-			return clone;
+			return base.MemberwiseClone();
 		}
 
 		public override string ToString()

@@ -103,8 +103,7 @@ public virtual CATTreeNodeInfo getNodeInfo(CATDialog iDialog, String[] iKeyPath,
 public virtual Object MemberwiseClone()
 {
 	ObjectImpl.clone(this);
-	object clone = base.MemberwiseClone();
-	return clone;
+	return base.MemberwiseClone();
 }
 
 public override string ToString()

@@ -169,8 +169,7 @@ public static String getKeyFromUniquePath(CATTree tree,String path)
 public virtual Object MemberwiseClone()
 {
 	ObjectImpl.clone(this);
-	object clone = base.MemberwiseClone();
-	return clone;
+	return base.MemberwiseClone();
 }
 
 public override string ToString()

@@ -54,8 +54,7 @@ public virtual  void onClose(CATDialog iDialog,CATNotification iNotification,Obj
 public virtual Object MemberwiseClone()
 {
 	ObjectImpl.clone(this);
-	object clone = base.MemberwiseClone();
-	return clone;
+	return base.MemberwiseClone();
 }
 
 public override string ToString()

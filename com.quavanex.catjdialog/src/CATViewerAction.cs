@@ -58,8 +58,7 @@ public class CATViewerAction
     public virtual Object MemberwiseClone()
     {
 	  ObjectImpl.clone(this);
-	  object clone = base.MemberwiseClone();
-	  return clone;
+	  return base.MemberwiseClone();
     }
 
     public override string ToString()

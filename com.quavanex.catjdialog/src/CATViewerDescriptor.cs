@@ -50,8 +50,7 @@ public virtual bool isCurrent()
 public virtual Object MemberwiseClone()
 {
 	ObjectImpl.clone(this);
-	object clone = base.MemberwiseClone();
-	return clone;
+	return base.MemberwiseClone();
 }
 
 public override string ToString()
