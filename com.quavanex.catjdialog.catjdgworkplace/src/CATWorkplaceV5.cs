@@ -19,7 +19,6 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 			CATWorkplaceProfile[] v5wp_profile;
 			String textLang, pathOutputV5;
 			int I;
-			CATWorkplaceV5 THIS = this;
 			
 			/* retrieve workplace profile */
 			v5wp_profile = swp.getWorkplaceProfile();
@@ -47,7 +46,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 			{
 				if (v5wp_profile[I].ShowFlg == isTraced)
 				{
-					THIS.generateV5Workplace(swp, v5wp_profile[I], pathOutputV5);
+					generateV5Workplace(swp, v5wp_profile[I], pathOutputV5);
 				}
 				
 			}
@@ -76,10 +75,10 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 				return 1;
 			
 			/* retrieve workplace title and name */
-			wpTitle = wpprof.getName(0);
+			wpTitle = wpprof.getName(CATWorkplaceProfile.WP_DIALOGNAME);
 			swp.POUT("    Workplace " + wpTitle + " generation...");
 			
-			wpId = wpprof.getId(0);
+			wpId = wpprof.getId(CATWorkplaceProfile.WP_STD_ID);
 			
 			outfile = new File(pathOut + File.separator + wpId + ".xwb");
 			
@@ -103,12 +102,12 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 			
 			/* the beginning of an jdk v5 workplace specification: */
 			v5Out.println("<workbench>");
-			v5Out.println("  <title>" + System.Security.SecurityElement.Escape(wpprof.getName(0)) + "</title>");
+			v5Out.println("  <title>" + System.Security.SecurityElement.Escape(wpprof.getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
 			
 			/* Retrieves the mini-apps of the workplaces by page*/
 			CATWorkplaceProfile[] wpProfiles = new CATWorkplaceProfile[1];
 			wpProfiles[0] = wpprof;
-			miniApp_profile = swp.getAppList(wpProfiles, 0);
+			miniApp_profile = swp.getAppList(wpProfiles, CATPageProfile.ALL);
 			if (miniApp_profile == null)
 			{
 				swp.PERR("No portlet in the current application!!!");
@@ -121,7 +120,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 			CATPageProfile[] pages = wpprof.getPages();
 			if (pages == null)
 			{
-				swp.PWAR("No page in workplace " + wpprof.getId(0));
+				swp.PWAR("No page in workplace " + wpprof.getId(CATWorkplaceProfile.WP_STD_ID));
 				v5Out.close();
 				return 1;
 			}
