@@ -483,7 +483,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                         java.util.Hashtable idMapping = new java.util.Hashtable();
                         java.util.Hashtable idFrameS = new java.util.Hashtable();
 
-                        CATGrid mainGrid = CATGridLayout.buildGrid(wpSize, (object[])iappdi, iGClist, idMapping, idFrameS, swp, 0, 0, null);
+                        CATGrid mainGrid = CATGridLayout.buildGrid(wpSize, iappdi, iGClist, idMapping, idFrameS, swp, 0, 0, null);
                         // Widths are adapted on the built grid before its bounds are read, so the
                         // components see the adjusted columns.
                         swp.adaptPortletWidth(mainGrid);
@@ -1664,7 +1664,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
             // V50 uses its own theme archive; the copy is renamed to the profile's theme path so
             // the install script finds it.
-            File themeSrc = searchFile((string) swp.getRTVPath(), "resources" + File.separator + "WP" + File.separator + "HTML", vaultName);
+            File themeSrc = searchFile(swp.getRTVPath(), "resources" + File.separator + "WP" + File.separator + "HTML", vaultName);
             if (themeSrc == null || !themeSrc.exists())
             {
                 swp.POUT("  -> ERROR: " + vaultName + " not found");
@@ -1688,7 +1688,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             else if (wp_version_idx == V50_IDX)
                 vaultName = "ENOVIA_skin_5.zip";
 
-                File skinSrc = searchFile( (string) swp.getRTVPath(), "resources" + File.separator + "WP" + File.separator + "HTML", vaultName);
+                File skinSrc = searchFile( swp.getRTVPath(), "resources" + File.separator + "WP" + File.separator + "HTML", vaultName);
             if (skinSrc == null || !skinSrc.exists())
             {
                 swp.POUT("  -> ERROR: " + vaultName + " not found");
@@ -1719,7 +1719,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 return;
 
             // Only the first match in the search path is copied.
-            File[] resJar = CATUtilities.searchFiles((string) swp.getRTVPath(), File.separator + "docs" + File.separator + "javaserver", "CATJPortletRes.jar");
+            File[] resJar = CATUtilities.searchFiles(swp.getRTVPath(), File.separator + "docs" + File.separator + "javaserver", "CATJPortletRes.jar");
 
             if (resJar == null || resJar.Length == 0)
             {
