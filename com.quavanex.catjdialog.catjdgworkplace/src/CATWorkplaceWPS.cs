@@ -480,20 +480,20 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                         // Fixed 1000 x 800 pixel reference area in which the grid layout places
                         // the application instances.
                         CATSize wpSize = new CATSize(1000, 800);   // Pixel size
-                        java.util.Hashtable idMapping = new java.util.Hashtable();
-                        java.util.Hashtable idFrameS = new java.util.Hashtable();
+                        java.util.Hashtable columnWeights = new java.util.Hashtable();
+                        java.util.Hashtable rowWeights = new java.util.Hashtable();
 
-                        CATGrid mainGrid = CATGridLayout.buildGrid(wpSize, iappdi, iGClist, idMapping, idFrameS, swp, 0, 0, null);
+                        CATGrid mainGrid = CATGridLayout.buildGrid(wpSize, iappdi, iGClist, columnWeights, rowWeights, swp, 0, 0, null);
                         // Widths are adapted on the built grid before its bounds are read, so the
                         // components see the adjusted columns.
                         swp.adaptPortletWidth(mainGrid);
 
-                        int _x01 = mainGrid.getFirstColumn();
-                        int _x02 = mainGrid.getLastColumn();
-                        int _y01 = mainGrid.getFirstRow();
-                        int _y02 = mainGrid.getLastRow();
+                        int firstColumn = mainGrid.getFirstColumn();
+                        int lastColumn = mainGrid.getLastColumn();
+                        int firstRow = mainGrid.getFirstRow();
+                        int lastRow = mainGrid.getLastRow();
                         CATComponent compo = new CATComponent();
-                        compo.init(_x01, _x02, _y01, _y02, mainGrid);
+                        compo.init(firstColumn, lastColumn, firstRow, lastRow, mainGrid);
                         generateComponents(wp_version_idx, ff, compo, spcRef, idPage, idConcreteP, appHandleCheck, p3_skinHandle, 0);
                     }
 
@@ -576,7 +576,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
         }
 
         void generateComponents(int wp_version_idx, PrintWriter wps_pw,
-                                CATComponent _comp,
+                                CATComponent comp,
                                 String spc,
                                 String rooth,
                                 String prefAppId,
@@ -584,9 +584,9 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                                 String skref,
                                 int lvl)
         {
-            int aType = _comp.getAlignType();
-            CATAppInstanceProfile[] iapplist = _comp.getAppInstance();
-            CATComponent[] childCompo = _comp.getChildComponent();
+            int aType = comp.getAlignType();
+            CATAppInstanceProfile[] iapplist = comp.getAppInstance();
+            CATComponent[] childCompo = comp.getChildComponent();
             String typeStr = null;
 
             // A non-zero alignment type yields a vertical stack (column); zero yields a horizontal
