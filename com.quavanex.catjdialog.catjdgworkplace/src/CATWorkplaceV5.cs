@@ -18,7 +18,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 			bool isTraced = true;
 			CATWorkplaceProfile[] v5wp_profile;
 			String textLang, pathOutputV5;
-			int I;
+			int i;
 			
 			/* retrieve workplace profile */
 			v5wp_profile = swp.getWorkplaceProfile();
@@ -42,11 +42,11 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 			swp.POUT("-----------------------------------");
 			
 			/* process each workplace */
-			for (I = 0; I < v5wp_profile.Length; I++)
+			for (i = 0; i < v5wp_profile.Length; i++)
 			{
-				if (v5wp_profile[I].ShowFlg == isTraced)
+				if (v5wp_profile[i].ShowFlg == isTraced)
 				{
-					generateV5Workplace(swp, v5wp_profile[I], pathOutputV5);
+					generateV5Workplace(swp, v5wp_profile[i], pathOutputV5);
 				}
 				
 			}
@@ -62,7 +62,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 			PrintWriter v5Out = null;
 			FileOutputStream outStreamV5 = null;
 			File outfile;
-			int I, J, i;
+			int i, j;
 			CATAppProfile[] miniApp_profile;
 			int miniapp_num;
 			String miniappDoc;
@@ -125,22 +125,22 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 				return 1;
 			}
 			/* generate the toolbars */
-			for (I = 0; I < pages.Length; I++)
+			for (i = 0; i < pages.Length; i++)
 			{
 				/* retrieve the workplace mini-apps */
-				CATAppInstanceProfile[] miniApps = swp.getAppInstances(pages[I], CATPageProfile.WITHOUT_GENERATIVE_APP);
+				CATAppInstanceProfile[] miniApps = swp.getAppInstances(pages[i], CATPageProfile.WITHOUT_GENERATIVE_APP);
 				if (miniApps != null)
 				{
 					v5Out.println("  <toolbar>");
-					v5Out.println("     <title>" + System.Security.SecurityElement.Escape(pages[I].getName()) + "</title>");
-					textType = pages[I].getType();
+					v5Out.println("     <title>" + System.Security.SecurityElement.Escape(pages[i].getName()) + "</title>");
+					textType = pages[i].getType();
 					if(textType == null)
 						textType = "";
 					v5Out.println("     <type>" + textType + "</type>");
 					v5Out.println("     <position>Right</position>");
-					for (J = 0; J < miniApps.Length; J++)
+					for (j = 0; j < miniApps.Length; j++)
 					{
-						CATAppProfile refApp = swp.getAppFromId(miniApps[J].RefAppId);
+						CATAppProfile refApp = swp.getAppFromId(miniApps[j].RefAppId);
 						v5Out.println("     <command_id>" + refApp.Id + "</command_id>");
 						
 					}
