@@ -100,14 +100,14 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             int wp_version_idx = V50_IDX;
             java.lang.System.@out.println("Generating setup for WP5");
 
-            CATWorkplaceProfile[] iPrtProf = swp.getWorkplaceProfile();
-            if (iPrtProf == null)
+            CATWorkplaceProfile[] wpProfiles = swp.getWorkplaceProfile();
+            if (wpProfiles == null)
             {
                 swp.PWAR("No workplace to be processed!!!");
                 return;
             }
 
-            String iLanguage = swp.getCurrentLanguage();
+            String language = swp.getCurrentLanguage();
             String pathRoot = normalizePath(swp.getTempRepPath());
             // Layout: the root holds the scripts, the application directory holds the war and XML
             // files, and the theme directory under it holds the theme and skin archives.
@@ -118,7 +118,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             if (swp.createDirectory(pathRoot) != 0)
                 return;
 
-            if (iLanguage == null)
+            if (language == null)
             {
                 swp.PWAR("No current language!!!");
                 return;
@@ -133,7 +133,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             int retCode = 0;
             String appName = "ENOVIA_Application";
             String appId = "ENOVIA_App";
-            CATAppProfile[] appProfiles = swp.getAppList(iPrtProf, CATPageProfile.ALL);
+            CATAppProfile[] appProfiles = swp.getAppList(wpProfiles, CATPageProfile.ALL);
             retCode = this.generateWPSWar(wp_version_idx, swp, appProfiles, appName, appId, WPSConfig, pathApp);
             // Any non-zero code from war generation is treated as one failure; no deployment files
             // are written afterwards.
@@ -150,11 +150,11 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
                     // Generate node configuration build
                     swp.POUT("Portal configuration file generation...");
-                    generateWPSConfigBuilder(wp_version_idx, swp, iPrtProf, appId, WPSConfig, iLanguage, pathApp);
+                    generateWPSConfigBuilder(wp_version_idx, swp, wpProfiles, appId, WPSConfig, language, pathApp);
 
                     // Generate node configuration erase
                     swp.POUT("Portal configuration eraser file generation...");
-                    generateWPSConfigEraser(wp_version_idx, swp, iPrtProf, appId, WPSConfig, iLanguage, pathApp);
+                    generateWPSConfigEraser(wp_version_idx, swp, wpProfiles, appId, WPSConfig, language, pathApp);
 
                     // Generate installation batch file
                     swp.POUT("Generation of .bat & .sh for installation...");
@@ -217,10 +217,10 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             generateXMLAccessHeader(wp_version_idx, ff);
 
             // Indentation grows by five spaces per nesting level.
-            String iSpc1 = this.spcRef;
-            String iSpc2 = iSpc1 + this.spcRef;
-            String iSpc3 = iSpc2 + this.spcRef;
-            String iSpc4 = iSpc3 + this.spcRef;
+            String spc1 = this.spcRef;
+            String spc2 = spc1 + this.spcRef;
+            String spc3 = spc2 + this.spcRef;
+            String spc4 = spc3 + this.spcRef;
 
             // Default access subject
             if (wpsc.UsrAdmin == null)
@@ -256,7 +256,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             String[] p5_subjectid = p2_subjectid;
             String[] p5_subjecttype = p2_subjecttype;
 
-            ff.println(iSpc1 + "<portal action=\"locate\">");
+            ff.println(spc1 + "<portal action=\"locate\">");
 
             // catalog
             String p3_skinId = wpprof[0].getSkinRef("English");
@@ -270,31 +270,31 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
             // skin
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.println(iSpc1 + "<skin action=\"update\" active=\"true\" handle=\"" + p3_skinHandle + "\" name=\"" + p3_skinName +
+                ff.println(spc1 + "<skin action=\"update\" active=\"true\" handle=\"" + p3_skinHandle + "\" name=\"" + p3_skinName +
                     "\" resourceroot=\"" + wpprof[0].getSkinPath() + "\">");
             else if (wp_version_idx == V50_IDX)
-                ff.println(iSpc1 + "<skin action=\"update\" active=\"true\" uniquename=\"" + p3_skinHandle + "\" objectid=\"" + p3_skinHandle + "\"" +
+                ff.println(spc1 + "<skin action=\"update\" active=\"true\" uniquename=\"" + p3_skinHandle + "\" objectid=\"" + p3_skinHandle + "\"" +
                     " resourceroot=\"" + wpprof[0].getSkinPath() + "\">");
-            ff.println(iSpc2 + "<localedata locale=\"en\">");
-            ff.println(iSpc3 + "<title>" + p3_skinName + "</title>");
-            ff.println(iSpc2 + "</localedata>");
+            ff.println(spc2 + "<localedata locale=\"en\">");
+            ff.println(spc3 + "<title>" + p3_skinName + "</title>");
+            ff.println(spc2 + "</localedata>");
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                generateAccessTags(wp_version_idx, ff, iSpc2, p4_subjectperm, p4_subjectid, p4_subjecttype);
-            ff.println(iSpc1 + "</skin>");
+                generateAccessTags(wp_version_idx, ff, spc2, p4_subjectperm, p4_subjectid, p4_subjecttype);
+            ff.println(spc1 + "</skin>");
 
             // theme
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.println(iSpc1 + "<theme action=\"update\" active=\"true\" defaultskinref=\"" + p3_skinHandle + "\" handle=\"" + p3_themeHandle + "\" name=\"" + p3_themeName +
+                ff.println(spc1 + "<theme action=\"update\" active=\"true\" defaultskinref=\"" + p3_skinHandle + "\" handle=\"" + p3_themeHandle + "\" name=\"" + p3_themeName +
                 "\" resourceroot=\"" + wpprof[0].getThemePath() + "\">");
             else if (wp_version_idx == V50_IDX)
-                ff.println(iSpc1 + "<theme action=\"update\" active=\"true\" defaultskinref=\"" + p3_skinHandle + "\" uniquename=\"" + p3_themeHandle + "\" objectid=\"" + p3_themeHandle + "\"" +
+                ff.println(spc1 + "<theme action=\"update\" active=\"true\" defaultskinref=\"" + p3_skinHandle + "\" uniquename=\"" + p3_themeHandle + "\" objectid=\"" + p3_themeHandle + "\"" +
                     " resourceroot=\"" + wpprof[0].getThemePath() + "\">");
-            ff.println(iSpc2 + "<localedata locale=\"" + "en" + "\">");
-            ff.println(iSpc3 + "<title>" + p3_themeName + "</title>");
-            ff.println(iSpc2 + "</localedata>");
+            ff.println(spc2 + "<localedata locale=\"" + "en" + "\">");
+            ff.println(spc3 + "<title>" + p3_themeName + "</title>");
+            ff.println(spc2 + "</localedata>");
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                generateAccessTags(wp_version_idx, ff, iSpc2, p4_subjectperm, p4_subjectid, p4_subjecttype);
-            ff.println(iSpc1 + "</theme>");
+                generateAccessTags(wp_version_idx, ff, spc2, p4_subjectperm, p4_subjectid, p4_subjecttype);
+            ff.println(spc1 + "</theme>");
 
             // Checked after skin and theme are written, so a bad language closes the file with
             // only part of the request in it.
@@ -307,20 +307,20 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             }
 
             // add app
-            CATAppProfile[] iAppList = swp.getAppList(wpprof, CATPageProfile.ALL);
-            int nbApp = iAppList == null ? 0 : iAppList.Length;
+            CATAppProfile[] appList = swp.getAppList(wpprof, CATPageProfile.ALL);
+            int nbApp = appList == null ? 0 : appList.Length;
             java.util.Hashtable appHandleCheck = new java.util.Hashtable();
             for (int iApp = 0; iApp < nbApp; iApp++)
-                appHandleCheck.put(iAppList[iApp].Id, "");
+                appHandleCheck.put(appList[iApp].Id, "");
 
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.println(iSpc1 + "<package action=\"update\" active=\"true\" globalid=\"" + appId + "\" name=\"" + appId + "\" remote=\"false\" removable=\"true\">");
+                ff.println(spc1 + "<package action=\"update\" active=\"true\" globalid=\"" + appId + "\" name=\"" + appId + "\" remote=\"false\" removable=\"true\">");
             else if (wp_version_idx == V50_IDX)
-                ff.println(iSpc1 + "<web-app action=\"update\" active=\"true\" uid=\"" + appId + "\" objectid=\"" + appId + "\" removable=\"true\">");
+                ff.println(spc1 + "<web-app action=\"update\" active=\"true\" uid=\"" + appId + "\" objectid=\"" + appId + "\" removable=\"true\">");
 
             // Points the import at the war copied into the application directory under the server
             // root.
-            ff.println(iSpc2 + "<url>file:///$server_root$/bin/" + wpsc.AppDir + "/" + appId + ".war</url>");
+            ff.println(spc2 + "<url>file:///$server_root$/bin/" + wpsc.AppDir + "/" + appId + ".war</url>");
 
             CATAppProfile[] appProfiles = swp.getAppList(wpprof, CATPageProfile.ALL);
             int nbApi = 0;
@@ -336,23 +336,23 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             for (int mmp = 0; mmp < nbApi; mmp++)
                 if (String.Compare((String)appHandleCheck.get(appProfiles[mmp].Id), "") == 0)
                     if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                        ff.println(iSpc2 + "<portlettemplate action=\"update\" active=\"true\" handle=\"" + idPortletApp +
+                        ff.println(spc2 + "<portlettemplate action=\"update\" active=\"true\" handle=\"" + idPortletApp +
                         appProfiles[mmp].Id + "\" name=\"" + appProfiles[mmp].Id + "\" referenceid=\"" + appProfiles[mmp].Id + "\"/>");
                     else if (wp_version_idx == V50_IDX)
-                        ff.println(iSpc2 + "<servlet action=\"update\" active=\"true\" objectid=\"" + idPortletApp +
+                        ff.println(spc2 + "<servlet action=\"update\" active=\"true\" objectid=\"" + idPortletApp +
                         appProfiles[mmp].Id + "\" referenceid=\"" + appProfiles[mmp].Id + "\"/>");
 
             // Abstract app
             String appIdAbstr = idPortletApp + "1";
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.println(iSpc2 + "<application action=\"update\" active=\"true\" globalid=\"" + appIdAbstr + "\" handle=\"" + appIdAbstr + "\" name=\"Abstract " + appId + "\">");
+                ff.println(spc2 + "<application action=\"update\" active=\"true\" globalid=\"" + appIdAbstr + "\" handle=\"" + appIdAbstr + "\" name=\"Abstract " + appId + "\">");
             else if (wp_version_idx == V50_IDX)
-                ff.println(iSpc2 + "<portlet-app action=\"update\" active=\"true\" uid=\"" + appIdAbstr + "\" objectid=\"" + appIdAbstr + "\" name=\"Abstract " + appId + "\">");
+                ff.println(spc2 + "<portlet-app action=\"update\" active=\"true\" uid=\"" + appIdAbstr + "\" objectid=\"" + appIdAbstr + "\" name=\"Abstract " + appId + "\">");
 
             String idConcreteP = appIdAbstr + ".";
 
             // Access control
-            generateAccessTags(wp_version_idx, ff, iSpc3, p1_subjectperm, p1_subjectid, p1_subjecttype);
+            generateAccessTags(wp_version_idx, ff, spc3, p1_subjectperm, p1_subjectid, p1_subjecttype);
 
             // Portlet inside abstract app
             for (int mmp = 0; mmp < nbApi; mmp++)
@@ -366,16 +366,16 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     idPortlet = idConcreteP + appProfiles[mmp].Id;
 
                     if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                        ff.println(iSpc3 + "<portlet action=\"update\" active=\"true\" handle=\"" + idPortlet + "\" name=\"" +
+                        ff.println(spc3 + "<portlet action=\"update\" active=\"true\" handle=\"" + idPortlet + "\" name=\"" +
                         appProfiles[mmp].Id + "\" parentref=\"" + idPortletApp + appProfiles[mmp].Id + "\">");
                     else if (wp_version_idx == V50_IDX)
-                        ff.println(iSpc3 + "<portlet action=\"update\" active=\"true\" objectid=\"" + idPortlet + "\" name=\"" +
+                        ff.println(spc3 + "<portlet action=\"update\" active=\"true\" objectid=\"" + idPortlet + "\" name=\"" +
                         appProfiles[mmp].Id + "\" servletref=\"" + idPortletApp + appProfiles[mmp].Id + "\">");
 
 
                     // Access control
-                    generateAccessTags(wp_version_idx, ff, iSpc4, p1_subjectperm, p1_subjectid, p1_subjecttype);
-                    ff.println(iSpc3 + "</portlet>");
+                    generateAccessTags(wp_version_idx, ff, spc4, p1_subjectperm, p1_subjectid, p1_subjecttype);
+                    ff.println(spc3 + "</portlet>");
                     // Later portletinstance elements look up their portletref here by application
                     // id, so this put must come before the page layout is generated.
                     appHandleCheck.put(appProfiles[mmp].Id, idPortlet);
@@ -385,12 +385,12 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             // App close
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
             {
-                ff.println(iSpc2 + "</application>");
-                ff.println(iSpc1 + "</package>");
+                ff.println(spc2 + "</application>");
+                ff.println(spc1 + "</package>");
             } else if (wp_version_idx == V50_IDX)
             {
-                ff.println(iSpc2 + "</portlet-app>");
-                ff.println(iSpc1 + "</web-app>");
+                ff.println(spc2 + "</portlet-app>");
+                ff.println(spc1 + "</web-app>");
                 // These locate entries make ROOT and the My Portal node resolvable, so the
                 // workplace labels written below can name My Portal as their parent.
                 ff.println("<content-node action=\"locate\" ordinal=\"0\" shareable=\"true\" objectid=\"ROOT\" uniquename=\"wps.content.root\" type=\"page\"/>");
@@ -413,32 +413,32 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 {
                     // The ordinal uses the index in the full profile array, hidden workplaces
                     // included, so the visible ones can get gaps such as 100, 102.
-                    ff.println(iSpc1 + "<content-node action=\"update\" active=\"true\" ordinal=\"" + (100 + mm) + "\" shareable=\"true\" themeref=\"" + p3_themeHandle + "\" skinref=\"" + p3_skinHandle + "\" uniquename=\"" + idWorkplace + "\" objectid=\"" + idWorkplace + "\" " +
+                    ff.println(spc1 + "<content-node action=\"update\" active=\"true\" ordinal=\"" + (100 + mm) + "\" shareable=\"true\" themeref=\"" + p3_themeHandle + "\" skinref=\"" + p3_skinHandle + "\" uniquename=\"" + idWorkplace + "\" objectid=\"" + idWorkplace + "\" " +
                            "create-type=\"explicit\" content-parentref=\"" + WP5_MyPortalID + "\" type=\"label\">");
-                    ff.println(iSpc1 + "<supported-markup markup=\"html\" update=\"set\"/>");
-                    ff.println(iSpc1 + "<localedata locale=\"" + wp_lang + "\">");
-                    ff.println(iSpc2 + "<title>" + encodeToXML(wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
-                    ff.println(iSpc1 + "</localedata>");
-                    generateAccessTags(wp_version_idx, ff, iSpc1, p5_subjectperm, p5_subjectid, p5_subjecttype);
-                    ff.println(iSpc1 + "</content-node>");
+                    ff.println(spc1 + "<supported-markup markup=\"html\" update=\"set\"/>");
+                    ff.println(spc1 + "<localedata locale=\"" + wp_lang + "\">");
+                    ff.println(spc2 + "<title>" + encodeToXML(wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
+                    ff.println(spc1 + "</localedata>");
+                    generateAccessTags(wp_version_idx, ff, spc1, p5_subjectperm, p5_subjectid, p5_subjecttype);
+                    ff.println(spc1 + "</content-node>");
                 }
 
                 // Pages
-                CATPageProfile[] iGprofdi = wpprof[mm].getPages();
+                CATPageProfile[] pages = wpprof[mm].getPages();
                 // A workplace without pages ends generation for all workplaces and leaves the file
                 // closed but unfinished.
-                if (iGprofdi == null)
+                if (pages == null)
                 {
                     swp.PERR("No group page definition in " + wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME) + " page group!!!");
                     closeFile(swp, ff, fo);
                     return;
                 }
 
-                for (int gg = 0; gg < iGprofdi.Length; gg++)
+                for (int gg = 0; gg < pages.Length; gg++)
                 {
-                    String idPage = getPageId(wp_version_idx, iGprofdi[gg]);
+                    String idPage = getPageId(wp_version_idx, pages[gg]);
 
-                    ff.print(iSpc1);
+                    ff.print(spc1);
                     if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
                     {
                         if (wp_version_idx == V412_IDX)
@@ -450,11 +450,11 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     } else if (wp_version_idx == V50_IDX)
                         ff.println("<content-node action=\"update\" active=\"true\" ordinal=\"" + gg + "\" shareable=\"true\" themeref=\"" + p3_themeHandle + "\" " +
                             "skinref=\"" + p3_skinHandle + "\" uniquename=\"" + idPage + "\" objectid=\"" + idPage + "\" create-type=\"explicit\" content-parentref=\"" + idWorkplace + "\" type=\"page\">");
-                    ff.println(iSpc2 + "<supported-markup markup=\"html\" update=\"set\"/>");
+                    ff.println(spc2 + "<supported-markup markup=\"html\" update=\"set\"/>");
 
                     // Get name of the page
                     String pName = null;
-                    pName = iGprofdi[gg].getName();
+                    pName = pages[gg].getName();
                     if (pName == null) {
                         // Pages without a name still get a unique, numbered placeholder title, so
                         // the import file stays complete; the warning reports the 1-based page
@@ -463,27 +463,27 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                         swp.PWAR("Group page #" + (gg + 1) + " of \"" + wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME) + "\" workplace has no english name");
                     }
 
-                    ff.println(iSpc2 + "<localedata locale=\"" + wp_lang + "\">");
-                    ff.println(iSpc4 + "<title>" + encodeToXML(pName) + "</title>");
-                    ff.println(iSpc2 + "</localedata>");
+                    ff.println(spc2 + "<localedata locale=\"" + wp_lang + "\">");
+                    ff.println(spc4 + "<title>" + encodeToXML(pName) + "</title>");
+                    ff.println(spc2 + "</localedata>");
 
-                    generateAccessTags(wp_version_idx, ff, iSpc2, p2_subjectperm, p2_subjectid, p2_subjecttype);
+                    generateAccessTags(wp_version_idx, ff, spc2, p2_subjectperm, p2_subjectid, p2_subjecttype);
 
                     // Pages without application instances get no layout components.
-                    CATAppInstanceProfile[] iappdi = swp.getAppInstances(iGprofdi[gg], CATPageProfile.ALL_APPS);
-                    if (iappdi != null)
+                    CATAppInstanceProfile[] appInstances = swp.getAppInstances(pages[gg], CATPageProfile.ALL_APPS);
+                    if (appInstances != null)
                     {
-                        int numGC = iappdi.Length;
-                        GC[] iGClist = new GC[numGC];
+                        int numGC = appInstances.Length;
+                        GC[] layouts = new GC[numGC];
                         for (int dd = 0; dd < numGC; dd++)
-                            iGClist[dd] = iappdi[dd].Layout;
+                            layouts[dd] = appInstances[dd].Layout;
                         // Fixed 1000 x 800 pixel reference area in which the grid layout places
                         // the application instances.
                         CATSize wpSize = new CATSize(1000, 800);   // Pixel size
                         java.util.Hashtable columnWeights = new java.util.Hashtable();
                         java.util.Hashtable rowWeights = new java.util.Hashtable();
 
-                        CATGrid mainGrid = CATGridLayout.buildGrid(wpSize, iappdi, iGClist, columnWeights, rowWeights, swp, 0, 0, null);
+                        CATGrid mainGrid = CATGridLayout.buildGrid(wpSize, appInstances, layouts, columnWeights, rowWeights, swp, 0, 0, null);
                         // Widths are adapted on the built grid before its bounds are read, so the
                         // components see the adjusted columns.
                         swp.adaptPortletWidth(mainGrid);
@@ -498,40 +498,40 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     }
 
                     if (wp_version_idx == V412_IDX)
-                        ff.println(iSpc1 + "</page>");
+                        ff.println(spc1 + "</page>");
                     else if (wp_version_idx == V420_IDX)
-                        ff.println(iSpc1 + "</composition>");
+                        ff.println(spc1 + "</composition>");
                     else if (wp_version_idx == V50_IDX)
-                        ff.println(iSpc1 + "</content-node>");
+                        ff.println(spc1 + "</content-node>");
                 } // For groups
 
                 // Create Pagegroup
                 if (wp_version_idx == V412_IDX)
                 {
-                    ff.println(iSpc1 + "<pagegroup action=\"update\" active=\"true\" default=\"false\" name=\"" + idWorkplace + "\" ordinal=\"" + (100 + mm) + "\"" +
+                    ff.println(spc1 + "<pagegroup action=\"update\" active=\"true\" default=\"false\" name=\"" + idWorkplace + "\" ordinal=\"" + (100 + mm) + "\"" +
                         " themeref=\"" + p3_themeHandle + "\" skinref=\"" + p3_skinHandle + "\">");
-                    generateAccessTags(wp_version_idx, ff, iSpc2, p4_subjectperm, p4_subjectid, p4_subjecttype);
-                    ff.println(iSpc2 + "<supported-markup markup=\"html\" update=\"set\"/>");
+                    generateAccessTags(wp_version_idx, ff, spc2, p4_subjectperm, p4_subjectid, p4_subjecttype);
+                    ff.println(spc2 + "<supported-markup markup=\"html\" update=\"set\"/>");
 
-                    ff.println(iSpc2 + "<localedata locale=\"" + wp_lang + "\">");
-                    ff.println(iSpc3 + "<title>" + encodeToXML(wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
-                    ff.println(iSpc2 + "</localedata>");
+                    ff.println(spc2 + "<localedata locale=\"" + wp_lang + "\">");
+                    ff.println(spc3 + "<title>" + encodeToXML(wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
+                    ff.println(spc2 + "</localedata>");
 
-                    for (int gggg = 0; gggg < iGprofdi.Length; gggg++)
+                    for (int gggg = 0; gggg < pages.Length; gggg++)
                     {
-                        String idPage = getPageId(wp_version_idx, iGprofdi[gggg]);
+                        String idPage = getPageId(wp_version_idx, pages[gggg]);
                         // Page references are ordered 100, 200, 300 in page order.
-                        ff.println(iSpc2 + "<pageref page=\"" + idPage + "\" ordinal=\"" + ((gggg + 1) * 100) + "\" update=\"set\"/>");
+                        ff.println(spc2 + "<pageref page=\"" + idPage + "\" ordinal=\"" + ((gggg + 1) * 100) + "\" update=\"set\"/>");
                     }
 
-                    ff.println(iSpc1 + "</pagegroup>");
+                    ff.println(spc1 + "</pagegroup>");
                 }
             } // For Workplaces
 
             if (wp_version_idx == V420_IDX)
             {
-                ff.println(iSpc1 + "<composition action=\"locate\" name=\"Root.Composition\">");
-                ff.println(iSpc1 + "<component ordinal=\"0\" action=\"locate\">");
+                ff.println(spc1 + "<composition action=\"locate\" name=\"Root.Composition\">");
+                ff.println(spc1 + "<component ordinal=\"0\" action=\"locate\">");
                 for (int cc = 0; cc < numWP; cc++)
                 {
                     if (!wpprof[cc].ShowFlg)
@@ -539,35 +539,35 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                         continue;
                     }
                     String idWorkplace = getWorkplaceId(wp_version_idx, wpprof[cc]);
-                    CATPageProfile[] iGprofdii = wpprof[cc].getPages();
-                    ff.println(iSpc2 + "<component action=\"update\" type=\"layered\" orientation=\"V\" active=\"true\" name=\"" + idWorkplace + "\" ordinal=\"" + (100 + cc) + "\"" +
+                    CATPageProfile[] pages = wpprof[cc].getPages();
+                    ff.println(spc2 + "<component action=\"update\" type=\"layered\" orientation=\"V\" active=\"true\" name=\"" + idWorkplace + "\" ordinal=\"" + (100 + cc) + "\"" +
                         " themeref=\"" + p3_themeHandle + "\" skinref=\"" + p3_skinHandle + "\">");
-                    ff.println(iSpc3 + "<supported-markup markup=\"html\" update=\"set\"/>");
-                    ff.println(iSpc3 + "<localedata locale=\"" + wp_lang + "\">");
-                    ff.println(iSpc4 + "<title>" + encodeToXML(wpprof[cc].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
-                    ff.println(iSpc3 + "</localedata>");
-                    generateAccessTags(wp_version_idx, ff, iSpc3, p4_subjectperm, p4_subjectid, p4_subjecttype);
-                    for (int ccc = 0; ccc < iGprofdii.Length; ccc++)
+                    ff.println(spc3 + "<supported-markup markup=\"html\" update=\"set\"/>");
+                    ff.println(spc3 + "<localedata locale=\"" + wp_lang + "\">");
+                    ff.println(spc4 + "<title>" + encodeToXML(wpprof[cc].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
+                    ff.println(spc3 + "</localedata>");
+                    generateAccessTags(wp_version_idx, ff, spc3, p4_subjectperm, p4_subjectid, p4_subjecttype);
+                    for (int ccc = 0; ccc < pages.Length; ccc++)
                     {
-                        String idPage = getPageId(wp_version_idx, iGprofdii[ccc]);
+                        String idPage = getPageId(wp_version_idx, pages[ccc]);
                         // Same 100-step ordinals as the page group, so pages keep their order
                         // under each workplace component.
-                        ff.println(iSpc3 + "<component action=\"update\" type=\"layered\" orientation=\"V\" active=\"true\" compositionref=\"" + idPage + "\" ordinal=\"" + ((ccc + 1) * 100) + "\">");
-                        ff.println(iSpc4 + "<supported-markup markup=\"html\" update=\"set\"/>");
-                        ff.println(iSpc4 + "<localedata locale=\"" + wp_lang + "\">");
-                        ff.println(iSpc4 + "<title>" + encodeToXML(iGprofdii[ccc].getName()) + "</title>");
-                        ff.println(iSpc4 + "</localedata>");
-                        generateAccessTags(wp_version_idx, ff, iSpc4, p4_subjectperm, p4_subjectid, p4_subjecttype);
-                        ff.println(iSpc3 + "</component>");
+                        ff.println(spc3 + "<component action=\"update\" type=\"layered\" orientation=\"V\" active=\"true\" compositionref=\"" + idPage + "\" ordinal=\"" + ((ccc + 1) * 100) + "\">");
+                        ff.println(spc4 + "<supported-markup markup=\"html\" update=\"set\"/>");
+                        ff.println(spc4 + "<localedata locale=\"" + wp_lang + "\">");
+                        ff.println(spc4 + "<title>" + encodeToXML(pages[ccc].getName()) + "</title>");
+                        ff.println(spc4 + "</localedata>");
+                        generateAccessTags(wp_version_idx, ff, spc4, p4_subjectperm, p4_subjectid, p4_subjecttype);
+                        ff.println(spc3 + "</component>");
                     }
-                    ff.println(iSpc2 + "</component>");
+                    ff.println(spc2 + "</component>");
                 }
-                ff.println(iSpc1 + "</component>");
-                ff.println(iSpc1 + "</composition>");
+                ff.println(spc1 + "</component>");
+                ff.println(spc1 + "</composition>");
             }
 
             // Overall portal close
-            ff.println(iSpc1 + "</portal>");
+            ff.println(spc1 + "</portal>");
             ff.println("</request>");
 
             closeFile(swp, ff, fo);
@@ -585,7 +585,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                                 int lvl)
         {
             int aType = comp.getAlignType();
-            CATAppInstanceProfile[] iapplist = comp.getAppInstance();
+            CATAppInstanceProfile[] appInstances = comp.getAppInstance();
             CATComponent[] childCompo = comp.getChildComponent();
             String typeStr = null;
 
@@ -598,10 +598,10 @@ namespace com.quavanex.catjdialog.catjdgworkplace
         else if (wp_version_idx == V50_IDX)
             typeStr = (aType != 0) ? " type=\"container\" orientation=\"V\"" : " type=\"container\" orientation=\"H\"";
 
-            String iSpc1 = spc + spcRef;
-            String iSpc2 = iSpc1 + spcRef;
-            String iSpc3 = iSpc2 + spcRef;
-            String iSpc4 = iSpc3 + spcRef;
+            String spc1 = spc + spcRef;
+            String spc2 = spc1 + spcRef;
+            String spc3 = spc2 + spcRef;
+            String spc4 = spc3 + spcRef;
 
             // Container id is the parent id plus the level, so page "wps.PG_12" at level 0 gives
             // "wps.PG_12.x-1"; ids must stay unique within the import file.
@@ -615,7 +615,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 int nbCompo = childCompo.Length;
 
                 // Compo open
-                wps_pw.print(iSpc1);
+                wps_pw.print(spc1);
                 wps_pw.print("<component");
                 wps_pw.print(" action=\"update\" active=\"true\" deletable=\"undefined\" maxsize=\"undefined\" modifiable=\"undefined\" movable=\"undefined\" nestable=\"undefined\" width=\"undefined\"");
 
@@ -639,7 +639,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     generateComponents(wp_version_idx,
                                      wps_pw,
                                      childCompo[iii],
-                                     iSpc1,
+                                     spc1,
                                      newhd,
                                      prefAppId,
                                      refPortletId,
@@ -647,13 +647,13 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                                      lvl + iii);
 
                 // Compo close
-                wps_pw.println(iSpc1 + "</component>");
+                wps_pw.println(spc1 + "</component>");
             }
-            else if (iapplist != null)
+            else if (appInstances != null)
             {
                 // We apps inside
                 // Compo open
-                wps_pw.print(iSpc1);
+                wps_pw.print(spc1);
                 wps_pw.print("<component");
                 wps_pw.print(" action=\"update\" active=\"true\" deletable=\"undefined\" maxsize=\"undefined\" modifiable=\"undefined\" movable=\"undefined\" nestable=\"undefined\" width=\"undefined\"");
 
@@ -673,13 +673,13 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 wps_pw.print(typeStr);
                 wps_pw.println(">");
 
-                int nbWp = iapplist.Length;
+                int nbWp = appInstances.Length;
                 for (int jjj = 0; jjj < nbWp; jjj++)
                 {
                     // Each portlet slot is numbered in steps of 100, so the second application
                     // under "wps.PG_12.x-1" gets "wps.PG_12.x-1.x200".
                     String loch = newhd + ".x" + ((jjj + 1) * 100);
-                    wps_pw.print(iSpc2);
+                    wps_pw.print(spc2);
                     wps_pw.print("<component");
                     wps_pw.print(" action=\"update\" active=\"true\" deletable=\"undefined\" maxsize=\"undefined\" modifiable=\"undefined\" movable=\"undefined\" nestable=\"undefined\" width=\"undefined\" type=\"control\"");
 
@@ -700,22 +700,22 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
                     // Wps avoid char "." is id
                     if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                        wps_pw.println(iSpc3 + "<portletinstance action=\"update\" handle=\"" + loch + ".portletinstance\"" + 
-                        " portletref=\"" + (String) refPortletId.get(iapplist[jjj].RefAppId) + "\">");
+                        wps_pw.println(spc3 + "<portletinstance action=\"update\" handle=\"" + loch + ".portletinstance\"" + 
+                        " portletref=\"" + (String) refPortletId.get(appInstances[jjj].RefAppId) + "\">");
                     else if (wp_version_idx == V50_IDX)
-                        wps_pw.println(iSpc3 + "<portletinstance action=\"update\" objectid=\"" + loch + ".portletinstance\"" +
-                        " portletref=\"" + (String) refPortletId.get(iapplist[jjj].RefAppId) + "\">");
+                        wps_pw.println(spc3 + "<portletinstance action=\"update\" objectid=\"" + loch + ".portletinstance\"" +
+                        " portletref=\"" + (String) refPortletId.get(appInstances[jjj].RefAppId) + "\">");
 
                     // App Width
-                    if (iapplist[jjj].WidthPercent != null)
-                        wps_pw.println(iSpc4 + "<parameter name=\"iframe.width\" type=\"string\" update=\"set\">" + iapplist[jjj].WidthPercent + "</parameter>");
+                    if (appInstances[jjj].WidthPercent != null)
+                        wps_pw.println(spc4 + "<parameter name=\"iframe.width\" type=\"string\" update=\"set\">" + appInstances[jjj].WidthPercent + "</parameter>");
 
-                    wps_pw.println(iSpc3 + "</portletinstance>");
-                    wps_pw.println(iSpc2 + "</component>");  // By default, no name	
+                    wps_pw.println(spc3 + "</portletinstance>");
+                    wps_pw.println(spc2 + "</component>");  // By default, no name	
                 }
 
                 // Compo close
-                wps_pw.println(iSpc1 + "</component>");  // by default, no name
+                wps_pw.println(spc1 + "</component>");  // by default, no name
             }
         }
 
@@ -762,7 +762,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             generateXMLAccessHeader(wp_version_idx, ff);
 
             // The eraser file uses a fixed three-space indent.
-            String iSpc1 = "   ";
+            String spc1 = "   ";
 
             // Default access subject
             if (wpsc.UsrAdmin == null)
@@ -778,14 +778,14 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 return;
             }
 
-            ff.println(iSpc1 + "<portal action=\"locate\">");
+            ff.println(spc1 + "<portal action=\"locate\">");
 
             // Removing the application first removes its portlets before pages and nodes are
             // deleted.
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.println(iSpc1 + "<package action=\"delete\" globalid=\"" + appId + "\" name=\"" + appId + "\"/>");
+                ff.println(spc1 + "<package action=\"delete\" globalid=\"" + appId + "\" name=\"" + appId + "\"/>");
             else
-                ff.println(iSpc1 + "<web-app action=\"delete\" uid=\"" + appId + "\" objectid=\"" + appId + "\"/>");
+                ff.println(spc1 + "<web-app action=\"delete\" uid=\"" + appId + "\" objectid=\"" + appId + "\"/>");
 
             for (int mm = 0; mm < numWP; mm++) {
 
@@ -796,22 +796,22 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 String idWorkplace = getWorkplaceId(wp_version_idx, wpprof[mm]);
 
                 // Pages
-                CATPageProfile[] iGprofdi = wpprof[mm].getPages();
-                if (iGprofdi == null)
+                CATPageProfile[] pages = wpprof[mm].getPages();
+                if (pages == null)
                 {
                     swp.PERR("No group page definition in " + wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME) + " page group!!!");
                     closeFile(swp, ff, fo);
                     return;
                 }
 
-                for (int gg = 0; gg < iGprofdi.Length; gg++)
+                for (int gg = 0; gg < pages.Length; gg++)
                 {
-                    String idPage = getPageId(wp_version_idx, iGprofdi[gg]);
+                    String idPage = getPageId(wp_version_idx, pages[gg]);
 
                     if (wp_version_idx == V412_IDX)
-                        ff.println(iSpc1 + "<page action=\"delete\" name=\"" + idPage + "\" owner=\"" + wpsc.UsrAdmin + "\" system=\"false\"/>");
+                        ff.println(spc1 + "<page action=\"delete\" name=\"" + idPage + "\" owner=\"" + wpsc.UsrAdmin + "\" system=\"false\"/>");
                     else if (wp_version_idx == V420_IDX)
-                        ff.println(iSpc1 + "<composition action=\"delete\" name=\"" + idPage + "\" owner=\"" + wpsc.UsrAdmin + "\" system=\"false\"/>");
+                        ff.println(spc1 + "<composition action=\"delete\" name=\"" + idPage + "\" owner=\"" + wpsc.UsrAdmin + "\" system=\"false\"/>");
                 } // For groups
 
                 if (wp_version_idx == V412_IDX)
@@ -823,8 +823,8 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
             if (wp_version_idx == V420_IDX)
             {
-                ff.println(iSpc1 + "<composition action=\"locate\" name=\"Root.Composition\">");
-                ff.println(iSpc1 + "<component ordinal=\"0\" action=\"locate\">");
+                ff.println(spc1 + "<composition action=\"locate\" name=\"Root.Composition\">");
+                ff.println(spc1 + "<component ordinal=\"0\" action=\"locate\">");
                 for (int cc = 0; cc < numWP; cc++)
                 {
                     if (!wpprof[cc].ShowFlg)
@@ -835,14 +835,14 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     // For V4.2.0 the workplace component is deleted by the workplace id the builder
                     // named it with.
                     String idWorkplace = getWorkplaceId(wp_version_idx, wpprof[cc]);
-                    ff.println(iSpc1 + iSpc1 + "<component action=\"delete\" active=\"true\" name=\"" + idWorkplace + "\" ordinal=\"" + (100 + cc) + "\"/>");
+                    ff.println(spc1 + spc1 + "<component action=\"delete\" active=\"true\" name=\"" + idWorkplace + "\" ordinal=\"" + (100 + cc) + "\"/>");
                 }
-                ff.println(iSpc1 + "</component>");
-                ff.println(iSpc1 + "</composition>");
+                ff.println(spc1 + "</component>");
+                ff.println(spc1 + "</composition>");
             }
 
             // Overall portal close
-            ff.println(iSpc1 + "</portal>");
+            ff.println(spc1 + "</portal>");
             ff.println("</request>");
 
             closeFile(swp, ff, fo);
@@ -1212,9 +1212,9 @@ namespace com.quavanex.catjdialog.catjdgworkplace
         {
             // A locale-style value is cut at the first hyphen, so "en-US" gives "en"; names
             // without a hyphen go through the table below.
-            int iLg = lang.IndexOf("-");
-            if (iLg != -1)
-                return lang.Substring(0, iLg);
+            int hyphenIdx = lang.IndexOf("-");
+            if (hyphenIdx != -1)
+                return lang.Substring(0, hyphenIdx);
 
             if (String.Compare(lang, "English") == 0)
                 return "en";
