@@ -196,15 +196,15 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 return;
 
             // xml file creation
-            PrintWriter ff = null;
-            FileOutputStream fo = null;
+            PrintWriter xmlOut = null;
+            FileOutputStream xmlStream = null;
             File FXml = new File(pathOutput + File.separator + wpsc.ConfigBuilderXMLAccess);
             if (FXml.exists())
                 FXml.delete();
 
             try
             {
-                fo = new FileOutputStream(FXml);
+                xmlStream = new FileOutputStream(FXml);
             }
             catch (IOException e)
             {
@@ -212,9 +212,9 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 return;
             }
 
-            ff = new PrintWriter(fo);
+            xmlOut = new PrintWriter(xmlStream);
 
-            generateXMLAccessHeader(wp_version_idx, ff);
+            generateXMLAccessHeader(wp_version_idx, xmlOut);
 
             // Indentation grows by five spaces per nesting level.
             String spc1 = this.spcRef;
@@ -226,13 +226,13 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             if (wpsc.UsrAdmin == null)
             {
                 swp.PERR("Unknown admin user id");
-                closeFile(swp, ff, fo);
+                closeFile(swp, xmlOut, xmlStream);
                 return;
             }
             if (wpsc.PwdAdmin == null)
             {
                 swp.PERR("Unknown admin pwd");
-                closeFile(swp, ff, fo);
+                closeFile(swp, xmlOut, xmlStream);
                 return;
             }
 
@@ -256,7 +256,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             String[] p5_subjectid = p2_subjectid;
             String[] p5_subjecttype = p2_subjecttype;
 
-            ff.println(spc1 + "<portal action=\"locate\">");
+            xmlOut.println(spc1 + "<portal action=\"locate\">");
 
             // catalog
             String p3_skinId = wpprof[0].getSkinRef("English");
@@ -270,31 +270,31 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
             // skin
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.println(spc1 + "<skin action=\"update\" active=\"true\" handle=\"" + p3_skinHandle + "\" name=\"" + p3_skinName +
+                xmlOut.println(spc1 + "<skin action=\"update\" active=\"true\" handle=\"" + p3_skinHandle + "\" name=\"" + p3_skinName +
                     "\" resourceroot=\"" + wpprof[0].getSkinPath() + "\">");
             else if (wp_version_idx == V50_IDX)
-                ff.println(spc1 + "<skin action=\"update\" active=\"true\" uniquename=\"" + p3_skinHandle + "\" objectid=\"" + p3_skinHandle + "\"" +
+                xmlOut.println(spc1 + "<skin action=\"update\" active=\"true\" uniquename=\"" + p3_skinHandle + "\" objectid=\"" + p3_skinHandle + "\"" +
                     " resourceroot=\"" + wpprof[0].getSkinPath() + "\">");
-            ff.println(spc2 + "<localedata locale=\"en\">");
-            ff.println(spc3 + "<title>" + p3_skinName + "</title>");
-            ff.println(spc2 + "</localedata>");
+            xmlOut.println(spc2 + "<localedata locale=\"en\">");
+            xmlOut.println(spc3 + "<title>" + p3_skinName + "</title>");
+            xmlOut.println(spc2 + "</localedata>");
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                generateAccessTags(wp_version_idx, ff, spc2, p4_subjectperm, p4_subjectid, p4_subjecttype);
-            ff.println(spc1 + "</skin>");
+                generateAccessTags(wp_version_idx, xmlOut, spc2, p4_subjectperm, p4_subjectid, p4_subjecttype);
+            xmlOut.println(spc1 + "</skin>");
 
             // theme
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.println(spc1 + "<theme action=\"update\" active=\"true\" defaultskinref=\"" + p3_skinHandle + "\" handle=\"" + p3_themeHandle + "\" name=\"" + p3_themeName +
+                xmlOut.println(spc1 + "<theme action=\"update\" active=\"true\" defaultskinref=\"" + p3_skinHandle + "\" handle=\"" + p3_themeHandle + "\" name=\"" + p3_themeName +
                 "\" resourceroot=\"" + wpprof[0].getThemePath() + "\">");
             else if (wp_version_idx == V50_IDX)
-                ff.println(spc1 + "<theme action=\"update\" active=\"true\" defaultskinref=\"" + p3_skinHandle + "\" uniquename=\"" + p3_themeHandle + "\" objectid=\"" + p3_themeHandle + "\"" +
+                xmlOut.println(spc1 + "<theme action=\"update\" active=\"true\" defaultskinref=\"" + p3_skinHandle + "\" uniquename=\"" + p3_themeHandle + "\" objectid=\"" + p3_themeHandle + "\"" +
                     " resourceroot=\"" + wpprof[0].getThemePath() + "\">");
-            ff.println(spc2 + "<localedata locale=\"" + "en" + "\">");
-            ff.println(spc3 + "<title>" + p3_themeName + "</title>");
-            ff.println(spc2 + "</localedata>");
+            xmlOut.println(spc2 + "<localedata locale=\"" + "en" + "\">");
+            xmlOut.println(spc3 + "<title>" + p3_themeName + "</title>");
+            xmlOut.println(spc2 + "</localedata>");
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                generateAccessTags(wp_version_idx, ff, spc2, p4_subjectperm, p4_subjectid, p4_subjecttype);
-            ff.println(spc1 + "</theme>");
+                generateAccessTags(wp_version_idx, xmlOut, spc2, p4_subjectperm, p4_subjectid, p4_subjecttype);
+            xmlOut.println(spc1 + "</theme>");
 
             // Checked after skin and theme are written, so a bad language closes the file with
             // only part of the request in it.
@@ -302,7 +302,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             if (wp_lang == null)
             {
                 swp.PERR(lang + "is invalid language support in WPS");
-                closeFile(swp, ff, fo);
+                closeFile(swp, xmlOut, xmlStream);
                 return;
             }
 
@@ -314,13 +314,13 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 appHandleCheck.put(appList[iApp].Id, "");
 
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.println(spc1 + "<package action=\"update\" active=\"true\" globalid=\"" + appId + "\" name=\"" + appId + "\" remote=\"false\" removable=\"true\">");
+                xmlOut.println(spc1 + "<package action=\"update\" active=\"true\" globalid=\"" + appId + "\" name=\"" + appId + "\" remote=\"false\" removable=\"true\">");
             else if (wp_version_idx == V50_IDX)
-                ff.println(spc1 + "<web-app action=\"update\" active=\"true\" uid=\"" + appId + "\" objectid=\"" + appId + "\" removable=\"true\">");
+                xmlOut.println(spc1 + "<web-app action=\"update\" active=\"true\" uid=\"" + appId + "\" objectid=\"" + appId + "\" removable=\"true\">");
 
             // Points the import at the war copied into the application directory under the server
             // root.
-            ff.println(spc2 + "<url>file:///$server_root$/bin/" + wpsc.AppDir + "/" + appId + ".war</url>");
+            xmlOut.println(spc2 + "<url>file:///$server_root$/bin/" + wpsc.AppDir + "/" + appId + ".war</url>");
 
             CATAppProfile[] appProfiles = swp.getAppList(wpprof, CATPageProfile.ALL);
             int nbApi = 0;
@@ -336,23 +336,23 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             for (int mmp = 0; mmp < nbApi; mmp++)
                 if (String.Compare((String)appHandleCheck.get(appProfiles[mmp].Id), "") == 0)
                     if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                        ff.println(spc2 + "<portlettemplate action=\"update\" active=\"true\" handle=\"" + idPortletApp +
+                        xmlOut.println(spc2 + "<portlettemplate action=\"update\" active=\"true\" handle=\"" + idPortletApp +
                         appProfiles[mmp].Id + "\" name=\"" + appProfiles[mmp].Id + "\" referenceid=\"" + appProfiles[mmp].Id + "\"/>");
                     else if (wp_version_idx == V50_IDX)
-                        ff.println(spc2 + "<servlet action=\"update\" active=\"true\" objectid=\"" + idPortletApp +
+                        xmlOut.println(spc2 + "<servlet action=\"update\" active=\"true\" objectid=\"" + idPortletApp +
                         appProfiles[mmp].Id + "\" referenceid=\"" + appProfiles[mmp].Id + "\"/>");
 
             // Abstract app
             String appIdAbstr = idPortletApp + "1";
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.println(spc2 + "<application action=\"update\" active=\"true\" globalid=\"" + appIdAbstr + "\" handle=\"" + appIdAbstr + "\" name=\"Abstract " + appId + "\">");
+                xmlOut.println(spc2 + "<application action=\"update\" active=\"true\" globalid=\"" + appIdAbstr + "\" handle=\"" + appIdAbstr + "\" name=\"Abstract " + appId + "\">");
             else if (wp_version_idx == V50_IDX)
-                ff.println(spc2 + "<portlet-app action=\"update\" active=\"true\" uid=\"" + appIdAbstr + "\" objectid=\"" + appIdAbstr + "\" name=\"Abstract " + appId + "\">");
+                xmlOut.println(spc2 + "<portlet-app action=\"update\" active=\"true\" uid=\"" + appIdAbstr + "\" objectid=\"" + appIdAbstr + "\" name=\"Abstract " + appId + "\">");
 
             String idConcreteP = appIdAbstr + ".";
 
             // Access control
-            generateAccessTags(wp_version_idx, ff, spc3, p1_subjectperm, p1_subjectid, p1_subjecttype);
+            generateAccessTags(wp_version_idx, xmlOut, spc3, p1_subjectperm, p1_subjectid, p1_subjecttype);
 
             // Portlet inside abstract app
             for (int mmp = 0; mmp < nbApi; mmp++)
@@ -366,16 +366,16 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     idPortlet = idConcreteP + appProfiles[mmp].Id;
 
                     if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                        ff.println(spc3 + "<portlet action=\"update\" active=\"true\" handle=\"" + idPortlet + "\" name=\"" +
+                        xmlOut.println(spc3 + "<portlet action=\"update\" active=\"true\" handle=\"" + idPortlet + "\" name=\"" +
                         appProfiles[mmp].Id + "\" parentref=\"" + idPortletApp + appProfiles[mmp].Id + "\">");
                     else if (wp_version_idx == V50_IDX)
-                        ff.println(spc3 + "<portlet action=\"update\" active=\"true\" objectid=\"" + idPortlet + "\" name=\"" +
+                        xmlOut.println(spc3 + "<portlet action=\"update\" active=\"true\" objectid=\"" + idPortlet + "\" name=\"" +
                         appProfiles[mmp].Id + "\" servletref=\"" + idPortletApp + appProfiles[mmp].Id + "\">");
 
 
                     // Access control
-                    generateAccessTags(wp_version_idx, ff, spc4, p1_subjectperm, p1_subjectid, p1_subjecttype);
-                    ff.println(spc3 + "</portlet>");
+                    generateAccessTags(wp_version_idx, xmlOut, spc4, p1_subjectperm, p1_subjectid, p1_subjecttype);
+                    xmlOut.println(spc3 + "</portlet>");
                     // Later portletinstance elements look up their portletref here by application
                     // id, so this put must come before the page layout is generated.
                     appHandleCheck.put(appProfiles[mmp].Id, idPortlet);
@@ -385,16 +385,16 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             // App close
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
             {
-                ff.println(spc2 + "</application>");
-                ff.println(spc1 + "</package>");
+                xmlOut.println(spc2 + "</application>");
+                xmlOut.println(spc1 + "</package>");
             } else if (wp_version_idx == V50_IDX)
             {
-                ff.println(spc2 + "</portlet-app>");
-                ff.println(spc1 + "</web-app>");
+                xmlOut.println(spc2 + "</portlet-app>");
+                xmlOut.println(spc1 + "</web-app>");
                 // These locate entries make ROOT and the My Portal node resolvable, so the
                 // workplace labels written below can name My Portal as their parent.
-                ff.println("<content-node action=\"locate\" ordinal=\"0\" shareable=\"true\" objectid=\"ROOT\" uniquename=\"wps.content.root\" type=\"page\"/>");
-                ff.println("<content-node action=\"locate\" objectid=\"" + WP5_MyPortalID + "\" uniquename=\"wps.My Portal\" " +
+                xmlOut.println("<content-node action=\"locate\" ordinal=\"0\" shareable=\"true\" objectid=\"ROOT\" uniquename=\"wps.content.root\" type=\"page\"/>");
+                xmlOut.println("<content-node action=\"locate\" objectid=\"" + WP5_MyPortalID + "\" uniquename=\"wps.My Portal\" " +
                     "shareable=\"true\" content-parentref=\"ROOT\"/>");
             }
 
@@ -413,14 +413,14 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 {
                     // The ordinal uses the index in the full profile array, hidden workplaces
                     // included, so the visible ones can get gaps such as 100, 102.
-                    ff.println(spc1 + "<content-node action=\"update\" active=\"true\" ordinal=\"" + (100 + mm) + "\" shareable=\"true\" themeref=\"" + p3_themeHandle + "\" skinref=\"" + p3_skinHandle + "\" uniquename=\"" + idWorkplace + "\" objectid=\"" + idWorkplace + "\" " +
+                    xmlOut.println(spc1 + "<content-node action=\"update\" active=\"true\" ordinal=\"" + (100 + mm) + "\" shareable=\"true\" themeref=\"" + p3_themeHandle + "\" skinref=\"" + p3_skinHandle + "\" uniquename=\"" + idWorkplace + "\" objectid=\"" + idWorkplace + "\" " +
                            "create-type=\"explicit\" content-parentref=\"" + WP5_MyPortalID + "\" type=\"label\">");
-                    ff.println(spc1 + "<supported-markup markup=\"html\" update=\"set\"/>");
-                    ff.println(spc1 + "<localedata locale=\"" + wp_lang + "\">");
-                    ff.println(spc2 + "<title>" + encodeToXML(wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
-                    ff.println(spc1 + "</localedata>");
-                    generateAccessTags(wp_version_idx, ff, spc1, p5_subjectperm, p5_subjectid, p5_subjecttype);
-                    ff.println(spc1 + "</content-node>");
+                    xmlOut.println(spc1 + "<supported-markup markup=\"html\" update=\"set\"/>");
+                    xmlOut.println(spc1 + "<localedata locale=\"" + wp_lang + "\">");
+                    xmlOut.println(spc2 + "<title>" + encodeToXML(wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
+                    xmlOut.println(spc1 + "</localedata>");
+                    generateAccessTags(wp_version_idx, xmlOut, spc1, p5_subjectperm, p5_subjectid, p5_subjecttype);
+                    xmlOut.println(spc1 + "</content-node>");
                 }
 
                 // Pages
@@ -430,7 +430,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 if (pages == null)
                 {
                     swp.PERR("No group page definition in " + wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME) + " page group!!!");
-                    closeFile(swp, ff, fo);
+                    closeFile(swp, xmlOut, xmlStream);
                     return;
                 }
 
@@ -438,19 +438,19 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 {
                     String idPage = getPageId(wp_version_idx, pages[gg]);
 
-                    ff.print(spc1);
+                    xmlOut.print(spc1);
                     if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
                     {
                         if (wp_version_idx == V412_IDX)
-                            ff.print("<page");
+                            xmlOut.print("<page");
                         else if (wp_version_idx == V420_IDX)
-                            ff.print("<composition");
-                        ff.print(" action=\"update\" active=\"true\" name=\"" + idPage + "\" handle=\"" + idPage + "\" owner=\"" + wpsc.UsrAdmin + "\"");
-                        ff.println(" skinref=\"" + p3_skinHandle + "\" system=\"false\">");
+                            xmlOut.print("<composition");
+                        xmlOut.print(" action=\"update\" active=\"true\" name=\"" + idPage + "\" handle=\"" + idPage + "\" owner=\"" + wpsc.UsrAdmin + "\"");
+                        xmlOut.println(" skinref=\"" + p3_skinHandle + "\" system=\"false\">");
                     } else if (wp_version_idx == V50_IDX)
-                        ff.println("<content-node action=\"update\" active=\"true\" ordinal=\"" + gg + "\" shareable=\"true\" themeref=\"" + p3_themeHandle + "\" " +
+                        xmlOut.println("<content-node action=\"update\" active=\"true\" ordinal=\"" + gg + "\" shareable=\"true\" themeref=\"" + p3_themeHandle + "\" " +
                             "skinref=\"" + p3_skinHandle + "\" uniquename=\"" + idPage + "\" objectid=\"" + idPage + "\" create-type=\"explicit\" content-parentref=\"" + idWorkplace + "\" type=\"page\">");
-                    ff.println(spc2 + "<supported-markup markup=\"html\" update=\"set\"/>");
+                    xmlOut.println(spc2 + "<supported-markup markup=\"html\" update=\"set\"/>");
 
                     // Get name of the page
                     String pName = null;
@@ -463,11 +463,11 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                         swp.PWAR("Group page #" + (gg + 1) + " of \"" + wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME) + "\" workplace has no english name");
                     }
 
-                    ff.println(spc2 + "<localedata locale=\"" + wp_lang + "\">");
-                    ff.println(spc4 + "<title>" + encodeToXML(pName) + "</title>");
-                    ff.println(spc2 + "</localedata>");
+                    xmlOut.println(spc2 + "<localedata locale=\"" + wp_lang + "\">");
+                    xmlOut.println(spc4 + "<title>" + encodeToXML(pName) + "</title>");
+                    xmlOut.println(spc2 + "</localedata>");
 
-                    generateAccessTags(wp_version_idx, ff, spc2, p2_subjectperm, p2_subjectid, p2_subjecttype);
+                    generateAccessTags(wp_version_idx, xmlOut, spc2, p2_subjectperm, p2_subjectid, p2_subjecttype);
 
                     // Pages without application instances get no layout components.
                     CATAppInstanceProfile[] appInstances = swp.getAppInstances(pages[gg], CATPageProfile.ALL_APPS);
@@ -494,44 +494,44 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                         int lastRow = mainGrid.getLastRow();
                         CATComponent compo = new CATComponent();
                         compo.init(firstColumn, lastColumn, firstRow, lastRow, mainGrid);
-                        generateComponents(wp_version_idx, ff, compo, spcRef, idPage, idConcreteP, appHandleCheck, p3_skinHandle, 0);
+                        generateComponents(wp_version_idx, xmlOut, compo, spcRef, idPage, idConcreteP, appHandleCheck, p3_skinHandle, 0);
                     }
 
                     if (wp_version_idx == V412_IDX)
-                        ff.println(spc1 + "</page>");
+                        xmlOut.println(spc1 + "</page>");
                     else if (wp_version_idx == V420_IDX)
-                        ff.println(spc1 + "</composition>");
+                        xmlOut.println(spc1 + "</composition>");
                     else if (wp_version_idx == V50_IDX)
-                        ff.println(spc1 + "</content-node>");
+                        xmlOut.println(spc1 + "</content-node>");
                 } // For groups
 
                 // Create Pagegroup
                 if (wp_version_idx == V412_IDX)
                 {
-                    ff.println(spc1 + "<pagegroup action=\"update\" active=\"true\" default=\"false\" name=\"" + idWorkplace + "\" ordinal=\"" + (100 + mm) + "\"" +
+                    xmlOut.println(spc1 + "<pagegroup action=\"update\" active=\"true\" default=\"false\" name=\"" + idWorkplace + "\" ordinal=\"" + (100 + mm) + "\"" +
                         " themeref=\"" + p3_themeHandle + "\" skinref=\"" + p3_skinHandle + "\">");
-                    generateAccessTags(wp_version_idx, ff, spc2, p4_subjectperm, p4_subjectid, p4_subjecttype);
-                    ff.println(spc2 + "<supported-markup markup=\"html\" update=\"set\"/>");
+                    generateAccessTags(wp_version_idx, xmlOut, spc2, p4_subjectperm, p4_subjectid, p4_subjecttype);
+                    xmlOut.println(spc2 + "<supported-markup markup=\"html\" update=\"set\"/>");
 
-                    ff.println(spc2 + "<localedata locale=\"" + wp_lang + "\">");
-                    ff.println(spc3 + "<title>" + encodeToXML(wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
-                    ff.println(spc2 + "</localedata>");
+                    xmlOut.println(spc2 + "<localedata locale=\"" + wp_lang + "\">");
+                    xmlOut.println(spc3 + "<title>" + encodeToXML(wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
+                    xmlOut.println(spc2 + "</localedata>");
 
                     for (int gggg = 0; gggg < pages.Length; gggg++)
                     {
                         String idPage = getPageId(wp_version_idx, pages[gggg]);
                         // Page references are ordered 100, 200, 300 in page order.
-                        ff.println(spc2 + "<pageref page=\"" + idPage + "\" ordinal=\"" + ((gggg + 1) * 100) + "\" update=\"set\"/>");
+                        xmlOut.println(spc2 + "<pageref page=\"" + idPage + "\" ordinal=\"" + ((gggg + 1) * 100) + "\" update=\"set\"/>");
                     }
 
-                    ff.println(spc1 + "</pagegroup>");
+                    xmlOut.println(spc1 + "</pagegroup>");
                 }
             } // For Workplaces
 
             if (wp_version_idx == V420_IDX)
             {
-                ff.println(spc1 + "<composition action=\"locate\" name=\"Root.Composition\">");
-                ff.println(spc1 + "<component ordinal=\"0\" action=\"locate\">");
+                xmlOut.println(spc1 + "<composition action=\"locate\" name=\"Root.Composition\">");
+                xmlOut.println(spc1 + "<component ordinal=\"0\" action=\"locate\">");
                 for (int cc = 0; cc < numWP; cc++)
                 {
                     if (!wpprof[cc].ShowFlg)
@@ -540,37 +540,37 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     }
                     String idWorkplace = getWorkplaceId(wp_version_idx, wpprof[cc]);
                     CATPageProfile[] pages = wpprof[cc].getPages();
-                    ff.println(spc2 + "<component action=\"update\" type=\"layered\" orientation=\"V\" active=\"true\" name=\"" + idWorkplace + "\" ordinal=\"" + (100 + cc) + "\"" +
+                    xmlOut.println(spc2 + "<component action=\"update\" type=\"layered\" orientation=\"V\" active=\"true\" name=\"" + idWorkplace + "\" ordinal=\"" + (100 + cc) + "\"" +
                         " themeref=\"" + p3_themeHandle + "\" skinref=\"" + p3_skinHandle + "\">");
-                    ff.println(spc3 + "<supported-markup markup=\"html\" update=\"set\"/>");
-                    ff.println(spc3 + "<localedata locale=\"" + wp_lang + "\">");
-                    ff.println(spc4 + "<title>" + encodeToXML(wpprof[cc].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
-                    ff.println(spc3 + "</localedata>");
-                    generateAccessTags(wp_version_idx, ff, spc3, p4_subjectperm, p4_subjectid, p4_subjecttype);
+                    xmlOut.println(spc3 + "<supported-markup markup=\"html\" update=\"set\"/>");
+                    xmlOut.println(spc3 + "<localedata locale=\"" + wp_lang + "\">");
+                    xmlOut.println(spc4 + "<title>" + encodeToXML(wpprof[cc].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
+                    xmlOut.println(spc3 + "</localedata>");
+                    generateAccessTags(wp_version_idx, xmlOut, spc3, p4_subjectperm, p4_subjectid, p4_subjecttype);
                     for (int ccc = 0; ccc < pages.Length; ccc++)
                     {
                         String idPage = getPageId(wp_version_idx, pages[ccc]);
                         // Same 100-step ordinals as the page group, so pages keep their order
                         // under each workplace component.
-                        ff.println(spc3 + "<component action=\"update\" type=\"layered\" orientation=\"V\" active=\"true\" compositionref=\"" + idPage + "\" ordinal=\"" + ((ccc + 1) * 100) + "\">");
-                        ff.println(spc4 + "<supported-markup markup=\"html\" update=\"set\"/>");
-                        ff.println(spc4 + "<localedata locale=\"" + wp_lang + "\">");
-                        ff.println(spc4 + "<title>" + encodeToXML(pages[ccc].getName()) + "</title>");
-                        ff.println(spc4 + "</localedata>");
-                        generateAccessTags(wp_version_idx, ff, spc4, p4_subjectperm, p4_subjectid, p4_subjecttype);
-                        ff.println(spc3 + "</component>");
+                        xmlOut.println(spc3 + "<component action=\"update\" type=\"layered\" orientation=\"V\" active=\"true\" compositionref=\"" + idPage + "\" ordinal=\"" + ((ccc + 1) * 100) + "\">");
+                        xmlOut.println(spc4 + "<supported-markup markup=\"html\" update=\"set\"/>");
+                        xmlOut.println(spc4 + "<localedata locale=\"" + wp_lang + "\">");
+                        xmlOut.println(spc4 + "<title>" + encodeToXML(pages[ccc].getName()) + "</title>");
+                        xmlOut.println(spc4 + "</localedata>");
+                        generateAccessTags(wp_version_idx, xmlOut, spc4, p4_subjectperm, p4_subjectid, p4_subjecttype);
+                        xmlOut.println(spc3 + "</component>");
                     }
-                    ff.println(spc2 + "</component>");
+                    xmlOut.println(spc2 + "</component>");
                 }
-                ff.println(spc1 + "</component>");
-                ff.println(spc1 + "</composition>");
+                xmlOut.println(spc1 + "</component>");
+                xmlOut.println(spc1 + "</composition>");
             }
 
             // Overall portal close
-            ff.println(spc1 + "</portal>");
-            ff.println("</request>");
+            xmlOut.println(spc1 + "</portal>");
+            xmlOut.println("</request>");
 
-            closeFile(swp, ff, fo);
+            closeFile(swp, xmlOut, xmlStream);
             swp.POUT("  -> done: .xml is available in " + pathOutput + File.separator + wpsc.ConfigBuilderXMLAccess);
             swp.POUT("WPS Portal configuration generation...");
         }
@@ -741,15 +741,15 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 return;
 
             // xml file creation
-            PrintWriter ff = null;
-            FileOutputStream fo = null;
+            PrintWriter xmlOut = null;
+            FileOutputStream xmlStream = null;
             File FXml = new File(pathOutput + File.separator + wpsc.ConfigEraserXMLAccess);
             if (FXml.exists())
                 FXml.delete();
 
             try
             {
-                fo = new FileOutputStream(FXml);
+                xmlStream = new FileOutputStream(FXml);
             }
             catch (IOException e)
             {
@@ -757,9 +757,9 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 return;
             }
 
-            ff = new PrintWriter(fo);
+            xmlOut = new PrintWriter(xmlStream);
 
-            generateXMLAccessHeader(wp_version_idx, ff);
+            generateXMLAccessHeader(wp_version_idx, xmlOut);
 
             // The eraser file uses a fixed three-space indent.
             String spc1 = "   ";
@@ -768,24 +768,24 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             if (wpsc.UsrAdmin == null)
             {
                 swp.PERR("Unknown admin user id");
-                closeFile(swp, ff, fo);
+                closeFile(swp, xmlOut, xmlStream);
                 return;
             }
             if (wpsc.PwdAdmin == null)
             {
                 swp.PERR("Unknown admin pwd");
-                closeFile(swp, ff, fo);
+                closeFile(swp, xmlOut, xmlStream);
                 return;
             }
 
-            ff.println(spc1 + "<portal action=\"locate\">");
+            xmlOut.println(spc1 + "<portal action=\"locate\">");
 
             // Removing the application first removes its portlets before pages and nodes are
             // deleted.
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.println(spc1 + "<package action=\"delete\" globalid=\"" + appId + "\" name=\"" + appId + "\"/>");
+                xmlOut.println(spc1 + "<package action=\"delete\" globalid=\"" + appId + "\" name=\"" + appId + "\"/>");
             else
-                ff.println(spc1 + "<web-app action=\"delete\" uid=\"" + appId + "\" objectid=\"" + appId + "\"/>");
+                xmlOut.println(spc1 + "<web-app action=\"delete\" uid=\"" + appId + "\" objectid=\"" + appId + "\"/>");
 
             for (int mm = 0; mm < numWP; mm++) {
 
@@ -800,7 +800,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 if (pages == null)
                 {
                     swp.PERR("No group page definition in " + wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME) + " page group!!!");
-                    closeFile(swp, ff, fo);
+                    closeFile(swp, xmlOut, xmlStream);
                     return;
                 }
 
@@ -809,22 +809,22 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     String idPage = getPageId(wp_version_idx, pages[gg]);
 
                     if (wp_version_idx == V412_IDX)
-                        ff.println(spc1 + "<page action=\"delete\" name=\"" + idPage + "\" owner=\"" + wpsc.UsrAdmin + "\" system=\"false\"/>");
+                        xmlOut.println(spc1 + "<page action=\"delete\" name=\"" + idPage + "\" owner=\"" + wpsc.UsrAdmin + "\" system=\"false\"/>");
                     else if (wp_version_idx == V420_IDX)
-                        ff.println(spc1 + "<composition action=\"delete\" name=\"" + idPage + "\" owner=\"" + wpsc.UsrAdmin + "\" system=\"false\"/>");
+                        xmlOut.println(spc1 + "<composition action=\"delete\" name=\"" + idPage + "\" owner=\"" + wpsc.UsrAdmin + "\" system=\"false\"/>");
                 } // For groups
 
                 if (wp_version_idx == V412_IDX)
-                    ff.println("<pagegroup action=\"delete\" name=\"" + idWorkplace + "\"/>");
+                    xmlOut.println("<pagegroup action=\"delete\" name=\"" + idWorkplace + "\"/>");
                 else if (wp_version_idx == V50_IDX)
-                    ff.println("<content-node action=\"delete\" uniquename=\"" + idWorkplace + "\"/>");
+                    xmlOut.println("<content-node action=\"delete\" uniquename=\"" + idWorkplace + "\"/>");
 
             } // For Workplaces
 
             if (wp_version_idx == V420_IDX)
             {
-                ff.println(spc1 + "<composition action=\"locate\" name=\"Root.Composition\">");
-                ff.println(spc1 + "<component ordinal=\"0\" action=\"locate\">");
+                xmlOut.println(spc1 + "<composition action=\"locate\" name=\"Root.Composition\">");
+                xmlOut.println(spc1 + "<component ordinal=\"0\" action=\"locate\">");
                 for (int cc = 0; cc < numWP; cc++)
                 {
                     if (!wpprof[cc].ShowFlg)
@@ -835,17 +835,17 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     // For V4.2.0 the workplace component is deleted by the workplace id the builder
                     // named it with.
                     String idWorkplace = getWorkplaceId(wp_version_idx, wpprof[cc]);
-                    ff.println(spc1 + spc1 + "<component action=\"delete\" active=\"true\" name=\"" + idWorkplace + "\" ordinal=\"" + (100 + cc) + "\"/>");
+                    xmlOut.println(spc1 + spc1 + "<component action=\"delete\" active=\"true\" name=\"" + idWorkplace + "\" ordinal=\"" + (100 + cc) + "\"/>");
                 }
-                ff.println(spc1 + "</component>");
-                ff.println(spc1 + "</composition>");
+                xmlOut.println(spc1 + "</component>");
+                xmlOut.println(spc1 + "</composition>");
             }
 
             // Overall portal close
-            ff.println(spc1 + "</portal>");
-            ff.println("</request>");
+            xmlOut.println(spc1 + "</portal>");
+            xmlOut.println("</request>");
 
-            closeFile(swp, ff, fo);
+            closeFile(swp, xmlOut, xmlStream);
             swp.POUT("  -> done: .xml is available in " + pathOutput + File.separator + wpsc.ConfigEraserXMLAccess);
             swp.POUT("WPS Portal configuration eraser generation...");
         }
@@ -892,8 +892,8 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             String fXml = appDir + "\\" + wpsc.ConfigBuilderXMLAccess;
 
             // Two outfile for install , open the file to write.
-            PrintWriter ff = null;
-            FileOutputStream fo = null;
+            PrintWriter scriptOut = null;
+            FileOutputStream scriptStream = null;
             String outFileName = "ENOVIA_install.bat";
             File FBat = new File(pathOutput + File.separator + outFileName);
             if (FBat.exists())
@@ -901,7 +901,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
             try
             {
-                fo = new FileOutputStream(FBat);
+                scriptStream = new FileOutputStream(FBat);
             }
             catch (IOException e)
             {
@@ -909,15 +909,15 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 return;
             }
 
-            ff = new PrintWriter(fo);
+            scriptOut = new PrintWriter(scriptStream);
 
             String retLine = "\n";
-            ff.print("@echo off" + retLine);
-            ff.print("REM =============================================" + retLine);
-            ff.print("REM === batch file to install ENOVIA portlets ===" + retLine);
-            ff.print("REM =============================================" + retLine);
-            ff.print("echo STEP 1: deploy ENOVIA Theme and Skin" + retLine);
-            ff.print("echo ------------------------------------" + retLine);
+            scriptOut.print("@echo off" + retLine);
+            scriptOut.print("REM =============================================" + retLine);
+            scriptOut.print("REM === batch file to install ENOVIA portlets ===" + retLine);
+            scriptOut.print("REM =============================================" + retLine);
+            scriptOut.print("echo STEP 1: deploy ENOVIA Theme and Skin" + retLine);
+            scriptOut.print("echo ------------------------------------" + retLine);
 
             if (wp_version_idx == V50_IDX)
             {
@@ -941,22 +941,22 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 String serverParentDir = "..\\..\\AppServer\\installedApps";
                 String wpServernodeDir = serverParentDir + "\\%SERVERNODE%";
 
-                ff.print("set SERVERNODE=" + serverNodeName + retLine);
+                scriptOut.print("set SERVERNODE=" + serverNodeName + retLine);
 
                 // A first command-line argument overrides the derived node name.
-                ff.print("if not X%1 == X set SERVERNODE=%1" + retLine);
-                ff.print("echo Using server node name: %SERVERNODE%" + retLine);
+                scriptOut.print("if not X%1 == X set SERVERNODE=%1" + retLine);
+                scriptOut.print("echo Using server node name: %SERVERNODE%" + retLine);
 
-                ff.print("set SERVERNODEDIR=" + wpServernodeDir + retLine);
+                scriptOut.print("set SERVERNODEDIR=" + wpServernodeDir + retLine);
                 // Stops before unpacking when the node directory is missing, so themes are never
                 // copied to a wrong location.
-                ff.print("if not exist %SERVERNODEDIR% (" + retLine);
-                ff.print("  echo ERROR: the server node name is not: %SERVERNODE%" + retLine);
-                ff.print("  echo Check the server node name in directory " + serverParentDir + retLine);
-                ff.print("  echo Then restart this command passing the node name as argument." + retLine);
-                ff.print("  exit /B" + retLine);
-                ff.print(")" + retLine);
-                ff.print("" + retLine);
+                scriptOut.print("if not exist %SERVERNODEDIR% (" + retLine);
+                scriptOut.print("  echo ERROR: the server node name is not: %SERVERNODE%" + retLine);
+                scriptOut.print("  echo Check the server node name in directory " + serverParentDir + retLine);
+                scriptOut.print("  echo Then restart this command passing the node name as argument." + retLine);
+                scriptOut.print("  exit /B" + retLine);
+                scriptOut.print(")" + retLine);
+                scriptOut.print("" + retLine);
 
                 // For V50 the themes and skins go under the node's installed application tree
                 // instead of the path relative to bin.
@@ -964,45 +964,45 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 fDpl2 = "%SERVERNODEDIR%\\wps.ear\\wps.war\\skins\\html\\" + CATWorkplaceProfile.skinPath;
             }
 
-            ff.print("..\\..\\AppServer\\java\\bin\\java -cp \"" + fJar + "\" com.quavanex.catjdialogwps.catjportletres.CATUnZip \"" + fZip1 + "\" \"" + fDpl1 + "\" \"" + fZip2 + "\" \"" + fDpl2 + "\"" + retLine);
-            ff.print("set RC=%ERRORLEVEL%" + retLine);
+            scriptOut.print("..\\..\\AppServer\\java\\bin\\java -cp \"" + fJar + "\" com.quavanex.catjdialogwps.catjportletres.CATUnZip \"" + fZip1 + "\" \"" + fDpl1 + "\" \"" + fZip2 + "\" \"" + fDpl2 + "\"" + retLine);
+            scriptOut.print("set RC=%ERRORLEVEL%" + retLine);
 
             // 9009 is the errorlevel cmd returns when the command cannot be found, so it is
             // reported as a missing Java.
-            ff.print("if %RC% == 9009 (" + retLine);
-            ff.print("  echo ERROR: Java not found." + retLine);
-            ff.print("  echo Make sure a JDK is installed on this station and that \"java.exe\" can be called from a command prompt." + retLine);
-            ff.print("  echo Then restart this command." + retLine);
-            ff.print("  exit /B" + retLine);
-            ff.print(")" + retLine);
+            scriptOut.print("if %RC% == 9009 (" + retLine);
+            scriptOut.print("  echo ERROR: Java not found." + retLine);
+            scriptOut.print("  echo Make sure a JDK is installed on this station and that \"java.exe\" can be called from a command prompt." + retLine);
+            scriptOut.print("  echo Then restart this command." + retLine);
+            scriptOut.print("  exit /B" + retLine);
+            scriptOut.print(")" + retLine);
 
             // Exit code 1 from the unzip class is reported as a Java or jar access problem; any
             // other non-zero code just stops.
-            ff.print("if %RC% == 1 (" + retLine);
-            ff.print("  echo ERROR: Java error." + retLine);
-            ff.print("  echo Make sure " + fJar + " exists and is accessible." + retLine);
-            ff.print("  echo Then restart this command." + retLine);
-            ff.print("  exit /B" + retLine);
-            ff.print(")" + retLine);
+            scriptOut.print("if %RC% == 1 (" + retLine);
+            scriptOut.print("  echo ERROR: Java error." + retLine);
+            scriptOut.print("  echo Make sure " + fJar + " exists and is accessible." + retLine);
+            scriptOut.print("  echo Then restart this command." + retLine);
+            scriptOut.print("  exit /B" + retLine);
+            scriptOut.print(")" + retLine);
 
-            ff.print("if not %RC% == 0 (" + retLine);
-            ff.print("  exit /B" + retLine);
-            ff.print(")" + retLine);
+            scriptOut.print("if not %RC% == 0 (" + retLine);
+            scriptOut.print("  exit /B" + retLine);
+            scriptOut.print(")" + retLine);
 
-            ff.print("echo." + retLine);
-            ff.print("echo STEP 2: deploy ENOVIA Portlets" + retLine);
-            ff.print("echo ------------------------------" + retLine);
+            scriptOut.print("echo." + retLine);
+            scriptOut.print("echo STEP 2: deploy ENOVIA Portlets" + retLine);
+            scriptOut.print("echo ------------------------------" + retLine);
 
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.print("xmlaccess.bat " + fXml + " " + wpsc.UsrAdmin + ":" + wpsc.PwdAdmin + " http://" + wpsc.Server + "/wps/config" + retLine);
+                scriptOut.print("xmlaccess.bat " + fXml + " " + wpsc.UsrAdmin + ":" + wpsc.PwdAdmin + " http://" + wpsc.Server + "/wps/config" + retLine);
             else if ( wp_version_idx == V50_IDX )
-                ff.print("xmlaccess.bat -in " + fXml + " -user " + wpsc.UsrAdmin + " -pwd " + wpsc.PwdAdmin + " -url http://" + wpsc.Server + "/wps/config" + retLine);
+                scriptOut.print("xmlaccess.bat -in " + fXml + " -user " + wpsc.UsrAdmin + " -pwd " + wpsc.PwdAdmin + " -url http://" + wpsc.Server + "/wps/config" + retLine);
 
-            closeFile(swp, ff, fo);
+            closeFile(swp, scriptOut, scriptStream);
 
             // Now maque UNIX file, same   
-            ff = null;
-            fo = null;
+            scriptOut = null;
+            scriptStream = null;
 
             outFileName = "ENOVIA_install.sh";
             File FSh = new File(pathOutput + File.separator + outFileName);
@@ -1011,7 +1011,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
             try
             {
-                fo = new FileOutputStream(FSh);
+                scriptStream = new FileOutputStream(FSh);
             }
             catch (IOException e)
             {
@@ -1019,14 +1019,14 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 return;
             }
 
-            ff = new PrintWriter(fo);
+            scriptOut = new PrintWriter(scriptStream);
 
-            ff.print("#!/bin/sh" + retLine);
-            ff.print("# =============================================" + retLine);
-            ff.print("# === batch file to install ENOVIA portlets ===" + retLine);
-            ff.print("# =============================================" + retLine);
-            ff.print("echo \"STEP 1: deploy ENOVIA Theme and Skin\"" + retLine);
-            ff.print("echo \"------------------------------------\"" + retLine);
+            scriptOut.print("#!/bin/sh" + retLine);
+            scriptOut.print("# =============================================" + retLine);
+            scriptOut.print("# === batch file to install ENOVIA portlets ===" + retLine);
+            scriptOut.print("# =============================================" + retLine);
+            scriptOut.print("echo \"STEP 1: deploy ENOVIA Theme and Skin\"" + retLine);
+            scriptOut.print("echo \"------------------------------------\"" + retLine);
 
             if (wp_version_idx == V50_IDX)
             {
@@ -1050,23 +1050,23 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 String serverParentDir = "../../AppServer/installedApps";
                 String wpServernodeDir = serverParentDir + "/$SERVERNODE";
 
-                ff.print("SERVERNODE=" + serverNodeName + retLine);
+                scriptOut.print("SERVERNODE=" + serverNodeName + retLine);
 
-                ff.print("if [ $1 ]" + retLine);
-                ff.print("then" + retLine);
-                ff.print("  SERVERNODE=$1" + retLine);
-                ff.print("fi" + retLine);
-                ff.print("echo \"Using server node name: $SERVERNODE\"" + retLine);
+                scriptOut.print("if [ $1 ]" + retLine);
+                scriptOut.print("then" + retLine);
+                scriptOut.print("  SERVERNODE=$1" + retLine);
+                scriptOut.print("fi" + retLine);
+                scriptOut.print("echo \"Using server node name: $SERVERNODE\"" + retLine);
 
-                ff.print("SERVERNODEDIR=" + wpServernodeDir + retLine);
-                ff.print("if [ ! -d $SERVERNODEDIR ]" + retLine);
-                ff.print("then" + retLine);
-                ff.print("  echo \"ERROR: the server node name is not: $SERVERNODE\"" + retLine);
-                ff.print("  echo \"Check the server node name in directory " + serverParentDir + "\"" + retLine);
-                ff.print("  echo \"Then restart this command passing the node name as argument.\"" + retLine);
-                ff.print("  exit" + retLine);
-                ff.print("fi" + retLine);
-                ff.print("" + retLine);
+                scriptOut.print("SERVERNODEDIR=" + wpServernodeDir + retLine);
+                scriptOut.print("if [ ! -d $SERVERNODEDIR ]" + retLine);
+                scriptOut.print("then" + retLine);
+                scriptOut.print("  echo \"ERROR: the server node name is not: $SERVERNODE\"" + retLine);
+                scriptOut.print("  echo \"Check the server node name in directory " + serverParentDir + "\"" + retLine);
+                scriptOut.print("  echo \"Then restart this command passing the node name as argument.\"" + retLine);
+                scriptOut.print("  exit" + retLine);
+                scriptOut.print("fi" + retLine);
+                scriptOut.print("" + retLine);
 
                 fDpl1 = "$SERVERNODEDIR/wps.ear/wps.war/themes/html/" + CATWorkplaceProfile.themePath;
                 fDpl2 = "$SERVERNODEDIR/wps.ear/wps.war/skins/html/" + CATWorkplaceProfile.skinPath;
@@ -1074,39 +1074,39 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
             // The install paths are built with backslashes; they are converted to slashes for the
             // Unix script.
-            ff.print("../../AppServer/java/bin/java -cp \"" + fJar.Replace('\\', '/') + "\" com.quavanex.catjdialogwps.catjportletres.CATUnZip \"" + fZip1.Replace('\\', '/') + "\" \"" + fDpl1.Replace('\\', '/') + "\" \"" + fZip2.Replace('\\', '/') + "\" \"" + fDpl2.Replace('\\', '/') + "\"" + retLine);
-            ff.print("RC=$?" + retLine);
-            ff.print("" + retLine);
+            scriptOut.print("../../AppServer/java/bin/java -cp \"" + fJar.Replace('\\', '/') + "\" com.quavanex.catjdialogwps.catjportletres.CATUnZip \"" + fZip1.Replace('\\', '/') + "\" \"" + fDpl1.Replace('\\', '/') + "\" \"" + fZip2.Replace('\\', '/') + "\" \"" + fDpl2.Replace('\\', '/') + "\"" + retLine);
+            scriptOut.print("RC=$?" + retLine);
+            scriptOut.print("" + retLine);
 
             // 127 is the shell's status for a command that cannot be found.
-            ff.print("if [ $RC -eq 127 ]" + retLine);
-            ff.print("then" + retLine);
-            ff.print("  echo \"ERROR: Java not found.\"" + retLine);
-            ff.print("  echo \"Make sure a JDK is installed on this station and that java can be called from a command prompt.\"" + retLine);
-            ff.print("  echo \"Then restart this command.\"" + retLine);
-            ff.print("  exit" + retLine);
+            scriptOut.print("if [ $RC -eq 127 ]" + retLine);
+            scriptOut.print("then" + retLine);
+            scriptOut.print("  echo \"ERROR: Java not found.\"" + retLine);
+            scriptOut.print("  echo \"Make sure a JDK is installed on this station and that java can be called from a command prompt.\"" + retLine);
+            scriptOut.print("  echo \"Then restart this command.\"" + retLine);
+            scriptOut.print("  exit" + retLine);
 
-            ff.print("elif [ $RC -eq 1 ]" + retLine);
-            ff.print("then" + retLine);
-            ff.print("  echo \"ERROR: Java error.\"" + retLine);
-            ff.print("  echo \"Make sure " + fJar.Replace('\\', '/') + " exists and is accessible.\"" + retLine);
-            ff.print("  echo \"Then restart this command.\"" + retLine);
-            ff.print("  exit" + retLine);
+            scriptOut.print("elif [ $RC -eq 1 ]" + retLine);
+            scriptOut.print("then" + retLine);
+            scriptOut.print("  echo \"ERROR: Java error.\"" + retLine);
+            scriptOut.print("  echo \"Make sure " + fJar.Replace('\\', '/') + " exists and is accessible.\"" + retLine);
+            scriptOut.print("  echo \"Then restart this command.\"" + retLine);
+            scriptOut.print("  exit" + retLine);
 
-            ff.print("elif [ $RC -ne 0 ]" + retLine);
-            ff.print("then" + retLine);
-            ff.print("  exit" + retLine);
-            ff.print("fi" + retLine);
-            ff.print("echo" + retLine);
-            ff.print("echo \"STEP 2: deploy ENOVIA Portlets\"" + retLine);
-            ff.print("echo \"------------------------------\"" + retLine);
+            scriptOut.print("elif [ $RC -ne 0 ]" + retLine);
+            scriptOut.print("then" + retLine);
+            scriptOut.print("  exit" + retLine);
+            scriptOut.print("fi" + retLine);
+            scriptOut.print("echo" + retLine);
+            scriptOut.print("echo \"STEP 2: deploy ENOVIA Portlets\"" + retLine);
+            scriptOut.print("echo \"------------------------------\"" + retLine);
 
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.print("./xmlaccess.sh " + fXml.Replace('\\', '/') + " " + wpsc.UsrAdmin + ":" + wpsc.PwdAdmin + " http://" + wpsc.Server + "/wps/config" + retLine);
+                scriptOut.print("./xmlaccess.sh " + fXml.Replace('\\', '/') + " " + wpsc.UsrAdmin + ":" + wpsc.PwdAdmin + " http://" + wpsc.Server + "/wps/config" + retLine);
             else if (wp_version_idx == V50_IDX)
-                ff.print("./xmlaccess.sh -in " + fXml.Replace('\\', '/') + " -user " + wpsc.UsrAdmin + " -pwd " + wpsc.PwdAdmin + " -url http://" + wpsc.Server + "/wps/config" + retLine);
+                scriptOut.print("./xmlaccess.sh -in " + fXml.Replace('\\', '/') + " -user " + wpsc.UsrAdmin + " -pwd " + wpsc.PwdAdmin + " -url http://" + wpsc.Server + "/wps/config" + retLine);
 
-            closeFile(swp, ff, fo);
+            closeFile(swp, scriptOut, scriptStream);
 
             // f.setExecutable   : 1.6 only
             makeExecutable(pathOutput + File.separator + outFileName);
@@ -1135,8 +1135,8 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             String fXml = appDir + "\\" + wpsc.ConfigEraserXMLAccess;
 
             // Two outfile for install , open the file to write.
-            PrintWriter ff = null;
-            FileOutputStream fo = null;
+            PrintWriter scriptOut = null;
+            FileOutputStream scriptStream = null;
             String outFileName = "ENOVIA_deinstall.bat";
             File FBat = new File(pathOutput + File.separator + outFileName);
             if (FBat.exists())
@@ -1144,7 +1144,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
             try
             {
-                fo = new FileOutputStream(FBat);
+                scriptStream = new FileOutputStream(FBat);
             }
             catch (IOException e)
             {
@@ -1152,23 +1152,23 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 return;
             }
 
-            ff = new PrintWriter(fo);
+            scriptOut = new PrintWriter(scriptStream);
 
             String retLine = "\n";
-            ff.print("@echo off" + retLine);
-            ff.print("REM ===============================================" + retLine);
-            ff.print("REM === batch file to deinstall ENOVIA portlets ===" + retLine);
-            ff.print("REM ===============================================" + retLine);
+            scriptOut.print("@echo off" + retLine);
+            scriptOut.print("REM ===============================================" + retLine);
+            scriptOut.print("REM === batch file to deinstall ENOVIA portlets ===" + retLine);
+            scriptOut.print("REM ===============================================" + retLine);
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.print("xmlaccess.bat " + fXml + " " + wpsc.UsrAdmin + ":" + wpsc.PwdAdmin + " http://" + wpsc.Server + "/wps/config" + retLine);
+                scriptOut.print("xmlaccess.bat " + fXml + " " + wpsc.UsrAdmin + ":" + wpsc.PwdAdmin + " http://" + wpsc.Server + "/wps/config" + retLine);
             else if ( wp_version_idx == V50_IDX)
-                ff.print("xmlaccess.bat -in " + fXml + " -user " + wpsc.UsrAdmin + " -pwd " + wpsc.PwdAdmin + " -url http://" + wpsc.Server + "/wps/config" + retLine);
+                scriptOut.print("xmlaccess.bat -in " + fXml + " -user " + wpsc.UsrAdmin + " -pwd " + wpsc.PwdAdmin + " -url http://" + wpsc.Server + "/wps/config" + retLine);
             
-            closeFile(swp, ff, fo);
+            closeFile(swp, scriptOut, scriptStream);
 
             // Now maque UNIX file, same   
-            ff = null;
-            fo = null;
+            scriptOut = null;
+            scriptStream = null;
 
             outFileName = "ENOVIA_deinstall.sh";
             File FSh = new File(pathOutput + File.separator + outFileName);
@@ -1177,7 +1177,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
             try
             {
-                fo = new FileOutputStream(FSh);
+                scriptStream = new FileOutputStream(FSh);
             }
             catch (IOException e)
             {
@@ -1185,17 +1185,17 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 return;
             }
 
-            ff = new PrintWriter(fo);
+            scriptOut = new PrintWriter(scriptStream);
 
-            ff.print("#!/bin/sh" + retLine);
-            ff.print("# ===============================================" + retLine);
-            ff.print("# === batch file to deinstall ENOVIA portlets ===" + retLine);
-            ff.print("# ===============================================" + retLine);
+            scriptOut.print("#!/bin/sh" + retLine);
+            scriptOut.print("# ===============================================" + retLine);
+            scriptOut.print("# === batch file to deinstall ENOVIA portlets ===" + retLine);
+            scriptOut.print("# ===============================================" + retLine);
              if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
-                ff.print("./xmlaccess.sh " + fXml.Replace('\\', '/') + " " + wpsc.UsrAdmin + ":" + wpsc.PwdAdmin + " http://" + wpsc.Server + "/wps/config" + retLine);
+                scriptOut.print("./xmlaccess.sh " + fXml.Replace('\\', '/') + " " + wpsc.UsrAdmin + ":" + wpsc.PwdAdmin + " http://" + wpsc.Server + "/wps/config" + retLine);
             else if ( wp_version_idx == V50_IDX)
-                ff.print("./xmlaccess.sh -in " + fXml.Replace('\\', '/') + " -user " + wpsc.UsrAdmin + " -pwd " + wpsc.PwdAdmin + " -url http://" + wpsc.Server + "/wps/config" + retLine);
-            closeFile(swp, ff, fo);
+                scriptOut.print("./xmlaccess.sh -in " + fXml.Replace('\\', '/') + " -user " + wpsc.UsrAdmin + " -pwd " + wpsc.PwdAdmin + " -url http://" + wpsc.Server + "/wps/config" + retLine);
+            closeFile(swp, scriptOut, scriptStream);
 
             // f.setExecutable   : 1.6 only
             makeExecutable(pathOutput + File.separator + outFileName);
@@ -1316,12 +1316,12 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 return 1;
 
             // war creation
-            FileOutputStream fo = null;
+            FileOutputStream warStream = null;
             // The war is named after the application id, as the import URL expects.
             String fWar = appId + ".war";
             try
             {
-                fo = new FileOutputStream(pathOutput + File.separator + fWar);
+                warStream = new FileOutputStream(pathOutput + File.separator + fWar);
             }
             catch (IOException e)
             {
@@ -1329,13 +1329,13 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 return 1;
             }
 
-            ZipOutputStream ff = new ZipOutputStream(fo);
+            ZipOutputStream warZip = new ZipOutputStream(warStream);
 
             ZipEntry entry = new ZipEntry("META-INF/MANIFEST.MF");
 
             try
             {
-                ff.putNextEntry(entry);
+                warZip.putNextEntry(entry);
             }
             catch (IOException e)
             {
@@ -1345,11 +1345,11 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             String outString = "Manifest-Version: 1.0\n\n";
             // The writer is only flushed, not closed; closing it would close the zip stream and
             // end the archive.
-            Writer ffff = new OutputStreamWriter(ff);
+            Writer manifestWriter = new OutputStreamWriter(warZip);
             try
             {
-                ffff.write(outString);
-                ffff.flush();
+                manifestWriter.write(outString);
+                manifestWriter.flush();
             }
             catch (IOException e)
             {
@@ -1364,20 +1364,20 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             // A missing resource jar fails war generation, which stops the whole deployment.
             if (resJar == null)
             {
-                ff.close();
+                warZip.close();
                 return 1;
             }
             if (!resJar.exists())
             {
                 swp.PERR("File " + rtvPath + File.separator + "docs" + File.separator + "javaserver" + File.separator + "CATJPortletRes.jar does not exist");
-                ff.close();
+                warZip.close();
                 return 1;
             }
 
             entry = new ZipEntry("WEB-INF/lib/CATJPortletRes.jar");
             try
             {
-                ff.putNextEntry(entry);
+                warZip.putNextEntry(entry);
             }
             catch (IOException e)
             {
@@ -1396,14 +1396,14 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 int readLength = fileInputStream.read(readArray);
                 while (readLength > 0)
                 {
-                    ff.write(readArray, 0, readLength);
+                    warZip.write(readArray, 0, readLength);
                     readLength = fileInputStream.read(readArray);
                 }
             }
             catch (IOException e)
             {
                 swp.PERR("Impossible to complete war with CATJPortletRes.jar");
-                closeFile(swp, null, fo);
+                closeFile(swp, null, warStream);
                 return 1;
             }
             finally
@@ -1416,7 +1416,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             entry = new ZipEntry("WEB-INF/portlet.xml");
             try
             {
-                ff.putNextEntry(entry);
+                warZip.putNextEntry(entry);
             }
             catch (IOException e)
             {
@@ -1425,7 +1425,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
             // One writer serves both portlet.xml and web.xml; the flush before the next
             // putNextEntry is what puts the buffered text into the right zip entry.
-            PrintWriter WebApp = new PrintWriter(ff);
+            PrintWriter WebApp = new PrintWriter(warZip);
 
             WebApp.println("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
             WebApp.println("<!DOCTYPE portlet-app-def PUBLIC \"-//IBM//DTD Portlet Application 1.1//EN\" \"portlet_1.1.dtd\">");
@@ -1562,7 +1562,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             entry = new ZipEntry("WEB-INF/web.xml");
             try
             {
-                ff.putNextEntry(entry);
+                warZip.putNextEntry(entry);
             }
             catch (IOException e)
             {
@@ -1615,7 +1615,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
 
             // Closing the writer closes the zip stream underneath, which writes the archive
             // directory; without it the war would be unreadable.
-            closeFile(swp, WebApp, fo);
+            closeFile(swp, WebApp, warStream);
             swp.POUT("  -> done");
 
             return 0;
@@ -1779,14 +1779,14 @@ namespace com.quavanex.catjdialog.catjdgworkplace
         /// <summary>
         /// Closes the writer first so buffered text is flushed before the underlying stream closes.
         /// </summary>
-        private void closeFile(CATWorkplaceServices swp, PrintWriter ff, FileOutputStream fo)
+        private void closeFile(CATWorkplaceServices swp, PrintWriter writer, FileOutputStream stream)
         {
             try
             {
-                if (ff != null)
-                    ff.close();
-                if (fo != null)
-                    fo.close();
+                if (writer != null)
+                    writer.close();
+                if (stream != null)
+                    stream.close();
             }
             catch (IOException e)
             {
