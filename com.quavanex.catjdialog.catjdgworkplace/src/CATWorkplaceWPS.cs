@@ -310,8 +310,8 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             CATAppProfile[] appList = swp.getAppList(wpprof, CATPageProfile.ALL);
             int nbApp = appList == null ? 0 : appList.Length;
             java.util.Hashtable appHandleCheck = new java.util.Hashtable();
-            for (int iApp = 0; iApp < nbApp; iApp++)
-                appHandleCheck.put(appList[iApp].Id, "");
+            for (int appIdx = 0; appIdx < nbApp; appIdx++)
+                appHandleCheck.put(appList[appIdx].Id, "");
 
             if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
                 xmlOut.println(spc1 + "<package action=\"update\" active=\"true\" globalid=\"" + appId + "\" name=\"" + appId + "\" remote=\"false\" removable=\"true\">");
@@ -333,14 +333,14 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             }
             else
                 nbApi = appProfiles.Length;
-            for (int mmp = 0; mmp < nbApi; mmp++)
-                if (String.Compare((String)appHandleCheck.get(appProfiles[mmp].Id), "") == 0)
+            for (int appIdx = 0; appIdx < nbApi; appIdx++)
+                if (String.Compare((String)appHandleCheck.get(appProfiles[appIdx].Id), "") == 0)
                     if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
                         xmlOut.println(spc2 + "<portlettemplate action=\"update\" active=\"true\" handle=\"" + idPortletApp +
-                        appProfiles[mmp].Id + "\" name=\"" + appProfiles[mmp].Id + "\" referenceid=\"" + appProfiles[mmp].Id + "\"/>");
+                        appProfiles[appIdx].Id + "\" name=\"" + appProfiles[appIdx].Id + "\" referenceid=\"" + appProfiles[appIdx].Id + "\"/>");
                     else if (wp_version_idx == V50_IDX)
                         xmlOut.println(spc2 + "<servlet action=\"update\" active=\"true\" objectid=\"" + idPortletApp +
-                        appProfiles[mmp].Id + "\" referenceid=\"" + appProfiles[mmp].Id + "\"/>");
+                        appProfiles[appIdx].Id + "\" referenceid=\"" + appProfiles[appIdx].Id + "\"/>");
 
             // Abstract app
             String appIdAbstr = idPortletApp + "1";
@@ -355,22 +355,22 @@ namespace com.quavanex.catjdialog.catjdgworkplace
             generateAccessTags(wp_version_idx, xmlOut, spc3, p1_subjectperm, p1_subjectid, p1_subjecttype);
 
             // Portlet inside abstract app
-            for (int mmp = 0; mmp < nbApi; mmp++)
+            for (int appIdx = 0; appIdx < nbApi; appIdx++)
             {
                 String idPortlet = null;
                 // An empty value marks an id not yet handled; the put below replaces it with the
                 // concrete portlet id, so each id produces one portlet element even if it occurs
                 // twice in the list.
-                if (String.Compare((String)appHandleCheck.get(appProfiles[mmp].Id), "") == 0)
+                if (String.Compare((String)appHandleCheck.get(appProfiles[appIdx].Id), "") == 0)
                 {
-                    idPortlet = idConcreteP + appProfiles[mmp].Id;
+                    idPortlet = idConcreteP + appProfiles[appIdx].Id;
 
                     if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
                         xmlOut.println(spc3 + "<portlet action=\"update\" active=\"true\" handle=\"" + idPortlet + "\" name=\"" +
-                        appProfiles[mmp].Id + "\" parentref=\"" + idPortletApp + appProfiles[mmp].Id + "\">");
+                        appProfiles[appIdx].Id + "\" parentref=\"" + idPortletApp + appProfiles[appIdx].Id + "\">");
                     else if (wp_version_idx == V50_IDX)
                         xmlOut.println(spc3 + "<portlet action=\"update\" active=\"true\" objectid=\"" + idPortlet + "\" name=\"" +
-                        appProfiles[mmp].Id + "\" servletref=\"" + idPortletApp + appProfiles[mmp].Id + "\">");
+                        appProfiles[appIdx].Id + "\" servletref=\"" + idPortletApp + appProfiles[appIdx].Id + "\">");
 
 
                     // Access control
@@ -378,7 +378,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     xmlOut.println(spc3 + "</portlet>");
                     // Later portletinstance elements look up their portletref here by application
                     // id, so this put must come before the page layout is generated.
-                    appHandleCheck.put(appProfiles[mmp].Id, idPortlet);
+                    appHandleCheck.put(appProfiles[appIdx].Id, idPortlet);
                 }
             }
 
@@ -434,9 +434,9 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     return;
                 }
 
-                for (int gg = 0; gg < pages.Length; gg++)
+                for (int pageIdx = 0; pageIdx < pages.Length; pageIdx++)
                 {
-                    String idPage = getPageId(wp_version_idx, pages[gg]);
+                    String idPage = getPageId(wp_version_idx, pages[pageIdx]);
 
                     xmlOut.print(spc1);
                     if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
@@ -448,19 +448,19 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                         xmlOut.print(" action=\"update\" active=\"true\" name=\"" + idPage + "\" handle=\"" + idPage + "\" owner=\"" + wpsc.UsrAdmin + "\"");
                         xmlOut.println(" skinref=\"" + p3_skinHandle + "\" system=\"false\">");
                     } else if (wp_version_idx == V50_IDX)
-                        xmlOut.println("<content-node action=\"update\" active=\"true\" ordinal=\"" + gg + "\" shareable=\"true\" themeref=\"" + p3_themeHandle + "\" " +
+                        xmlOut.println("<content-node action=\"update\" active=\"true\" ordinal=\"" + pageIdx + "\" shareable=\"true\" themeref=\"" + p3_themeHandle + "\" " +
                             "skinref=\"" + p3_skinHandle + "\" uniquename=\"" + idPage + "\" objectid=\"" + idPage + "\" create-type=\"explicit\" content-parentref=\"" + idWorkplace + "\" type=\"page\">");
                     xmlOut.println(spc2 + "<supported-markup markup=\"html\" update=\"set\"/>");
 
                     // Get name of the page
                     String pName = null;
-                    pName = pages[gg].getName();
+                    pName = pages[pageIdx].getName();
                     if (pName == null) {
                         // Pages without a name still get a unique, numbered placeholder title, so
                         // the import file stays complete; the warning reports the 1-based page
                         // number.
-                        pName = "page_name_TBD_" + (gg + 1);
-                        swp.PWAR("Group page #" + (gg + 1) + " of \"" + wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME) + "\" workplace has no english name");
+                        pName = "page_name_TBD_" + (pageIdx + 1);
+                        swp.PWAR("Group page #" + (pageIdx + 1) + " of \"" + wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME) + "\" workplace has no english name");
                     }
 
                     xmlOut.println(spc2 + "<localedata locale=\"" + wp_lang + "\">");
@@ -470,7 +470,7 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     generateAccessTags(wp_version_idx, xmlOut, spc2, p2_subjectperm, p2_subjectid, p2_subjecttype);
 
                     // Pages without application instances get no layout components.
-                    CATAppInstanceProfile[] appInstances = swp.getAppInstances(pages[gg], CATPageProfile.ALL_APPS);
+                    CATAppInstanceProfile[] appInstances = swp.getAppInstances(pages[pageIdx], CATPageProfile.ALL_APPS);
                     if (appInstances != null)
                     {
                         int numGC = appInstances.Length;
@@ -517,11 +517,11 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     xmlOut.println(spc3 + "<title>" + encodeToXML(wpprof[mm].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
                     xmlOut.println(spc2 + "</localedata>");
 
-                    for (int gggg = 0; gggg < pages.Length; gggg++)
+                    for (int pageIdx = 0; pageIdx < pages.Length; pageIdx++)
                     {
-                        String idPage = getPageId(wp_version_idx, pages[gggg]);
+                        String idPage = getPageId(wp_version_idx, pages[pageIdx]);
                         // Page references are ordered 100, 200, 300 in page order.
-                        xmlOut.println(spc2 + "<pageref page=\"" + idPage + "\" ordinal=\"" + ((gggg + 1) * 100) + "\" update=\"set\"/>");
+                        xmlOut.println(spc2 + "<pageref page=\"" + idPage + "\" ordinal=\"" + ((pageIdx + 1) * 100) + "\" update=\"set\"/>");
                     }
 
                     xmlOut.println(spc1 + "</pagegroup>");
@@ -547,15 +547,15 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     xmlOut.println(spc4 + "<title>" + encodeToXML(wpprof[cc].getName(CATWorkplaceProfile.WP_DIALOGNAME)) + "</title>");
                     xmlOut.println(spc3 + "</localedata>");
                     generateAccessTags(wp_version_idx, xmlOut, spc3, p4_subjectperm, p4_subjectid, p4_subjecttype);
-                    for (int ccc = 0; ccc < pages.Length; ccc++)
+                    for (int pageIdx = 0; pageIdx < pages.Length; pageIdx++)
                     {
-                        String idPage = getPageId(wp_version_idx, pages[ccc]);
+                        String idPage = getPageId(wp_version_idx, pages[pageIdx]);
                         // Same 100-step ordinals as the page group, so pages keep their order
                         // under each workplace component.
-                        xmlOut.println(spc3 + "<component action=\"update\" type=\"layered\" orientation=\"V\" active=\"true\" compositionref=\"" + idPage + "\" ordinal=\"" + ((ccc + 1) * 100) + "\">");
+                        xmlOut.println(spc3 + "<component action=\"update\" type=\"layered\" orientation=\"V\" active=\"true\" compositionref=\"" + idPage + "\" ordinal=\"" + ((pageIdx + 1) * 100) + "\">");
                         xmlOut.println(spc4 + "<supported-markup markup=\"html\" update=\"set\"/>");
                         xmlOut.println(spc4 + "<localedata locale=\"" + wp_lang + "\">");
-                        xmlOut.println(spc4 + "<title>" + encodeToXML(pages[ccc].getName()) + "</title>");
+                        xmlOut.println(spc4 + "<title>" + encodeToXML(pages[pageIdx].getName()) + "</title>");
                         xmlOut.println(spc4 + "</localedata>");
                         generateAccessTags(wp_version_idx, xmlOut, spc4, p4_subjectperm, p4_subjectid, p4_subjecttype);
                         xmlOut.println(spc3 + "</component>");
@@ -635,16 +635,16 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 wps_pw.println(">");
 
                 // Recursive
-                for (int iii = 0; iii < nbCompo; iii++)
+                for (int childIdx = 0; childIdx < nbCompo; childIdx++)
                     generateComponents(wp_version_idx,
                                      wps_pw,
-                                     childCompo[iii],
+                                     childCompo[childIdx],
                                      spc1,
                                      newhd,
                                      prefAppId,
                                      refPortletId,
                                      skref,
-                                     lvl + iii);
+                                     lvl + childIdx);
 
                 // Compo close
                 wps_pw.println(spc1 + "</component>");
@@ -674,11 +674,11 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                 wps_pw.println(">");
 
                 int nbWp = appInstances.Length;
-                for (int jjj = 0; jjj < nbWp; jjj++)
+                for (int appIdx = 0; appIdx < nbWp; appIdx++)
                 {
                     // Each portlet slot is numbered in steps of 100, so the second application
                     // under "wps.PG_12.x-1" gets "wps.PG_12.x-1.x200".
-                    String loch = newhd + ".x" + ((jjj + 1) * 100);
+                    String loch = newhd + ".x" + ((appIdx + 1) * 100);
                     wps_pw.print(spc2);
                     wps_pw.print("<component");
                     wps_pw.print(" action=\"update\" active=\"true\" deletable=\"undefined\" maxsize=\"undefined\" modifiable=\"undefined\" movable=\"undefined\" nestable=\"undefined\" width=\"undefined\" type=\"control\"");
@@ -691,9 +691,9 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                         wps_pw.print(" objectid=\"" + loch + "\"");
 
                     if (wp_version_idx == V412_IDX)
-                        wps_pw.print(" name=\"" + ((jjj + 1) * 100) + "\"");
+                        wps_pw.print(" name=\"" + ((appIdx + 1) * 100) + "\"");
                     else if (wp_version_idx == V420_IDX || wp_version_idx == V50_IDX)
-                        wps_pw.print(" ordinal=\"" + ((jjj + 1) * 100) + "\"");
+                        wps_pw.print(" ordinal=\"" + ((appIdx + 1) * 100) + "\"");
 
                     wps_pw.print(" skinref=\"" + skref + "\"");
                     wps_pw.println(">");
@@ -701,14 +701,14 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     // Wps avoid char "." is id
                     if (wp_version_idx == V412_IDX || wp_version_idx == V420_IDX)
                         wps_pw.println(spc3 + "<portletinstance action=\"update\" handle=\"" + loch + ".portletinstance\"" + 
-                        " portletref=\"" + (String) refPortletId.get(appInstances[jjj].RefAppId) + "\">");
+                        " portletref=\"" + (String) refPortletId.get(appInstances[appIdx].RefAppId) + "\">");
                     else if (wp_version_idx == V50_IDX)
                         wps_pw.println(spc3 + "<portletinstance action=\"update\" objectid=\"" + loch + ".portletinstance\"" +
-                        " portletref=\"" + (String) refPortletId.get(appInstances[jjj].RefAppId) + "\">");
+                        " portletref=\"" + (String) refPortletId.get(appInstances[appIdx].RefAppId) + "\">");
 
                     // App Width
-                    if (appInstances[jjj].WidthPercent != null)
-                        wps_pw.println(spc4 + "<parameter name=\"iframe.width\" type=\"string\" update=\"set\">" + appInstances[jjj].WidthPercent + "</parameter>");
+                    if (appInstances[appIdx].WidthPercent != null)
+                        wps_pw.println(spc4 + "<parameter name=\"iframe.width\" type=\"string\" update=\"set\">" + appInstances[appIdx].WidthPercent + "</parameter>");
 
                     wps_pw.println(spc3 + "</portletinstance>");
                     wps_pw.println(spc2 + "</component>");  // By default, no name	
@@ -804,9 +804,9 @@ namespace com.quavanex.catjdialog.catjdgworkplace
                     return;
                 }
 
-                for (int gg = 0; gg < pages.Length; gg++)
+                for (int pageIdx = 0; pageIdx < pages.Length; pageIdx++)
                 {
-                    String idPage = getPageId(wp_version_idx, pages[gg]);
+                    String idPage = getPageId(wp_version_idx, pages[pageIdx]);
 
                     if (wp_version_idx == V412_IDX)
                         xmlOut.println(spc1 + "<page action=\"delete\" name=\"" + idPage + "\" owner=\"" + wpsc.UsrAdmin + "\" system=\"false\"/>");
