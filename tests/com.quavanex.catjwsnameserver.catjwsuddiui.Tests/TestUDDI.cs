@@ -30,7 +30,7 @@ namespace Tests008
             string root = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "com.quavanex.catjdialog"))) root = Path.GetDirectoryName(root);
             return new CATEnvironment(new Dictionary<string, string> {
-                { "CATInstallPath", Path.Combine(root, "008_comquavanexcatjwsnameservercatjw") + ";" + Path.Combine(root, "com.quavanex.catjdialog") },
+                { "CATInstallPath", Path.Combine(root, "com.quavanex.catjwsnameserver.catjwsuddiui") + ";" + Path.Combine(root, "com.quavanex.catjdialog") },
                 { "CATSettingsPath", Path.Combine(iDir, "settings") },
                 { "CATServer.CATSecurityManager", "com.quavanex.catjdialog.CATSecurityManager" },
                 { "CATUDDIPublishURL", "http://uddi/publish" },
