@@ -59,8 +59,8 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
     public override int getColumnAlignment(int iColumn)
     {
       if (0 == iColumn)
-        return 0;
-      return 1;
+        return ALIGN_LEFT;
+      return ALIGN_CENTER;
     }
 
     public override String getColumnTitle(int iColumn)
@@ -155,17 +155,17 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
       {
         PortTypeTModelInfo info = (PortTypeTModelInfo) interfaceCache.get(iKey);
         if (null != info)
-          return null == info.getWsdlItfOverviewUrl() ? 0 : 4;
+          return null == info.getWsdlItfOverviewUrl() ? tSTRING : tLINK;
       }
-      return 0;
+      return tSTRING;
     }
 
     public override int getLinkTarget(String iKey, int iColumn)
     {
       java.util.Hashtable interfaceCache = (java.util.Hashtable) _parent.restoreFromCache(CACHED_DATA_KEY_INTERFACES);
       if (null != interfaceCache && null != iKey && 1 == iColumn)
-        return 3;
-      return 0;
+        return LINKTARGET_NEWWINDOW;
+      return LINKTARGET_CURRENTFRAME;
     }
   }
 }

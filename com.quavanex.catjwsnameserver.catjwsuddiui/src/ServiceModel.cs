@@ -64,8 +64,8 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
     public override int getColumnAlignment(int iColumn)
     {
       if (0 == iColumn)
-        return 0;
-      return 1;
+        return ALIGN_LEFT;
+      return ALIGN_CENTER;
     }
 
     public override String getColumnTitle(int iColumn)
@@ -135,17 +135,17 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
       {
         BusinessServiceInfo info = (BusinessServiceInfo) serviceCache.get(iKey);
         if (null != info)
-          return null == info.getWsdlImplOverviewUrl() ? 0 : 4;
+          return null == info.getWsdlImplOverviewUrl() ? tSTRING : tLINK;
       }
-      return 0;
+      return tSTRING;
     }
 
     public override int getLinkTarget(String iKey, int iColumn)
     {
       java.util.Hashtable serviceCache = (java.util.Hashtable) _parent.restoreFromCache(CACHED_DATA_KEY_IMPLEMENTATIONS);
       if (null != serviceCache && null != iKey && 2 == iColumn)
-        return 3;
-      return 0;
+        return LINKTARGET_NEWWINDOW;
+      return LINKTARGET_CURRENTFRAME;
     }
   }
 }
