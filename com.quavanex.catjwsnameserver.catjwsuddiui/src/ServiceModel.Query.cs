@@ -19,7 +19,7 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
     /// </summary>
     public void setFilter(String iInterfaceName)
     {
-      _portTypeTModelKeyFilter = iInterfaceName;
+      _portTypeTModelNameFilter = iInterfaceName;
     }
 
     /// <summary>
@@ -43,7 +43,7 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
           names.put(interfaces[i].getTModelName(), interfaces[i].getTModelName());
         BusinessServiceInfo[] infos = connection.findBusinessServices();
         for (int i = 0; i < infos.Length; i++)
-          if (null == _portTypeTModelKeyFilter || _portTypeTModelKeyFilter.Equals(infos[i].getPortTypeTModelName()))
+          if (null == _portTypeTModelNameFilter || _portTypeTModelNameFilter.Equals(infos[i].getPortTypeTModelName()))
             services.put(infos[i].getServiceKey(), infos[i]);
       }
       catch (CATJWSInfra.uddi.UDDIConnectionException e)

@@ -21,13 +21,13 @@ namespace com.quavanex.catjwsnameserver.catjwsuddiui
     public const String CACHED_DATA_KEY_INTERFACES_NAMES = "PortTypeTModelNames";
 
     private UDDIInquiry _parent;
-    private String _portTypeTModelKeyFilter;
+    private String _portTypeTModelNameFilter;
     private long _queryDuration;
 
     public ServiceModel(UDDIInquiry parent)
     {
       // A null filter means every implementation is listed.
-      _portTypeTModelKeyFilter = null;
+      _portTypeTModelNameFilter = null;
       _queryDuration = -1;
       _parent = parent;
     }
