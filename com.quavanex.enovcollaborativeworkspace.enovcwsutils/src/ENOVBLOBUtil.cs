@@ -10,8 +10,8 @@ public partial class ENOVBLOBUtil
     private static CATTrace _trace = new CATTrace("ENOVBLOBUtil");
     private static bool debug;
     
-    public ENOVBLOBUtil(bool b) {
-	debug = b;
+    public ENOVBLOBUtil(bool iDebug) {
+	debug = iDebug;
     }
 
     /// <summary>
@@ -22,10 +22,10 @@ public partial class ENOVBLOBUtil
     	
     	
     	sbyte[] buf = CATBase64Utils.decode(StringBLOB);
-    	string temp = com.ms.vjsharp.lang.StringImpl.createString(buf);
-    	sbyte[] buf2 = CATBase64Utils.decode(temp);
+    	string innerBLOB = com.ms.vjsharp.lang.StringImpl.createString(buf);
+    	sbyte[] zipBuf = CATBase64Utils.decode(innerBLOB);
 
-	return unzipIt(buf2);
+	return unzipIt(zipBuf);
 	
     }
     

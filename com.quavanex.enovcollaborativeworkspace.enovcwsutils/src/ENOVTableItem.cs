@@ -14,13 +14,13 @@ public class ENOVTableItem
     /// </summary>
     public static ENOVTableItem getObject(string iName)
     {
-	ENOVTableItem obj = (ENOVTableItem)_objects.get(iName);
-	if (obj == null)
+	ENOVTableItem item = (ENOVTableItem)_objects.get(iName);
+	if (item == null)
 	{
-	    obj = new ENOVTableItem(iName);
-	    _objects.put(iName, obj);
+	    item = new ENOVTableItem(iName);
+	    _objects.put(iName, item);
 	}
-       	return obj;
+       	return item;
     }
 
     public virtual void activate(bool iFlag)
@@ -42,8 +42,8 @@ public class ENOVTableItem
 	Vector SelectedObjects = new Vector();
 	for(int i=0; i<AllObjects.size(); i++)
 	{
-	    ENOVTableItem obj = ENOVTableItem.getObject((string)AllObjects.elementAt(i));
-	    if (obj.isActivated())
+	    ENOVTableItem item = ENOVTableItem.getObject((string)AllObjects.elementAt(i));
+	    if (item.isActivated())
 		SelectedObjects.addElement(AllObjectsID.elementAt(i));
 	}
 	return SelectedObjects;
@@ -57,9 +57,9 @@ public class ENOVTableItem
 	Vector selectedIndexes = new Vector();
 	for(int i=0; i<AllObjects.size(); i++)
 	{
-	    ENOVTableItem obj = ENOVTableItem.getObject((string)AllObjects.elementAt(i));
+	    ENOVTableItem item = ENOVTableItem.getObject((string)AllObjects.elementAt(i));
 
-	    if (obj.isActivated())
+	    if (item.isActivated())
 		selectedIndexes.addElement(new java.lang.Integer(i));
 	}
 	return selectedIndexes;

@@ -38,11 +38,11 @@ public class PortalUIDTreeUtils
     {
         string uidS=null;
 
-        StringTokenizer tmpS= new StringTokenizer(iID,"?");
+        StringTokenizer tokens= new StringTokenizer(iID,"?");
 
         // If the id already holds a '?' query part, the nickname is appended with '&'; otherwise
         // it opens the query with '?'.
-        if (tmpS.countTokens()>1)
+        if (tokens.countTokens()>1)
             uidS=iID+"&Nickname="+EncodeDecodeString.encode(iName);
         else
             uidS=iID+"?Nickname="+EncodeDecodeString.encode(iName);
@@ -67,8 +67,8 @@ public class PortalUIDTreeUtils
         if (PUID!=null)
         {
         	Hashtable ht = PUID.extractParameters();
-        	string s = PUID.toStringWithoutParameters();
-        	uidRetour = PortalUID.getPortalUID(s);
+        	string bareId = PUID.toStringWithoutParameters();
+        	uidRetour = PortalUID.getPortalUID(bareId);
 	        if (ht != null)
 	        {
 	            Enumeration enumeration = ht.keys();
@@ -106,15 +106,15 @@ public class PortalUIDTreeUtils
         // unchanged.
         if(name!=null && name.StartsWith("Sys#", System.StringComparison.Ordinal))
         {
-			string tmpName= name.Substring(4);
+			string pkgAndKey= name.Substring(4);
 			// The last '#' splits package from key, so "Sys#a#b#c" gives package "a#b" and key
 			// "c".
-			int @base = tmpName.LastIndexOf('#');
+			int pos = pkgAndKey.LastIndexOf('#');
 			// With no second '#' the name is returned as given, prefix included.
-			if(@base!=-1)
+			if(pos!=-1)
 			{
-                string pkgName = tmpName.Substring(0,@base);
-                string keyName = tmpName.Substring(@base+1);
+                string pkgName = pkgAndKey.Substring(0,pos);
+                string keyName = pkgAndKey.Substring(pos+1);
                 name = pMessages.get(pkgName,keyName);
             }
                 
