@@ -22,30 +22,30 @@ namespace com.quavanex.PPRNPEWebSrvRegistry
 		/// </summary>
 		private static System.String[] findOriginalServiceArgs(java.lang.reflect.Method tmethod)
 		{
-			System.String tmps = GenerateXMLforPPRServices.findOriginalService(tmethod);
+			System.String rest = GenerateXMLforPPRServices.findOriginalService(tmethod);
 			java.util.Vector collectArgs = new java.util.Vector();
-			while (tmps.IndexOf(",") >= 0)
+			while (rest.IndexOf(",") >= 0)
 			{
-				System.String tmpArgs;
-				tmpArgs = tmps.Substring(0, tmps.IndexOf(",")).Trim();
-				tmps = tmps.Substring(tmps.IndexOf(",") + 1);
+				System.String arg;
+				arg = rest.Substring(0, rest.IndexOf(",")).Trim();
+				rest = rest.Substring(rest.IndexOf(",") + 1);
 
-				if (tmpArgs.IndexOf(" ") >= 0)
+				if (arg.IndexOf(" ") >= 0)
 				{
-					tmpArgs = tmpArgs.Substring(tmpArgs.LastIndexOf(" ")).Trim();
-					collectArgs.addElement(tmpArgs);
+					arg = arg.Substring(arg.LastIndexOf(" ")).Trim();
+					collectArgs.addElement(arg);
 				}
 			}
 			// The final argument is read only up to the closing parenthesis. With no ")" left, the
 			// tail is ignored.
-			if (tmps.IndexOf(")") >= 0)
+			if (rest.IndexOf(")") >= 0)
 			{
-				System.String tmpArgs;
-				tmpArgs = tmps.Substring(0, tmps.IndexOf(")")).Trim();
-				if (tmpArgs.IndexOf(" ") >= 0)
+				System.String arg;
+				arg = rest.Substring(0, rest.IndexOf(")")).Trim();
+				if (arg.IndexOf(" ") >= 0)
 				{
-					tmpArgs = tmpArgs.Substring(tmpArgs.LastIndexOf(" ")).Trim();
-					collectArgs.addElement(tmpArgs);
+					arg = arg.Substring(arg.LastIndexOf(" ")).Trim();
+					collectArgs.addElement(arg);
 				}
 			}
 

@@ -62,14 +62,14 @@ namespace com.quavanex.PPRNPEWebSrvRegistry
 		/// </summary>
 		public virtual void registerActions(System.String type, PPR_Process[] actions)
 		{
-			java.util.Vector os = (java.util.Vector)PPRProcessServices.listOfSupportedTypes.get(type);
-			if (os == null)
+			java.util.Vector typeActions = (java.util.Vector)PPRProcessServices.listOfSupportedTypes.get(type);
+			if (typeActions == null)
 			{
-				os = new java.util.Vector();
-				PPRProcessServices.listOfSupportedTypes.put(type, os);
+				typeActions = new java.util.Vector();
+				PPRProcessServices.listOfSupportedTypes.put(type, typeActions);
 			}
 			for (int i = 0; i < actions.Length; i++)
-				os.addElement(actions[i]);
+				typeActions.addElement(actions[i]);
 
 		}
 
@@ -79,14 +79,14 @@ namespace com.quavanex.PPRNPEWebSrvRegistry
 		/// </summary>
 		public virtual void removeActions(System.String type, PPR_Process[] actions)
 		{
-			java.util.Vector os = (java.util.Vector)PPRProcessServices.listOfSupportedTypes.get(type);
-			if (os == null)
+			java.util.Vector typeActions = (java.util.Vector)PPRProcessServices.listOfSupportedTypes.get(type);
+			if (typeActions == null)
 			{
-				os = new java.util.Vector();
-				PPRProcessServices.listOfSupportedTypes.put(type, os);
+				typeActions = new java.util.Vector();
+				PPRProcessServices.listOfSupportedTypes.put(type, typeActions);
 			}
 			for (int i = 0; i < actions.Length; i++)
-				os.removeElement(actions[i]);
+				typeActions.removeElement(actions[i]);
 
 		}
 
@@ -118,16 +118,16 @@ namespace com.quavanex.PPRNPEWebSrvRegistry
 
 		public virtual java.util.Vector getListOfRegisteredTypes()
 		{
-			java.util.Vector v;
-			v = new java.util.Vector();
+			java.util.Vector types;
+			types = new java.util.Vector();
 			java.util.Enumeration e = PPRProcessServices.listOfSupportedTypes.keys();
 			while (e.hasMoreElements())
 			{
-				System.String s;
-				s = (System.String)e.nextElement();
-				v.addElement(s);
+				System.String type;
+				type = (System.String)e.nextElement();
+				types.addElement(type);
 			}
-			return v;
+			return types;
 		}
 
 		/// <summary>
@@ -178,11 +178,11 @@ namespace com.quavanex.PPRNPEWebSrvRegistry
 
 		public static void main(System.String[] args)
 		{
-			PPRProcessServices tt;
-			tt = new PPRProcessServices();
-			PPR_Process[] prc;
-			prc = tt.getProcessList();
-			tt.registerActions("All", prc);
+			PPRProcessServices services;
+			services = new PPRProcessServices();
+			PPR_Process[] processes;
+			processes = services.getProcessList();
+			services.registerActions("All", processes);
 		}
 
 		/// <summary>
