@@ -34,7 +34,7 @@ namespace TestsShared
             while (!Directory.Exists(Path.Combine(root, "com.quavanex.catjdialog"))) root = Path.GetDirectoryName(root);
             var env = new Dictionary<string, string> {
                 { "CATInstallPath", string.Join(";", dir, Path.Combine(root, iFolder), Path.Combine(root, "004_comquavanexPPRProcess"),
-                    Path.Combine(root, "005_comquavanexPPRNPEWS"), Path.Combine(root, "com.quavanex.catjdialog")) },
+                    Path.Combine(root, "com.quavanex.PPRNPEWS"), Path.Combine(root, "com.quavanex.catjdialog")) },
                 { "CATSettingsPath", Path.Combine(dir, "settings") },
                 { "CATServer.CATSecurityManager", "com.quavanex.catjdialog.CATSecurityManager" },
                 { "PPRRepositoryFile", Path.Combine(dir, "Repository.xml") }, { "PPRAdapterService.ENOVIA", "Repository" },
