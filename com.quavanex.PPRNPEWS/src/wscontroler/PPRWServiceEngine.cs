@@ -78,16 +78,16 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				// "<MaskName>Default</MaskName>".
 				SelectClause sc = new SelectClause("<MaskName>" + _mask + "</MaskName>");
 				ReplicaHolder replicaHolder = new ReplicaHolder();
-				Status obj;
+				Status status;
 				try
 				{
-					obj = lProxy.getObject(sessionToken, of, sc, replicaHolder);
-					string status = (obj != null ? obj.getStatus() : null);
+					status = lProxy.getObject(sessionToken, of, sc, replicaHolder);
+					string strStatus = (status != null ? status.getStatus() : null);
 					// Failure is detected by a case-insensitive search for "failed" anywhere in
 					// the status text. "Query FAILED" and "failedLogin" both throw, and a null
 					// status counts as success.
-					if (status != null && status.ToLower().IndexOf("failed", StringComparison.Ordinal) != -1)
-						throw new CATPPRCtrlError(new java.lang.Exception("getObjectProperties error"), COMPONENT_NAME, status);
+					if (strStatus != null && strStatus.ToLower().IndexOf("failed", StringComparison.Ordinal) != -1)
+						throw new CATPPRCtrlError(new java.lang.Exception("getObjectProperties error"), COMPONENT_NAME, strStatus);
 					// Conversion runs only when the status check passed, and it uses the uid's
 					// type.
 					result = WSDatasConvertor.convertFrom(replicaHolder, uid.getType());
@@ -152,19 +152,19 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 				{
 	                // Only the remote getObject call is timed here, not the lookup or the proxy
 	                // resolution.
-	                long s1 = java.lang.System.currentTimeMillis() ;
+	                long t = java.lang.System.currentTimeMillis() ;
 	                
-	                Status obj = lProxy.getObject(sessionToken, of, sc, replicaHolder);
+	                Status status = lProxy.getObject(sessionToken, of, sc, replicaHolder);
 	                
-	                long s2 = java.lang.System.currentTimeMillis() ;
+	                long t2 = java.lang.System.currentTimeMillis() ;
 	                
-	                _traceTime.traceText("getObjectProperties End("+(s2-s1)+")");
+	                _traceTime.traceText("getObjectProperties End("+(t2-t)+")");
 
-					string status = (obj != null ? obj.getStatus() : null);
+					string strStatus = (status != null ? status.getStatus() : null);
 					// The status check uses the same case-insensitive "failed" search as the other
 					// overload. It runs after the holder has already been filled by the service.
-					if (status != null && status.ToLower().IndexOf("failed", StringComparison.Ordinal) != -1)
-						throw new CATPPRCtrlError(new java.lang.Exception("getObjectProperties error"), COMPONENT_NAME, status);
+					if (strStatus != null && strStatus.ToLower().IndexOf("failed", StringComparison.Ordinal) != -1)
+						throw new CATPPRCtrlError(new java.lang.Exception("getObjectProperties error"), COMPONENT_NAME, strStatus);
 				}
 				catch (CATServiceException wsExp)
 				{
@@ -198,16 +198,16 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 		{
 			
 			string webServiceName = null;
-			string adapaterID = null;
+			string adapterID = null;
 			SessionToken sessionToken = null;
 			
 			// The adapter, service and token all come from the first uid. An empty array leaves
 			// them null, so no request is sent and replicaHolder is left as is.
 			if(uids.Length>0) 
 			{
-			    adapaterID = uids[0].getAdapter();
-				webServiceName = WSRegisterManager.getRegisterManager(_session).getWebServiceForAdapter(adapaterID);
-				sessionToken = WSRegisterManager.getRegisterManager(_session).getSessionToken(adapaterID);
+			    adapterID = uids[0].getAdapter();
+				webServiceName = WSRegisterManager.getRegisterManager(_session).getWebServiceForAdapter(adapterID);
+				sessionToken = WSRegisterManager.getRegisterManager(_session).getSessionToken(adapterID);
 			}
 
 			if(sessionToken != null && webServiceName != null)
@@ -225,7 +225,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 					// Only uids on the first uid's adapter get an identifier. Slots for other
 					// adapters stay null but remain in the array, so the array length always
 					// equals uids.Length. With uids on adapters A, B, A, slot 1 is null.
-					if(adapaterID.Equals(uids[i].getAdapter()))
+					if(adapterID.Equals(uids[i].getAdapter()))
 					{
 						of[i] = new Identifier();
 						of[i].setIdentifier(StringImpl.getBytes(uids[i].ToString()));
@@ -238,14 +238,14 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 	                long t = java.lang.System.currentTimeMillis() ;
 	                // All identifiers go out in a single getObjects request that fills the one
 	                // shared holder.
-	                Status obj = lProxy.getObjects(sessionToken, of, sc, replicaHolder);
+	                Status status = lProxy.getObjects(sessionToken, of, sc, replicaHolder);
 	                long t2 = java.lang.System.currentTimeMillis() ;
 	                
 	                _traceTime.traceText("getObjectsProperties End("+(t2-t)+")");
 
-	                string status = (obj != null ? obj.getStatus() : null);
-					if (status != null && status.ToLower().IndexOf("failed", StringComparison.Ordinal) != -1)
-						throw new CATPPRCtrlError(new java.lang.Exception("getObjectsProperties error"), COMPONENT_NAME, status);
+	                string strStatus = (status != null ? status.getStatus() : null);
+					if (strStatus != null && strStatus.ToLower().IndexOf("failed", StringComparison.Ordinal) != -1)
+						throw new CATPPRCtrlError(new java.lang.Exception("getObjectsProperties error"), COMPONENT_NAME, strStatus);
 				}
 				catch (CATServiceException wsExp)
 				{
@@ -290,12 +290,12 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 					Status status = lProxy.getPackagesDefinition(sessionToken, packages);
 					
 					// convert result
-					PackageDefinition[] tabStrings = packages.getValue();
-					if(tabStrings != null)
+					PackageDefinition[] packageDef = packages.getValue();
+					if(packageDef != null)
 					{
-						string[] str = new string[tabStrings.Length];
-						for (int i = 0; i < tabStrings.Length; i++)
-							str[i] = tabStrings[i].getIdentifier().getName();
+						string[] str = new string[packageDef.Length];
+						for (int i = 0; i < packageDef.Length; i++)
+							str[i] = packageDef[i].getIdentifier().getName();
 						
 						long t2 = java.lang.System.currentTimeMillis() ;
 						_traceTime.traceText("getDomain End("+(t2-t)+")") ;
@@ -424,14 +424,14 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 					Status status = lProxy.getClassesShortDefinition(sessionToken, identifier, classes);
 					
 					// convert result
-					ClassIdentifier[] tabStrings = classes.getValue();
+					ClassIdentifier[] tabClasses = classes.getValue();
 					// A null class array from the service gives null, as a missing token does.
-					if (tabStrings == null)
+					if (tabClasses == null)
 						return null;
-					string[] str = new string[tabStrings.Length];
-					for (int i = 0; i < tabStrings.Length; i++)
-					    if(tabStrings[i]!=null)
-							str[i] = tabStrings[i].getName();
+					string[] str = new string[tabClasses.Length];
+					for (int i = 0; i < tabClasses.Length; i++)
+					    if(tabClasses[i]!=null)
+							str[i] = tabClasses[i].getName();
 					    else
 							str[i] = "none";
 					
@@ -575,14 +575,14 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 					if (lProxy == null) throw new CATPPRCtrlError(null, COMPONENT_NAME, "MsgWebService_error");
 					// The type is sent with its name, its name bytes as ID, and the environment
 					// bytes as its package.
-					ClassIdentifier parameters = new ClassIdentifier(type, StringImpl.getBytes(type), StringImpl.getBytes(env));    
+					ClassIdentifier typeIdentifier = new ClassIdentifier(type, StringImpl.getBytes(type), StringImpl.getBytes(env));    
 					
 					// No extra classes are requested, so an empty array is passed.
 					ClassIdentifier[] classes = new ClassIdentifier[0];
 					// A null mode defaults to "QUERY".
 					if(modeClause==null)
 						modeClause = new ModeClause("QUERY");
-					Status status = lProxy.getAttributesDefinition(sessionToken, parameters, classes, modeClause, replicaHolder);
+					Status status = lProxy.getAttributesDefinition(sessionToken, typeIdentifier, classes, modeClause, replicaHolder);
 					string strStatus = (status != null ? status.getStatus() : null);
 					// A status containing "failed" in any case throws after the holder may already
 					// have been written.
@@ -636,7 +636,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 					SelectExpression sx = new SelectExpression("not defined");
 	                // The expand depth is passed through unchanged as iNumberOfLevels. The
 	                // returned status is not inspected.
-	                Status obj = lProxy.expandObject(sessionToken, of, iRelationName, dirEnum, sx , iNumberOfLevels, replicaHolder);
+	                Status status = lProxy.expandObject(sessionToken, of, iRelationName, dirEnum, sx , iNumberOfLevels, replicaHolder);
 				}
 				catch (CATServiceException wsExp)
 				{
@@ -689,7 +689,7 @@ namespace com.quavanex.PPRNPEWS.wscontroler
 						SelectExpression sx = new SelectExpression("not defined");
 						ReplicaHolder replicaHolder = new ReplicaHolder();
 
-	                    Status obj = lProxy.expandObject(sessionToken, of, iRelationName,
+	                    Status status = lProxy.expandObject(sessionToken, of, iRelationName,
 	                        dirEnum, sx , iNumberOfLevels, replicaHolder);
 
 						// The result is converted with a null type, unlike getObjectProperties,
