@@ -384,35 +384,35 @@ namespace com.quavanex.PPRNPEWS.utils
         	_collator.setStrength(1);
 		}
 		
-		public virtual int compareIntegers(java.lang.Integer arg0, java.lang.Integer arg1)
+		public virtual int compareIntegers(java.lang.Integer iFirst, java.lang.Integer iSecond)
 		{
         	// A null value sorts before any non-null value, and two nulls compare equal.
-        	if (arg0 == null)
-            	return arg1 != null ? -1 : 0;
-        	if (arg1 == null)
+        	if (iFirst == null)
+            	return iSecond != null ? -1 : 0;
+        	if (iSecond == null)
             	return 1;
-        	int i0 = arg0.intValue();
-        	int i1 = arg1.intValue();
-        	return i0 < i1 ? -1 : (i0 == i1 ? 0 : 1);
+        	int first = iFirst.intValue();
+        	int second = iSecond.intValue();
+        	return first < second ? -1 : (first == second ? 0 : 1);
 		}
 
-		public virtual int compareDates(java.util.Date arg0, java.util.Date arg1)
+		public virtual int compareDates(java.util.Date iFirst, java.util.Date iSecond)
 		{
-        	if (arg0 == null)
-            	return arg1 != null ? -1 : 0;
-        	if (arg1 == null)
+        	if (iFirst == null)
+            	return iSecond != null ? -1 : 0;
+        	if (iSecond == null)
             	return 1;
-        	return arg0.before(arg1) ? -1 : (arg0.Equals(arg1) ? 0 : 1);
+        	return iFirst.before(iSecond) ? -1 : (iFirst.Equals(iSecond) ? 0 : 1);
 		}
 		
-		public virtual int compare(object arg0, object arg1)
+		public virtual int compare(object iFirst, object iSecond)
 		{
         	// An attribute that does not exist in the table compares every row as equal, so the
         	// order is left to CATSortServices.sort.
         	if (_attributeIndex == -1)
             	return 0;
-        	object val0 = ((Instance)arg0).getValue(_attributeIndex);
-        	object val1 = ((Instance)arg1).getValue(_attributeIndex);
+        	object val0 = ((Instance)iFirst).getValue(_attributeIndex);
+        	object val1 = ((Instance)iSecond).getValue(_attributeIndex);
         	if (val0 is java.lang.Integer && val1 is java.lang.Integer)
             	return compareIntegers((java.lang.Integer)val0, (java.lang.Integer)val1);
         	if (val0 is java.util.Date && val1 is java.util.Date)

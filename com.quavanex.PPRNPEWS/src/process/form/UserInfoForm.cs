@@ -130,11 +130,11 @@ namespace com.quavanex.PPRNPEWS.process.form
             {
                 // The dialog name is fixed here, so the page needs the PPRUserInfoForm description
                 // whatever attributes are set.
-                CATDialog iPanelBase = cat_frame.instanciate("PPRUserInfoForm", "PPRUserInfoForm");
-                cat_frame.setConstraints(iPanelBase, new GC(0, 0, 1, 1, 4, 0));
+                CATDialog panelBase = cat_frame.instanciate("PPRUserInfoForm", "PPRUserInfoForm");
+                cat_frame.setConstraints(panelBase, new GC(0, 0, 1, 1, 4, 0));
                 // The fields must be found before the greeting is set and before any button check
                 // reads them.
-                me.lookupTextFields(iPanelBase);
+                me.lookupTextFields(panelBase);
                 if (label_welcome != null)
                 {
                     System.String userName = cat_frame.getSession().getUser().getName();
@@ -206,13 +206,13 @@ namespace com.quavanex.PPRNPEWS.process.form
         {
             bool isOk = true;
             // Input is trimmed, so a value of only spaces counts as empty.
-            System.String text = com.ms.vjsharp.lang.StringImpl.trim(text_user.getText());
+            System.String user = com.ms.vjsharp.lang.StringImpl.trim(text_user.getText());
             System.String passwd = com.ms.vjsharp.lang.StringImpl.trim(text_passwd.getText());
             // The user name is checked first, and only one error box is shown per press.
-            if (text.Length == 0)
+            if (user.Length == 0)
             {
-                CATPPRWidgetError error1 = new CATPPRWidgetError(COMPONENT_NAME, "no_user_error");//NLS
-                CATDocumentManager.getDocumentManager(text_user).errorBox(error1, COMPONENT_NAME, 0);
+                CATPPRWidgetError error = new CATPPRWidgetError(COMPONENT_NAME, "no_user_error");//NLS
+                CATDocumentManager.getDocumentManager(text_user).errorBox(error, COMPONENT_NAME, 0);
                 isOk = false;
             }
             else if (passwd.Length == 0)

@@ -64,7 +64,7 @@ namespace com.quavanex.PPRNPEWS.process.method
 	public BOUserExeAccessContext _context;
 	public int result_code;
 
-	public virtual void attachedOn(BOObject arg0)
+	public virtual void attachedOn(BOObject iowner)
 	{
 	}
 

@@ -36,9 +36,9 @@ namespace com.quavanex.PPRNPEWS.process.method
     	// At least two inputs are required; any extra inputs are ignored.
     	if (inputs == null || inputs.Length < 2)
         	throw new BOMethodExecutionException(new BOException("Missing parameter to execute ExecuteQuery method"));
-    	ReplicaHolder replica = (ReplicaHolder)inputs[0];
+    	ReplicaHolder replicaHolder = (ReplicaHolder)inputs[0];
     	string tableName = (string)inputs[1];
-    	WSDatasResultSet resultSet = WSDatasConvertor.convertFrom(replica, tableName);
+    	WSDatasResultSet resultSet = WSDatasConvertor.convertFrom(replicaHolder, tableName);
     	obj_result = new object[1];
     	obj_result[0] = resultSet;
 	}

@@ -137,7 +137,7 @@ namespace com.quavanex.PPRNPEWS.process.method
 		/// <summary>
 		/// attachedOn
 		/// </summary>
-		public virtual void  attachedOn(BOObject arg0)
+		public virtual void  attachedOn(BOObject iowner)
 		{
 		}
 
