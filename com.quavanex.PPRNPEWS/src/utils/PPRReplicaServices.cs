@@ -189,7 +189,7 @@ namespace com.quavanex.PPRNPEWS.utils
         	else if (attributeTypeWS != null && attributeTypeWS is string && ((string)attributeTypeWS).ToUpper().IndexOf("PEOPLE") != -1 && attributeName != null && attributeName.ToUpper().StartsWith("ID"))
             	columnType = 11;
     	}
-    	if (_trace.isTracing(1))
+    	if (_trace.isTracing(CATIMonitor.TextTracing))
         	_trace.traceText("getColumnType Type=" + attributeTypeWS + " name=" + attributeName + " valueType=" + columnType);
     	return columnType;
 	}
@@ -381,7 +381,7 @@ namespace com.quavanex.PPRNPEWS.utils
         	_attributeIndex = attributeIndex;
         	_collator = java.text.Collator.getInstance();
         	// Strength 1 makes string comparison ignore case but not accents.
-        	_collator.setStrength(1);
+        	_collator.setStrength(java.text.Collator.SECONDARY);
 		}
 		
 		public virtual int compareIntegers(java.lang.Integer iFirst, java.lang.Integer iSecond)

@@ -94,7 +94,7 @@ namespace com.quavanex.PPRNPEWS.process.form
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;com/quavanex/BOInterfaces/exception/BOException;")]
 		public override System.Object getAttributeValue(BOuid uuid)
 		{
-			if (_trace.isTracing(1)) _trace.traceText("getAttributeValue[EnvironmentForm]=" + (uuid != null ? uuid.getAsString() : null));
+			if (_trace.isTracing(CATIMonitor.TextTracing)) _trace.traceText("getAttributeValue[EnvironmentForm]=" + (uuid != null ? uuid.getAsString() : null));
 			if (uuid == null || uuid.getAsString() == null) return null;
 
 			// Only the names "Environment" and "Project" are served by this form. The match is
@@ -145,7 +145,7 @@ namespace com.quavanex.PPRNPEWS.process.form
 			if ("JDIALOG_DESCRIPTION".Equals(type))
 			{
 				CATDialog dialog = cat_frame.instanciate("PPREnvironmentForm", "PPREnvironmentForm");
-				cat_frame.setConstraints(dialog, new GC(0, 0, 1, 1, 4, 0));
+				cat_frame.setConstraints(dialog, new GC(0, 0, 1, 1, GC.TOP, GC.NOFILL));
 				lookupTextFields(dialog);
 				PPRWServiceEngine engine = (PPRWServiceEngine) PPREngineControler.getPPRWSEngine();
 				_comboRole.setItems(engine.getEnvironmentList(cat_frame.getSession(), (System.String) getAttributeValue(new DefaultBOuid("Adapter"))).getIds());

@@ -131,7 +131,7 @@ namespace com.quavanex.PPRNPEWS.process.form
                 // The dialog name is fixed here, so the page needs the PPRUserInfoForm description
                 // whatever attributes are set.
                 CATDialog panelBase = cat_frame.instanciate("PPRUserInfoForm", "PPRUserInfoForm");
-                cat_frame.setConstraints(panelBase, new GC(0, 0, 1, 1, 4, 0));
+                cat_frame.setConstraints(panelBase, new GC(0, 0, 1, 1, GC.TOP, GC.NOFILL));
                 // The fields must be found before the greeting is set and before any button check
                 // reads them.
                 me.lookupTextFields(panelBase);
