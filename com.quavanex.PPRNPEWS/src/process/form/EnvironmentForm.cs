@@ -193,13 +193,13 @@ namespace com.quavanex.PPRNPEWS.process.form
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
         public System.Object MemberwiseClone()
 		{
-			ObjectImpl.clone((System.Object) this);
+			ObjectImpl.clone(this);
 			return base.MemberwiseClone();
 		}
 		[com.ms.vjsharp.cor.JavaFlags(4227073)]
 		public override System.String ToString()
 		{
-			return ObjectImpl.jloToString((System.Object) this);
+			return ObjectImpl.jloToString(this);
 		}
 	}
 }

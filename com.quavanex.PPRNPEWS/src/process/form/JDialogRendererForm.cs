@@ -105,7 +105,7 @@ namespace com.quavanex.PPRNPEWS.process.form
             }
             catch (BOException e)
             {
-                ((java.lang.Throwable)e).printStackTrace();
+                e.printStackTrace();
             }
             // Reached only when setting description, context or father throws; the caller then
             // gets null.

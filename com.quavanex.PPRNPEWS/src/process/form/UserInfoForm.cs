@@ -89,7 +89,7 @@ namespace com.quavanex.PPRNPEWS.process.form
             }
             catch (BOException e)
             {
-                ((java.lang.Throwable)e).printStackTrace();
+                e.printStackTrace();
             }
             return null;
         }
@@ -116,7 +116,6 @@ namespace com.quavanex.PPRNPEWS.process.form
         }
         public override object getRepresentation(string type, object frame)
         {
-            UserInfoForm me = this;
             java.util.Hashtable hash = null;
             CATFrame cat_frame = null;
             if (frame is java.util.Hashtable)
@@ -134,7 +133,7 @@ namespace com.quavanex.PPRNPEWS.process.form
                 cat_frame.setConstraints(panelBase, new GC(0, 0, 1, 1, GC.TOP, GC.NOFILL));
                 // The fields must be found before the greeting is set and before any button check
                 // reads them.
-                me.lookupTextFields(panelBase);
+                lookupTextFields(panelBase);
                 if (label_welcome != null)
                 {
                     System.String userName = cat_frame.getSession().getUser().getName();
@@ -153,7 +152,6 @@ namespace com.quavanex.PPRNPEWS.process.form
         /// </summary>
         private void lookupTextFields(CATDialog iDialog)
         {
-            UserInfoForm me = this;
             java.util.Enumeration nodeEnum = iDialog.getChildren();
             if (nodeEnum != null)
             {
@@ -173,7 +171,7 @@ namespace com.quavanex.PPRNPEWS.process.form
                             label_welcome = (CATLabel)node;
                     }
                     else
-                        me.lookupTextFields(node);
+                        lookupTextFields(node);
                 }
             }
         }
@@ -193,8 +191,7 @@ namespace com.quavanex.PPRNPEWS.process.form
         /// </summary>
         public override bool onNext()
         {
-            bool isOk = onNextButton();
-            return isOk;
+            return onNextButton();
         }
 
         public bool onCancelButton()

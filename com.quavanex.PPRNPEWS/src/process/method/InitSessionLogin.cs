@@ -117,7 +117,7 @@ namespace com.quavanex.PPRNPEWS.process.method
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
         public virtual System.Object MemberwiseClone()
 		{
-			ObjectImpl.clone((System.Object) this);
+			ObjectImpl.clone(this);
 			return base.MemberwiseClone();
 		}
 
@@ -127,7 +127,7 @@ namespace com.quavanex.PPRNPEWS.process.method
 		[com.ms.vjsharp.cor.JavaFlags(4227073)]
 		public override System.String ToString()
 		{
-			return ObjectImpl.jloToString((System.Object) this);
+			return ObjectImpl.jloToString(this);
 		}
 	}
 }

@@ -152,10 +152,7 @@ namespace com.quavanex.PPRNPEWS.process.method
 		/// </summary>
 		public RetrieveAdapterCredentials()
 		{
-			System.Object[] emptyResult;
-			emptyResult = new System.Object[0];
-
-			obj_result = emptyResult;
+			obj_result = new System.Object[0];
 
 			result_code = 1;
 		}
@@ -167,7 +164,7 @@ namespace com.quavanex.PPRNPEWS.process.method
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
         public virtual System.Object MemberwiseClone()
 		{
-			ObjectImpl.clone((System.Object) this);
+			ObjectImpl.clone(this);
 			return base.MemberwiseClone();
 		}
 
@@ -177,7 +174,7 @@ namespace com.quavanex.PPRNPEWS.process.method
 		[com.ms.vjsharp.cor.JavaFlags(4227073)]
 		public override System.String ToString()
 		{
-			return ObjectImpl.jloToString((System.Object) this);
+			return ObjectImpl.jloToString(this);
 		}
 	}
 }

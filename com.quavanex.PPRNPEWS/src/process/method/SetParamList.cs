@@ -36,10 +36,7 @@ namespace com.quavanex.PPRNPEWS.process.method
 		/// </summary>
 		public SetParamList()
 		{
-			System.Object[] emptyResult;
-			emptyResult = new System.Object[0];
-
-			obj_result = emptyResult;
+			obj_result = new System.Object[0];
 
 			_context = null;
 			result_code = 1;
@@ -124,7 +121,7 @@ namespace com.quavanex.PPRNPEWS.process.method
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
         virtual public System.Object MemberwiseClone()
 		{
-			ObjectImpl.clone((System.Object) this);
+			ObjectImpl.clone(this);
 			return base.MemberwiseClone();
 		}
 		
@@ -134,7 +131,7 @@ namespace com.quavanex.PPRNPEWS.process.method
 		[com.ms.vjsharp.cor.JavaFlags(4227073)]
 		public override System.String ToString()
 		{
-			return ObjectImpl.jloToString((System.Object) this);
+			return ObjectImpl.jloToString(this);
 		}
 	}
 }
