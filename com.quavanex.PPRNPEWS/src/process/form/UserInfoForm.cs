@@ -209,13 +209,13 @@ namespace com.quavanex.PPRNPEWS.process.form
             if (user.Length == 0)
             {
                 CATPPRWidgetError error = new CATPPRWidgetError(COMPONENT_NAME, "no_user_error");//NLS
-                CATDocumentManager.getDocumentManager(text_user).errorBox(error, COMPONENT_NAME, 0);
+                CATDocumentManager.getDocumentManager(text_user).errorBox(error, COMPONENT_NAME, CATErrorBox.INFO);
                 isOk = false;
             }
             else if (passwd.Length == 0)
             {
                 CATPPRWidgetError error = new CATPPRWidgetError(COMPONENT_NAME, "no_password_error");//NLS
-                CATDocumentManager.getDocumentManager(text_passwd).errorBox(error, COMPONENT_NAME, 0);
+                CATDocumentManager.getDocumentManager(text_passwd).errorBox(error, COMPONENT_NAME, CATErrorBox.INFO);
                 isOk = false;
             }
             return isOk;

@@ -60,7 +60,7 @@ namespace com.quavanex.PPRNPEWS.process.method
             
 			
 			// The session is at index 0 and the adapter name at index 1. The credential table
-			// comes from a member defined elsewhere in this partial class.
+			// comes from WASretreiveSSOCredential below.
 			java.util.Hashtable credentialsTable = WASretreiveSSOCredential((CATSession)inputs[0], (System.String)inputs[1]);
 			// Credentials are copied only into a writable user context. With any other context
 			// type, or no table, the call does nothing and still succeeds.
