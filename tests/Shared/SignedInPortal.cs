@@ -33,7 +33,7 @@ namespace TestsShared
             string root = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "com.quavanex.catjdialog"))) root = Path.GetDirectoryName(root);
             var env = new Dictionary<string, string> {
-                { "CATInstallPath", string.Join(";", dir, Path.Combine(root, iFolder), Path.Combine(root, "004_comquavanexPPRProcess"),
+                { "CATInstallPath", string.Join(";", dir, Path.Combine(root, iFolder), Path.Combine(root, "com.quavanex.PPRProcess"),
                     Path.Combine(root, "com.quavanex.PPRNPEWS"), Path.Combine(root, "com.quavanex.catjdialog")) },
                 { "CATSettingsPath", Path.Combine(dir, "settings") },
                 { "CATServer.CATSecurityManager", "com.quavanex.catjdialog.CATSecurityManager" },

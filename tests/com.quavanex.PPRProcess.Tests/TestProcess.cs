@@ -27,7 +27,7 @@ namespace Tests004
             string root = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "com.quavanex.catjdialog"))) root = Path.GetDirectoryName(root);
             Dictionary<string, string> env = new Dictionary<string, string> {
-                { "CATInstallPath", string.Join(";", dir, Path.Combine(root, "004_comquavanexPPRProcess"), Path.Combine(root, "com.quavanex.PPRNPEWS"), Path.Combine(root, "com.quavanex.catjdialog")) },
+                { "CATInstallPath", string.Join(";", dir, Path.Combine(root, "com.quavanex.PPRProcess"), Path.Combine(root, "com.quavanex.PPRNPEWS"), Path.Combine(root, "com.quavanex.catjdialog")) },
                 { "CATSettingsPath", Path.Combine(dir, "settings") },
                 { "CATServer.CATSecurityManager", "com.quavanex.catjdialog.CATSecurityManager" } };
             foreach (string e in iEnv) env[e.Substring(0, e.IndexOf('='))] = e.Substring(e.IndexOf('=') + 1);
