@@ -18,24 +18,24 @@ namespace com.quavanex.PPRProcess
 		public void start(CATDialog iSource)
 		{
 			_trace.println("start _processID=" + _processID + " _step=" + _step);
-			i_processID = new DefaultBOuid(_processID);
+			_processBOuid = new DefaultBOuid(_processID);
 			_processKey = _step == null ? _processID : _processID + "/" + _step;
-			buildResultPanel(getUserContext(), getUserContext().startProcess(i_processID, _step, _paramList));
+			buildResultPanel(getUserContext(), getUserContext().startProcess(_processBOuid, _step, _paramList));
 		}
 
 		public void okProcess(CATDialog iSource, CATNotification iNotification, Object iData)
 		{
-			showResult(getUserContext().nextStep(i_processID, extractParametersFromFrame(_frame, null)));
+			showResult(getUserContext().nextStep(_processBOuid, extractParametersFromFrame(_frame, null)));
 		}
 
 		public void backProcess(CATDialog iSource, CATNotification iNotification, Object iData)
 		{
-			showResult(getUserContext().previousStep(i_processID));
+			showResult(getUserContext().previousStep(_processBOuid));
 		}
 
 		public void cancelProcess(CATDialog iSource, CATNotification iNotification, Object iData)
 		{
-			if (getUserContext().cancelProcess(i_processID) != null)
+			if (getUserContext().cancelProcess(_processBOuid) != null)
 				closeProcess();
 		}
 

@@ -29,7 +29,7 @@ namespace com.quavanex.PPRProcess
 		private String _processKey;
 
 		private String _processID;
-		private BOuid i_processID;
+		private BOuid _processBOuid;
 
 		private String _nextPage;
 
@@ -66,11 +66,11 @@ namespace com.quavanex.PPRProcess
 		/// Buttons of the current step. They are held so their callbacks can be removed before the
 		/// frame is rebuilt or destroyed.
 		/// </summary>
-		private CATButton subButton0;
+		private CATButton subButtonPrevious;
 
-		private CATButton subButton1;
+		private CATButton subButtonNext;
 
-		private CATButton subButton2;
+		private CATButton subButtonCancel;
 
 		[JavaFlags(8)]
 		public static CATNotification _processTerminated = new CATNotification("ProcessTerminated");
@@ -91,7 +91,7 @@ namespace com.quavanex.PPRProcess
 			_step = null;
 			_processKey = null;
 			_processID = null;
-			i_processID = null;
+			_processBOuid = null;
 			_nextPage = null;
 			_paramList = null;
 			_buttonOk = "true";
@@ -119,20 +119,20 @@ namespace com.quavanex.PPRProcess
 
 		private void removeCallBackButtons()
 		{
-			if (subButton0 != null)
+			if (subButtonPrevious != null)
 			{
-				subButton0.removeCallback(subButton0.getButtonActivatedNotification(), this, "backProcess", null);
-				subButton0 = null;
+				subButtonPrevious.removeCallback(subButtonPrevious.getButtonActivatedNotification(), this, "backProcess", null);
+				subButtonPrevious = null;
 			}
-			if (subButton1 != null)
+			if (subButtonNext != null)
 			{
-				subButton1.removeCallback(subButton1.getButtonActivatedNotification(), this, "okProcess", null);
-				subButton1 = null;
+				subButtonNext.removeCallback(subButtonNext.getButtonActivatedNotification(), this, "okProcess", null);
+				subButtonNext = null;
 			}
-			if (subButton2 != null)
+			if (subButtonCancel != null)
 			{
-				subButton2.removeCallback(subButton2.getButtonActivatedNotification(), this, "cancelProcess", null);
-				subButton2 = null;
+				subButtonCancel.removeCallback(subButtonCancel.getButtonActivatedNotification(), this, "cancelProcess", null);
+				subButtonCancel = null;
 			}
 		}
 
@@ -146,7 +146,7 @@ namespace com.quavanex.PPRProcess
 			_step = null;
 			_processKey = null;
 			_processID = null;
-			i_processID = null;
+			_processBOuid = null;
 			_nextPage = null;
 			_paramList = null;
 			_buttonOk = "true";
@@ -380,12 +380,12 @@ namespace com.quavanex.PPRProcess
 					java.lang.StringBuffer @params = new java.lang.StringBuffer("");
 					if (_outputs != null)
 					{
-						Enumeration a = _outputs.keys();
+						Enumeration keys = _outputs.keys();
 						bool first = true;
 
-						while (a.hasMoreElements())
+						while (keys.hasMoreElements())
 						{
-							String key = (String)a.nextElement();
+							String key = (String)keys.nextElement();
 							_trace.println("key[" + key + "]=" + _outputs.get(key));
 							if (!first)
 								@params.append("&");
@@ -476,43 +476,43 @@ namespace com.quavanex.PPRProcess
 						int col = 0;
 
 						if (JVMStringImpl.equals(getBackButton(), "true")
-							&& _context.isBackSupported(i_processID))
+							&& _context.isBackSupported(_processBOuid))
 						{
-							subButton0 = new CATButton(buttonFrame, "Previous");
+							subButtonPrevious = new CATButton(buttonFrame, "Previous");
 							String commandTitle = null;
 							if (cmd_action != null)
 								commandTitle = this.getSession().getMessageCatalog().get(cmd_action, (_output.getBOName().getName()) + ".Previous.Title");
 							if (commandTitle != null)
-								subButton0.setTitle(commandTitle);
-							subButton0.addCallback(subButton0.getButtonActivatedNotification(), this, "backProcess", null);
-							buttonFrame.setConstraints(subButton0, new GC(col, 0, 1, 1, 6, 0));
+								subButtonPrevious.setTitle(commandTitle);
+							subButtonPrevious.addCallback(subButtonPrevious.getButtonActivatedNotification(), this, "backProcess", null);
+							buttonFrame.setConstraints(subButtonPrevious, new GC(col, 0, 1, 1, 6, 0));
 							col++;
 						}
 						if (JVMStringImpl.equals(getOKButton(), "true")
-							&& !getUserContext().isLastProcessStep(i_processID))
+							&& !getUserContext().isLastProcessStep(_processBOuid))
 						{
-							subButton1 = new CATButton(buttonFrame, "Next");
+							subButtonNext = new CATButton(buttonFrame, "Next");
 							String commandTitle = null;
 							if (cmd_action != null)
 								commandTitle = this.getSession().getMessageCatalog().get(cmd_action, (_output.getBOName().getName()) + ".Next.Title");
 							if (commandTitle != null)
-								subButton1.setTitle(commandTitle);
-							subButton1.addCallback(subButton1.getButtonActivatedNotification(), this, "okProcess", null);
-							buttonFrame.setConstraints(subButton1, new GC(col, 0, 1, 1, 6, 0));
+								subButtonNext.setTitle(commandTitle);
+							subButtonNext.addCallback(subButtonNext.getButtonActivatedNotification(), this, "okProcess", null);
+							buttonFrame.setConstraints(subButtonNext, new GC(col, 0, 1, 1, 6, 0));
 							col++;
-							appFrame.setDefaultButton(subButton1);
+							appFrame.setDefaultButton(subButtonNext);
 						}
 
 						if (JVMStringImpl.equals(getCancelButton(), "true"))
 						{
-							subButton2 = new CATButton(buttonFrame, "Cancel");
+							subButtonCancel = new CATButton(buttonFrame, "Cancel");
 							String commandTitle = null;
 							if (cmd_action != null)
 								commandTitle = this.getSession().getMessageCatalog().get(cmd_action, (_output.getBOName().getName()) + ".Cancel.Title");
 							if (commandTitle != null)
-								subButton2.setTitle(commandTitle);
-							subButton2.addCallback(subButton2.getButtonActivatedNotification(), this, "cancelProcess", null);
-							buttonFrame.setConstraints(subButton2, new GC(col, 0, 1, 1, 5, 0));
+								subButtonCancel.setTitle(commandTitle);
+							subButtonCancel.addCallback(subButtonCancel.getButtonActivatedNotification(), this, "cancelProcess", null);
+							buttonFrame.setConstraints(subButtonCancel, new GC(col, 0, 1, 1, 5, 0));
 						}
 						buttonFrame.setColumnResizable(0, 1);
 						appFrame.setConstraints(buttonFrame, new GC(1, 1, 1, 1, 6, 0));
@@ -581,8 +581,8 @@ namespace com.quavanex.PPRProcess
 			{
 				while (items.hasMoreElements())
 				{
-					CATDialog o = (CATDialog)items.nextElement();
-					o.requestDestruction();
+					CATDialog child = (CATDialog)items.nextElement();
+					child.requestDestruction();
 				}
 			}
 		}
@@ -598,31 +598,31 @@ namespace com.quavanex.PPRProcess
 			{
 				while (items.hasMoreElements())
 				{
-					CATDialog o = (CATDialog)items.nextElement();
-					_trace.println("child name=" + o.getName());
-					if (o is CATFrame)
-						_variables = extractParametersFromFrame((CATFrame)o, _variables);
-					else if (o is CATUserDialog)
-						_variables = extractParametersFromFrame((CATUserDialog)o, _variables);
-					else if (o is CATTextField)
+					CATDialog child = (CATDialog)items.nextElement();
+					_trace.println("child name=" + child.getName());
+					if (child is CATFrame)
+						_variables = extractParametersFromFrame((CATFrame)child, _variables);
+					else if (child is CATUserDialog)
+						_variables = extractParametersFromFrame((CATUserDialog)child, _variables);
+					else if (child is CATTextField)
 					{
-						_trace.println(" value=" + ((CATTextField)o).getText());
+						_trace.println(" value=" + ((CATTextField)child).getText());
 						// The field named "processID" is stored under "_processUID" so it cannot
 						// collide with the controller's own process ID parameter.
-						if (JVMStringImpl.equals(o.getName(), "processID"))
-							_variables.put("_processUID", ((CATTextField)o).getText());
+						if (JVMStringImpl.equals(child.getName(), "processID"))
+							_variables.put("_processUID", ((CATTextField)child).getText());
 						else
-							_variables.put(o.getName(), ((CATTextField)o).getText());
+							_variables.put(child.getName(), ((CATTextField)child).getText());
 					}
-					else if (o is CATComboBox)
+					else if (child is CATComboBox)
 					{
-						_trace.println(" value=" + ((CATComboBox)o).getSelection());
+						_trace.println(" value=" + ((CATComboBox)child).getSelection());
 						// A combo box with no selection still adds its key, with an empty value,
 						// so every field name is present.
-						if (((CATComboBox)o).getSelection() != null)
-							_variables.put(o.getName(), ((CATComboBox)o).getSelection());
+						if (((CATComboBox)child).getSelection() != null)
+							_variables.put(child.getName(), ((CATComboBox)child).getSelection());
 						else
-							_variables.put(o.getName(), "");
+							_variables.put(child.getName(), "");
 					}
 				}
 			}

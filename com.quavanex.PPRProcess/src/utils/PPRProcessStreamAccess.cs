@@ -27,22 +27,22 @@ namespace com.quavanex.PPRProcess.utils
 		private InputStream getFile(String _file)
 		{
 
-			String CATEnvironment = "";
+			String installPath = "";
 			CATSession session = CATSession.getCurrentSession();
 			if (session != null)
 			{
 				com.quavanex.catjsystem.catjsyenv.CATEnvironment env = session.getEnv();
-				CATEnvironment = env.getValue("CATInstallPath", "\\");
+				installPath = env.getValue("CATInstallPath", "\\");
 		}
 			// Falls back to a fixed path list when there is no session or the install path is
 			// empty.
-			if (CATEnvironment.Length == 0)
-				CATEnvironment = "E:\\users\\devuser\\ADELE\\devuser10wsad\\.\\intel_a;Q:\\portal9PreInt\\.\\intel_a;G:\\BSF\\.\\intel_a;";
+			if (installPath.Length == 0)
+				installPath = "E:\\users\\devuser\\ADELE\\devuser10wsad\\.\\intel_a;Q:\\portal9PreInt\\.\\intel_a;G:\\BSF\\.\\intel_a;";
 			String separator = java.lang.System.getProperty("file.separator");
 			String resFile = separator + "resources" + separator + _file;
 			// Example: a UID "step.xml" on Windows is searched for as "\resources\step.xml" in
 			// each entry of the path list.
-			File f = CATUtilities.searchFile(CATEnvironment, resFile);
+			File f = CATUtilities.searchFile(installPath, resFile);
 			FileInputStream input = null;
 			if (f != null)
 			{
@@ -59,7 +59,7 @@ namespace com.quavanex.PPRProcess.utils
 			// Returns null rather than throwing when the file is not found. Only an open failure
 			// on a found file raises BOIOException.
 			if (input == null)
-				java.lang.System.@out.println(">>>>>>>>>>>>>> file not found " + resFile + " in " + CATEnvironment);
+				java.lang.System.@out.println(">>>>>>>>>>>>>> file not found " + resFile + " in " + installPath);
 			return input;
 		}
 	}
