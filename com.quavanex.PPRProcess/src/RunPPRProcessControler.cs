@@ -545,7 +545,7 @@ namespace com.quavanex.PPRProcess
 					CATPPRWidgetError ex = new CATPPRWidgetError(COMPONENT_NAME, "process_error");
 					ex.setParameter(1, getProcessName());
 					ex.setParameter(2, _result.getXMLDescription());
-					CATDocumentManager.getDocumentManager(_frame).errorBox(ex, COMPONENT_NAME, 2);
+					CATDocumentManager.getDocumentManager(_frame).errorBox(ex, COMPONENT_NAME, CATErrorBox.ERROR);
 				}
 				else
 					_trace.println("RunPPRProcessController.buildResultPanel An error occurred. It's up to the listeners to display it!");
