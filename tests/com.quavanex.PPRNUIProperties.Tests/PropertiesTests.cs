@@ -17,7 +17,7 @@ namespace Tests003
     /// owner ann) and P-2 (Flap, no revision, owner bob), document D-1; the action adapter is 002's process registry. </summary>
     public class TestProperties : TestsShared.SignedInPortal
     {
-        public TestProperties() : base("003_comquavanexPPRNUIProperties", "<Repository><Session Token='T-1' User='ann' Password='pw'/><Package Name='Design'>"
+        public TestProperties() : base("com.quavanex.PPRNUIProperties", "<Repository><Session Token='T-1' User='ann' Password='pw'/><Package Name='Design'>"
             + "<Class Name='Part'><Attribute Name='Name'/><Attribute Name='Revision' Type='Integer'/><Attribute Name='Owner'/>"
             + "<Mask Name='_QUERYMASK' Attributes='Name,Revision,Owner'/><Object ID='P-1' Name='Wing' Revision='3' Owner='ann'/><Object ID='P-2' Name='Flap' Owner='bob'/></Class>"
             + "<Class Name='Document'><Attribute Name='Title'/><Mask Name='_QUERYMASK' Attributes='Title'/><Object ID='D-1' Title='Wing &amp; flaps'/></Class></Package></Repository>", null,
