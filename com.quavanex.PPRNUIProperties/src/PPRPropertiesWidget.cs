@@ -179,7 +179,7 @@ public class PPRPropertiesWidget : PPRWidgetDialog, ReportInterface
         // previous object.
         if ((null != actions) && (actions.isDisplayed()) && (actions is ActionListControler))
         {
-            ((ActionListControler)(object)actions).setObject(uid);
+            ((ActionListControler)actions).setObject(uid);
         }
     }
 
@@ -251,17 +251,17 @@ public class PPRPropertiesWidget : PPRWidgetDialog, ReportInterface
     {
         return _nameWidth;
     }
-    public void setNameWidth(int i)
+    public void setNameWidth(int nameWidth)
     {
-        _nameWidth=i;
+        _nameWidth=nameWidth;
     }
     public int getValueWidth()
     {
         return _valueWidth;
     }
-    public void setValueWidth(int i)
+    public void setValueWidth(int valueWidth)
     {
-        _valueWidth=i;
+        _valueWidth=valueWidth;
     }
 
 }

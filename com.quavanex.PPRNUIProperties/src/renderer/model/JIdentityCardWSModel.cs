@@ -299,8 +299,8 @@ public class JIdentityCardWSModel : CATKeyTableModel, CATKeyTableModelTypeExColl
             // Only the first instance is read; an empty instance set yields null.
             if ( 0 < aInstanceSet.getCount() )
             {
-                com.quavanex.catjsystem.catjsyreplica.Instance instances = aInstanceSet.getItem(0);
-                ret = PPRReplicaServices.getInstanceValue(instances, iKey);
+                com.quavanex.catjsystem.catjsyreplica.Instance instance = aInstanceSet.getItem(0);
+                ret = PPRReplicaServices.getInstanceValue(instance, iKey);
             }
         }
         return ret;
