@@ -29,7 +29,7 @@ namespace Tests007
         /// <summary> The same portal with another repository, more files in the install folder (relative path, content)
         /// and more environment entries. </summary>
         protected CriteriaPortal(string iRepository, IDictionary<string, string> iFiles, IDictionary<string, string> iEnv, string iSavedQueries = null)
-            : base("007_comquavanexPPRNUIQuery", iRepository ?? Repository, iFiles, Env(iEnv, iSavedQueries)) { }
+            : base("com.quavanex.PPRNUIQuery", iRepository ?? Repository, iFiles, Env(iEnv, iSavedQueries)) { }
 
         private static IDictionary<string, string> Env(IDictionary<string, string> iEnv, string iSavedQueries)
         {
