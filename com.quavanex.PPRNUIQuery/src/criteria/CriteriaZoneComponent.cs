@@ -434,23 +434,23 @@ namespace com.quavanex.PPRNUIQuery.criteria
          {
             // -1 marks a failed count, both when access throws and when no result was set, and
             // shows "ResKO". A real count of 0 still shows "ResOK".
-            int iResult = -1;
+            int count = -1;
             try
             {
-               iResult = com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria.getQueryObjectsCount(iSource.getSession(), _this._adapter, _this.getPPRCriteria());
+               count = com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria.getQueryObjectsCount(iSource.getSession(), _this._adapter, _this.getPPRCriteria());
             }
             catch (CATPPRAccessError e)
             {
                com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
             }
             _this._wpfCount.setVisibility(true);
-            if ((iResult == -1))
+            if ((count == -1))
                _this._lblCount.setTitle(_this._lblCount.getNLS("ResKO", "Count Failed."));
             else
             {
                // The count shows the text as typed now, trimmed, for example "3 object(s) found
                // matching bolt".
-               System.Object[] args = new System.Object[] {java.lang.Integer.toString(iResult), com.ms.vjsharp.lang.StringImpl.trim(_this._tfCriteria.getText())
+               System.Object[] args = new System.Object[] {java.lang.Integer.toString(count), com.ms.vjsharp.lang.StringImpl.trim(_this._tfCriteria.getText())
    };
                _this._lblCount.setTitle(java.text.MessageFormat.format(_this._lblCount.getNLS("ResOK", "{0} object(s) found matching {1}."), args));
             }

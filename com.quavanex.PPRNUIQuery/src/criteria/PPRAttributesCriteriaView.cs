@@ -100,8 +100,8 @@ public partial class PPRAttributesCriteriaView
             newLabel = new CATLabel(iFrame, "Label"+i.ToString(), 3 );
             // Attributes alternate between two label/field column pairs. For example, i=0 goes to
             // label column 1 and row 1, i=1 to column 3 and row 1, and i=2 to column 1 and row 2.
-            GC ggg = new GC(column*2+1, (row/2)+1, 1, 1, 2, 0);
-            iFrame.setConstraints( newLabel, ggg );
+            GC labelConstraints = new GC(column*2+1, (row/2)+1, 1, 1, 2, 0);
+            iFrame.setConstraints( newLabel, labelConstraints );
             string nlsTooltipTitle = attributeLabel;
             newLabel.setTitle(MessageFormat.format(attributeTooltipTemplate, new object[]{nlsTooltipTitle}));
 

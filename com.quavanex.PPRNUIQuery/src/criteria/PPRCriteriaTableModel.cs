@@ -61,22 +61,22 @@ public class PPRCriteriaTableModel : CATKeyTableModel, CATKeyTableModelCtxMenuEx
     {
       // Attribute definitions are cached in a session volatile property keyed by table path,
       // environment and type. getAttributesDefinition reads back the same key.
-      string    attrType = _table.getPath()+".AttrDef."+_selectedEnvironment+"."+_selectedType;
-      _table.getSession().setVolatileProperty(attrType,attributesDefinition );
+      string    attrDefKey = _table.getPath()+".AttrDef."+_selectedEnvironment+"."+_selectedType;
+      _table.getSession().setVolatileProperty(attrDefKey,attributesDefinition );
     }
   }
 
   private PPRAttributesDefinitionIF getAttributesDefinition()
   {
-    string    attrType = _table.getPath()+".AttrDef."+_selectedEnvironment+"."+_selectedType;
-    PPRAttributesDefinitionIF    attributesDefinition = (PPRAttributesDefinitionIF)_table.getSession().getVolatileProperty(attrType);
+    string    attrDefKey = _table.getPath()+".AttrDef."+_selectedEnvironment+"."+_selectedType;
+    PPRAttributesDefinitionIF    attributesDefinition = (PPRAttributesDefinitionIF)_table.getSession().getVolatileProperty(attrDefKey);
     if (attributesDefinition == null)
     {
       // On a cache miss the definitions are fetched using the adapter and stored only when they
       // are found.
       attributesDefinition = PPRRestoreCriteria.getAttributesDefinition(_table.getSession(), _adapter, _selectedEnvironment, _selectedType, "QUERY");
       if (attributesDefinition != null)
-        _table.getSession().setVolatileProperty(attrType,attributesDefinition);
+        _table.getSession().setVolatileProperty(attrDefKey,attributesDefinition);
     }
 
     return attributesDefinition;

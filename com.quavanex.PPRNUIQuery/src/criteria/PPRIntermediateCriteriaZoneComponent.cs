@@ -202,10 +202,10 @@ namespace com.quavanex.PPRNUIQuery.criteria
 				
 				// Only the single adapter of this widget is checked, so the callbacks receive at
 				// most one entry.
-				string[] adapts = new string[]{_adapter};				
+				string[] adapters = new string[]{_adapter};				
 				// The callbacks are passed by name as strings, so renaming onAfterInitAdaptersOK
 				// or onAfterInitAdaptersKO breaks this call without a compile error.
-				adapterServices.checkAndInitAdapters(this, adapts, "onAfterInitAdaptersOK", "onAfterInitAdaptersKO");
+				adapterServices.checkAndInitAdapters(this, adapters, "onAfterInitAdaptersOK", "onAfterInitAdaptersKO");
 			}
 		}
 
@@ -242,14 +242,14 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		{
 			if(e != null)
 			{
-				CATPPRWidgetError we = new CATPPRWidgetError(e,"PPRNUIQuery","check_error");
+				CATPPRWidgetError widgetError = new CATPPRWidgetError(e,"PPRNUIQuery","check_error");
 				// The adapter name is set as error parameter 1 only when the callback passed at
 				// least one adapter.
 				if(adapters != null && adapters.Length >0 )
 				{
-					((CATError)we).setParameter(1, adapters[0]);
+					((CATError)widgetError).setParameter(1, adapters[0]);
 				}
-				CATDocumentManager.getDocumentManager(_cbEnvironment).errorBox((CATError)we,"PPRNUIQuery",2);
+				CATDocumentManager.getDocumentManager(_cbEnvironment).errorBox((CATError)widgetError,"PPRNUIQuery",2);
 			}
 			
 			// The widget is closed whether or not an error was given, so a failed adapter check

@@ -316,11 +316,11 @@ namespace com.quavanex.PPRNUIQuery.criteria
     [JavaThrownExceptions("1;com/quavanex/PPRNBbase/exception/CATPPRAccessError;")]
     private void setEnvironmentList(PPRRestoreCriteria restoredCriteria)
     {
-      PPRNLSStringArrayIF env = restoredCriteria.getEnvironmentList(((CATDialog)this._cbEnvironment).getSession());
+      PPRNLSStringArrayIF environmentList = restoredCriteria.getEnvironmentList(((CATDialog)this._cbEnvironment).getSession());
       String envName = restoredCriteria.getEnvironment();
       // processComboBox returns the selection it settled on; that value, not envName, drives the
       // type list, since the restored name may not be in the list.
-      String selectedEnv = restoredCriteria.processComboBox(this._cbEnvironment, env, envName);
+      String selectedEnv = restoredCriteria.processComboBox(this._cbEnvironment, environmentList, envName);
 
       this.setTypeListFor(selectedEnv, restoredCriteria);
     }
@@ -331,9 +331,9 @@ namespace com.quavanex.PPRNUIQuery.criteria
       if (PPRRestoreCriteria._trace.isTracing(1))
         PPRRestoreCriteria._trace.traceText("setTypeListFor selectedEnvironment:" + selectedEnvironment);
       // A null _typeFilter is passed through as is; filtering is left to getTypeList.
-      PPRNLSStringArrayIF type = restoredCriteria.getTypeList(((CATDialog)this._cbType).getSession(), selectedEnvironment, this._typeFilter);
+      PPRNLSStringArrayIF typeList = restoredCriteria.getTypeList(((CATDialog)this._cbType).getSession(), selectedEnvironment, this._typeFilter);
       String typeName = restoredCriteria.getTypeName();
-      String selectedType = restoredCriteria.processComboBox(this._cbType, type, typeName);
+      String selectedType = restoredCriteria.processComboBox(this._cbType, typeList, typeName);
 
       this.setAttributeListFor(selectedEnvironment, selectedType, restoredCriteria);
     }

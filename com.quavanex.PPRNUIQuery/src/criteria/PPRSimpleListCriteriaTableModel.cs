@@ -45,8 +45,8 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			// path>.AttrDef.<environment>.<type>", so each environment/type pair is fetched once
 			// per session. With environment "E1" and type "Part" the key ends in
 			// ".AttrDef.E1.Part".
-			string iObjectPath = new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(_table.getPath()).append(".AttrDef.").ToString()).append(_selectedEnvironment).ToString()).append(".").ToString()).append(_selectedType).ToString();
-			PPRAttributesDefinitionIF attributesDefinition = (PPRAttributesDefinitionIF) _table.getSession().getVolatileProperty(iObjectPath);
+			string attrDefKey = new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(_table.getPath()).append(".AttrDef.").ToString()).append(_selectedEnvironment).ToString()).append(".").ToString()).append(_selectedType).ToString();
+			PPRAttributesDefinitionIF attributesDefinition = (PPRAttributesDefinitionIF) _table.getSession().getVolatileProperty(attrDefKey);
 			if (attributesDefinition == null)
 			{
 				// Only a non-null result is cached, so a failed lookup is retried on the next call
@@ -54,7 +54,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 				attributesDefinition = com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria.getAttributesDefinition(_table.getSession(), _adapter, _selectedEnvironment, _selectedType, "QUERY");
 				if (attributesDefinition != null)
 				{
-					_table.getSession().setVolatileProperty(iObjectPath, attributesDefinition);
+					_table.getSession().setVolatileProperty(attrDefKey, attributesDefinition);
 				}
 			}
 			return attributesDefinition;
@@ -74,34 +74,34 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			{
 				// This key must match the one built in getAttributesDefinition, or later cell
 				// reads would miss the cache and fetch the definition again.
-				string iObjectPath = new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(_table.getPath()).append(".AttrDef.").ToString()).append(_selectedEnvironment).ToString()).append(".").ToString()).append(_selectedType).ToString();
-				_table.getSession().setVolatileProperty(iObjectPath, attributesDefinition);
+				string attrDefKey = new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(_table.getPath()).append(".AttrDef.").ToString()).append(_selectedEnvironment).ToString()).append(".").ToString()).append(_selectedType).ToString();
+				_table.getSession().setVolatileProperty(attrDefKey, attributesDefinition);
 				int num = attributesDefinition.getAttributesCount();
 				PPRNLSStringIF attributeName = null;
-				string text = null;
+				string attributeKey = null;
 				// The display name is computed here but never stored, so the rows are labelled by
 				// getCell, not by this loop.
-				string nLSName = null;
+				string nlsName = null;
 				string conditionOperandOn = null;
 				for (int i = 0; i < num; i++)
 				{
 					attributeName = attributesDefinition.getAttributeName(i);
 					if (attributeName != null)
 					{
-						text = attributeName.getInternalName();
-						if (text != null)
+						attributeKey = attributeName.getInternalName();
+						if (attributeKey != null)
 						{
-							conditionOperandOn = restoredCriteria.getConditionOperandOn(text);
-							nLSName = attributeName.getNLSName(_table.getSession());
-							if (nLSName == null)
+							conditionOperandOn = restoredCriteria.getConditionOperandOn(attributeKey);
+							nlsName = attributeName.getNLSName(_table.getSession());
+							if (nlsName == null)
 							{
-								nLSName = text;
+								nlsName = attributeKey;
 							}
 							// A value is restored only when the whole restore succeeded, so a
 							// partly restored query does not pre-fill the table.
 							if (restoredCriteria.isRestoreSuccessfull() && conditionOperandOn != null)
 							{
-								_key2value.put(text, conditionOperandOn);
+								_key2value.put(attributeKey, conditionOperandOn);
 							}
 						}
 					}
@@ -132,10 +132,10 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		private PPRCriteriaCondition getPPRCriteriaCondition(string key)
 		{
 			PPRCriteriaCondition condition = null;
-			string iValue = (string) _key2value.get(key);
-			if (iValue != null)
+			string value = (string) _key2value.get(key);
+			if (value != null)
 			{
-				condition = new PPRCriteriaCondition(key, "=", iValue);
+				condition = new PPRCriteriaCondition(key, "=", value);
 			}
 			return condition;
 		}

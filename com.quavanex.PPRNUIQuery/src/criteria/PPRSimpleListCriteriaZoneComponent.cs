@@ -100,9 +100,9 @@ namespace com.quavanex.PPRNUIQuery.criteria
 				{
 					PPRRestoreCriteria._trace.traceText(new java.lang.StringBuffer().append("start adapter:").append(_adapter).ToString());
 				}
-				string[] array = new string[]{ _adapter };
+				string[] adapters = new string[]{ _adapter };
 				AdapterServices adaptServices = new AdapterServices();
-				adaptServices.checkAndInitAdapters(this, array, "onAfterInitAdaptersOK", "onAfterInitAdaptersKO");
+				adaptServices.checkAndInitAdapters(this, adapters, "onAfterInitAdaptersOK", "onAfterInitAdaptersKO");
 			}
 		}
 		
@@ -267,9 +267,9 @@ namespace com.quavanex.PPRNUIQuery.criteria
 				// value set earlier through setRootContext.
 				setRootContext(restoredCriteria);
 			}
-			catch (CATPPRAccessError iError)
+			catch (CATPPRAccessError e)
 			{
-				CATDocumentManager.getDocumentManager(_frame).errorBox(iError, "PPRNUIQuery", 2);
+				CATDocumentManager.getDocumentManager(_frame).errorBox(e, "PPRNUIQuery", 2);
 			}
 		}
 		
@@ -338,9 +338,9 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			{
 				setTypeListFor(selectedEnvironment, restoredCriteria);
 			}
-			catch (CATPPRAccessError iError)
+			catch (CATPPRAccessError e)
 			{
-				CATDocumentManager.getDocumentManager(iSource).errorBox(iError, "PPRNUIQuery", 2);
+				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
 			}
 			// Any count shown earlier is hidden because it no longer matches the query. The same
 			// applies after a type change or a cell edit.
@@ -356,9 +356,9 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			{
 				setAttributeListFor(selectedEnvironment, selectedType, restoredCriteria);
 			}
-			catch (CATPPRAccessError iError)
+			catch (CATPPRAccessError e)
 			{
-				CATDocumentManager.getDocumentManager(iSource).errorBox(iError, "PPRNUIQuery", 2);
+				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
 			}
 			_wpfCount.setVisibility(false);
 		}
@@ -413,12 +413,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			// The criteria are registered under the widget ID, and that ID is passed encoded to
 			// the persistency form, which then picks up this query.
 			PPRPersistencyQueryController.register(getWidgetID(), getPPRCriteria());
-			java.lang.StringBuffer stringBuilder = new java.lang.StringBuffer("");
-			stringBuilder.append("Action=Save");
-			stringBuilder.append(new java.lang.StringBuffer().append("/AdapterID=").append(_adapter).ToString());
-			stringBuilder.append(new java.lang.StringBuffer().append("/QueryType=").append(4).ToString());
-			stringBuilder.append(new java.lang.StringBuffer().append("/RegisterId=").append(EncodeDecodeString.encode(getWidgetID())).ToString());
-			CATDocumentManager.getDocumentManager(_btSave).stack("PPRPersistencyQueryForm", stringBuilder.ToString());
+			java.lang.StringBuffer props = new java.lang.StringBuffer("");
+			props.append("Action=Save");
+			props.append(new java.lang.StringBuffer().append("/AdapterID=").append(_adapter).ToString());
+			props.append(new java.lang.StringBuffer().append("/QueryType=").append(4).ToString());
+			props.append(new java.lang.StringBuffer().append("/RegisterId=").append(EncodeDecodeString.encode(getWidgetID())).ToString());
+			CATDocumentManager.getDocumentManager(_btSave).stack("PPRPersistencyQueryForm", props.ToString());
 		}
 		
 		public void onButtonCount(CATDialog iSource, CATNotification iNotification, object iData)
@@ -429,23 +429,23 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			{
 				// -1 marks a failed count. The result area is still shown so the failure message
 				// appears.
-				int num = -1;
+				int count = -1;
 				try
 				{
-					num = PPRRestoreCriteria.getQueryObjectsCount(iSource.getSession(), _adapter, getPPRCriteria());
+					count = PPRRestoreCriteria.getQueryObjectsCount(iSource.getSession(), _adapter, getPPRCriteria());
 				}
-				catch (CATPPRAccessError iError)
+				catch (CATPPRAccessError e)
 				{
-					CATDocumentManager.getDocumentManager(iSource).errorBox(iError, "PPRNUIQuery", 2);
+					CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
 				}
 				_wpfCount.setVisibility(true);
-				if (num == -1)
+				if (count == -1)
 				{
 					_lblCount.setTitle(_lblCount.getNLS("ResKO", "Count Failed."));
 				}
 				else
 				{
-					object[] arguments = new object[] { java.lang.Integer.toString(num), _cbType.getSelection() };
+					object[] arguments = new object[] { java.lang.Integer.toString(count), _cbType.getSelection() };
 					_lblCount.setTitle(MessageFormat.format(_lblCount.getNLS("ResOK", "{0} object(s) found matching {1}."), arguments));
 				}
 			}
