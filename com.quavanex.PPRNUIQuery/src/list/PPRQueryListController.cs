@@ -98,14 +98,14 @@ public class PPRQueryListController : PPRWidgetDialog {
 	
 	
 	public virtual void onToolbarCommand(CATDialog iSource, CATNotification iNotification, object iData) {
-		string iCommandID = ((CATMenuNotification)iNotification).getCommand();
+		string commandID = ((CATMenuNotification)iNotification).getCommand();
 		if (_trace.isTracing(1)) {
-			_trace.traceText("onToolbarCommand : " + iCommandID);
+			_trace.traceText("onToolbarCommand : " + commandID);
 		}
-		if (iCommandID != null) {
-			if ("Reload".Equals(iCommandID)) {
+		if (commandID != null) {
+			if ("Reload".Equals(commandID)) {
 				_tableModel.refreshContent();
-			} else if ("EditList".Equals(iCommandID)) {
+			} else if ("EditList".Equals(commandID)) {
 				// "EditList" opens the saved-query form in edit mode. When that form saves,
 				// onPersistencySave refreshes this list.
 				CATDocumentManager.getDocumentManager(_tableQueryDef).stack("PPRPersistencyQueryForm", "Action=Edit");

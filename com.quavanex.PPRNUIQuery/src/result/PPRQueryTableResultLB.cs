@@ -72,8 +72,8 @@ public class PPRQueryTableResultLB : PPRWidgetDialog {
 		// by name, so renaming them breaks the callback.
 		string[] adapters = new string[1];
 		adapters[0]= _adapterID;
-		AdapterServices ad = new AdapterServices();
-		ad.checkAndInitAdapters(this,adapters,"onAfterInitAdaptersOK","onAfterInitAdaptersKO");		
+		AdapterServices adapterServices = new AdapterServices();
+		adapterServices.checkAndInitAdapters(this,adapters,"onAfterInitAdaptersOK","onAfterInitAdaptersKO");		
 	}
 
 	public virtual void onAfterInitAdaptersOK(string[] adapters) {

@@ -64,11 +64,11 @@ namespace com.quavanex.PPRNUIQuery.result
 			/// Solution:
 			/// If there is no seleted object then perform setObjectUID with an empty object table
 			/// 
-			String[] nodes = this.getTable().getSelectedKeys();
-			PortalUID[] selectpuid = null;
+			String[] selectedKeys = this.getTable().getSelectedKeys();
+			PortalUID[] selectedUids = null;
 			// With no selection the menu still gets a zero-length array instead of null, because a
 			// null selection is ignored and no action would run.
-			if ((nodes == null) || (nodes.Length == 0))
+			if ((selectedKeys == null) || (selectedKeys.Length == 0))
 			{
 				_menu.setObjectUID(this.getTable().getSession(), new PortalUID[0]);
 			}
@@ -76,11 +76,11 @@ namespace com.quavanex.PPRNUIQuery.result
 			{
 				// Keys are converted one to one, so the UID array keeps the order and length of
 				// the selected keys.
-				selectpuid = new PortalUID[nodes.Length];
-				for (int i = 0; i < nodes.Length; i++)
-					selectpuid[i] = PortalUIDServices.convertToUID(nodes[i]);
+				selectedUids = new PortalUID[selectedKeys.Length];
+				for (int i = 0; i < selectedKeys.Length; i++)
+					selectedUids[i] = PortalUIDServices.convertToUID(selectedKeys[i]);
 
-				_menu.setObjectUID(this.getTable().getSession(), selectpuid);
+				_menu.setObjectUID(this.getTable().getSession(), selectedUids);
 			}
 
 			// The same menu instance is returned each time, carrying the selection just set.
@@ -153,22 +153,22 @@ namespace com.quavanex.PPRNUIQuery.result
 				return items.elements();
 			}
 
-			public virtual String getItemIcon(String arg0, Object arg1)
+			public virtual String getItemIcon(String iCommandID, Object iContext)
 			{
 				return null;
 			}
 
-			public virtual bool isCheckBox(String arg0, Object arg1)
+			public virtual bool isCheckBox(String iCommandID, Object iContext)
 			{
 				return false;
 			}
 
-			public virtual bool isChecked(String arg0, Object arg1)
+			public virtual bool isChecked(String iCommandID, Object iContext)
 			{
 				return false;
 			}
 
-			public virtual bool isSubMenu(String arg0, Object arg1)
+			public virtual bool isSubMenu(String iCommandID, Object iContext)
 			{
 				return false;
 			}

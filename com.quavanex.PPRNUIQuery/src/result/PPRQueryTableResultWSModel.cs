@@ -103,8 +103,8 @@ namespace com.quavanex.PPRNUIQuery.result
 		private PPRAttributesDefinitionIF getAttributesDefinition()
 		{
 			PPRAttributesDefinitionIF ret = null;
-			Object oResult = this.getVolatileProperty("AttrDef");
-			if (oResult == null)
+			Object cachedValue = this.getVolatileProperty("AttrDef");
+			if (cachedValue == null)
 			{
 				if (_trace.isTracing(1))
 					_trace.traceText("PPRQueryTableResultWSModel.getAttributesDefinition");
@@ -127,8 +127,8 @@ namespace com.quavanex.PPRNUIQuery.result
 						this.setVolatileProperty("AttrDef", ret);
 				}
 			}
-			else if (oResult is PPRAttributesDefinitionIF)
-				ret = (PPRAttributesDefinitionIF)oResult;
+			else if (cachedValue is PPRAttributesDefinitionIF)
+				ret = (PPRAttributesDefinitionIF)cachedValue;
 			return ret;
 		}
 
@@ -202,7 +202,7 @@ namespace com.quavanex.PPRNUIQuery.result
 				// sort clauses.
 				CATColumnSort sort = _table.getLastSort();
 
-				PPRCriteria oCriteria = _criteria.cloneCriteria();
+				PPRCriteria queryCriteria = _criteria.cloneCriteria();
 				if (sort != null)
 				{
 					// Sort columns are sent by internal attribute name, which needs the attribute
@@ -210,7 +210,7 @@ namespace com.quavanex.PPRNUIQuery.result
 					String sortCol = this.getAttributeName(sort._col);
 					if (_trace.isTracing(1))
 						_trace.traceText("PPRQueryTableResultWSModel.processQueryObjects sort following :" + sortCol);
-					oCriteria.addSort(new PPRCriteriaSort(sortCol, sort._ascending));
+					queryCriteria.addSort(new PPRCriteriaSort(sortCol, sort._ascending));
 				}
 
 				PPRQueryResultModelIF model = this.getQueryResultModel();
@@ -218,7 +218,7 @@ namespace com.quavanex.PPRNUIQuery.result
 				{
 					try
 					{
-						results = model.getQueryObjects(_table.getSession(), oCriteria, startRange, endRange);
+						results = model.getQueryObjects(_table.getSession(), queryCriteria, startRange, endRange);
 					}
 					catch (CATPPRAccessError err)
 					{
@@ -409,7 +409,7 @@ namespace com.quavanex.PPRNUIQuery.result
 		/// <summary>
 		/// @see com.quavanex.catjdialog.CATTableModel#isColumnSortable(int)
 		/// </summary>
-		public override bool isColumnSortable(int arg0)
+		public override bool isColumnSortable(int iColumn)
 		{
 			return true;
 		}

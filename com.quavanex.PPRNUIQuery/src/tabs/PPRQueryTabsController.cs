@@ -231,7 +231,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
             int type = PPRSettingQuery.getSettingQueryTypeFromPortalUID(uids[0]);
             if (type != -1 ) {
                 PPRSettingQuery openQuery = null;
-                string tag = null;
+                string tabName = null;
                 try {
                    openQuery = PPRSettingQuery.getSettingQuery(uids[0]);
                 } catch (CATPPRAccessError error) {
@@ -241,9 +241,9 @@ public class PPRQueryTabsController : PPRWidgetDialog
                 // Whether a tab already shows this query decides the menu: no tab gives Open and
                 // Execute, an open tab gives Open and Close.
                 if(openQuery != null)
-                    tag = this.getTabPageInternalName(openQuery.getTag());
+                    tabName = this.getTabPageInternalName(openQuery.getTag());
                 
-                if (tag==null) {
+                if (tabName==null) {
                     supportedActionDescriptions = new ActionDescriptionImpl[2];
                     supportedActionDescriptions[0] = this.getSupportedActionOpenQuery();
                     supportedActionDescriptions[1] = this.getSupportedActionExecuteQuery();
@@ -304,14 +304,14 @@ public class PPRQueryTabsController : PPRWidgetDialog
     /// tag share one tab. Returns null when no tab has that title.
     /// </summary>
     private string getTabPageInternalName(string label) {
-        string tag = null;
+        string tabName = null;
         Enumeration keys = _tabPageQuery.getTabs();
         while(keys.hasMoreElements()){
-            tag = (string) keys.nextElement();
+            tabName = (string) keys.nextElement();
             // The label is the receiver of Equals, so a null label throws here rather than
             // returning null.
-            if (label.Equals(_tabPageQuery.getTabTitle(tag)))
-                return tag;
+            if (label.Equals(_tabPageQuery.getTabTitle(tabName)))
+                return tabName;
         }
         return null;
     }
@@ -379,9 +379,9 @@ public class PPRQueryTabsController : PPRWidgetDialog
             // does nothing.
             openedQuery = PPRSettingQuery.getSettingQuery(portalUid);
         } catch (CATPPRAccessError error) {
-            CATPPRWidgetError waError = new CATPPRWidgetError(error, PPRQueryTabsController.COMPONENT_NAME,"open_query_error");
-            if (portalUid != null) waError.setParameter(1, portalUid.ToString());
-            CATDocumentManager.getDocumentManager(_frame).errorBox(waError, PPRQueryTabsController.COMPONENT_NAME, 2);
+            CATPPRWidgetError widgetError = new CATPPRWidgetError(error, PPRQueryTabsController.COMPONENT_NAME,"open_query_error");
+            if (portalUid != null) widgetError.setParameter(1, portalUid.ToString());
+            CATDocumentManager.getDocumentManager(_frame).errorBox(widgetError, PPRQueryTabsController.COMPONENT_NAME, 2);
         }
         closeQueryPerformed(openedQuery);
     }
@@ -400,9 +400,9 @@ public class PPRQueryTabsController : PPRWidgetDialog
         try {
             openedQuery = PPRSettingQuery.getSettingQuery(portalUid);
         } catch (CATPPRAccessError error) {
-            CATPPRWidgetError waError = new CATPPRWidgetError(error, PPRQueryTabsController.COMPONENT_NAME,"open_query_error");
-            if (portalUid != null) waError.setParameter(1, portalUid.ToString());
-            CATDocumentManager.getDocumentManager(_frame).errorBox(waError, PPRQueryTabsController.COMPONENT_NAME, 2);
+            CATPPRWidgetError widgetError = new CATPPRWidgetError(error, PPRQueryTabsController.COMPONENT_NAME,"open_query_error");
+            if (portalUid != null) widgetError.setParameter(1, portalUid.ToString());
+            CATDocumentManager.getDocumentManager(_frame).errorBox(widgetError, PPRQueryTabsController.COMPONENT_NAME, 2);
         }
         if (openedQuery != null){
             launchQueryProcess(openedQuery, step);
@@ -420,18 +420,18 @@ public class PPRQueryTabsController : PPRWidgetDialog
         if (openedQuery != null){
             // An existing tab for the same tag is only selected again; the step is ignored, so
             // Execute on an already open query does not switch it to results.
-            string tag = this.getTabPageInternalName(openedQuery.getTag());
-            if (tag==null){
+            string tabName = this.getTabPageInternalName(openedQuery.getTag());
+            if (tabName==null){
                 // Post-increment: the first tab is "Tab0" and the counter then becomes 1.
-                tag = "Tab"+numCreatedTab++;
-                _tabPageQuery.addTab(tag);
-                _tabPageQuery.setTabTitle(tag, openedQuery.getTag());
-                CATFrame tabFrame = new CATFrame(_tabPageQuery,tag);
+                tabName = "Tab"+numCreatedTab++;
+                _tabPageQuery.addTab(tabName);
+                _tabPageQuery.setTabTitle(tabName, openedQuery.getTag());
+                CATFrame tabFrame = new CATFrame(_tabPageQuery,tabName);
                 
                 // The tab controller is told its own tab name so that its close callback removes
                 // the right tab.
                 PPRTabDialogController tabController = new PPRTabDialogController(tabFrame, "PPRTabDialog");
-                tabController.setTabName(tag);
+                tabController.setTabName(tabName);
                 tabFrame.setConstraints(tabController, new GC(0,0,1,1,4,0));
                 CATDialog queryDlg = this.instanciateDialog(tabController.getWorkarea(), openedQuery, step);
                 // When no dialog could be built the empty tab is still kept and selected.
@@ -439,7 +439,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
                     tabController.activateDialog(queryDlg); 
                 
             }
-            _tabPageQuery.setSelection(tag);  
+            _tabPageQuery.setSelection(tabName);  
             this.processFocusNotification();
         }
     }
@@ -450,16 +450,16 @@ public class PPRQueryTabsController : PPRWidgetDialog
     /// </summary>
     private CATDialog instanciateDialog(CATFrame frame, PPRSettingQuery openedQuery, string step) {
         CATDialog queryDlg = null;
-        string dlg = null;
+        string dlgName = null;
         bool isResultsStep = "results".Equals(step);
         
         switch (openedQuery.getSettingQueryType()) {
             
             case 1 :
-                dlg = openedQuery.getXmlDlg();//dialogXML assemblypanel
+                dlgName = openedQuery.getXmlDlg();//dialogXML assemblypanel
                 if (_trace.isTracing(1))
-                    _trace.traceText("PPRQueryTabsController.instanciateDialog "+dlg);
-                queryDlg = frame.instanciate(dlg, dlg);
+                    _trace.traceText("PPRQueryTabsController.instanciateDialog "+dlgName);
+                queryDlg = frame.instanciate(dlgName, dlgName);
                 frame.setConstraints(queryDlg, new GC(0,0,1,1,4,3));
                 break;
                 
@@ -490,9 +490,9 @@ public class PPRQueryTabsController : PPRWidgetDialog
                 if (_trace.isTracing(1))
                     _trace.traceText("PPRQueryTabsController.instanciateDialog parameters="+parameters);
                 // si step=init, dlgName = dialog query. Si step = results, dlgName = dialog results query
-            	dlg = !isResultsStep ? openedQuery.getLazyQueryXmlDlg() : openedQuery.getLazyQueryResultsXmlDlg();
-                if (dlg != null){
-                    queryDlg = frame.instanciate(dlg, dlg);
+            	dlgName = !isResultsStep ? openedQuery.getLazyQueryXmlDlg() : openedQuery.getLazyQueryResultsXmlDlg();
+                if (dlgName != null){
+                    queryDlg = frame.instanciate(dlgName, dlgName);
                     frame.setConstraints(queryDlg, new GC(0,0,1,1,4,3));
 		            if (queryDlg is com.quavanex.PPRProcess.RunPPRProcessControler){
 		                ((com.quavanex.PPRProcess.RunPPRProcessControler)queryDlg).setParamList(parameters);
@@ -514,9 +514,9 @@ public class PPRQueryTabsController : PPRWidgetDialog
                     _trace.traceText("PPRQueryTabsController.instanciateDialog parameters="+buf.ToString());
                 
                 // si FindInQuery , dlgName = tjrs dialog query .
-                dlg = openedQuery.getLazyQueryXmlDlg();
-                // Unlike case 2, dlg is not checked for null here.
-                queryDlg = frame.instanciate(dlg, dlg);
+                dlgName = openedQuery.getLazyQueryXmlDlg();
+                // Unlike case 2, dlgName is not checked for null here.
+                queryDlg = frame.instanciate(dlgName, dlgName);
                 frame.setConstraints(queryDlg, new GC(0,0,1,1,4,3));
                 if (queryDlg is com.quavanex.PPRProcess.RunPPRProcessControler){
                     ((com.quavanex.PPRProcess.RunPPRProcessControler)queryDlg).setParameters(buf.ToString());
@@ -533,11 +533,11 @@ public class PPRQueryTabsController : PPRWidgetDialog
             _trace.traceText("PPRQueryTabsController.closeQueryPerformed ("+closedQuery+")");
         if (closedQuery != null){
                  
-            string tag = this.getTabPageInternalName(closedQuery.getTag());
-            if (tag != null){
+            string tabName = this.getTabPageInternalName(closedQuery.getTag());
+            if (tabName != null){
                 // as a matter of fact, we should not have to destroy the frame because the dialog has been
                 // instanciated into and when destroyed, the dialog destroy the frame.
-                _tabPageQuery.removeAndDestroyTab(tag);
+                _tabPageQuery.removeAndDestroyTab(tabName);
                 
                 // When the last tab is gone, a dummy tab "x" is added, selected and destroyed at
                 // once so that the tab page drops the stale selection, then the selection is

@@ -258,13 +258,13 @@ public class PPRQueryDefTableModel : CATKeyTableModel, CATKeyTableModelCtxMenuEx
 	    public virtual string getItemIcon(string iCommandID, object iContext) {
 			return null;
 	    }
-	    public virtual bool isCheckBox(string arg0, object arg1) {
+	    public virtual bool isCheckBox(string iCommandID, object iContext) {
 	        return false;
 	    }
-	    public virtual bool isChecked(string arg0, object arg1) {
+	    public virtual bool isChecked(string iCommandID, object iContext) {
 	        return false;
 	    }
-	    public virtual bool isSubMenu(string arg0, object arg1) {
+	    public virtual bool isSubMenu(string iCommandID, object iContext) {
 	        return false;
 	    }
 	}
