@@ -247,9 +247,9 @@ namespace com.quavanex.PPRNUIQuery.criteria
 				// least one adapter.
 				if(adapters != null && adapters.Length >0 )
 				{
-					((CATError)widgetError).setParameter(1, adapters[0]);
+					widgetError.setParameter(1, adapters[0]);
 				}
-				CATDocumentManager.getDocumentManager(_cbEnvironment).errorBox((CATError)widgetError,"PPRNUIQuery",2);
+				CATDocumentManager.getDocumentManager(_cbEnvironment).errorBox(widgetError,"PPRNUIQuery",2);
 			}
 			
 			// The widget is closed whether or not an error was given, so a failed adapter check

@@ -105,13 +105,13 @@ namespace com.quavanex.PPRNUIQuery.criteria
         // The two names are callback methods on this dialog: onAfterInitAdaptersOK fills the
         // panel, onAfterInitAdaptersKO reports and closes. Renaming either method breaks this
         // dispatch.
-        adapterService.checkAndInitAdapters((CATDialog)this, adapterSet, "onAfterInitAdaptersOK", "onAfterInitAdaptersKO");
+        adapterService.checkAndInitAdapters(this, adapterSet, "onAfterInitAdaptersOK", "onAfterInitAdaptersKO");
       }
     }
 
     public void setSearchPanelVisibility(bool iVisibility)
     {
-      ((CATDialog)this._frame).setVisibility(iVisibility);
+      this._frame.setVisibility(iVisibility);
     }
 
     public void onAfterInitAdaptersOK(String[] adapters)
@@ -129,13 +129,13 @@ namespace com.quavanex.PPRNUIQuery.criteria
     {
       if (error != null)
       {
-        CATPPRWidgetError widgetError = new CATPPRWidgetError((java.lang.Throwable)error, "PPRNUIQuery", "check_error");
+        CATPPRWidgetError widgetError = new CATPPRWidgetError(error, "PPRNUIQuery", "check_error");
         if (adapters != null && adapters.Length > 0)
         	widgetError.setParameter(1, adapters[0]);
-        CATDocumentManager.getDocumentManager((CATDialog)this._cbEnvironment).errorBox((CATError)widgetError, "PPRNUIQuery", 2);
+        CATDocumentManager.getDocumentManager(this._cbEnvironment).errorBox(widgetError, "PPRNUIQuery", 2);
       }
 
-      this.processCloseNotification(((CATDialog)this._cbEnvironment).getSession());
+      this.processCloseNotification(this._cbEnvironment.getSession());
     }
 
     public String getCtrlName()
@@ -174,7 +174,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       {
         // A persistent id that resolves to nothing leaves any criteria already held untouched
         // instead of clearing them.
-        PPRCriteria criteria = PPRRestoreCriteria.getCriteriaFromPersistentID(((CATDialog)this._frame).getSession(), persistentId);
+        PPRCriteria criteria = PPRRestoreCriteria.getCriteriaFromPersistentID(this._frame.getSession(), persistentId);
         if (criteria != null)
           this._previousCriteria = criteria;
       }
@@ -202,7 +202,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       if (PPRRestoreCriteria._trace.isTracing(1))
         PPRRestoreCriteria._trace.traceText("getSelectExpression : " + criteria);
 
-      ICATXml criteriaXmlObject = PPRCriteria.getXmlApplication().getXml((ICATXml)criteria, false);
+      ICATXml criteriaXmlObject = PPRCriteria.getXmlApplication().getXml(criteria, false);
       selectExpression = new SelectExpression(criteriaXmlObject);
 
       return selectExpression;
@@ -231,7 +231,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       PPRAttributesDefinitionIF attrsDefinition = null;
       try
       {
-        attrsDefinition = PPRRestoreCriteria.getAttributesDefinition(((CATDialog)this._frame).getSession(), this._adapter,
+        attrsDefinition = PPRRestoreCriteria.getAttributesDefinition(this._frame.getSession(), this._adapter,
           selectedEnvironment, selectedType, "QUERY");
 
         // recup les valeurs des attributs à rechercher
@@ -309,14 +309,14 @@ namespace com.quavanex.PPRNUIQuery.criteria
       }
       catch (CATPPRAccessError caee)
       {
-        CATDocumentManager.getDocumentManager((CATDialog)this._frame).errorBox((CATError)caee, "PPRNUIQuery", 2);
+        CATDocumentManager.getDocumentManager(this._frame).errorBox(caee, "PPRNUIQuery", 2);
       }
     }
 
     [JavaThrownExceptions("1;com/quavanex/PPRNBbase/exception/CATPPRAccessError;")]
     private void setEnvironmentList(PPRRestoreCriteria restoredCriteria)
     {
-      PPRNLSStringArrayIF environmentList = restoredCriteria.getEnvironmentList(((CATDialog)this._cbEnvironment).getSession());
+      PPRNLSStringArrayIF environmentList = restoredCriteria.getEnvironmentList(this._cbEnvironment.getSession());
       String envName = restoredCriteria.getEnvironment();
       // processComboBox returns the selection it settled on; that value, not envName, drives the
       // type list, since the restored name may not be in the list.
@@ -331,7 +331,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       if (PPRRestoreCriteria._trace.isTracing(1))
         PPRRestoreCriteria._trace.traceText("setTypeListFor selectedEnvironment:" + selectedEnvironment);
       // A null _typeFilter is passed through as is; filtering is left to getTypeList.
-      PPRNLSStringArrayIF typeList = restoredCriteria.getTypeList(((CATDialog)this._cbType).getSession(), selectedEnvironment, this._typeFilter);
+      PPRNLSStringArrayIF typeList = restoredCriteria.getTypeList(this._cbType.getSession(), selectedEnvironment, this._typeFilter);
       String typeName = restoredCriteria.getTypeName();
       String selectedType = restoredCriteria.processComboBox(this._cbType, typeList, typeName);
 
@@ -342,7 +342,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
     {
       // Old attribute widgets are destroyed before new ones are rendered, so changing type never
       // shows the fields of both types at once.
-      Enumeration children = ((CATDialog)this._frameAttributes).getChildren();
+      Enumeration children = this._frameAttributes.getChildren();
       if (children != null)
       {
         while (children.hasMoreElements())
@@ -366,7 +366,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       if (restoredCriteria.isRestoreSuccessfull())
       {
         // Get attributes definition for current selection
-        PPRAttributesDefinitionIF attrsDefinition = restoredCriteria.getAttributesDefinition(((CATDialog)this._frame).getSession(),
+        PPRAttributesDefinitionIF attrsDefinition = restoredCriteria.getAttributesDefinition(this._frame.getSession(),
           selectedEnvironment, selectedType, "QUERY");
 
         this._attrView.renderInFrame(this._frameAttributes, attrsDefinition, restoredCriteria.getAttributeValues());
@@ -407,7 +407,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       }
       catch (CATPPRAccessError caee)
       {
-        CATDocumentManager.getDocumentManager(iSource).errorBox((CATError)caee, "PPRNUIQuery", 2);
+        CATDocumentManager.getDocumentManager(iSource).errorBox(caee, "PPRNUIQuery", 2);
       }
 
       // Hide count webPartFrame
@@ -426,7 +426,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       }
       catch (CATPPRAccessError caee)
       {
-        CATDocumentManager.getDocumentManager(iSource).errorBox((CATError)caee, "PPRNUIQuery", 2);
+        CATDocumentManager.getDocumentManager(iSource).errorBox(caee, "PPRNUIQuery", 2);
       }
 
       // Hide count webPartFrame
@@ -458,19 +458,19 @@ namespace com.quavanex.PPRNUIQuery.criteria
       if (selectedEnvironment == null)
       {
         CATPPRWidgetError widgetError = new CATPPRWidgetError("PPRNUIQuery", "no_env_error");
-        CATDocumentManager.getDocumentManager((CATDialog)this._cbEnvironment).errorBox((CATError)widgetError, "PPRNUIQuery", 0);
+        CATDocumentManager.getDocumentManager(this._cbEnvironment).errorBox(widgetError, "PPRNUIQuery", 0);
         ok = false;
       }
       else if (selectedType == null)
       {
         CATPPRWidgetError widgetError = new CATPPRWidgetError("PPRNUIQuery", "no_type_error");
-        CATDocumentManager.getDocumentManager((CATDialog)this._cbType).errorBox((CATError)widgetError, "PPRNUIQuery", 0);
+        CATDocumentManager.getDocumentManager(this._cbType).errorBox(widgetError, "PPRNUIQuery", 0);
         ok = false;
       }
       else if (ppriCriteria.getNumConditions() == 0)
       {
         CATPPRWidgetError widgetError = new CATPPRWidgetError("PPRNUIQuery", "no_condition_error");
-        CATDocumentManager.getDocumentManager((CATDialog)this._wpfAttributes).errorBox((CATError)widgetError, "PPRNUIQuery", 0);
+        CATDocumentManager.getDocumentManager(this._wpfAttributes).errorBox(widgetError, "PPRNUIQuery", 0);
         ok = false;
       }
 
@@ -494,7 +494,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       parameters.append("/QueryType=" + 6);
       parameters.append("/RegisterId=" + EncodeDecodeString.encode(this.getWidgetID()));
 
-      CATDocumentManager.getDocumentManager((CATDialog)this._btSave).stack("PPRPersistencyQueryForm", parameters.ToString());
+      CATDocumentManager.getDocumentManager(this._btSave).stack("PPRPersistencyQueryForm", parameters.ToString());
     }
 
     /// <summary>
@@ -514,7 +514,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
         }
         catch (CATPPRAccessError caee)
         {
-          CATDocumentManager.getDocumentManager(iSource).errorBox((CATError)caee, "PPRNUIQuery", 2);
+          CATDocumentManager.getDocumentManager(iSource).errorBox(caee, "PPRNUIQuery", 2);
         }
 
         this._wpfCount.setVisibility(true);
