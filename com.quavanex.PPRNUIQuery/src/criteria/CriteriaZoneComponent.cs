@@ -93,9 +93,8 @@ namespace com.quavanex.PPRNUIQuery.criteria
       */
       public void onAfterInitAdaptersOK(System.String[] adapters)
       {
-         CriteriaZoneComponent _this = this;
-         _this.setSearchPanelVisibility(true);
-         _this.initSearchPanel();
+         this.setSearchPanelVisibility(true);
+         this.initSearchPanel();
       }
       
       /**
@@ -158,15 +157,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
       
       public com.quavanex.pprgenericws.SelectExpression getSelectExpression()
       {
-         com.quavanex.pprgenericws.SelectExpression selectExpression;
-         selectExpression = null;
          // The expression is built from the live fields, not from _previousCriteria. Calling it
          // before the combos are filled gives null environment and type.
          com.quavanex.PPRNBbase.query.PPRCriteria current = this.getPPRCriteria();
          if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
             com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText(("getSelectExpression : " + current));
-         selectExpression = new com.quavanex.pprgenericws.SelectExpression(com.quavanex.PPRNBbase.query.PPRCriteria.getXmlApplication().getXml(current, false));
-         return selectExpression;
+         return new com.quavanex.pprgenericws.SelectExpression(com.quavanex.PPRNBbase.query.PPRCriteria.getXmlApplication().getXml(current, false));
       }
       
       public com.quavanex.PPRNBbase.query.PPRCriteria getPPRCriteria()
@@ -215,12 +211,11 @@ namespace com.quavanex.PPRNUIQuery.criteria
       
       public void setRootContext(System.String rootContext)
       {
-         CriteriaZoneComponent _this = this;
          if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
             com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText(("CriteriaZoneComponent setRootContext" + rootContext));
          // Null clears the context and hides its label and field.
-         _this._rootContext = ((rootContext != null) ? new com.quavanex.PPRNBbase.query.PPRCriteriaContext(rootContext) : null);
-         _this.displayRootContext();
+         this._rootContext = ((rootContext != null) ? new com.quavanex.PPRNBbase.query.PPRCriteriaContext(rootContext) : null);
+         this.displayRootContext();
       }
 
       /// <summary>
@@ -229,15 +224,14 @@ namespace com.quavanex.PPRNUIQuery.criteria
       /// </summary>
       private void initSearchPanel()
       {
-         CriteriaZoneComponent _this = this;
          if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
-            com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText(("initSearchPanel " + _this._previousCriteria));
-         com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria restoredCriteria = new com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria(_this._adapter, _this._previousCriteria, _this._rootContext, true);
-         _this.setRestoreCriteria(restoredCriteria);
-         _this._btSave.setVisibility(_this._isPersistable);
-         _this._btCount.setVisibility(_this._isCountVisible);
+            com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText(("initSearchPanel " + this._previousCriteria));
+         com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria restoredCriteria = new com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria(this._adapter, this._previousCriteria, this._rootContext, true);
+         this.setRestoreCriteria(restoredCriteria);
+         this._btSave.setVisibility(this._isPersistable);
+         this._btCount.setVisibility(this._isCountVisible);
          // The old count result is hidden, since it may not match the restored criteria.
-         _this._wpfCount.setVisibility(false);
+         this._wpfCount.setVisibility(false);
       }
       
       /**
@@ -245,18 +239,17 @@ namespace com.quavanex.PPRNUIQuery.criteria
       */
       private void setRestoreCriteria(PPRRestoreCriteria restoredCriteria)
       {
-         CriteriaZoneComponent _this = this;
          // An access error while filling the lists shows an error box. Later steps in the try
          // block are then skipped: the text and the root context are not restored.
          try
          {
-            _this.setEnvironmentList(restoredCriteria);
-            _this.setTextCriteria(restoredCriteria);
-            _this.setRootContext(restoredCriteria);
+            this.setEnvironmentList(restoredCriteria);
+            this.setTextCriteria(restoredCriteria);
+            this.setRootContext(restoredCriteria);
          }
          catch (CATPPRAccessError e)
          {
-            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(_this._frame).errorBox(e, "PPRNUIQuery", 2);
+            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this._frame).errorBox(e, "PPRNUIQuery", 2);
          }
       }
       
@@ -264,13 +257,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
       /// </exception>
       private void setEnvironmentList(PPRRestoreCriteria restoredCriteria)
       {
-         CriteriaZoneComponent _this = this;
-         com.quavanex.PPRNBbase.interfaces.PPRNLSStringArrayIF environmentList = restoredCriteria.getEnvironmentList(_this._cbEnvironment.getSession());
+         com.quavanex.PPRNBbase.interfaces.PPRNLSStringArrayIF environmentList = restoredCriteria.getEnvironmentList(this._cbEnvironment.getSession());
          System.String environmentName = restoredCriteria.getEnvironment();
          // processComboBox returns the environment actually selected. The type list is then loaded
          // for that environment, which may differ from the saved one.
-         System.String selectedEnvironment = restoredCriteria.processComboBox(_this._cbEnvironment, environmentList, environmentName);
-         _this.setTypeListFor(selectedEnvironment, restoredCriteria);
+         System.String selectedEnvironment = restoredCriteria.processComboBox(this._cbEnvironment, environmentList, environmentName);
+         this.setTypeListFor(selectedEnvironment, restoredCriteria);
       }
       
       /// <exception cref="com.quavanex.PPRNBbase.exception.CATPPRAccessError">
@@ -295,11 +287,10 @@ namespace com.quavanex.PPRNUIQuery.criteria
       
       private void setRootContext(PPRRestoreCriteria restoredCriteria)
       {
-         CriteriaZoneComponent _this = this;
          // This overload takes the context from the restored criteria and replaces whatever
          // setRootContext(String) set before.
-         _this._rootContext = restoredCriteria.getRootContext();
-         _this.displayRootContext();
+         this._rootContext = restoredCriteria.getRootContext();
+         this.displayRootContext();
       }
       
       private void displayRootContext()
@@ -325,14 +316,13 @@ namespace com.quavanex.PPRNUIQuery.criteria
       */
       public void onSelectEnvironment(com.quavanex.catjdialog.CATDialog iSource, com.quavanex.catjdialog.CATNotification iNotification, System.Object iData)
       {
-         CriteriaZoneComponent _this = this;
-         System.String selectedEnvironment = _this._cbEnvironment.getSelection();
+         System.String selectedEnvironment = this._cbEnvironment.getSelection();
          // Null previous criteria, so no saved type is reselected after the environment changes.
          // Only the root context and the adapter carry over.
-         com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria restoreCriteria = new com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria(_this._adapter, null, _this._rootContext, true);
+         com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria restoreCriteria = new com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria(this._adapter, null, this._rootContext, true);
          try
          {
-            _this.setTypeListFor(selectedEnvironment, restoreCriteria);
+            this.setTypeListFor(selectedEnvironment, restoreCriteria);
          }
          catch (CATPPRAccessError e)
          {
@@ -340,7 +330,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
          }
          // Any change of environment makes a shown count stale. This runs even when the type list
          // failed to load.
-         _this._wpfCount.setVisibility(false);
+         this._wpfCount.setVisibility(false);
       }
       
       /**
@@ -427,32 +417,31 @@ namespace com.quavanex.PPRNUIQuery.criteria
       */
       public void onButtonCount(com.quavanex.catjdialog.CATDialog iSource, com.quavanex.catjdialog.CATNotification iNotification, System.Object iData)
       {
-         CriteriaZoneComponent _this = this;
          // The count runs only on a valid form, which reuses the same checks and error boxes as
          // the next button.
-         if (_this.onNextButton())
+         if (this.onNextButton())
          {
             // -1 marks a failed count, both when access throws and when no result was set, and
             // shows "ResKO". A real count of 0 still shows "ResOK".
             int count = -1;
             try
             {
-               count = com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria.getQueryObjectsCount(iSource.getSession(), _this._adapter, _this.getPPRCriteria());
+               count = com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria.getQueryObjectsCount(iSource.getSession(), this._adapter, this.getPPRCriteria());
             }
             catch (CATPPRAccessError e)
             {
                com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
             }
-            _this._wpfCount.setVisibility(true);
+            this._wpfCount.setVisibility(true);
             if ((count == -1))
-               _this._lblCount.setTitle(_this._lblCount.getNLS("ResKO", "Count Failed."));
+               this._lblCount.setTitle(this._lblCount.getNLS("ResKO", "Count Failed."));
             else
             {
                // The count shows the text as typed now, trimmed, for example "3 object(s) found
                // matching bolt".
-               System.Object[] args = new System.Object[] {java.lang.Integer.toString(count), com.ms.vjsharp.lang.StringImpl.trim(_this._tfCriteria.getText())
+               System.Object[] args = new System.Object[] {java.lang.Integer.toString(count), com.ms.vjsharp.lang.StringImpl.trim(this._tfCriteria.getText())
    };
-               _this._lblCount.setTitle(java.text.MessageFormat.format(_this._lblCount.getNLS("ResOK", "{0} object(s) found matching {1}."), args));
+               this._lblCount.setTitle(java.text.MessageFormat.format(this._lblCount.getNLS("ResOK", "{0} object(s) found matching {1}."), args));
             }
          }
       }

@@ -102,8 +102,7 @@ public partial class PPRAttributesCriteriaView
             // label column 1 and row 1, i=1 to column 3 and row 1, and i=2 to column 1 and row 2.
             GC labelConstraints = new GC(column*2+1, (row/2)+1, 1, 1, 2, 0);
             iFrame.setConstraints( newLabel, labelConstraints );
-            string nlsTooltipTitle = attributeLabel;
-            newLabel.setTitle(MessageFormat.format(attributeTooltipTemplate, new object[]{nlsTooltipTitle}));
+            newLabel.setTitle(MessageFormat.format(attributeTooltipTemplate, new object[]{attributeLabel}));
 
             newField = renderAttributeEditor(iFrame,attributesDefinition,i,getAttributeValue(attr2value,attributeKey),false);
             if (newField != null)

@@ -325,16 +325,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// <returns></returns>
 		public SelectExpression getSelectExpression()
 		{
-			SelectExpression selectExpression = null;
-
 			PPRCriteria criteria = getPPRCriteria();
 
 			if (PPRRestoreCriteria._trace.isTracing(1))
 				PPRRestoreCriteria._trace.traceText("getSelectExpression : " + criteria);
 			
-			selectExpression = new SelectExpression(PPRCriteria.getXmlApplication().getXml(criteria, false));
-			
-			return selectExpression;
+			return new SelectExpression(PPRCriteria.getXmlApplication().getXml(criteria, false));
 		}
 
 		/// <summary>

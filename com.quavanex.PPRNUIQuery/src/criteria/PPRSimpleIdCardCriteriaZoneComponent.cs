@@ -195,17 +195,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
 
     public SelectExpression getSelectExpression()
     {
-      SelectExpression selectExpression = null;
-
       // Constitute the criteria from the inputs
       PPRCriteria criteria = this.getPPRCriteria();
       if (PPRRestoreCriteria._trace.isTracing(1))
         PPRRestoreCriteria._trace.traceText("getSelectExpression : " + criteria);
 
-      ICATXml criteriaXmlObject = PPRCriteria.getXmlApplication().getXml(criteria, false);
-      selectExpression = new SelectExpression(criteriaXmlObject);
-
-      return selectExpression;
+      return new SelectExpression(PPRCriteria.getXmlApplication().getXml(criteria, false));
     }
 
     /// <summary>

@@ -182,14 +182,12 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		
 		public SelectExpression getSelectExpression()
 		{
-			SelectExpression selectExpression = null;
 			PPRCriteria criteria = getPPRCriteria();
 			if (PPRRestoreCriteria._trace.isTracing(1))
 			{
 				PPRRestoreCriteria._trace.traceText(new java.lang.StringBuffer().append("getSelectExpression : ").append(criteria).ToString());
 			}
-			selectExpression = new SelectExpression(PPRCriteria.getXmlApplication().getXml(criteria, false));
-			return selectExpression;
+			return new SelectExpression(PPRCriteria.getXmlApplication().getXml(criteria, false));
 		}
 		
 		public PPRCriteria getPPRCriteria()

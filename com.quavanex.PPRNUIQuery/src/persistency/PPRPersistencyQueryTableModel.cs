@@ -288,8 +288,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
         public void setSelectedQueryId(string queryId)
         {
             // Replaces the whole selection with this single key.
-            int length = 1;
-            string[] keys = new string[length];
+            string[] keys = new string[1];
             keys[0] = queryId;
             _table.setSelectedKeys(keys);
         }

@@ -393,7 +393,7 @@ namespace com.quavanex.PPRNUIQuery.result
 				// Text from the last '(' onward is dropped, e.g. "Weight (kg)" becomes "Weight ".
 				int p = ret.LastIndexOf('(');
 				if (p != -1)
-					ret = ret.Substring(0, (p) - (0));
+					ret = ret.Substring(0, p);
 			}
 			return ret;
 		}

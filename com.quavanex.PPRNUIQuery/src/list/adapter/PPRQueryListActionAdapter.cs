@@ -16,7 +16,6 @@ namespace com.quavanex.PPRNUIQuery.list.adapter
       
       public virtual com.quavanex.PPRNBregistry.action.defaultkit.ActionRepSet getActionsOn(com.quavanex.catjsystem.CATSession iSession, com.quavanex.PPRNBbase.uid.PortalUID[] uids)
       {
-         PPRQueryListActionAdapter _this = this;
          com.quavanex.PPRNBregistry.action.defaultkit.ActionRepSet actionRepSet = new com.quavanex.PPRNBregistry.action.defaultkit.ActionRepSet();
          if (_trace.isTracing(1))
             _trace.traceText("PPRQueryListActionAdapter getActionsOn");
@@ -39,7 +38,7 @@ namespace com.quavanex.PPRNUIQuery.list.adapter
                      // must not rebuild the action. That is what keeps the rule "every selected
                      // query" rather than "the last one".
                      if (allFindInQuery)
-                        removeFindIn = _this.getRemoveFindInQueryAction(iSession);
+                        removeFindIn = this.getRemoveFindInQueryAction(iSession);
                   }
                }
                else

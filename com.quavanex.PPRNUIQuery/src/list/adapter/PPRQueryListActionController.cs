@@ -15,11 +15,10 @@ namespace com.quavanex.PPRNUIQuery.list.adapter
    {
       public virtual com.quavanex.PPRNBregistry.action.interfaces.ActionCtrlIF getActionController(com.quavanex.catjsystem.CATSession iSession, System.String isourceID, System.String actionID, com.quavanex.PPRNBbase.uid.PortalUID[] uids)
       {
-         PPRQueryListActionController _this = this;
          com.quavanex.PPRNBregistry.action.interfaces.ActionCtrlIF ctrl = null;
          // Any other action id, or a null selection, returns null.
          if ((com.ms.vjsharp.lang.StringImpl.equals("PPRQueryListRemove", actionID) && (uids != null)))
-            ctrl = _this.removeFindInQuery(uids);
+            ctrl = this.removeFindInQuery(uids);
          return ctrl;
       }
 
