@@ -308,9 +308,9 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		{
 			if (iColumn == 1)
 			{
-				return 16;
+				return tEDITABLE;
 			}
-			return 0;
+			return tSTRING;
 		}
 	}
 }

@@ -294,7 +294,7 @@ public class PPRQueryDefTableModel : CATKeyTableModel, CATKeyTableModelCtxMenuEx
 	}
 
 	public override int getType(string iKey, int iColumn) {
-		return 1;
+		return tIMAGE;
 	}
 
 	// Description of the cells content
