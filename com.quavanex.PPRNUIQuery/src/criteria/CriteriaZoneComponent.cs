@@ -110,7 +110,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
             com.quavanex.PPRNBbase.exception.CATPPRWidgetError widgetError = new com.quavanex.PPRNBbase.exception.CATPPRWidgetError(iError, "PPRNUIQuery", "check_error");
             if (((adapters != null) && (adapters.Length > 0)))
                widgetError.setParameter(1, adapters[0]);
-            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this._cbEnvironment).errorBox(widgetError, "PPRNUIQuery", 2);
+            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this._cbEnvironment).errorBox(widgetError, "PPRNUIQuery", CATErrorBox.ERROR);
          }
          this.processCloseNotification(this._cbEnvironment.getSession());
       }
@@ -249,7 +249,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
          }
          catch (CATPPRAccessError e)
          {
-            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this._frame).errorBox(e, "PPRNUIQuery", 2);
+            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this._frame).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
          }
       }
       
@@ -326,7 +326,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
          }
          catch (CATPPRAccessError e)
          {
-            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
+            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
          }
          // Any change of environment makes a shown count stale. This runs even when the type list
          // failed to load.
@@ -366,19 +366,19 @@ namespace com.quavanex.PPRNUIQuery.criteria
          if ((selectedEnvironment == null))
          {
             com.quavanex.PPRNBbase.exception.CATPPRWidgetError error = new com.quavanex.PPRNBbase.exception.CATPPRWidgetError("PPRNUIQuery", "no_env_error");
-            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this._cbEnvironment).errorBox(error, "PPRNUIQuery", 0);
+            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this._cbEnvironment).errorBox(error, "PPRNUIQuery", CATErrorBox.INFO);
             result = false;
          }
          else if ((selectedType == null))
          {
             com.quavanex.PPRNBbase.exception.CATPPRWidgetError error = new com.quavanex.PPRNBbase.exception.CATPPRWidgetError("PPRNUIQuery", "no_type_error");
-            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this._cbType).errorBox(error, "PPRNUIQuery", 0);
+            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this._cbType).errorBox(error, "PPRNUIQuery", CATErrorBox.INFO);
             result = false;
          }
          else if ((com.ms.vjsharp.lang.StringImpl.length(criteriaValue) == 0))
          {
             com.quavanex.PPRNBbase.exception.CATPPRWidgetError error = new com.quavanex.PPRNBbase.exception.CATPPRWidgetError("PPRNUIQuery", "no_criteria_error");
-            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this._tfCriteria).errorBox(error, "PPRNUIQuery", 0);
+            com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(this._tfCriteria).errorBox(error, "PPRNUIQuery", CATErrorBox.INFO);
             result = false;
          }
          return result;
@@ -430,7 +430,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
             }
             catch (CATPPRAccessError e)
             {
-               com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
+               com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
             }
             this._wpfCount.setVisibility(true);
             if ((count == -1))

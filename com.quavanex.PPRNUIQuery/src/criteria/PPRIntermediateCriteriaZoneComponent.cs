@@ -249,7 +249,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 				{
 					widgetError.setParameter(1, adapters[0]);
 				}
-				CATDocumentManager.getDocumentManager(_cbEnvironment).errorBox(widgetError,"PPRNUIQuery",2);
+				CATDocumentManager.getDocumentManager(_cbEnvironment).errorBox(widgetError,"PPRNUIQuery",CATErrorBox.ERROR);
 			}
 			
 			// The widget is closed whether or not an error was given, so a failed adapter check
@@ -439,7 +439,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 			catch (CATPPRAccessError e)
 			{
-				CATDocumentManager.getDocumentManager(_frame).errorBox(e, "PPRNUIQuery", 2);
+				CATDocumentManager.getDocumentManager(_frame).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
 			}
 		}
 
@@ -686,7 +686,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 			catch (CATPPRAccessError e)
 			{
-				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
+				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
 			}
 			// Conditions belong to the former environment, so they are dropped even when
 			// rebuilding the lists fails.
@@ -719,7 +719,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 			catch (CATPPRAccessError e)
 			{
-				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
+				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
 			}
 			// Conditions refer to attributes of the former type, so they are cleared, also after
 			// an error.
@@ -755,7 +755,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 			catch (CATPPRAccessError e)
 			{
-				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
+				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
 			}
 		}
 		
@@ -830,7 +830,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 				}
 				catch (CATPPRAccessError e)
 				{
-					CATDocumentManager.getDocumentManager(_frame).errorBox(e, "PPRNUIQuery", 2);
+					CATDocumentManager.getDocumentManager(_frame).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
 				}
 			}
 		}
@@ -865,17 +865,17 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			if (attName == null)
 			{
 				CATPPRWidgetError	err = new CATPPRWidgetError("PPRNUIQuery", "no_attribute_error");
-				CATDocumentManager.getDocumentManager(_cbAttribute).errorBox(err, "PPRNUIQuery", 0);
+				CATDocumentManager.getDocumentManager(_cbAttribute).errorBox(err, "PPRNUIQuery", CATErrorBox.INFO);
 			}
 			else if (candidateOperator == null)
 			{
 				CATPPRWidgetError	err = new CATPPRWidgetError("PPRNUIQuery", "no_operator_error");
-				CATDocumentManager.getDocumentManager(_cbOperator).errorBox(err, "PPRNUIQuery", 0);
+				CATDocumentManager.getDocumentManager(_cbOperator).errorBox(err, "PPRNUIQuery", CATErrorBox.INFO);
 			}
 			else if (candidateOperand.Length == 0)
 			{
 				CATPPRWidgetError	err = new CATPPRWidgetError("PPRNUIQuery", "no_operand_error");
-				CATDocumentManager.getDocumentManager(_frameOperand).errorBox(err, "PPRNUIQuery", 0);
+				CATDocumentManager.getDocumentManager(_frameOperand).errorBox(err, "PPRNUIQuery", CATErrorBox.INFO);
 			}
 			else
 			{
@@ -905,7 +905,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 			catch (CATPPRAccessError e)
 			{
-				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
+				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
 			}
 		}
 		
@@ -930,7 +930,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 			catch (CATPPRAccessError e)
 			{
-				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
+				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
 			}
 		}
 		
@@ -962,19 +962,19 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			if (env == null)
 			{
 				CATPPRWidgetError	err = new CATPPRWidgetError("PPRNUIQuery", "no_env_error");
-				CATDocumentManager.getDocumentManager(_cbEnvironment).errorBox(err, "PPRNUIQuery", 0);
+				CATDocumentManager.getDocumentManager(_cbEnvironment).errorBox(err, "PPRNUIQuery", CATErrorBox.INFO);
 				status = false;
 			}
 			else if (type == null)
 			{
 				CATPPRWidgetError	err = new CATPPRWidgetError("PPRNUIQuery", "no_type_error");
-				CATDocumentManager.getDocumentManager(_cbType).errorBox(err, "PPRNUIQuery", 0);
+				CATDocumentManager.getDocumentManager(_cbType).errorBox(err, "PPRNUIQuery", CATErrorBox.INFO);
 				status = false;
 			}
 			else if (criteria.getNumConditions() == 0)
 			{
 				CATPPRWidgetError	err = new CATPPRWidgetError("PPRNUIQuery", "no_condition_error");
-				CATDocumentManager.getDocumentManager(_tableCriteria).errorBox(err, "PPRNUIQuery", 0);
+				CATDocumentManager.getDocumentManager(_tableCriteria).errorBox(err, "PPRNUIQuery", CATErrorBox.INFO);
 				status = false;
 			}
 			return status;
@@ -1046,7 +1046,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 				}
 				catch (CATPPRAccessError e)
 				{
-					CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
+					CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
 				}
 				
 				// Update WPF visibility

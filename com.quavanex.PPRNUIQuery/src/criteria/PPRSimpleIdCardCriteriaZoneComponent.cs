@@ -132,7 +132,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
         CATPPRWidgetError widgetError = new CATPPRWidgetError(error, "PPRNUIQuery", "check_error");
         if (adapters != null && adapters.Length > 0)
         	widgetError.setParameter(1, adapters[0]);
-        CATDocumentManager.getDocumentManager(this._cbEnvironment).errorBox(widgetError, "PPRNUIQuery", 2);
+        CATDocumentManager.getDocumentManager(this._cbEnvironment).errorBox(widgetError, "PPRNUIQuery", CATErrorBox.ERROR);
       }
 
       this.processCloseNotification(this._cbEnvironment.getSession());
@@ -304,7 +304,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       }
       catch (CATPPRAccessError caee)
       {
-        CATDocumentManager.getDocumentManager(this._frame).errorBox(caee, "PPRNUIQuery", 2);
+        CATDocumentManager.getDocumentManager(this._frame).errorBox(caee, "PPRNUIQuery", CATErrorBox.ERROR);
       }
     }
 
@@ -402,7 +402,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       }
       catch (CATPPRAccessError caee)
       {
-        CATDocumentManager.getDocumentManager(iSource).errorBox(caee, "PPRNUIQuery", 2);
+        CATDocumentManager.getDocumentManager(iSource).errorBox(caee, "PPRNUIQuery", CATErrorBox.ERROR);
       }
 
       // Hide count webPartFrame
@@ -421,7 +421,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       }
       catch (CATPPRAccessError caee)
       {
-        CATDocumentManager.getDocumentManager(iSource).errorBox(caee, "PPRNUIQuery", 2);
+        CATDocumentManager.getDocumentManager(iSource).errorBox(caee, "PPRNUIQuery", CATErrorBox.ERROR);
       }
 
       // Hide count webPartFrame
@@ -453,19 +453,19 @@ namespace com.quavanex.PPRNUIQuery.criteria
       if (selectedEnvironment == null)
       {
         CATPPRWidgetError widgetError = new CATPPRWidgetError("PPRNUIQuery", "no_env_error");
-        CATDocumentManager.getDocumentManager(this._cbEnvironment).errorBox(widgetError, "PPRNUIQuery", 0);
+        CATDocumentManager.getDocumentManager(this._cbEnvironment).errorBox(widgetError, "PPRNUIQuery", CATErrorBox.INFO);
         ok = false;
       }
       else if (selectedType == null)
       {
         CATPPRWidgetError widgetError = new CATPPRWidgetError("PPRNUIQuery", "no_type_error");
-        CATDocumentManager.getDocumentManager(this._cbType).errorBox(widgetError, "PPRNUIQuery", 0);
+        CATDocumentManager.getDocumentManager(this._cbType).errorBox(widgetError, "PPRNUIQuery", CATErrorBox.INFO);
         ok = false;
       }
       else if (ppriCriteria.getNumConditions() == 0)
       {
         CATPPRWidgetError widgetError = new CATPPRWidgetError("PPRNUIQuery", "no_condition_error");
-        CATDocumentManager.getDocumentManager(this._wpfAttributes).errorBox(widgetError, "PPRNUIQuery", 0);
+        CATDocumentManager.getDocumentManager(this._wpfAttributes).errorBox(widgetError, "PPRNUIQuery", CATErrorBox.INFO);
         ok = false;
       }
 
@@ -509,7 +509,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
         }
         catch (CATPPRAccessError caee)
         {
-          CATDocumentManager.getDocumentManager(iSource).errorBox(caee, "PPRNUIQuery", 2);
+          CATDocumentManager.getDocumentManager(iSource).errorBox(caee, "PPRNUIQuery", CATErrorBox.ERROR);
         }
 
         this._wpfCount.setVisibility(true);

@@ -126,7 +126,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 				{
 					widgetError.setParameter(1, adapters[0]);
 				}
-				CATDocumentManager.getDocumentManager(_cbEnvironment).errorBox(widgetError, "PPRNUIQuery", 2);
+				CATDocumentManager.getDocumentManager(_cbEnvironment).errorBox(widgetError, "PPRNUIQuery", CATErrorBox.ERROR);
 			}
 			// The widget is closed whether or not an error object was supplied.
 			processCloseNotification(_cbEnvironment.getSession());
@@ -267,7 +267,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 			catch (CATPPRAccessError e)
 			{
-				CATDocumentManager.getDocumentManager(_frame).errorBox(e, "PPRNUIQuery", 2);
+				CATDocumentManager.getDocumentManager(_frame).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
 			}
 		}
 		
@@ -338,7 +338,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 			catch (CATPPRAccessError e)
 			{
-				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
+				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
 			}
 			// Any count shown earlier is hidden because it no longer matches the query. The same
 			// applies after a type change or a cell edit.
@@ -356,7 +356,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			}
 			catch (CATPPRAccessError e)
 			{
-				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
+				CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
 			}
 			_wpfCount.setVisibility(false);
 		}
@@ -383,19 +383,19 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			if (selectedEnvironment == null)
 			{
 				CATPPRWidgetError envError = new CATPPRWidgetError("PPRNUIQuery", "no_env_error");
-				CATDocumentManager.getDocumentManager(_cbEnvironment).errorBox(envError, "PPRNUIQuery", 0);
+				CATDocumentManager.getDocumentManager(_cbEnvironment).errorBox(envError, "PPRNUIQuery", CATErrorBox.INFO);
 				result = false;
 			}
 			else if (selectedType == null)
 			{
 				CATPPRWidgetError typeError = new CATPPRWidgetError("PPRNUIQuery", "no_type_error");
-				CATDocumentManager.getDocumentManager(_cbType).errorBox(typeError, "PPRNUIQuery", 0);
+				CATDocumentManager.getDocumentManager(_cbType).errorBox(typeError, "PPRNUIQuery", CATErrorBox.INFO);
 				result = false;
 			}
 			else if (criteria.getNumConditions() == 0)
 			{
 				CATPPRWidgetError conditionError = new CATPPRWidgetError("PPRNUIQuery", "no_condition_error");
-				CATDocumentManager.getDocumentManager(_frameAttributes).errorBox(conditionError, "PPRNUIQuery", 0);
+				CATDocumentManager.getDocumentManager(_frameAttributes).errorBox(conditionError, "PPRNUIQuery", CATErrorBox.INFO);
 				result = false;
 			}
 			return result;
@@ -434,7 +434,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 				}
 				catch (CATPPRAccessError e)
 				{
-					CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", 2);
+					CATDocumentManager.getDocumentManager(iSource).errorBox(e, "PPRNUIQuery", CATErrorBox.ERROR);
 				}
 				_wpfCount.setVisibility(true);
 				if (count == -1)

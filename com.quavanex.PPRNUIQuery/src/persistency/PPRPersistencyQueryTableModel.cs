@@ -218,7 +218,7 @@ namespace com.quavanex.PPRNUIQuery.persistency
 			catch (CATPPRAccessError exc)
 			{
 				CATPPRWidgetError error = new CATPPRWidgetError(exc, COMPONENT_NAME, "persist_query_load_error");
-				CATDocumentManager.getDocumentManager(_table).errorBox(error, COMPONENT_NAME, 2);
+				CATDocumentManager.getDocumentManager(_table).errorBox(error, COMPONENT_NAME, CATErrorBox.ERROR);
 			}
 		}
 

@@ -86,7 +86,7 @@ public class PPRQueryTableResultLB : PPRWidgetDialog {
 			com.quavanex.PPRNBbase.exception.CATPPRWidgetError internalError = new com.quavanex.PPRNBbase.exception.CATPPRWidgetError(error,"PPRNUIQuery","check_error");
 			if (adapters != null && adapters.Length > 0 )
 				internalError.setParameter(1, adapters[0]);
-			CATDocumentManager.getDocumentManager(_table).errorBox(internalError,"PPRNUIQuery",2);
+			CATDocumentManager.getDocumentManager(_table).errorBox(internalError,"PPRNUIQuery",CATErrorBox.ERROR);
 		}
 		// The panel always closes itself when the adapter check fails.
 		processCloseNotification(_table.getSession());

@@ -118,7 +118,7 @@ namespace com.quavanex.PPRNUIQuery.result
 					}
 					catch (CATPPRAccessError err)
 					{
-						CATDocumentManager.getDocumentManager(_table).errorBox(err, "PPRNUIQuery", 2);
+						CATDocumentManager.getDocumentManager(_table).errorBox(err, "PPRNUIQuery", CATErrorBox.ERROR);
 						// "KO" marks a failed load, so later calls return null without retrying or
 						// showing the error box again.
 						setVolatileProperty("AttrDef", "KO");
@@ -222,7 +222,7 @@ namespace com.quavanex.PPRNUIQuery.result
 					}
 					catch (CATPPRAccessError err)
 					{
-						CATDocumentManager.getDocumentManager(_table).errorBox(err, "PPRNUIQuery", 2);
+						CATDocumentManager.getDocumentManager(_table).errorBox(err, "PPRNUIQuery", CATErrorBox.ERROR);
 					}
 					if (results != null)
 					{
@@ -265,7 +265,7 @@ namespace com.quavanex.PPRNUIQuery.result
 					{
 						_trace.traceException("PPRQueryTableResultWSModel.getQueryObjectsCount", err);
 						System.Console.Error.WriteLine("PPRQueryTableResultWSModel.getQueryObjectsCount " + err.getMessage());
-						CATDocumentManager.getDocumentManager(_table).errorBox(err, "PPRNUIQuery", 2);
+						CATDocumentManager.getDocumentManager(_table).errorBox(err, "PPRNUIQuery", CATErrorBox.ERROR);
 						// After an access error the count is fixed at 0, so the fallback full
 						// fetch below does not run.
 						_keyCount = 0;

@@ -381,7 +381,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
         } catch (CATPPRAccessError error) {
             CATPPRWidgetError widgetError = new CATPPRWidgetError(error, PPRQueryTabsController.COMPONENT_NAME,"open_query_error");
             if (portalUid != null) widgetError.setParameter(1, portalUid.ToString());
-            CATDocumentManager.getDocumentManager(_frame).errorBox(widgetError, PPRQueryTabsController.COMPONENT_NAME, 2);
+            CATDocumentManager.getDocumentManager(_frame).errorBox(widgetError, PPRQueryTabsController.COMPONENT_NAME, CATErrorBox.ERROR);
         }
         closeQueryPerformed(openedQuery);
     }
@@ -402,7 +402,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
         } catch (CATPPRAccessError error) {
             CATPPRWidgetError widgetError = new CATPPRWidgetError(error, PPRQueryTabsController.COMPONENT_NAME,"open_query_error");
             if (portalUid != null) widgetError.setParameter(1, portalUid.ToString());
-            CATDocumentManager.getDocumentManager(_frame).errorBox(widgetError, PPRQueryTabsController.COMPONENT_NAME, 2);
+            CATDocumentManager.getDocumentManager(_frame).errorBox(widgetError, PPRQueryTabsController.COMPONENT_NAME, CATErrorBox.ERROR);
         }
         if (openedQuery != null){
             launchQueryProcess(openedQuery, step);

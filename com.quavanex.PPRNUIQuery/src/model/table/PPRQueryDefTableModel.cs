@@ -92,7 +92,7 @@ public class PPRQueryDefTableModel : CATKeyTableModel, CATKeyTableModelCtxMenuEx
          }
       } catch (CATPPRAccessError e) {
       	CATPPRWidgetError exc = new CATPPRWidgetError(e, COMPONENT_NAME, "load_query_error");
-      	CATDocumentManager.getDocumentManager(_table).errorBox(exc, COMPONENT_NAME, 2);
+      	CATDocumentManager.getDocumentManager(_table).errorBox(exc, COMPONENT_NAME, CATErrorBox.ERROR);
       }
 
 		// Get user predefined query
@@ -110,7 +110,7 @@ public class PPRQueryDefTableModel : CATKeyTableModel, CATKeyTableModelCtxMenuEx
 			CATPPRWidgetError exc = new CATPPRWidgetError(e, COMPONENT_NAME,
 					"load_query_error");
 			CATDocumentManager.getDocumentManager(_table).errorBox(exc, COMPONENT_NAME,
-					2);
+					CATErrorBox.ERROR);
 		}
 		
 		// Get user selected query
@@ -128,7 +128,7 @@ public class PPRQueryDefTableModel : CATKeyTableModel, CATKeyTableModelCtxMenuEx
 					"open_query_error");
 			exc.setParameter(1, queryId.ToString());
 			CATDocumentManager.getDocumentManager(_table).errorBox(exc, COMPONENT_NAME,
-					2);
+					CATErrorBox.ERROR);
 		}
 		// Finally update the table model
 		string[] queryIds = new string[queryIdList.size()];
