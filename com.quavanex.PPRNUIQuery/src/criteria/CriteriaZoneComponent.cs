@@ -6,6 +6,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
    using com.quavanex.pprgenericws;
    using com.quavanex.PPRNBbase.query;
    using com.quavanex.catjsystem;
+   using com.quavanex.catjsystem.catjsymonitor;
    using com.quavanex.PPRNBregistry.action.interfaces;
    using com.quavanex.PPRNBregistry.adapter;
    using com.quavanex.PPRNBbase.exception;
@@ -43,7 +44,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
          this._isPersistable = true;
          this._typeFilter = null;
          this._isCountVisible = true;
-         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
+         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
             com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText("CriteriaZoneComponent simple controler");
       }
       
@@ -61,7 +62,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
          this._isPersistable = true;
          this._typeFilter = null;
          this._isCountVisible = true;
-         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
+         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
             com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText("CriteriaZoneComponent Constructed as a widget");
          iParent.checkProductLicense("W3N.prd");
       }
@@ -73,7 +74,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       /// </summary>
       public override void activate()
       {
-         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
+         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
             com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText(("activate CriteriaZoneComponent adapter" + this._adapter));
          this.setSearchPanelVisibility(false);
          System.String[] adapters = new System.String[] {this._adapter
@@ -122,7 +123,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       
       public void setAdapterID(System.String adapterID)
       {
-         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
+         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
             com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText(("CriteriaZoneComponent setAdapterID" + adapterID));
          this._adapter = adapterID;
       }
@@ -134,7 +135,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       
       public void setPersistentID(System.String persistentId)
       {
-         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
+         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
             com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText((("CriteriaZoneComponent setPersistentID(" + persistentId) + ")"));
          // A null id, or an id that restores nothing, keeps the criteria already held instead of
          // clearing it.
@@ -160,7 +161,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
          // The expression is built from the live fields, not from _previousCriteria. Calling it
          // before the combos are filled gives null environment and type.
          com.quavanex.PPRNBbase.query.PPRCriteria current = this.getPPRCriteria();
-         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
+         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
             com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText(("getSelectExpression : " + current));
          return new com.quavanex.pprgenericws.SelectExpression(com.quavanex.PPRNBbase.query.PPRCriteria.getXmlApplication().getXml(current, false));
       }
@@ -211,7 +212,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       
       public void setRootContext(System.String rootContext)
       {
-         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
+         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
             com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText(("CriteriaZoneComponent setRootContext" + rootContext));
          // Null clears the context and hides its label and field.
          this._rootContext = ((rootContext != null) ? new com.quavanex.PPRNBbase.query.PPRCriteriaContext(rootContext) : null);
@@ -224,7 +225,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       /// </summary>
       private void initSearchPanel()
       {
-         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
+         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
             com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText(("initSearchPanel " + this._previousCriteria));
          com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria restoredCriteria = new com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria(this._adapter, this._previousCriteria, this._rootContext, true);
          this.setRestoreCriteria(restoredCriteria);
@@ -269,7 +270,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       /// </exception>
       private void setTypeListFor(System.String selectedEnvironment, PPRRestoreCriteria restoredCriteria)
       {
-         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(1))
+         if (com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
             com.quavanex.PPRNUIQuery.criteria.PPRRestoreCriteria._trace.traceText((("CriteriaZoneComponent.setTypeListFor(" + selectedEnvironment) + ")"));
          com.quavanex.PPRNBbase.interfaces.PPRNLSStringArrayIF typeList = restoredCriteria.getTypeList(this._cbType.getSession(), selectedEnvironment, this._typeFilter);
          System.String typeName = restoredCriteria.getTypeName();

@@ -2,6 +2,7 @@ using java.util;
 using java.text;
 
 using com.quavanex.catjsystem;
+using com.quavanex.catjsystem.catjsymonitor;
 using com.quavanex.catjdialog;
 
 using com.quavanex.PPRNBbase.interfaces;
@@ -52,7 +53,7 @@ public partial class PPRAttributesCriteriaView
     PPRAttributesDefinitionIF   attributesDefinition,
     Hashtable   attr2value)
   {
-    if( PPRRestoreCriteria._trace.isTracing(1) )
+    if( PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing) )
       PPRRestoreCriteria._trace.traceText("PPRAttributesCriteriaView.renderInFrame");
 
     // The field table is cleared on each render, so fields from an earlier render can no longer be
@@ -122,7 +123,7 @@ public partial class PPRAttributesCriteriaView
       iFrame.setColumnResizable(4,1);
     }
 
-    if( PPRRestoreCriteria._trace.isTracing(1) )
+    if( PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing) )
       PPRRestoreCriteria._trace.traceText("PPRAttributesCriteriaView.renderInFrame done !");
   }
 
@@ -150,7 +151,7 @@ public partial class PPRAttributesCriteriaView
     PPRNLSStringArrayIF  authorizedValues = attributesDefinition.getAttributeAuthorizedValues(numAttribute);
     PPRNLSStringArrayIF  helpValues = attributesDefinition.getAttributeHelpValues(numAttribute);
     
-    if( PPRRestoreCriteria._trace.isTracing(1) )
+    if( PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing) )
     {
       PPRRestoreCriteria._trace.traceText( " Attribute Type:" + attributeType);
       PPRRestoreCriteria._trace.traceText(" Attribute Value:" + attrValue);
@@ -292,7 +293,7 @@ public partial class PPRAttributesCriteriaView
 
         default:
           {
-            if( PPRRestoreCriteria._trace.isTracing(1) )
+            if( PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing) )
               PPRRestoreCriteria._trace.traceText("renderAttributeEditor unknown attributeType "+attributeType);
             java.lang.System.err.println("renderAttributeEditor unknown attributeType "+attributeType);
 
@@ -323,7 +324,7 @@ public partial class PPRAttributesCriteriaView
     int                         numAttribute,
     string value   )
   {
-    if( PPRRestoreCriteria._trace.isTracing(1) )
+    if( PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing) )
       PPRRestoreCriteria._trace.traceText("PPRAttributesCriteriaView.renderInFrame");
 
     if( _attr2dlg == null )     
@@ -335,7 +336,7 @@ public partial class PPRAttributesCriteriaView
     if( ( attributesDefinition != null ) && ( numAttribute != -1 ))
     {
       string attrInternalName = attributesDefinition.getAttributeInternalName(numAttribute);
-      if( PPRRestoreCriteria._trace.isTracing(1) )
+      if( PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing) )
         PPRRestoreCriteria._trace.traceText( " Attribute Id:" + attrInternalName );
 
       if (attrInternalName != null)
@@ -382,7 +383,7 @@ public partial class PPRAttributesCriteriaView
     CATFrame        iFrame,
     PPRAttributesDefinitionIF           attributesDefinition)
   {
-    if( PPRRestoreCriteria._trace.isTracing(1) )
+    if( PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing) )
       PPRRestoreCriteria._trace.traceText("PPRAttributesCriteriaView.getEditedAttributeValues");
 
     Hashtable   result = new Hashtable();
@@ -399,7 +400,7 @@ public partial class PPRAttributesCriteriaView
       for (int i=0; i<attributeCount; i++)
       {
         attributeName = attributesDefinition.getAttributeName(i);
-        if( PPRRestoreCriteria._trace.isTracing(1) )
+        if( PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing) )
           PPRRestoreCriteria._trace.traceText( " Attribute Name:" + attributeName );
 
         if( attributeName != null )
@@ -430,7 +431,7 @@ public partial class PPRAttributesCriteriaView
   {
     object value = null;
 
-    if( PPRRestoreCriteria._trace.isTracing(1) )
+    if( PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing) )
       PPRRestoreCriteria._trace.traceText("PPRAttributesCriteriaView.getEditedAttributeValue");
 
     if (( _attr2dlg != null )&&(attributesDefinition != null)&&(numAttribute != -1))

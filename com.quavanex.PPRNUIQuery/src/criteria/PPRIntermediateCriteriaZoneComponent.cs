@@ -3,6 +3,7 @@ using System.Text;
 using System.Collections;
 using com.quavanex.catjdialog;
 using com.quavanex.catjsystem;
+using com.quavanex.catjsystem.catjsymonitor;
 using com.quavanex.PPRNBbase.attributes;
 using com.quavanex.PPRNBbase.exception;
 using com.quavanex.PPRNBbase.interfaces;
@@ -156,7 +157,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// <param name="iName">Name of the dialog</param>
 		public PPRIntermediateCriteriaZoneComponent(CATDialog iParent, String iName) : base(iParent, iName, "PPRIntermediateCriteriaForm")
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 				PPRRestoreCriteria._trace.traceText("PPRIntermediateCriteriaForm Constructed as a widget");
 
 			
@@ -172,7 +173,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// </summary>
 		public override void activate()
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 				PPRRestoreCriteria._trace.traceText("activate PPRIntermediateCriteriaForm adapter"+ _adapter );
 			
 			// activate can run more than once, so everything below is done only on the first call;
@@ -273,7 +274,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// <param name="adapterID"></param>	
 		public void setAdapterID(String adapterID)
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 				PPRRestoreCriteria._trace.traceText("PPRIntermediateCriteriaForm setAdapterID="+adapterID );
 			
 			_adapter = adapterID;
@@ -295,7 +296,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// <param name="persistentId"></param>
 		public void setPersistentID(String persistentId)
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 				PPRRestoreCriteria._trace.traceText("PPRIntermediateCriteriaForm setPersistentID(" + persistentId+ ")");
 
 			if (persistentId != null)
@@ -327,7 +328,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		{
 			PPRCriteria criteria = getPPRCriteria();
 
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 				PPRRestoreCriteria._trace.traceText("getSelectExpression : " + criteria);
 			
 			return new SelectExpression(PPRCriteria.getXmlApplication().getXml(criteria, false));
@@ -405,7 +406,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		/// </summary>
 		private void initSearchPanel()
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 				PPRRestoreCriteria._trace.traceText("initSearchPanel "+_previousCriteria);
 
 			/*
@@ -468,7 +469,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		
 		private void setTypeListFor(String selectedEnvironment, PPRRestoreCriteria restoredCriteria) //throws CATPPRAccessError
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 				PPRRestoreCriteria._trace.traceText("setTypeListFor selectedEnvironment:"+ selectedEnvironment);
 			
 			PPRNLSStringArrayIF typeList = restoredCriteria.getTypeList(_cbType.getSession(), selectedEnvironment, _typeFilter);
@@ -491,7 +492,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		
 		private void setAttributeListFor(String selectedEnvironment, String selectedType, PPRRestoreCriteria restoredCriteria) //throws CATPPRAccessError
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 				PPRRestoreCriteria._trace.traceText("setAttributeListFor selectedType:"+selectedType);
 			
 			PPRAttributesDefinitionIF attrDef = restoredCriteria.getAttributesDefinition(_cbAttribute.getSession(),
@@ -534,7 +535,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			String selectedEnvironment, String selectedType, String selectedAttribute, PPRRestoreCriteria restoredCriteria,
 			String restoredOperator, String restoredOperand) //throws CATPPRAccessError
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 				PPRRestoreCriteria._trace.traceText("setOperatorListFor selectedAttribute:"+selectedAttribute);
 			
 			PPRNLSStringArrayIF	operators = null;
@@ -776,7 +777,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			// The cast assumes a menu notification; any other notification type throws
 			// InvalidCastException.
 			String cmd = ((CATMenuNotification) iNotification).getCommand();
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 				PPRRestoreCriteria._trace.traceText("onCommandOnCondition : " + cmd);
 			
 			// Commands other than "Remove" and "RemoveAll" are ignored.

@@ -20,6 +20,7 @@ using com.quavanex.PPRNBregistry.adapter;
 using com.quavanex.PPRNUIQuery.persistency;
 using com.quavanex.catjdialog;
 using com.quavanex.catjsystem;
+using com.quavanex.catjsystem.catjsymonitor;
 using com.quavanex.catjsystem.catjsyxmlapp;
 using com.quavanex.pprgenericws;
 using com.quavanex.PPRNPEWS.process.interfaces;
@@ -76,7 +77,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
       this._isCountVisible = true;
       this._attrView = null;
 
-      if (PPRRestoreCriteria._trace.isTracing(1))
+      if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
         PPRRestoreCriteria._trace.traceText("PPRSimpleIdCardCriteriaForm Constructed as a widget");
 
       iParent.checkProductLicense("W3N.prd");
@@ -86,7 +87,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 
     public override void activate()
     {
-      if (PPRRestoreCriteria._trace.isTracing(1))
+      if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
         PPRRestoreCriteria._trace.traceText("activate PPRSimpleIdCardCriteriaForm adapter" + this._adapter);
 
       if (!_hasBeenInit)
@@ -150,7 +151,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
      */
     public void setAdapterID(String adapterID)
     {
-      if (PPRRestoreCriteria._trace.isTracing(1))
+      if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
         PPRRestoreCriteria._trace.traceText("PPRSimpleIdCardCriteriaForm setAdapterID=" + adapterID);
 
       this._adapter = adapterID;
@@ -168,7 +169,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
      */
     public void setPersistentID(String persistentId)
     {
-      if (PPRRestoreCriteria._trace.isTracing(1))
+      if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
         PPRRestoreCriteria._trace.traceText("PPRSimpleIdCardCriteriaForm setPersistentID(" + persistentId + ")");
       if (persistentId != null)
       {
@@ -197,7 +198,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
     {
       // Constitute the criteria from the inputs
       PPRCriteria criteria = this.getPPRCriteria();
-      if (PPRRestoreCriteria._trace.isTracing(1))
+      if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
         PPRRestoreCriteria._trace.traceText("getSelectExpression : " + criteria);
 
       return new SelectExpression(PPRCriteria.getXmlApplication().getXml(criteria, false));
@@ -277,7 +278,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 
     private void initSearchPanel()
     {
-      if (PPRRestoreCriteria._trace.isTracing(1))
+      if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
         PPRRestoreCriteria._trace.traceText("initSearchPanel " + this._previousCriteria);
       // Built from the criteria restored through setPersistentID or setSelectExpression, if any,
       // so the combos and attribute values come back as they were saved.
@@ -323,7 +324,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
     [JavaThrownExceptions("1;com/quavanex/PPRNBbase/exception/CATPPRAccessError;")]
     private void setTypeListFor(String selectedEnvironment, PPRRestoreCriteria restoredCriteria)
     {
-      if (PPRRestoreCriteria._trace.isTracing(1))
+      if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
         PPRRestoreCriteria._trace.traceText("setTypeListFor selectedEnvironment:" + selectedEnvironment);
       // A null _typeFilter is passed through as is; filtering is left to getTypeList.
       PPRNLSStringArrayIF typeList = restoredCriteria.getTypeList(this._cbType.getSession(), selectedEnvironment, this._typeFilter);
@@ -351,7 +352,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
     [JavaThrownExceptions("1;com/quavanex/PPRNBbase/exception/CATPPRAccessError;")]
     private void setAttributeListFor(String selectedEnvironment, String selectedType, PPRRestoreCriteria restoredCriteria)
     {
-      if (PPRRestoreCriteria._trace.isTracing(1))
+      if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
         PPRRestoreCriteria._trace.traceText("setAttributeListFor selectedType:" + selectedType);
 
       // clear the display

@@ -1,4 +1,5 @@
 using com.quavanex.catjdialog;
+using com.quavanex.catjsystem.catjsymonitor;
 using com.quavanex.pprgenericws;
 using com.quavanex.PPRNBbase.exception;
 using com.quavanex.PPRNBbase.interfaces;
@@ -71,7 +72,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 			_typeFilter = null;
 			_isCountVisible = true;
 			
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 			{
 				PPRRestoreCriteria._trace.traceText("PPRSimpleListCriteriaForm Constructed as a widget");
 			}
@@ -81,7 +82,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		
 		public override void activate()
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 			{
 				PPRRestoreCriteria._trace.traceText(new java.lang.StringBuffer().append("activate PPRSimpleListCriteriaForm adapter").append(_adapter).ToString());
 			}
@@ -96,7 +97,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 				// setAdapterID copies the adapter into the model only when the model exists.
 				_tableModel = new PPRSimpleListCriteriaTableModel(_tableAttributes);
 				_tableAttributes.setKeyModel(_tableModel);
-				if (PPRRestoreCriteria._trace.isTracing(1))
+				if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 				{
 					PPRRestoreCriteria._trace.traceText(new java.lang.StringBuffer().append("start adapter:").append(_adapter).ToString());
 				}
@@ -139,7 +140,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		
 		public void setAdapterID(string adapterID)
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 			{
 				PPRRestoreCriteria._trace.traceText(new java.lang.StringBuffer().append("PPRSimpleListCriteriaForm setAdapterID=").append(adapterID).ToString());
 			}
@@ -157,7 +158,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		
 		public void setPersistentID(string persistentId)
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 			{
 				PPRRestoreCriteria._trace.traceText(new java.lang.StringBuffer().append(new java.lang.StringBuffer().append("PPRSimpleListCriteriaForm setPersistentID(").append(persistentId).ToString()).append(")").ToString());
 			}
@@ -183,7 +184,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		public SelectExpression getSelectExpression()
 		{
 			PPRCriteria criteria = getPPRCriteria();
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 			{
 				PPRRestoreCriteria._trace.traceText(new java.lang.StringBuffer().append("getSelectExpression : ").append(criteria).ToString());
 			}
@@ -243,7 +244,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		
 		private void initSearchPanel()
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 			{
 				PPRRestoreCriteria._trace.traceText(new java.lang.StringBuffer().append("initSearchPanel ").append(_previousCriteria).ToString());
 			}
@@ -283,7 +284,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		[JavaThrownExceptions("1;com/quavanex/PPRNBbase/exception/CATPPRAccessError;")]
 		private void setTypeListFor(string selectedEnvironment, PPRRestoreCriteria restoredCriteria)
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 			{
 				PPRRestoreCriteria._trace.traceText(new java.lang.StringBuffer().append("setTypeListFor selectedEnvironment:").append(selectedEnvironment).ToString());
 			}
@@ -296,7 +297,7 @@ namespace com.quavanex.PPRNUIQuery.criteria
 		[JavaThrownExceptions("1;com/quavanex/PPRNBbase/exception/CATPPRAccessError;")]
 		private void setAttributeListFor(string selectedEnvironment, string selectedType, PPRRestoreCriteria restoredCriteria)
 		{
-			if (PPRRestoreCriteria._trace.isTracing(1))
+			if (PPRRestoreCriteria._trace.isTracing(CATIMonitor.TextTracing))
 			{
 				PPRRestoreCriteria._trace.traceText(new java.lang.StringBuffer().append("setAttributeListFor selectedType:").append(selectedType).ToString());
 			}

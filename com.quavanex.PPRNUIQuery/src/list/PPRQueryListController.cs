@@ -27,7 +27,7 @@ public class PPRQueryListController : PPRWidgetDialog {
 	}
 
 	public PPRQueryListController(CATDialog iParent, string iName) : base(iParent, iName, "PPRQueryList") {
-		if (_trace.isTracing(1)) {
+		if (_trace.isTracing(CATIMonitor.TextTracing)) {
 			_trace.traceText("PPRQueryList Constructed as a widget");
 		}
 		checkProductLicense("W3N.prd");
@@ -54,7 +54,7 @@ public class PPRQueryListController : PPRWidgetDialog {
 	}
 		
 	public override void listenDestroyEvent() {
-		if (_trace.isTracing(1)) {
+		if (_trace.isTracing(CATIMonitor.TextTracing)) {
 			_trace.traceText("PPRQueryListController.listenDestroyEvent");
 		}
 		base.listenDestroyEvent();
@@ -99,7 +99,7 @@ public class PPRQueryListController : PPRWidgetDialog {
 	
 	public virtual void onToolbarCommand(CATDialog iSource, CATNotification iNotification, object iData) {
 		string commandID = ((CATMenuNotification)iNotification).getCommand();
-		if (_trace.isTracing(1)) {
+		if (_trace.isTracing(CATIMonitor.TextTracing)) {
 			_trace.traceText("onToolbarCommand : " + commandID);
 		}
 		if (commandID != null) {

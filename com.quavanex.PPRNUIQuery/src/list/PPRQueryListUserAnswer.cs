@@ -36,7 +36,7 @@ public class PPRQueryListUserAnswer : PPRAskBoxUserAnswer
 	 *******************************************************************************/
 	public virtual void userAnswered (CATDialog iDialog, bool isYes)
 	{
-		if (_trace.isTracing(1)) {
+		if (_trace.isTracing(CATIMonitor.TextTracing)) {
 			_trace.traceText ("PPRQueryListUserAnswer.userAnswered" + (isYes ? "true" : "false"));
 		}
 		
@@ -44,13 +44,13 @@ public class PPRQueryListUserAnswer : PPRAskBoxUserAnswer
 		if (isYes && _inputs != null) {
 			string queryIdString = (string) _inputs.get("QueryId");
 			if (queryIdString != null) {
-				if (_trace.isTracing(1)) {
+				if (_trace.isTracing(CATIMonitor.TextTracing)) {
 					_trace.traceText ("PPRQueryListUserAnswer queryId=" + queryIdString);
 				}
 				PortalUID queryId = PortalUIDServices.convertToUID(queryIdString);
 				// An id that cannot be converted is only traced, and the list is left as it is.
 				if (queryId == null) {
-					if (_trace.isTracing(1)) {
+					if (_trace.isTracing(CATIMonitor.TextTracing)) {
 						_trace.traceText ("PPRQueryListUserAnswer ERROR unknown queryId=" + queryIdString);
 					}
 					return;
@@ -96,7 +96,7 @@ public class PPRQueryListUserAnswer : PPRAskBoxUserAnswer
 		// Duplicates are skipped, so each query appears at most once among the session picks.
 		if (!findInQueryIdList.contains(portalUid)) {
 			findInQueryIdList.addElement(portalUid);
-			if (_trace.isTracing(1)) {
+			if (_trace.isTracing(CATIMonitor.TextTracing)) {
 				_trace.traceText ("PPRQueryListUserAnswer.addFindInQuery(" + portalUid + ")");
 			}
 			setFindInQueryIdList(iSession, findInQueryIdList);
@@ -104,7 +104,7 @@ public class PPRQueryListUserAnswer : PPRAskBoxUserAnswer
 	}
 	
 	public static void removeFindInQuery(CATSession iSession, PortalUID portalUid) {
-		if (_trace.isTracing(1)) {
+		if (_trace.isTracing(CATIMonitor.TextTracing)) {
 			_trace.traceText ("PPRQueryListUserAnswer.removeFindInQuery(" + portalUid + ")");
 		}
 		if (portalUid != null) {

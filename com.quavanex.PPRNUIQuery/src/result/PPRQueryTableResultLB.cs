@@ -4,6 +4,7 @@ using com.quavanex.PPRNBregistry.dialog;
 using com.quavanex.PPRNBregistry.action.interfaces;
 using com.quavanex.PPRNBregistry.adapter;
 using com.quavanex.catjdialog;
+using com.quavanex.catjsystem.catjsymonitor;
 using com.quavanex.pprgenericws;
 
 namespace com.quavanex.PPRNUIQuery.result
@@ -56,7 +57,7 @@ public class PPRQueryTableResultLB : PPRWidgetDialog {
     
     public override void listenDestroyEvent()
     {
-        if (_trace.isTracing(1))
+        if (_trace.isTracing(CATIMonitor.TextTracing))
             _trace.traceText("PPRQueryTableResultLB.listenDestroyEvent");
         
         base.listenDestroyEvent();
@@ -121,7 +122,7 @@ public class PPRQueryTableResultLB : PPRWidgetDialog {
 		string[] keys =_table.getSelectedKeys(); 
 		if (keys != null && keys.Length>0)
 			uid = keys[0];
-		if (_trace.isTracing(1))
+		if (_trace.isTracing(CATIMonitor.TextTracing))
 				_trace.traceText("PPRQueryTableResultLB.getSelectedUID="+uid);
 		return uid;
 	}

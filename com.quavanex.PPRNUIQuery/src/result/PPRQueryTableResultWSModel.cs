@@ -72,7 +72,7 @@ namespace com.quavanex.PPRNUIQuery.result
 		/// </summary>
 		public void initModel()
 		{
-			if (_trace.isTracing(1))
+			if (_trace.isTracing(CATIMonitor.TextTracing))
 				_trace.traceText("initModel");
 		}
 
@@ -106,7 +106,7 @@ namespace com.quavanex.PPRNUIQuery.result
 			Object cachedValue = this.getVolatileProperty("AttrDef");
 			if (cachedValue == null)
 			{
-				if (_trace.isTracing(1))
+				if (_trace.isTracing(CATIMonitor.TextTracing))
 					_trace.traceText("PPRQueryTableResultWSModel.getAttributesDefinition");
 
 				PPRQueryResultModelIF model = getQueryResultModel();
@@ -137,14 +137,14 @@ namespace com.quavanex.PPRNUIQuery.result
 		/// </summary>
 		public override void getKeys(int iOffset, String[] oKeys)
 		{
-			if (_trace.isTracing(1))
+			if (_trace.isTracing(CATIMonitor.TextTracing))
 				_trace.traceText("PPRQueryTableResultWSModel.getKeys length=" + oKeys.Length);
 
 			// The range is inclusive: offset 20 with 10 slots asks for rows 20 to 29.
 			PPRQueryObjectsIF results = getQueryObjects(iOffset, iOffset + oKeys.Length - 1);
 			if (results != null)
 			{
-				if (_trace.isTracing(1))
+				if (_trace.isTracing(CATIMonitor.TextTracing))
 				{
 					_trace.traceText("PPRQueryTableResultWSModel.getKeys results.getObjectsCount()=" + results.getObjectsCount());
 					if (results.getObjectsCount() < oKeys.Length)
@@ -170,7 +170,7 @@ namespace com.quavanex.PPRNUIQuery.result
 		/// </summary>
 		public override void stop(CATSession iSession)
 		{
-			if (_trace.isTracing(1))
+			if (_trace.isTracing(CATIMonitor.TextTracing))
 				_trace.traceText("PPRQueryTableResultWSModel.stop");
 			base.stop(iSession);
 		}
@@ -182,7 +182,7 @@ namespace com.quavanex.PPRNUIQuery.result
 
 		private PPRQueryObjectsIF getQueryObjects(int startRange, int endRange)
 		{
-			if (_trace.isTracing(1))
+			if (_trace.isTracing(CATIMonitor.TextTracing))
 				_trace.traceText("PPRQueryTableResultWSModel.getQueryObjects");
 
 			// Once results are cached they are returned whatever range is asked for, so the first
@@ -190,7 +190,7 @@ namespace com.quavanex.PPRNUIQuery.result
 			PPRQueryObjectsIF results = (PPRQueryObjectsIF)this.getVolatileProperty("Results");
 			if (results != null)
 			{
-				if (_trace.isTracing(1))
+				if (_trace.isTracing(CATIMonitor.TextTracing))
 					_trace.traceText("PPRQueryTableResultWSModel.getQueryObjects Already performed for the user request.");
 
 				return results;
@@ -208,7 +208,7 @@ namespace com.quavanex.PPRNUIQuery.result
 					// Sort columns are sent by internal attribute name, which needs the attribute
 					// definitions for that column index.
 					String sortCol = this.getAttributeName(sort._col);
-					if (_trace.isTracing(1))
+					if (_trace.isTracing(CATIMonitor.TextTracing))
 						_trace.traceText("PPRQueryTableResultWSModel.processQueryObjects sort following :" + sortCol);
 					queryCriteria.addSort(new PPRCriteriaSort(sortCol, sort._ascending));
 				}
@@ -251,7 +251,7 @@ namespace com.quavanex.PPRNUIQuery.result
 		{
 			if (_keyCount == -1)
 			{
-				if (_trace.isTracing(1))
+				if (_trace.isTracing(CATIMonitor.TextTracing))
 					_trace.traceText("PPRQueryTableResultWSModel.getQueryObjectsCount");
 
 				PPRQueryResultModelIF model = getQueryResultModel();
@@ -275,7 +275,7 @@ namespace com.quavanex.PPRNUIQuery.result
 				// the full result set is fetched with range 0..-1 and counted.
 				if (_keyCount == -1)
 				{
-					if (_trace.isTracing(1))
+					if (_trace.isTracing(CATIMonitor.TextTracing))
 						_trace.traceText("PPRQueryTableResultWSModel.getQueryObjectsCount not supported !");
 
 					PPRQueryObjectsIF results = getQueryObjects(0, -1);

@@ -10,6 +10,7 @@ using com.quavanex.PPRNBregistry.services.persistency.query;
 using com.quavanex.PPRNBregistry.services.query;
 using com.quavanex.PPRNUIQuery.model.table;
 using com.quavanex.catjdialog;
+using com.quavanex.catjsystem.catjsymonitor;
 using com.quavanex.pprgenericws;
 
 namespace com.quavanex.PPRNUIQuery.tabs
@@ -50,7 +51,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
      */
     public PPRQueryTabsController(CATDialog iParent, string iName) : base(iParent, iName, "PPRQueryTabs") {
         numCreatedTab = 0;
-        if (_trace.isTracing(1))
+        if (_trace.isTracing(CATIMonitor.TextTracing))
             _trace.traceText("PPRQueryTabsController Constructed as a widget");
 
         // The licence check runs only in the widget constructor; the parameterless constructor
@@ -185,7 +186,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
      */
     public ActionDescription[] getSupportedActions()
     {
-        if (_trace.isTracing(1))
+        if (_trace.isTracing(CATIMonitor.TextTracing))
             _trace.traceText("PPRQueryTabsController.getSupportedActions()") ;
 
 		// adapterPDM compiled ?
@@ -219,7 +220,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
      * @return new actions supported in the context menu
      */
     public ActionDescription[] getSupportedActions(PortalUID[] uids) {
-        if (_trace.isTracing(1)) 
+        if (_trace.isTracing(CATIMonitor.TextTracing)) 
             _trace.traceText("PPRQueryTabsController.getSupportedActions(uids.length="+(uids != null ? uids.Length.ToString() : "null")+")") ;
         
         ActionDescriptionImpl[] supportedActionDescriptions = null;
@@ -266,7 +267,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
      * 
      **/
     public virtual void findInPerformed(PortalUID portalUid) {
-        if (_trace.isTracing(1))
+        if (_trace.isTracing(CATIMonitor.TextTracing))
             _trace.traceText("PPRQueryTabsController.findInPerformed uid="+portalUid);
 
         // Type 1 builds an ordinary Find In query; findInSimpleListPerformed uses type 4 for the
@@ -283,7 +284,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
      * 
      **/
     public virtual void findInSimpleListPerformed(PortalUID portalUid) {
-        if (_trace.isTracing(1))
+        if (_trace.isTracing(CATIMonitor.TextTracing))
             _trace.traceText("PPRQueryTabsController.findInSimpleListPerformed uid="+portalUid);
 
         PPRSettingQuery pprSettingQuery = buildFindInPPRSettingQuery(portalUid, 4);
@@ -341,7 +342,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
      * 
      **/
     public virtual void executeQueryPerformed(PortalUID portalUid) {
-        if (_trace.isTracing(1)) 
+        if (_trace.isTracing(CATIMonitor.TextTracing)) 
             _trace.traceText("PPRQueryTabsController.executeQueryPerformed("+portalUid+")") ;
         //** The PortalUID is a Query ID, we don't need to build a new PPRSettingQuery
         launchQueryProcess(portalUid, "results");
@@ -355,7 +356,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
      * 
      **/
     public virtual void openQueryPerformed(PortalUID portalUid) {
-        if (_trace.isTracing(1)) 
+        if (_trace.isTracing(CATIMonitor.TextTracing)) 
             _trace.traceText("PPRQueryTabsController.openQueryPerformed("+portalUid+")") ;
         //** The PortalUID is a Query ID, we don't need to build a new PPRSettingQuery
         launchQueryProcess(portalUid, "init");
@@ -370,7 +371,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
      * 
      **/
     public virtual void closeQueryPerformed(PortalUID portalUid) {
-        if (_trace.isTracing(1)) 
+        if (_trace.isTracing(CATIMonitor.TextTracing)) 
             _trace.traceText("PPRQueryTabsController.closeQueryPerformed("+portalUid+")") ;
         //** The PortalUID is a Query ID, we don't need to build a new PPRSettingQuery
         PPRSettingQuery openedQuery = null;
@@ -394,7 +395,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
      * 
      **/
     private void launchQueryProcess(PortalUID portalUid, string step) {
-        if (_trace.isTracing(1)) 
+        if (_trace.isTracing(CATIMonitor.TextTracing)) 
             _trace.traceText("PPRQueryTabsController.launchQueryProcess("+portalUid+","+step+")") ;
         PPRSettingQuery openedQuery = null;
         try {
@@ -457,7 +458,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
             
             case 1 :
                 dlgName = openedQuery.getXmlDlg();//dialogXML assemblypanel
-                if (_trace.isTracing(1))
+                if (_trace.isTracing(CATIMonitor.TextTracing))
                     _trace.traceText("PPRQueryTabsController.instanciateDialog "+dlgName);
                 queryDlg = frame.instanciate(dlgName, dlgName);
                 frame.setConstraints(queryDlg, new GC(0,0,1,1,4,3));
@@ -487,7 +488,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
 					}
                 }
                 
-                if (_trace.isTracing(1))
+                if (_trace.isTracing(CATIMonitor.TextTracing))
                     _trace.traceText("PPRQueryTabsController.instanciateDialog parameters="+parameters);
                 // si step=init, dlgName = dialog query. Si step = results, dlgName = dialog results query
             	dlgName = !isResultsStep ? openedQuery.getLazyQueryXmlDlg() : openedQuery.getLazyQueryResultsXmlDlg();
@@ -510,7 +511,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
                 buf.append("AdapterID="+ com.quavanex.PPRNBbase.utils.EncodeDecodeString.encode(rootContextUid.getAdapter()));
                 buf.append("&RootContext="+ com.quavanex.PPRNBbase.utils.EncodeDecodeString.encode(uid));
                 
-                if (_trace.isTracing(1))
+                if (_trace.isTracing(CATIMonitor.TextTracing))
                     _trace.traceText("PPRQueryTabsController.instanciateDialog parameters="+buf.ToString());
                 
                 // si FindInQuery , dlgName = tjrs dialog query .
@@ -529,7 +530,7 @@ public class PPRQueryTabsController : PPRWidgetDialog
     }
 
     private void closeQueryPerformed(PPRSettingQuery closedQuery) {
-        if (_trace.isTracing(1))
+        if (_trace.isTracing(CATIMonitor.TextTracing))
             _trace.traceText("PPRQueryTabsController.closeQueryPerformed ("+closedQuery+")");
         if (closedQuery != null){
                  

@@ -17,7 +17,7 @@ namespace com.quavanex.PPRNUIQuery.list.adapter
       public virtual com.quavanex.PPRNBregistry.action.defaultkit.ActionRepSet getActionsOn(com.quavanex.catjsystem.CATSession iSession, com.quavanex.PPRNBbase.uid.PortalUID[] uids)
       {
          com.quavanex.PPRNBregistry.action.defaultkit.ActionRepSet actionRepSet = new com.quavanex.PPRNBregistry.action.defaultkit.ActionRepSet();
-         if (_trace.isTracing(1))
+         if (_trace.isTracing(CATIMonitor.TextTracing))
             _trace.traceText("PPRQueryListActionAdapter getActionsOn");
          // A null selection gets an empty action set rather than an error.
          if (uids != null)

@@ -74,7 +74,7 @@ public class PPRQueryDefTableModel : CATKeyTableModel, CATKeyTableModelCtxMenuEx
 	/// shows an error box and the others still load.
 	/// </summary>
 	private void performRequest() {
-		if (_trace.isTracing(1)) {
+		if (_trace.isTracing(CATIMonitor.TextTracing)) {
 			_trace.traceText("PPRQueryDefTableModel.performRequest");
 		}
 		
@@ -150,7 +150,7 @@ public class PPRQueryDefTableModel : CATKeyTableModel, CATKeyTableModelCtxMenuEx
 	}
 
 	public override void stop(CATSession iSession) {
-		if (_trace.isTracing(1)) {
+		if (_trace.isTracing(CATIMonitor.TextTracing)) {
 			_trace.traceText("PPRQueryDefTableModel.stop");
 		}
 
@@ -169,7 +169,7 @@ public class PPRQueryDefTableModel : CATKeyTableModel, CATKeyTableModelCtxMenuEx
 	// Used to access the model data
 
 	public override void getKeys(int iOffset, string[] oKeys) {
-		if (_trace.isTracing(1)) {
+		if (_trace.isTracing(CATIMonitor.TextTracing)) {
 			_trace.traceText("PPRQueryDefTableModel.getKeys");
 		}
 
@@ -180,7 +180,7 @@ public class PPRQueryDefTableModel : CATKeyTableModel, CATKeyTableModelCtxMenuEx
 	}
 
 	public override int getKeyCount() {
-		if (_trace.isTracing(1)) {
+		if (_trace.isTracing(CATIMonitor.TextTracing)) {
 			_trace.traceText("PPRQueryDefTableModel.getKeyCount");
 		}
 
